@@ -1,0 +1,117 @@
+using drataVio.core;
+using drataVio.models;
+using drataVio.models.types;
+using UnityEngine;
+using UnityEngine.UI;
+
+using prefabs;
+using models;
+using prefabs.rankings;
+using models.types;
+
+namespace drataVio.map {
+    /// <summary>
+    /// Solo happening region: colour, icon and countdown follow the happening's phase.
+    /// </summary>
+    public class HappeningRegionController : ARegionController {
+        [SerializeField] private GameObject icon = default;
+        [SerializeField] private Text countdown = default;
+        [SerializeField] private Image countdownImage = default;
+        private TimerController.Timer _timer;
+
+        void OnEnable() {
+            ChangeEventSource<All>.Changed += OnAllChanged;
+        }
+
+        void OnDisable() {
+            ChangeEventSource<All>.Changed -= OnAllChanged;
+        }
+
+        private void OnAllChanged() {
+            Refresh(Models.all.happening);
+        }
+
+        private void Refresh(All.Happening happening) {
+            // The previous timer is deregistered first so repeated refreshes do not stack
+            // countdown updates.
+            if (_timer != null) {
+                TimerController.DeregisterTimer(_timer);
+                _timer = null;
+            }
+
+            if (happening == null) {
+                SetDisplayMode(DisplayMode.DEFAULT);
+            } else if (happening.IsWarmup()) {
+                UpdateCountdown((happening.dtEnd - App.ServerNow).TotalSeconds);
+                _timer = TimerController.RegisterTimer(happening.dtEnd, UpdateCountdown, 1);
+                SetDisplayMode(DisplayMode.WARMUP);
+            } else if (happening.IsActive()) {
+                UpdateCountdown((happening.dtEnd - App.ServerNow).TotalSeconds);
+                _timer = TimerController.RegisterTimer(happening.dtEnd, UpdateCountdown, 1);
+                SetDisplayMode(DisplayMode.ACTIVE);
+            } else if (happening.IsCooldown()) {
+                SetDisplayMode(DisplayMode.COOLDOWN);
+            } else {
+                SetDisplayMode(DisplayMode.DEFAULT);
+            }
+        }
+
+        private void SetDisplayMode(DisplayMode mode) {
+            region.SetColor(mode.color);
+            icon.SetActive(mode.hasIcon);
+            countdownImage.SetActive(mode.hasCountdown);
+        }
+
+        private void UpdateCountdown(double remaining) {
+            countdown.text = Utilities.FormatTime(remaining);
+        }
+
+        public void HandleClick() {
+            var happening = Models.all.happening;
+            Models.user.HandleClientQuestProgress(User.UserQuest.QuestObjective.ClientObjective.TEXAS);
+
+            if (happening == null) {
+                Dialog.Ok(Models.i18n.Get("happening.inactive.title"), Models.i18n.Get("happening.inactive.text"));
+                return;
+            }
+
+            if (happening.IsWarmup()) {
+                Window.Show<HappeningWarmupPage>();
+            } else if (happening.IsActive()) {
+                Fullscreen.Show<RankingPageController>(p => p.ShowHappening(Ranking.Happening));
+            } else if (happening.IsCooldown()) {
+                Fullscreen.Show<RankingPageController>(p => p.ShowHappening(Ranking.Happening));
+            }
+        }
+
+        private class DisplayMode {
+            public Color color { get; private set; }
+            public bool hasIcon { get; private set; }
+            public bool hasCountdown { get; private set; }
+
+            /// <summary>
+            /// With no happening running, the icon is hidden.
+            /// </summary>
+            public static DisplayMode DEFAULT = new DisplayMode {
+                color = MapColors.happeningDefault
+            };
+
+            public static DisplayMode WARMUP = new DisplayMode {
+                color = MapColors.happeningWarmup,
+                hasIcon = true,
+                hasCountdown = true,
+            };
+
+            public static DisplayMode ACTIVE = new DisplayMode {
+                color = MapColors.happeningActive,
+                hasIcon = true,
+                hasCountdown = true,
+            };
+
+            public static DisplayMode COOLDOWN = new DisplayMode {
+                color = MapColors.happeningCooldown,
+                hasIcon = true,
+            };
+        }
+    }
+}

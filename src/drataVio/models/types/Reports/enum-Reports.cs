@@ -1,0 +1,18 @@
+namespace drataVio.models.types.Reports
+{
+	public enum BattleRole
+	{
+		attacker,
+		defender
+	}
+
+	public enum BattleResult
+	{
+		/// <summary>
+		/// active is 0, so an unset result reads as active.
+		/// </summary>
+		active,
+		lose,
+		win
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace prefabs
+{
+    public class AdminLogo : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,16 @@
+using scene.ui;
+
+namespace prefabs.ui {
+    using UnityEngine;
+
+    public class BattleGuideScreenAssault2 : MonoBehaviour {
+        private void OnEnable() {
+            // Shows the assault in own colours against three opponent types.
+            var units = UiController.GetRenderUnits();
+            units["assault"].Enable().Colorize(battle.BattlePartyType.OWN);
+            units["trooper"].Enable().Colorize(battle.BattlePartyType.OPPONENT);
+            units["engineer"].Enable().Colorize(battle.BattlePartyType.OPPONENT);
+            units["support"].Enable().Colorize(battle.BattlePartyType.OPPONENT);
+        }
+    }
+}

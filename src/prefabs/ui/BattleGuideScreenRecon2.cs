@@ -1,0 +1,19 @@
+namespace prefabs.ui
+{
+    using scene.ui;
+    using UnityEngine;
+
+    public class BattleGuideScreenRecon2 : MonoBehaviour
+    {
+        private void OnEnable()
+        {
+            var units = UiController.GetRenderUnits();
+            // Shows the recon in own colours against four opponent types.
+            units["recon"].Enable().Colorize(battle.BattlePartyType.OWN);
+            units["trooper"].Enable().Colorize(battle.BattlePartyType.OPPONENT);
+            units["engineer"].Enable().Colorize(battle.BattlePartyType.OPPONENT);
+            units["support"].Enable().Colorize(battle.BattlePartyType.OPPONENT);
+            units["assault"].Enable().Colorize(battle.BattlePartyType.OPPONENT);
+        }
+    }
+ }

@@ -1,0 +1,16 @@
+using prefabs;
+using UnityEngine;
+using drataVio.models;
+using prefabs.popups;
+using drataVio.town;
+
+namespace scene.ui
+{
+    /// <summary>
+    /// Holds the window reference for the content area.
+    /// </summary>
+    public class ContentController : MonoBehaviour
+    {
+        public Window window;
+    }
+}

@@ -1,0 +1,39 @@
+using models.factories.validation;
+using drataVio.core;
+using prefabs;
+using UnityEngine.Assertions;
+using drataVio.models.specs.rules;
+using drataVio.models.specs;
+using drataVio.models.types;
+using prefabs.popups;
+using prefabs.shop;
+using drataVio.town;
+using drataVio.tutorial;
+using drataVio.village;
+using user.notifications;
+using UnityEngine;
+using RSG;
+using drataVio.assets;
+using drataVio.models.factories;
+using Newtonsoft.Json;
+
+namespace scene.ui
+{
+    public class OverlayController : MonoBehaviour
+    {
+        /// <summary>
+        /// Opens the full-screen shop on its coins page.
+        /// </summary>
+        public void ShowCoinShop(bool showLowCoins = false)
+        {
+            Fullscreen.Show<Shop>(p => p.ShowPage("coins"));
+            // The shop tutorial step is only queued when the caller signals low coins.
+            if (showLowCoins)
+            {
+                Feedback
+                    .AddTutorialStep(Tutorial.ShopStep())
+                    .MaybeShowTutorial();
+            }
+        }
+    }
+}
