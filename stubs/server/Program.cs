@@ -1,0 +1,9 @@
+namespace server
+{
+    public static class Program
+    {
+        public static void Main(string[] args)
+        {
+        }
+    }
+}
