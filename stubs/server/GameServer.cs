@@ -1,0 +1,116 @@
+// Game server stand-in: the HTTP side; POST /<action> with form fields, JSON answer per CONTRACTS.md.
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Web;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace server
+{
+    /// <summary>An error the client shows by its i18n key.</summary>
+    public sealed class ServerError : Exception
+    {
+        public ServerError(string key) : base(key) { }
+    }
+
+    /// <summary>One request: its fields, its player and what the answer collects.</summary>
+    public sealed class Call
+    {
+        public NameValueCollection fields;
+        public Player player;
+        public JObject result = new JObject();
+        public JArray events = new JArray();
+        public readonly HashSet<string> changed = new HashSet<string>();
+
+        public string F(string name) => fields[name] ?? "";
+        public int I(string name) => int.TryParse(fields[name], out int v) ? v : 0;
+        public JObject Params() => JObject.Parse(fields["params"] ?? "{}");
+        public void Changed(params string[] models) => changed.UnionWith(models);
+        public void Event(string type, JObject data) { data.AddFirst(new JProperty("$type", type)); events.Add(data); }
+    }
+
+    public sealed class GameServer : IDisposable
+    {
+        private readonly HttpListener _listener = new HttpListener();
+        private readonly ServerWorld _world;
+        private readonly Dictionary<string, Action<Call>> _handlers;
+        private Thread _thread;
+
+        public string Url { get; }
+
+        public GameServer(string worldJsonPath, int port)
+        {
+            _world = new ServerWorld(worldJsonPath);
+            if (port == 0)
+            {
+                var probe = new TcpListener(IPAddress.Loopback, 0);
+                probe.Start();
+                port = ((IPEndPoint)probe.LocalEndpoint).Port;
+                probe.Stop();
+            }
+            Url = "http://127.0.0.1:" + port + "/";
+            _listener.Prefixes.Add(Url);
+            _handlers = Handlers.All(_world);
+        }
+
+        public void Start()
+        {
+            _listener.Start();
+            _thread = new Thread(Loop) { IsBackground = true, Name = "game server" };
+            _thread.Start();
+        }
+
+        public void Dispose()
+        {
+            if (_listener.IsListening) _listener.Stop();
+            _listener.Close();
+        }
+
+        private void Loop()
+        {
+            while (_listener.IsListening)
+            {
+                HttpListenerContext ctx;
+                try { ctx = _listener.GetContext(); } catch (Exception) { return; }
+                string body;
+                using (var reader = new StreamReader(ctx.Request.InputStream, Encoding.UTF8)) body = reader.ReadToEnd();
+                var answer = Answer(ctx.Request.Url.AbsolutePath.Trim('/'), HttpUtility.ParseQueryString(body), ctx.Request.Headers["X-Token"]);
+                var bytes = Encoding.UTF8.GetBytes(answer.ToString(Formatting.None));
+                ctx.Response.ContentType = "application/json";
+                ctx.Response.ContentLength64 = bytes.Length;
+                ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                ctx.Response.Close();
+            }
+        }
+
+        /// <summary>Runs one action; the world is only touched from the listener's thread.</summary>
+        public JObject Answer(string action, NameValueCollection fields, string token)
+        {
+            var call = new Call { fields = fields, player = _world.ByToken(token) };
+            var answer = new JObject { ["status"] = "ok" };
+            try
+            {
+                if (!_handlers.TryGetValue(action, out var handler)) throw new ServerError("errUnknownAction");
+                if (call.player == null && action != "login") throw new ServerError("errSessionInvalid");
+                if (call.player != null) _world.Tick(call);
+                handler(call);
+                answer["result"] = call.result;
+            }
+            catch (ServerError e)
+            {
+                answer["status"] = "error";
+                answer["error"] = e.Message;
+            }
+            answer["models"] = _world.Models(call);
+            answer["events"] = call.events;
+            answer["now"] = DateTime.UtcNow.ToString("o");
+            return answer;
+        }
+    }
+}

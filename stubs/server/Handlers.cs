@@ -1,0 +1,101 @@
+// Game server stand-in: the action table and the account, tutorial, quest and clan actions.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+
+namespace server
+{
+    public sealed partial class Handlers
+    {
+        private readonly ServerWorld w;
+        private Handlers(ServerWorld world) { w = world; }
+
+        public static Dictionary<string, Action<Call>> All(ServerWorld world)
+        {
+            var h = new Handlers(world);
+            return new Dictionary<string, Action<Call>>
+            {
+                ["login"] = h.Login,
+                ["modifyUserSystem"] = h.ModifyUserSystem,
+                ["setTutorialStepRead"] = h.SetTutorialStepRead,
+                ["trackQuest"] = h.TrackQuest,
+                ["submitReviewFeedback"] = h.SubmitReviewFeedback,
+                ["setDevicePush"] = h.SetDevicePush,
+                ["unregisterFromGroupWar"] = h.UnregisterFromGroupWar,
+                ["upgradeBuilding"] = h.UpgradeBuilding,
+                ["transferWares"] = h.TransferWares,
+                ["transferAllWares"] = h.TransferAllWares,
+                ["startTransport"] = h.StartTransport,
+                ["unloadTransport"] = h.UnloadTransport,
+                ["setTraining"] = h.SetTraining,
+                ["startBattle"] = h.StartBattle,
+                ["setTownDefense"] = h.SetTownDefense,
+            };
+        }
+
+        private static void Check(bool ok, string error) { if (!ok) throw new ServerError(error); }
+
+        /// <summary>A known token logs its player in; otherwise a new player with no name is made.</summary>
+        private void Login(Call c)
+        {
+            Check(c.F("deviceID") != "", "errInvalidDevice");
+            c.player = w.ByToken(c.F("token")) ?? w.NewPlayer();
+            c.player.user["deviceID"] = c.F("deviceID");
+            c.result["token"] = c.player.token;
+            c.result["userID"] = c.player.user["userID"];
+        }
+
+        /// <summary>System keys the client sets on the user; tutorialComplete records a finished hint.</summary>
+        private void ModifyUserSystem(Call c)
+        {
+            Check(c.F("key") == "tutorialComplete", "errInvalidKey");
+            SetTutorialStep(c, c.F("value"));
+        }
+
+        private void SetTutorialStepRead(Call c) => SetTutorialStep(c, c.F("name"));
+
+        private void SetTutorialStep(Call c, string name)
+        {
+            Check(name != "", "errInvalidValue");
+            var tutorial = (JArray)c.player.user["tutorial"];
+            if (tutorial.Any(t => (string)t == name)) return;
+            tutorial.Add(name);
+            c.Changed("user");
+        }
+
+        /// <summary>Marks one of the user's open quests as the tracked one.</summary>
+        private void TrackQuest(Call c)
+        {
+            var quests = (JArray)c.player.user["quests"];
+            var quest = quests.FirstOrDefault(q => (int)q["questID"] == c.I("questID"));
+            Check(quest != null && !(bool)quest["completed"], "errQuestNotFound");
+            foreach (var q in quests) q["tracked"] = q == quest;
+            c.Changed("user");
+        }
+
+        private void SubmitReviewFeedback(Call c)
+        {
+            Check(c.F("feedback").Trim() != "", "errFeedbackEmpty");
+            c.player.user["reviewed"] = true;
+            c.Changed("user");
+        }
+
+        private void SetDevicePush(Call c)
+        {
+            Check(c.F("providerName") != "" && c.F("registrationId") != "", "errInvalidValue");
+            c.player.user["pushProvider"] = c.F("providerName");
+        }
+
+        /// <summary>Only a member with the war right may take the clan's registration back.</summary>
+        private void UnregisterFromGroupWar(Call c)
+        {
+            var group = w.Group(c.player);
+            Check(group != null, "errNoGroup");
+            Check((w.Rights(c.player) & 0x02) != 0, "errNoRight");
+            Check(group["groupWarRegistration"]?.Type == JTokenType.Object, "errNotRegistered");
+            group["groupWarRegistration"] = null;
+            c.Changed("group");
+        }
+    }
+}

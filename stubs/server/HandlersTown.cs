@@ -1,0 +1,118 @@
+// Game server stand-in: town actions (upgrades, wares, transports, training).
+using System;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+
+namespace server
+{
+    public sealed partial class Handlers
+    {
+        private static JObject Building(Call c, string type)
+        {
+            var b = (JObject)c.player.town["buildings"][type];
+            Check(b != null, "errUnknownBuilding");
+            return b;
+        }
+
+        /// <summary>Takes the cost and starts the next level; it is reached at dtEnd.</summary>
+        private void UpgradeBuilding(Call c)
+        {
+            var town = c.player.town;
+            var b = Building(c, c.F("type"));
+            int level = (int)b["level"];
+            Check(level < (int)w.Con("buildings", c.F("type"))["maxLevel"], "errMaxLevel");
+            Check(!((JArray)town["next"]).Any(n => (string)n["type"] == c.F("type")), "errAlreadyUpgrading");
+            foreach (var req in ((JObject)b["buildingRequirements"]).Properties())
+                Check((int)town["buildings"][req.Name]["level"] >= (int)req.Value, "errRequirements");
+            int cost = (int)b["upgradeCosts"]["money"];
+            Check((int)town["wares"]["money"] >= cost, "errNotEnoughMoney");
+            town["wares"]["money"] = (int)town["wares"]["money"] - cost;
+            var now = DateTime.UtcNow;
+            ((JArray)town["next"]).Add(new JObject
+            {
+                ["nextID"] = w.NextID(), ["clazz"] = "building", ["type"] = c.F("type"), ["level"] = level + 1, ["num"] = 1,
+                ["dtStart"] = now, ["dtEnd"] = now.AddSeconds((int)b["upgradeDuration"]),
+            });
+            c.Changed("town");
+        }
+
+        /// <summary>Moves a building's wares into the town's store as far as it has room.</summary>
+        private int Transfer(Call c, JObject b)
+        {
+            var town = c.player.town;
+            string res = (string)w.Con("buildings", (string)b["type"])["resource"];
+            int room = (int)town["maxWares"][res] - (int)town["wares"][res];
+            int amount = Math.Max(0, Math.Min((int)b["wares"], room));
+            if (amount == 0) return 0;
+            b["wares"] = (int)b["wares"] - amount;
+            town["wares"][res] = (int)town["wares"][res] + amount;
+            c.Changed("town", "wares");
+            return amount;
+        }
+
+        private void TransferWares(Call c)
+        {
+            var b = Building(c, c.F("type"));
+            Check((int)b["wares"] > 0, "errNoWares");
+            c.result["amount"] = Transfer(c, b);
+            Check((int)c.result["amount"] > 0, "errStorageFull");
+        }
+
+        private void TransferAllWares(Call c)
+        {
+            var full = ((JObject)c.player.town["buildings"]).Properties().Select(p => (JObject)p.Value).Where(b => (int)b["wares"] > 0).ToList();
+            Check(full.Count > 0, "errNoWares");
+            c.result["amount"] = full.Sum(b => Transfer(c, b));
+            Check((int)c.result["amount"] > 0, "errStorageFull");
+        }
+
+        /// <summary>Sends a transport from the player's outpost of that ware; it arrives after the outpost's duration.</summary>
+        private void StartTransport(Call c)
+        {
+            var map = c.player.map;
+            string ware = c.F("wareType");
+            var outpost = ((JObject)map["outposts"]).Properties().Select(p => p.Value).FirstOrDefault(o => (string)o["wareType"] == ware);
+            Check(outpost != null, "errNoOutpost");
+            Check(map["transports"][ware] == null, "errTransportRunning");
+            var con = w.Con("outposts", (string)outpost["outpostID"]);
+            var now = DateTime.UtcNow;
+            map["transports"][ware] = new JObject
+            {
+                ["outpostID"] = outpost["outpostID"], ["wareType"] = ware, ["amount"] = con["load"],
+                ["dtStart"] = now, ["dtEnd"] = now.AddSeconds((int)con["duration"]), ["dtBlocked"] = null,
+            };
+            c.Changed("map");
+        }
+
+        /// <summary>Unloads an arrived transport into the store; what doesn't fit stays on it.</summary>
+        private void UnloadTransport(Call c)
+        {
+            string ware = c.F("wareType");
+            var t = c.player.map["transports"][ware];
+            Check(t != null && t.Type == JTokenType.Object, "errNoTransport");
+            Check((DateTime)t["dtEnd"] <= DateTime.UtcNow, "errTransportMoving");
+            var town = c.player.town;
+            int amount = Math.Min((int)t["amount"], (int)town["maxWares"][ware] - (int)town["wares"][ware]);
+            Check(amount > 0, "errStorageFull");
+            town["wares"][ware] = (int)town["wares"][ware] + amount;
+            t["amount"] = (int)t["amount"] - amount;
+            if ((int)t["amount"] == 0) ((JObject)c.player.map["transports"]).Remove(ware);
+            c.result["amount"] = amount;
+            c.Changed("town", "map");
+        }
+
+        /// <summary>Sets the skill training per unit type within the constants' maximums.</summary>
+        private void SetTraining(Call c)
+        {
+            var game = w.con["game"];
+            foreach (var p in c.Params().Properties())
+            {
+                Check(w.Con("units", p.Name) != null, "errUnknownUnit");
+                Check((int?)p.Value["power"] <= (int)game["maxSkillPower"] && (int?)p.Value["health"] <= (int)game["maxSkillHealth"]
+                    && (int?)p.Value["medEvac"] <= (int)game["maxSkillMedEvac"], "errInvalidTraining");
+            }
+            c.player.town["training"] = c.Params();
+            c.Changed("town");
+        }
+    }
+}

@@ -1,0 +1,164 @@
+// Game server stand-in: the world in memory (read from world.json, never written back).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+
+namespace server
+{
+    /// <summary>A player's own models and the server's bookkeeping for them.</summary>
+    public sealed class Player
+    {
+        public string token;
+        public JObject user, town, map, wares = new JObject { ["version"] = 0 };
+        public DateTime produced = DateTime.UtcNow;
+        public readonly Dictionary<string, double> carry = new Dictionary<string, double>();
+
+        public JObject Model(string name) => name == "user" ? user : name == "town" ? town : name == "map" ? map : name == "wares" ? wares : null;
+    }
+
+    public sealed class ServerWorld
+    {
+        public static readonly string[] PlayerModels = { "user", "town", "map", "wares" };
+        public static readonly string[] SharedModels = { "con", "i18n", "all", "payment" };
+
+        public readonly JObject con, i18n, all, payment, newPlayer;
+        public readonly Dictionary<int, JObject> groups = new Dictionary<int, JObject>();
+        public readonly List<Player> players = new List<Player>();
+        public readonly Dictionary<int, JObject> battles = new Dictionary<int, JObject>();
+        private int _nextID = 1000;
+
+        /// <summary>The texts come from the file that i18n.textsFile names beside world.json.</summary>
+        public ServerWorld(string worldJsonPath)
+        {
+            var w = JObject.Parse(File.ReadAllText(worldJsonPath));
+            con = (JObject)w["con"];
+            i18n = (JObject)w["i18n"];
+            if (i18n["textsFile"] != null)
+                i18n["texts"] = JObject.Parse(File.ReadAllText(Path.Combine(Path.GetDirectoryName(Path.GetFullPath(worldJsonPath)), (string)i18n["textsFile"])));
+            i18n.Remove("textsFile");
+            all = (JObject)w["all"];
+            payment = (JObject)w["payment"];
+            newPlayer = (JObject)w["newPlayer"];
+            foreach (JObject g in w["groups"]) groups[(int)g["groupID"]] = g;
+            foreach (JObject p in w["players"]) players.Add(Fill(p));
+        }
+
+        public int NextID() => ++_nextID;
+        public Player ByToken(string token) => string.IsNullOrEmpty(token) ? null : players.FirstOrDefault(p => p.token == token);
+        public JObject Con(string section, string key) => (JObject)con[section]?[key];
+        public JObject Group(Player p) => groups.TryGetValue((int?)p.user["groupID"] ?? 0, out var g) ? g : null;
+
+        /// <summary>A new player from the template: no name, a fresh token and id.</summary>
+        public Player NewPlayer()
+        {
+            var p = Fill((JObject)newPlayer.DeepClone());
+            p.token = Guid.NewGuid().ToString("N");
+            p.user["userID"] = NextID();
+            players.Add(p);
+            return p;
+        }
+
+        /// <summary>Builds a player from world.json; every building of the constants gets its level's fields.</summary>
+        private Player Fill(JObject p)
+        {
+            var player = new Player { token = (string)p["token"], user = (JObject)p["user"], town = (JObject)p["town"], map = (JObject)p["map"] };
+            var levels = (JObject)player.town["buildings"] ?? new JObject();
+            player.town["buildings"] = new JObject();
+            foreach (var b in ((JObject)con["buildings"]).Properties())
+                SetLevel(player.town, b.Name, (int?)levels[b.Name] ?? 0);
+            return player;
+        }
+
+        /// <summary>Sets a building's level with its effect, storage and the cost of the next level.</summary>
+        public void SetLevel(JObject town, string type, int level)
+        {
+            var con = Con("buildings", type);
+            var levels = (JArray)con["levels"];
+            var cur = level > 0 ? levels[level - 1] : null;
+            var nxt = level < (int)con["maxLevel"] ? levels[level] : null;
+            var b = (JObject)town["buildings"][type] ?? new JObject { ["type"] = type, ["wares"] = 0 };
+            b["level"] = level;
+            b["primaryEffect"] = (int?)cur?["effect"] ?? 0;
+            b["maxWares"] = (int?)cur?["maxWares"] ?? 0;
+            b["energy"] = (int?)cur?["energy"] ?? 0;
+            b["upgradeCosts"] = new JObject { ["money"] = (int?)nxt?["money"] ?? 0 };
+            b["upgradeDuration"] = (int?)nxt?["duration"] ?? 0;
+            b["buildingRequirements"] = nxt?["requires"]?.DeepClone() ?? new JObject();
+            town["buildings"][type] = b;
+            if ((string)con["clazz"] == "storage") town["maxWares"][(string)con["resource"]] = (int)b["primaryEffect"];
+            var buildings = ((JObject)town["buildings"]).Properties().Select(x => (JObject)x.Value).ToList();
+            town["energyGain"] = buildings.Where(x => (string)x["type"] == "energy").Sum(x => (int)x["primaryEffect"]);
+            town["energyLoss"] = buildings.Sum(x => (int)x["energy"]);
+        }
+
+        /// <summary>What time did meanwhile: finished jobs take effect, battles end, production buildings fill up.</summary>
+        public void Tick(Call c)
+        {
+            var now = DateTime.UtcNow;
+            var town = c.player.town;
+            foreach (var next in ((JArray)town["next"]).Where(n => (DateTime)n["dtEnd"] <= now).ToList())
+            {
+                if ((string)next["clazz"] == "building") SetLevel(town, (string)next["type"], (int)next["level"]);
+                else town["units"][(string)next["type"]] = ((int?)town["units"][(string)next["type"]] ?? 0) + (int)next["num"];
+                next.Remove();
+                c.Changed("town");
+            }
+            foreach (var battle in ((JObject)c.player.map["activeBattles"]).Properties().Where(b => (DateTime)b.Value["dtEnd"] <= now).ToList())
+            {
+                battle.Remove();
+                c.Changed("map");
+            }
+            double hours = (now - c.player.produced).TotalHours;
+            c.player.produced = now;
+            double gain = (double)town["energyGain"], loss = (double)town["energyLoss"];
+            double energy = loss <= 0 ? 1 : Math.Min(1, gain / loss);
+            foreach (JObject b in ((JObject)town["buildings"]).Properties().Select(x => x.Value))
+            {
+                string type = (string)b["type"];
+                if ((string)Con("buildings", type)["clazz"] != "production" || (int)b["level"] <= 0) continue;
+                c.player.carry.TryGetValue(type, out double carry);
+                carry += (int)b["primaryEffect"] * hours * energy;
+                int add = Math.Min((int)carry, (int)b["maxWares"] - (int)b["wares"]);
+                c.player.carry[type] = add < (int)carry ? 0 : carry - add;
+                if (add <= 0) continue;
+                b["wares"] = (int)b["wares"] + add;
+                c.Changed("town", "wares");
+            }
+        }
+
+        /// <summary>The changed models with bumped versions (every model on login).</summary>
+        public JObject Models(Call c)
+        {
+            var models = new JObject();
+            if (c.player == null) return models;
+            foreach (var name in c.changed)
+            {
+                var model = c.player.Model(name) ?? Shared(name, c.player);
+                if (model == null) continue;
+                model["version"] = ((int?)model["version"] ?? 0) + 1;
+                models[name] = model.DeepClone();
+            }
+            if (c.result["token"] != null)
+                foreach (var name in PlayerModels.Concat(SharedModels).Append("group").Where(n => models[n] == null))
+                {
+                    var model = c.player.Model(name) ?? Shared(name, c.player);
+                    if (model != null) models[name] = model.DeepClone();
+                }
+            if (models["group"] is JObject g) g["userRights"] = Rights(c.player);
+            return models;
+        }
+
+        private JObject Shared(string name, Player p) =>
+            name == "con" ? con : name == "i18n" ? i18n : name == "all" ? all : name == "payment" ? payment :
+            name == "group" ? Group(p) : null;
+
+        /// <summary>Group rights from the member's rank: the boss all, the vice all but deleting, others mail.</summary>
+        public int Rights(Player p)
+        {
+            int rank = (int?)p.user["groupRank"] ?? 0;
+            return rank == 1 ? 0x1F : rank == 2 ? 0x0F : rank > 0 ? 0x01 : 0;
+        }
+    }
+}
