@@ -1,0 +1,40 @@
+// Stand-in for the RSG promise library: the promise of a value.
+using System;
+
+namespace RSG
+{
+    public interface IPromise<T>
+    {
+        IPromise Then(Action<T> onResolved);
+        /// <summary>onRejected handles a rejection of this promise (not one thrown by onResolved).</summary>
+        IPromise Then(Action<T> onResolved, Action<Exception> onRejected);
+        void Done();
+    }
+
+    public class Promise<T> : IPromise<T>
+    {
+        private readonly Promise inner = new Promise();
+        private T value;
+
+        public void Resolve(T resolved)
+        {
+            value = resolved;
+            inner.Resolve();
+        }
+
+        public void Reject(Exception ex) => inner.Reject(ex);
+
+        public static IPromise<T> Resolved(T resolved)
+        {
+            var promise = new Promise<T>();
+            promise.Resolve(resolved);
+            return promise;
+        }
+
+        public IPromise Then(Action<T> onResolved) => inner.Then(() => onResolved(value));
+        public IPromise Then(Action<T> onResolved, Action<Exception> onRejected) => inner.Chain(
+            () => { onResolved(value); return Promise.Resolved(); },
+            ex => { onRejected(ex); return Promise.Resolved(); });
+        public void Done() => inner.Done();
+    }
+}
