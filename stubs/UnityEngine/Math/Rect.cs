@@ -1,0 +1,12 @@
+// Stand-in for UnityEngine's Rect.
+namespace UnityEngine
+{
+    public struct Rect
+    {
+        public float x, y, width, height;
+
+        public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+
+        public static Rect zero => new Rect(0, 0, 0, 0);
+    }
+}
