@@ -23,6 +23,8 @@ namespace UnityEngine
             return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
         }
 
+        public static Color operator +(Color x, Color y) => new Color(x.r + y.r, x.g + y.g, x.b + y.b, x.a + y.a);
+
         /// <summary>Equal when the channels differ by less than 1e-5 in all (as a 4-vector), as in Unity.</summary>
         public static bool operator ==(Color x, Color y)
         {

@@ -23,6 +23,35 @@ namespace UnityEngine
             AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
         public static Quaternion Euler(Vector3 euler) => Euler(euler.x, euler.y, euler.z);
 
+        /// <summary>The rotation whose forward (z) axis points along forward and whose up leans to upwards;
+        /// identity for a zero forward.</summary>
+        public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
+        {
+            Vector3 f = forward.normalized, r = Vector3.Cross(upwards, f).normalized;
+            if (f.sqrMagnitude == 0) return identity;
+            if (r.sqrMagnitude == 0) r = Vector3.Cross(Math.Abs(f.x) < 0.9f ? Vector3.right : Vector3.up, f).normalized;
+            Vector3 u = Vector3.Cross(f, r);
+            float t = r.x + u.y + f.z, s;
+            if (t > 0)
+            {
+                s = (float)Math.Sqrt(t + 1) * 2;
+                return new Quaternion((u.z - f.y) / s, (f.x - r.z) / s, (r.y - u.x) / s, 0.25f * s);
+            }
+            if (r.x > u.y && r.x > f.z)
+            {
+                s = (float)Math.Sqrt(1 + r.x - u.y - f.z) * 2;
+                return new Quaternion(0.25f * s, (u.x + r.y) / s, (f.x + r.z) / s, (u.z - f.y) / s);
+            }
+            if (u.y > f.z)
+            {
+                s = (float)Math.Sqrt(1 + u.y - r.x - f.z) * 2;
+                return new Quaternion((u.x + r.y) / s, 0.25f * s, (f.y + u.z) / s, (f.x - r.z) / s);
+            }
+            s = (float)Math.Sqrt(1 + f.z - r.x - u.y) * 2;
+            return new Quaternion((f.x + r.z) / s, (f.y + u.z) / s, 0.25f * s, (r.y - u.x) / s);
+        }
+        public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
+
         /// <summary>Euler angles in degrees, each in [0, 360).</summary>
         public Vector3 eulerAngles
         {
@@ -46,7 +75,7 @@ namespace UnityEngine
             }
         }
 
-        static float Wrap(float deg) { deg %= 360f; return deg < 0 ? deg + 360f : deg; }
+        static float Wrap(float deg) { deg %= 360f; return deg < 0 ? (deg + 360f) % 360f : deg + 0f; }
 
         public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
             a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
