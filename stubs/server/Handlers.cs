@@ -92,7 +92,7 @@ namespace server
         {
             var group = w.Group(c.player);
             Check(group != null, "errNoGroup");
-            Check((w.Rights(c.player) & 0x02) != 0, "errNoRight");
+            Check((w.Rights(c.player) & 0x02) != 0, "groupWar.errNoRight");
             Check(group["groupWarRegistration"]?.Type == JTokenType.Object, "errNotRegistered");
             group["groupWarRegistration"] = null;
             c.Changed("group");

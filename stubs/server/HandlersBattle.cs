@@ -17,7 +17,7 @@ namespace server
             var units = Units(sent);
             Check(units.Values.Sum() > 0, "errNoUnits");
             Check(units.All(u => (string)w.Con("units", u.Key)?["clazz"] == clazz && u.Value >= 0
-                && u.Value <= ((int?)c.player.town["units"][u.Key] ?? 0)), "errTooManyUnits");
+                && u.Value <= ((int?)c.player.town["units"][u.Key] ?? 0)), "errUnitsExceedingMax");
             return units;
         }
 
