@@ -59,7 +59,7 @@ namespace server
             var left = Survivors(units, won, att, def);
             foreach (var u in units) c.player.town["units"][u.Key] = (int)c.player.town["units"][u.Key] - u.Value + left[u.Key];
             if (won && sector != null) sector["isLiberated"] = true;
-            if (won) c.player.user["rankPoints"] = (int)c.player.user["rankPoints"] + 1;
+            if (won) AddRankPoints(c, 1);
             map["activeBattles"][sectorID.ToString()] = new JObject { ["battleID"] = battleID, ["sectorID"] = sectorID, ["dtEnd"] = now.AddSeconds(20) };
             c.result.Merge(new JObject
             {
@@ -75,6 +75,21 @@ namespace server
             });
             w.battles[battleID] = c.result;
             c.Changed("town", "map", "user");
+        }
+
+        /// <summary>Reaching the next rank's points (con.ranks, from rank 1) raises the rank and gives 20 coins per rank.</summary>
+        private void AddRankPoints(Call c, int points)
+        {
+            var user = c.player.user;
+            user["rankPoints"] = (int)user["rankPoints"] + points;
+            var ranks = (JArray)w.con["ranks"];
+            int rank = (int)user["rank"];
+            while (rank < ranks.Count && (int)user["rankPoints"] >= (int)ranks[rank])
+            {
+                user["rank"] = ++rank;
+                user["coin"] = (int)user["coin"] + 20 * rank;
+                c.Event("RankUpEvent", new JObject { ["newRank"] = rank });
+            }
         }
 
         /// <summary>Keeps the town's defence line-up; only defence units the town has.</summary>
