@@ -94,7 +94,7 @@ namespace drataVio.models {
             public int videoRewardConstructionTime;
             public int videoRewardCoins;
             public Dictionary<string, string> urls;
-            public VideoReward.VideoRewardProvider videoRewardProvider;
+            public types.VideoReward.VideoRewardProvider videoRewardProvider;
 
             /// <summary>
             /// A missing key is logged and gives an empty string, so callers get no exception but
@@ -104,7 +104,7 @@ namespace drataVio.models {
             /// <summary>
             /// These fields have defaults that stay in place when the server data leaves them out.
             /// </summary>
-            public Log.LogLevel maxLogLevel                                 = Log.LogLevel.info;
+            public types.Log.LogLevel maxLogLevel                                 = types.Log.LogLevel.info;
             public string[] logFilters                                      = new string[0];
             public int adPreloaderBaseWaitTime                              = 5;
             public int adPreloaderErrorMaxTime                              = 10 * 60; // 10 minutes

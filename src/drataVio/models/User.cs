@@ -1,0 +1,77 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json;
+using drataVio.models.profiles;
+using drataVio.models.types;
+
+namespace drataVio.models {
+    /// <summary>
+    /// The player's own user: profile, progress, owned items and quests.
+    /// </summary>
+    public sealed class User : ChangeEventSource<User>, IUserProfileable {
+
+        public sealed class UserQuest {
+
+            public sealed class QuestObjective {
+                public int objectiveID;
+                public bool completed;
+
+                [JsonIgnore]
+                public string description => Models.i18n.Get( "quest.objective." + objectiveID );
+            }
+
+            public int questID;
+            public bool completed;
+            public bool tracked;
+            public DateTime? dtEnd;
+            public QuestObjective[] objectives;
+
+            public Constants.Quest GetCon()
+                => Models.con.quests[questID];
+
+            /// <summary>
+            /// The first objective not yet completed, null when all are.
+            /// </summary>
+            public QuestObjective GetNextObjective()
+                => objectives.FirstOrDefault( o => !o.completed );
+        }
+
+        public override Models.Types type => Models.Types.user;
+
+        public int userID { get; set; }
+        public string name { get; set; }
+        public string image { get; set; }
+        public int rank { get; set; }
+        public IGroupProfile group { get; set; }
+        public int groupRank { get; set; }
+        public Achievement[] latestAchievements { get; set; }
+        public types.UserProfile.FriendStatus friendStatus { get; set; }
+        public int iteration { get; set; }
+        public int[] townDecorations { get; set; }
+        public Dictionary<string, int> builtBuildings { get; set; }
+
+        public bool isAdmin;
+        public bool hasGroup;
+        public int rankPoints;
+        public int coin;
+        /// <summary>
+        /// Owned items by type or id, with the time each was got or runs out.
+        /// </summary>
+        public Dictionary<string, DateTime> premiumItems = new Dictionary<string, DateTime>();
+        public Dictionary<string, DateTime> durationItems = new Dictionary<string, DateTime>();
+        public Dictionary<int, DateTime> avatarItems = new Dictionary<int, DateTime>();
+        public List<string> tutorial = new List<string>();
+        public UserQuest[] quests = new UserQuest[0];
+
+        public void Accept( IProfileView view ) {
+            view.Visit( this );
+        }
+
+        /// <summary>
+        /// Trade prices rise by the game's sales boost while the "salesBoost" item runs.
+        /// </summary>
+        public double GetSalesBoostFactor()
+            => durationItems.TryGetValue( "salesBoost", out var end ) && end > App.ServerNow ? Models.con.game.salesBoostFactor : 1.0;
+    }
+}

@@ -1,0 +1,15 @@
+using drataVio.core;
+
+namespace prefabs.settings
+{
+	/// <summary>
+	/// The volume of the background noises, 0..10 (full by default), kept in the DataStore.
+	/// </summary>
+	public class AmbienceSetting
+	{
+		public static int GetVolume()
+		{
+			return DataStore.GetInt("settings.ambienceVolume", 10);
+		}
+	}
+}

@@ -1,0 +1,15 @@
+using drataVio.core;
+
+namespace prefabs.settings
+{
+	/// <summary>
+	/// The volume of the music, 0..10 (full by default), kept in the DataStore.
+	/// </summary>
+	public class MusicSetting
+	{
+		public static int GetVolume()
+		{
+			return DataStore.GetInt("settings.musicVolume", 10);
+		}
+	}
+}
