@@ -1,0 +1,31 @@
+// Stand-in for UnityEngine's Time: simulated time that the player loop advances each frame.
+namespace UnityEngine
+{
+    public static class Time
+    {
+        public static float time { get; private set; }
+        public static float deltaTime { get; private set; }
+        public static float unscaledTime { get; private set; }
+        public static float unscaledDeltaTime { get; private set; }
+        public static float realtimeSinceStartup { get; private set; }
+        public static int frameCount { get; private set; }
+        public static float timeScale { get; set; } = 1f;
+
+        internal static void Advance(float step)
+        {
+            frameCount++;
+            unscaledDeltaTime = step;
+            deltaTime = step * timeScale;
+            time += deltaTime;
+            unscaledTime += step;
+            realtimeSinceStartup += step;
+        }
+
+        internal static void Reset()
+        {
+            time = deltaTime = unscaledTime = unscaledDeltaTime = realtimeSinceStartup = 0;
+            frameCount = 0;
+            timeScale = 1f;
+        }
+    }
+}
