@@ -57,7 +57,13 @@ namespace UnityEngine
     public class ScriptableObject : Object
     {
         public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
-        public static ScriptableObject CreateInstance(Type type) => (ScriptableObject)Activator.CreateInstance(type, true);
+        /// <summary>A new instance, sent Awake as Unity does.</summary>
+        public static ScriptableObject CreateInstance(Type type)
+        {
+            var so = (ScriptableObject)Activator.CreateInstance(type, true);
+            Messages.Send(so, "Awake");
+            return so;
+        }
     }
 
     public class TextAsset : Object

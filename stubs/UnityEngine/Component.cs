@@ -10,6 +10,8 @@ namespace UnityEngine
         internal bool awoken, enableSent, started;
 
         public GameObject gameObject => _gameObject;
+        /// <summary>The engine's own per-frame work (animators, agents, audio), after Update.</summary>
+        internal virtual void Tick() { }
         public Transform transform => _gameObject.transform;
         public override string name { get => _gameObject.name; set => _gameObject.name = value; }
         public string tag { get => _gameObject.tag; set => _gameObject.tag = value; }

@@ -56,6 +56,10 @@ namespace UnityEngine
             timers.Clear();
             Scheduler.running.Clear();
             Time.Reset();
+            Input.Reset();
+            AudioListener.pause = false;
+            Application.openedUrls.Clear();
+            Application.quitRequested = false;
             Directory.CreateDirectory(dataPath);
             Application.persistentDataPath = dataPath;
             PlayerPrefs.Load(Path.Combine(dataPath, "playerprefs.json"));
@@ -65,6 +69,14 @@ namespace UnityEngine
         {
             for (int i = 0; i < n; i++) Frame();
         }
+
+        /// <summary>The next frame (and the one after) reports a touch and a click, and Physics.Raycast
+        /// hits this object (its collider, if it has one), so the game's own touch code handles it.</summary>
+        public static void TapWorld(GameObject target) => Input.Tap(target);
+        /// <summary>Input.GetKeyDown(key) is true in the next frame (Escape stands for the back button).</summary>
+        public static void PressKey(KeyCode key) => Input.Key(key);
+        /// <summary>Input.inputString holds the text in the next frame.</summary>
+        public static void TypeText(string text) => Input.Type(text);
 
         /// <summary>Runs frames until that much game time has passed.</summary>
         public static void Wait(float seconds)
@@ -77,6 +89,7 @@ namespace UnityEngine
         public static void Frame()
         {
             Time.Advance(frameStep);
+            Input.NextFrame();
             foreach (MonoBehaviour mb in pendingStart.ToArray())
             {
                 if (!mb.isActiveAndEnabled || mb.started) continue;
@@ -87,6 +100,9 @@ namespace UnityEngine
             SendToAll("Update");
             Scheduler.Run(false);
             RunTimers();
+            foreach (GameObject go in objects.ToArray())
+                foreach (Component c in go.components.ToArray())
+                    if (!c.destroyed && go.activeInHierarchy && (!(c is Behaviour b) || b.enabled)) c.Tick();
             SendToAll("LateUpdate");
             Scheduler.Run(true);
             foreach (var d in pendingDestroy.Where(d => d.at <= Time.time).ToArray())

@@ -22,7 +22,7 @@ namespace UnityEngine
         }
 
         /// <summary>Calls the message if the script has it; an exception is logged, as Unity does.</summary>
-        public static void Send(Component c, string name, params object[] args)
+        public static void Send(Object c, string name, params object[] args)
         {
             MethodInfo m = Find(c.GetType(), name, args.Length);
             if (m == null) return;

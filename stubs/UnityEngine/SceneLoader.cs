@@ -85,7 +85,11 @@ namespace UnityEngine
                 if (type.IsAbstract) return null;
                 var asset = (Object)Cloner.New(type);
                 asset.name = name;
-                if (asset is ScriptableObject) WireFields(asset, owner, stack, depth + 1);
+                if (asset is ScriptableObject)
+                {
+                    WireFields(asset, owner, stack, depth + 1);
+                    Messages.Send(asset, "Awake");
+                }
                 return asset;
             }
             if (!Cloner.IsPlainSerializable(type)) return null;
