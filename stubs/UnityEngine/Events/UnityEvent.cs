@@ -4,18 +4,20 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Events
 {
-    /// <summary>Runtime listeners of an event, called in the order they were added.</summary>
+    /// <summary>Runtime listeners of an event, called in the order they were added. They are not
+    /// serialized, so a copy made by Instantiate starts with none, as in Unity.</summary>
     [Serializable]
     public abstract class UnityEventBase
     {
-        readonly List<Delegate> _listeners = new List<Delegate>();
+        [NonSerialized] List<Delegate> _listeners;
 
-        protected void Add(Delegate call) { _listeners.Add(call); }
-        protected void Remove(Delegate call) { _listeners.RemoveAll(d => d.Equals(call)); }
-        public void RemoveAllListeners() { _listeners.Clear(); }
+        List<Delegate> Listeners => _listeners ??= new List<Delegate>();
+        protected void Add(Delegate call) { Listeners.Add(call); }
+        protected void Remove(Delegate call) { Listeners.RemoveAll(d => d.Equals(call)); }
+        public void RemoveAllListeners() { Listeners.Clear(); }
 
         /// <summary>Listeners added or removed while invoking take effect from the next Invoke.</summary>
-        protected List<Delegate> Snapshot() => new List<Delegate>(_listeners);
+        protected List<Delegate> Snapshot() => new List<Delegate>(Listeners);
     }
 
     [Serializable]

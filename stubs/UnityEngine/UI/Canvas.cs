@@ -1,0 +1,5 @@
+// Stand-in for UnityEngine's Canvas.
+namespace UnityEngine
+{
+    public class Canvas : Behaviour { }
+}

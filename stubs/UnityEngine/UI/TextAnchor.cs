@@ -1,0 +1,8 @@
+// Stand-in for UnityEngine's TextAnchor.
+namespace UnityEngine
+{
+    public enum TextAnchor
+    {
+        UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight
+    }
+}
