@@ -10,21 +10,22 @@ namespace UnityEngine.UI
         [SerializeField] bool m_Interactable = true;
         [SerializeField] Transition m_Transition = Transition.ColorTint;
         [SerializeField] ColorBlock m_Colors = ColorBlock.defaultColorBlock;
-        [SerializeField] Graphic m_TargetGraphic;
+        Graphic m_TargetGraphic;
 
         public bool interactable { get => m_Interactable; set => m_Interactable = value; }
         public Transition transition { get => m_Transition; set => m_Transition = value; }
         public ColorBlock colors { get => m_Colors; set => m_Colors = value; }
-        public Graphic targetGraphic { get => m_TargetGraphic; set => m_TargetGraphic = value; }
-        /// <summary>The target graphic when it is an Image.</summary>
-        public Image image { get => m_TargetGraphic as Image; set => m_TargetGraphic = value; }
-
-        /// <summary>Scenes give a selectable the graphic on its own object; a bare one gets an Image.</summary>
-        protected virtual void Awake()
+        /// <summary>Unless set, the graphic on the selectable's own object, as scenes have it; a bare
+        /// selectable gets an Image there.</summary>
+        public Graphic targetGraphic
         {
-            if (m_TargetGraphic == null) m_TargetGraphic = GetComponent<Graphic>();
-            if (m_TargetGraphic == null) m_TargetGraphic = gameObject.AddComponent<Image>();
+            get => m_TargetGraphic != null ? m_TargetGraphic : (m_TargetGraphic = GetComponent<Graphic>() ?? gameObject.AddComponent<Image>());
+            set => m_TargetGraphic = value;
         }
+        /// <summary>The target graphic when it is an Image.</summary>
+        public Image image { get => targetGraphic as Image; set => m_TargetGraphic = value; }
+
+        protected virtual void Awake() { _ = targetGraphic; }
 
         /// <summary>Interactable, and no enabled CanvasGroup on it or above turns interaction off.</summary>
         public virtual bool IsInteractable()
