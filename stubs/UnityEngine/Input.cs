@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Input, Touch, KeyCode and TouchScreenKeyboard: reports what the host injects.
+// Stand-in for UnityEngine's Input, Touch and KeyCode: reports what the host injects.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -67,11 +67,5 @@ namespace UnityEngine
             nextKeys.Clear();
             inputString = nextString = "";
         }
-    }
-
-    public class TouchScreenKeyboard
-    {
-        public enum Status { Visible, Done, Canceled, LostFocus }
-        public Status status = Status.Done;
     }
 }
