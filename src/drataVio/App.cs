@@ -1,0 +1,65 @@
+using System;
+using System.Globalization;
+using RSG;
+using UnityEngine;
+
+namespace drataVio
+{
+	/// <summary>
+	/// The game's root object: its culture, the server's clock and the promise timer that it drives
+	/// every frame. The server address is a setting (GAME_SERVER_URL).
+	/// </summary>
+	public class App : MonoBehaviour
+	{
+		public static readonly string APP_VERSION = "1.0.0";
+
+		public static App instance { get; private set; }
+
+		public static string serverUrl = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
+
+		public static CultureInfo Culture { get; private set; } = CultureInfo.GetCultureInfo("en");
+
+		public static IPromiseTimer promiseTimer = new PromiseTimer();
+
+		private static DateTime _serverNow = DateTime.UtcNow;
+		private static float _serverNowAt;
+
+		/// <summary>
+		/// The server's time as of its last answer, run on with the game's clock.
+		/// </summary>
+		public static DateTime ServerNow
+		{
+			get { return _serverNow.AddSeconds(Time.realtimeSinceStartup - _serverNowAt); }
+		}
+
+		public static void SetServerNow(DateTime serverUtcNow)
+		{
+			_serverNow = serverUtcNow;
+			_serverNowAt = Time.realtimeSinceStartup;
+		}
+
+		void Awake()
+		{
+			instance = this;
+			promiseTimer = new PromiseTimer();
+			DontDestroyOnLoad(gameObject);
+			SetupCulture(false);
+		}
+
+		void Update()
+		{
+			promiseTimer.Update(Time.deltaTime);
+		}
+
+		/// <summary>
+		/// German devices get German, every other language English; applyToThread also formats
+		/// numbers and dates in that culture.
+		/// </summary>
+		public void SetupCulture(bool applyToThread)
+		{
+			Culture = CultureInfo.GetCultureInfo(Application.systemLanguage == SystemLanguage.German ? "de" : "en");
+			if (applyToThread)
+				CultureInfo.CurrentCulture = Culture;
+		}
+	}
+}

@@ -1,0 +1,109 @@
+using System;
+using System.Collections.Generic;
+using RSG;
+using scene.transitions;
+using UnityEngine;
+
+namespace scene
+{
+	/// <summary>
+	/// Runs the game's view stack: NextView keeps the current state in the history, ReplaceView
+	/// drops it, and the back calls return to the last kept state. startPromise resolves once the
+	/// game has started.
+	/// </summary>
+	public class GameController : MonoBehaviour
+	{
+		public static GameController instance { get; private set; }
+
+		private static Promise _startPromise = new Promise();
+		private static bool _started;
+		public static IPromise startPromise { get { return _startPromise; } }
+
+		private IViewState _current;
+		private readonly Stack<IViewState> _history = new Stack<IViewState>();
+
+		void Awake()
+		{
+			instance = this;
+			if (_started)
+				_startPromise = new Promise();
+			_started = false;
+		}
+
+		/// <summary>
+		/// Shows the first view without a transition and resolves startPromise.
+		/// </summary>
+		public void StartWith(IViewState first)
+		{
+			_current = first;
+			first.OnEnter(null);
+			first.GetViewCamera().SetState(first.GetCameraState());
+			_started = true;
+			_startPromise.Resolve();
+		}
+
+		public IViewState current { get { return _current; } }
+
+		/// <summary>
+		/// The restore action runs when the view stack comes back to the state left here.
+		/// </summary>
+		public void NextView(ITransition transition, IViewState target, Action customRestoreAction = null)
+		{
+			var snapshot = _current.MakeSnapshot();
+			snapshot.SetEnterAction(customRestoreAction);
+			_history.Push(snapshot);
+			Run(transition, target);
+		}
+
+		public void ReplaceView(ITransition transition, IViewState target, Action customRestoreAction = null)
+		{
+			if (customRestoreAction != null && _history.Count > 0)
+				_history.Peek().SetEnterAction(customRestoreAction);
+			Run(transition, target);
+		}
+
+		/// <summary>
+		/// States of the given types, current or kept, give way to the new state: the current one
+		/// pans to it, kept ones are returned to as it.
+		/// </summary>
+		public void UpdateView(IViewState state, params Type[] types)
+		{
+			foreach (var kept in _history)
+			{
+				if (Array.IndexOf(types, kept.GetType()) >= 0)
+					kept.Updated = state;
+			}
+
+			if (_current != null && Array.IndexOf(types, _current.GetType()) >= 0)
+				ReplaceView(Transitions.PAN, state);
+		}
+
+		public void ViewBack(ITransition transition)
+		{
+			if (_history.Count == 0)
+				return;
+
+			var target = _history.Pop();
+			while (target.Updated != null)
+				target = target.Updated;
+			Run(transition, target);
+		}
+
+		public void ViewBackInstant()
+		{
+			ViewBack(Transitions.INSTANT);
+		}
+
+		public void OnLastViewInstantClick()
+		{
+			ViewBackInstant();
+		}
+
+		private IPromise Run(ITransition transition, IViewState target)
+		{
+			var origin = _current;
+			_current = target;
+			return transition.Run(origin, target);
+		}
+	}
+}

@@ -1,0 +1,45 @@
+// Host program (Unity's part): prints what the screen shows, each active UI object a line.
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace player
+{
+    public static class Screen
+    {
+        public static string Print()
+        {
+            var sb = new StringBuilder();
+            foreach (var root in EngineHost.Roots.Where(r => r.activeInHierarchy))
+                Print(root.transform, root.name, sb);
+            return sb.Length == 0 ? "(nothing on screen)" : sb.ToString().TrimEnd();
+        }
+
+        private static void Print(Transform t, string path, StringBuilder sb)
+        {
+            var line = Describe(t.gameObject);
+            if (line != null) sb.Append(path).Append(": ").AppendLine(line);
+            foreach (Transform child in t)
+                if (child.gameObject.activeSelf)
+                    Print(child, path + "/" + child.name, sb);
+        }
+
+        private static string Describe(GameObject go)
+        {
+            var input = go.GetComponent<InputField>();
+            if (input != null) return "input \"" + input.text + "\"" + (input.interactable ? "" : " (disabled)");
+            var toggle = go.GetComponent<Toggle>();
+            if (toggle != null) return "toggle " + (toggle.isOn ? "on" : "off") + (toggle.interactable ? "" : " (disabled)");
+            var slider = go.GetComponent<Slider>();
+            if (slider != null) return "slider " + slider.value + (slider.interactable ? "" : " (disabled)");
+            var dropdown = go.GetComponent<Dropdown>();
+            if (dropdown != null) return "dropdown " + dropdown.value + (dropdown.interactable ? "" : " (disabled)");
+            var button = go.GetComponent<Button>();
+            if (button != null) return "button" + (button.interactable ? "" : " (disabled)");
+            var text = go.GetComponent<Text>();
+            if (text != null && text.enabled && !string.IsNullOrEmpty(text.text)) return "\"" + text.text + "\"";
+            return null;
+        }
+    }
+}
