@@ -57,7 +57,7 @@ namespace drataVio
 		/// </summary>
 		public void SetupCulture(bool applyToThread)
 		{
-			Culture = CultureInfo.GetCultureInfo(Application.systemLanguage == SystemLanguage.German ? "de" : "en");
+			Culture = CultureInfo.GetCultureInfo(CultureInfo.CurrentUICulture.TwoLetterISOLanguageName == "de" ? "de" : "en");
 			if (applyToThread)
 				CultureInfo.CurrentCulture = Culture;
 		}

@@ -8,8 +8,6 @@ namespace scene
 	/// </summary>
 	public abstract class ACameraController : MonoBehaviour
 	{
-		public Camera camera;
-
 		public abstract IPromise FadeOut();
 
 		public abstract IPromise FadeIn();

@@ -2,6 +2,7 @@
 using drataVio;
 using scene;
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 namespace player
 {
@@ -15,6 +16,7 @@ namespace player
         {
             EngineHost.Reset(dataPath);
             EngineHost.gameAssembly = typeof(App).Assembly;
+            SceneLoader.Create<EventSystem>("EventSystem");
             SceneLoader.Create<App>("App");
             SceneLoader.Create<GameController>("GameController");
             EngineHost.Frame();

@@ -29,8 +29,6 @@ namespace player
         {
             var input = go.GetComponent<InputField>();
             if (input != null) return "input \"" + input.text + "\"" + (input.interactable ? "" : " (disabled)");
-            var toggle = go.GetComponent<Toggle>();
-            if (toggle != null) return "toggle " + (toggle.isOn ? "on" : "off") + (toggle.interactable ? "" : " (disabled)");
             var slider = go.GetComponent<Slider>();
             if (slider != null) return "slider " + slider.value + (slider.interactable ? "" : " (disabled)");
             var dropdown = go.GetComponent<Dropdown>();
