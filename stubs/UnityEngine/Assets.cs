@@ -27,6 +27,7 @@ namespace UnityEngine
             this.width = width; this.height = height; this.format = format;
         }
         RenderTexture() { }
+        public void Release() { }
     }
 
     public class Sprite : Object
@@ -36,7 +37,8 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        public Material(Material source) { name = source.name; }
+        public Color color = Color.white;
+        public Material(Material source) { name = source.name; color = source.color; }
         Material() { }
     }
 

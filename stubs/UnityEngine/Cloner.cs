@@ -75,7 +75,7 @@ namespace UnityEngine
                 bool own = t.Assembly == typeof(Object).Assembly;
                 foreach (FieldInfo f in t.GetFields(Declared))
                 {
-                    if (f.IsInitOnly || f.IsNotSerialized || !(own || IsSerialized(f))) continue;
+                    if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || !(own || IsSerialized(f))) continue;
                     object v = CopyValue(f.GetValue(src), map, own, depth);
                     if (v != Skip) f.SetValue(dst, v);
                 }
@@ -120,7 +120,7 @@ namespace UnityEngine
 
         /// <summary>Public or [SerializeField] instance fields, not [NonSerialized] nor readonly.</summary>
         internal static bool IsSerialized(FieldInfo f) =>
-            !f.IsStatic && !f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), false));
+            !f.IsStatic && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), false));
 
         internal static IEnumerable<FieldInfo> SerializedFields(Type type)
         {
@@ -131,7 +131,7 @@ namespace UnityEngine
 
         /// <summary>A [Serializable] class of the game or the engine (not a .NET collection or a delegate).</summary>
         internal static bool IsPlainSerializable(Type type) =>
-            type.IsClass && type.IsSerializable && !type.IsAbstract && !typeof(Delegate).IsAssignableFrom(type)
+            type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && !type.IsAbstract && !typeof(Delegate).IsAssignableFrom(type)
             && !typeof(Object).IsAssignableFrom(type) && !(type.Namespace ?? "").StartsWith("System");
 
         internal static object New(Type type)

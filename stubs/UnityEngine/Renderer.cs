@@ -49,6 +49,7 @@ namespace UnityEngine
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
+        public void Clear() { }
     }
 
     /// <summary>Editor drawing: never called at run time, so all of it does nothing.</summary>
