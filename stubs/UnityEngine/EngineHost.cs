@@ -78,11 +78,11 @@ namespace UnityEngine
         /// <summary>Input.inputString holds the text in the next frame.</summary>
         public static void TypeText(string text) => Input.Type(text);
 
-        /// <summary>Runs frames until that much game time has passed.</summary>
+        /// <summary>Runs frames until that much time has passed (unscaled, so a paused game can't hang it).</summary>
         public static void Wait(float seconds)
         {
-            float end = Time.time + seconds;
-            while (Time.time < end - 1e-4f) Frame();
+            float end = Time.unscaledTime + seconds;
+            while (Time.unscaledTime < end - 1e-4f) Frame();
         }
 
         /// <summary>One frame: time, Start, Update, coroutines and Invoke, LateUpdate, end of frame, Destroy.</summary>
