@@ -27,6 +27,7 @@ namespace UnityEngine
             this.width = width; this.height = height; this.format = format;
         }
         RenderTexture() { }
+        public void Release() { }
     }
 
     public class Sprite : Object
@@ -36,7 +37,8 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        public Material(Material source) { name = source.name; }
+        public Color color = Color.white;
+        public Material(Material source) { name = source.name; color = source.color; }
         Material() { }
     }
 
@@ -57,7 +59,13 @@ namespace UnityEngine
     public class ScriptableObject : Object
     {
         public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
-        public static ScriptableObject CreateInstance(Type type) => (ScriptableObject)Activator.CreateInstance(type, true);
+        /// <summary>A new instance, sent Awake as Unity does.</summary>
+        public static ScriptableObject CreateInstance(Type type)
+        {
+            var so = (ScriptableObject)Activator.CreateInstance(type, true);
+            Messages.Send(so, "Awake");
+            return so;
+        }
     }
 
     public class TextAsset : Object
