@@ -25,7 +25,7 @@ namespace RSG
     /// <summary>Callbacks run synchronously when the promise settles (at once if it already has).</summary>
     public class Promise : IPromise, IPendingPromise
     {
-        /// <summary>Rejections that reach Done(); without a handler they go to stderr.</summary>
+        /// <summary>Rejections that reach Done(); without a handler they are logged as exceptions.</summary>
         public static event Action<Exception> UnhandledException;
 
         private bool settled;
@@ -75,7 +75,7 @@ namespace RSG
         {
             if (ex == null) return;
             if (UnhandledException != null) UnhandledException(ex);
-            else Console.Error.WriteLine("Unhandled promise rejection: " + ex);
+            else UnityEngine.Debug.LogException(ex);
         });
 
         public static IPromise Resolved()
