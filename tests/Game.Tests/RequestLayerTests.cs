@@ -29,23 +29,16 @@ namespace Game.Tests
 
         public RequestLayerTests()
         {
-            EngineHost.Reset(StartTests.NewDataFolder());
+            EngineHost.Reset(Directory.CreateTempSubdirectory("request-tests").FullName);
             EngineHost.Logged += OnLogged;
             _server.Start();
             App.serverUrl = _server.Url.TrimEnd('/');
             SocketConnection.tokenStorage = null;
         }
 
-        public void Dispose()
-        {
-            EngineHost.Logged -= OnLogged;
-            _server.Dispose();
-        }
+        public void Dispose() { EngineHost.Logged -= OnLogged; _server.Dispose(); }
 
-        private void OnLogged(LogType type, string text)
-        {
-            _log.Add(type + ": " + text);
-        }
+        private void OnLogged(LogType type, string text) { _log.Add(type + ": " + text); }
 
         /// <summary>Logs a new device in and sends its token from then on.</summary>
         private Login.Result LogIn()
@@ -173,30 +166,16 @@ namespace Game.Tests
             public static readonly List<string> fired = new List<string>();
             public int n;
 
-            public void Fire()
-            {
-                fired.Add(n + " " + Models.i18n.Get("ping"));
-            }
+            public void Fire() { fired.Add(n + " " + Models.i18n.Get("ping")); }
         }
 
         private sealed class Probe : AbstractAction<DefaultResult>
         {
             public bool cacheable;
 
-            public Probe() : base("probe")
-            {
-                AddField("n", 1);
-            }
-
-            public override SerializationBinder GetBinder()
-            {
-                return new ServerEventBinder(typeof(PingEvent).Assembly);
-            }
-
-            protected override bool IsCacheable()
-            {
-                return cacheable;
-            }
+            public Probe() : base("probe") { AddField("n", 1); }
+            public override SerializationBinder GetBinder() { return new ServerEventBinder(typeof(PingEvent).Assembly); }
+            protected override bool IsCacheable() { return cacheable; }
         }
 
         private sealed class Token : DeviceIdentifierStorageInterface
@@ -245,10 +224,7 @@ namespace Game.Tests
                 return "http://127.0.0.1:" + port;
             }
 
-            public void Dispose()
-            {
-                _listener.Close();
-            }
+            public void Dispose() { _listener.Close(); }
         }
     }
 }
