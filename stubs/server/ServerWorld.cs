@@ -141,10 +141,13 @@ namespace server
                 models[name] = model.DeepClone();
             }
             if (c.result["token"] != null)
-                foreach (var name in PlayerModels.Concat(SharedModels).Append("group").Where(n => models[n] == null))
+                foreach (var name in PlayerModels.Concat(SharedModels).Append("group"))
                 {
                     var model = c.player.Model(name) ?? Shared(name, c.player);
                     if (model != null) models[name] = model.DeepClone();
+                    // The player's own models come at version 0, which replaces what the client
+                    // holds even if it held another player's newer models.
+                    if (model != null && !SharedModels.Contains(name)) models[name]["version"] = 0;
                 }
             if (models["group"] is JObject g) g["userRights"] = Rights(c.player);
             return models;
