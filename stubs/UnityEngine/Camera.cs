@@ -10,6 +10,7 @@ namespace UnityEngine
         public Rect rect = new Rect(0, 0, 1, 1);
         public float nearClipPlane = 0.3f, farClipPlane = 1000f, fieldOfView = 60f, orthographicSize = 5f;
         public bool orthographic;
+        public int cullingMask = -1;
 
         /// <summary>The enabled camera tagged "MainCamera", else the first enabled camera.</summary>
         public static Camera main

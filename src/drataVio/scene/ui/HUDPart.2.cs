@@ -6,7 +6,7 @@ namespace drataVio.scene.ui
 	/// Flags: parts combine with |, e.g. RESOURCES | SIDEBAR = 5; no member uses 32.
 	/// </summary>
 	[Flags]
-	public enum HUDPart
+	public enum HUDParts
 	{
 		NONE = 0,
 		RESOURCES = 1,

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace prefabs.ui.hud
+{
+	/// <summary>
+	/// The standings of the running clan war.
+	/// </summary>
+	public class HudGroupWarStandings : MonoBehaviour
+	{
+	}
+}

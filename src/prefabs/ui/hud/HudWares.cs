@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace prefabs.ui.hud
+{
+	/// <summary>
+	/// The ware stocks of the town.
+	/// </summary>
+	public class HudWares : MonoBehaviour
+	{
+	}
+}

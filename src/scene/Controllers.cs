@@ -1,0 +1,26 @@
+using prefabs.ui;
+using UnityEngine;
+
+namespace scene
+{
+	/// <summary>
+	/// The scene's controllers in one place: the static getters read the fields wired in the scene,
+	/// so they need Awake to have run.
+	/// </summary>
+	public class Controllers : MonoBehaviour
+	{
+		private static Controllers _instance;
+
+		public BattleGuideArea _battleGuideArea;
+
+		public static BattleGuideArea battleGuideArea
+		{
+			get { return _instance._battleGuideArea; }
+		}
+
+		void Awake()
+		{
+			_instance = this;
+		}
+	}
+}
