@@ -19,6 +19,7 @@ namespace player
             SceneLoader.Create<EventSystem>("EventSystem");
             SceneLoader.Create<App>("App");
             SceneLoader.Create<GameController>("GameController");
+            SceneLoader.Create<Controllers>("Controllers");
             EngineHost.Frame();
         }
     }
