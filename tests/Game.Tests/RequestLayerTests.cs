@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using System.Runtime.Serialization;
 using System.Text;
 using System.Threading;
@@ -24,7 +23,8 @@ namespace Game.Tests
     /// </summary>
     public class RequestLayerTests : IDisposable
     {
-        private readonly GameServer _server = new GameServer(Path.Combine(AppContext.BaseDirectory, "world.json"), 0);
+        private static readonly string world = Path.Combine(AppContext.BaseDirectory, "world.json");
+        private readonly GameServer _server = new GameServer(world, 0);
         private readonly List<string> _log = new List<string>();
 
         public RequestLayerTests()
@@ -40,13 +40,17 @@ namespace Game.Tests
 
         private void OnLogged(LogType type, string text) { _log.Add(type + ": " + text); }
 
-        /// <summary>Logs a new device in and sends its token from then on.</summary>
-        private Login.Result LogIn()
+        /// <summary>A port nobody listens on.</summary>
+        private static string FreeUrl() => new GameServer(world, 0).Url.TrimEnd('/');
+
+        /// <summary>Logs this (new) device in and sends its token from then on.</summary>
+        private static Login.Result LogIn()
         {
             Login.Result login = null;
-            new Login("device-" + Guid.NewGuid(), "").Run(r => login = r);
+            new Login(DeviceIdentifier.Get().id, "").Run(r => login = r);
             EngineHost.Frame();
-            SocketConnection.tokenStorage = new Token { token = login.token };
+            SocketConnection.tokenStorage = new DeviceTokenStorage();
+            SocketConnection.tokenStorage.MaybeUpdate(DeviceIdentifier.Get(), login.token);
             return login;
         }
 
@@ -82,7 +86,7 @@ namespace Game.Tests
             new TransferAllWares().Run(r => succeeded = true, r => error = r);
             EngineHost.Frame();
             Assert.Equal("errSessionInvalid", error.error);
-            App.serverUrl = Canned.FreeUrl();
+            App.serverUrl = FreeUrl();
             button.interactable = true;
             new SubmitReviewFeedback(new ActionButton(button), "fine").Run(r => succeeded = true, r => error = r);
             EngineHost.Frame();
@@ -99,24 +103,18 @@ namespace Game.Tests
             User.ChangeHandlerSimple count = () => changes++;
             User.Changed += count;
             changes = 0;
-            try
-            {
-                new ModifyUserSystem("tutorialComplete", "energy").Run();
-                EngineHost.Frame();
-                Assert.Equal(1, changes);
-                Assert.Contains("energy", Models.user.tutorial);
+            new ModifyUserSystem("tutorialComplete", "energy").Run();
+            EngineHost.Frame();
+            Assert.Equal(1, changes);
+            Assert.Contains("energy", Models.user.tutorial);
 
-                // The client holds a newer user than the server's next answer brings.
-                Models.user.version += 10;
-                new ModifyUserSystem("tutorialComplete", "avatar").Run();
-                EngineHost.Frame();
-                Assert.Equal(1, changes);
-                Assert.DoesNotContain("avatar", Models.user.tutorial);
-            }
-            finally
-            {
-                User.Changed -= count;
-            }
+            // The client holds a newer user than the server's next answer brings.
+            Models.user.version += 10;
+            new ModifyUserSystem("tutorialComplete", "avatar").Run();
+            EngineHost.Frame();
+            User.Changed -= count;
+            Assert.Equal(1, changes);
+            Assert.DoesNotContain("avatar", Models.user.tutorial);
         }
 
         [Fact]
@@ -166,7 +164,7 @@ namespace Game.Tests
             public static readonly List<string> fired = new List<string>();
             public int n;
 
-            public void Fire() { fired.Add(n + " " + Models.i18n.Get("ping")); }
+            public void Fire() => fired.Add(n + " " + Models.i18n.Get("ping"));
         }
 
         private sealed class Probe : AbstractAction<DefaultResult>
@@ -174,17 +172,8 @@ namespace Game.Tests
             public bool cacheable;
 
             public Probe() : base("probe") { AddField("n", 1); }
-            public override SerializationBinder GetBinder() { return new ServerEventBinder(typeof(PingEvent).Assembly); }
-            protected override bool IsCacheable() { return cacheable; }
-        }
-
-        private sealed class Token : DeviceIdentifierStorageInterface
-        {
-            public string token;
-            public bool MaybeUpdate(DeviceIdentifier deviceIdentifier, string newToken) { token = newToken; return true; }
-            public bool IsSameDevice() { return true; }
-            public string GetToken() { return token; }
-            public void Delete() { token = null; }
+            public override SerializationBinder GetBinder() => new ServerEventBinder(typeof(PingEvent).Assembly);
+            protected override bool IsCacheable() => cacheable;
         }
 
         /// <summary>Answers every request with one fixed body.</summary>
@@ -215,16 +204,7 @@ namespace Game.Tests
                 }) { IsBackground = true }.Start();
             }
 
-            public static string FreeUrl()
-            {
-                var probe = new TcpListener(IPAddress.Loopback, 0);
-                probe.Start();
-                var port = ((IPEndPoint)probe.LocalEndpoint).Port;
-                probe.Stop();
-                return "http://127.0.0.1:" + port;
-            }
-
-            public void Dispose() { _listener.Close(); }
+            public void Dispose() => _listener.Close();
         }
     }
 }

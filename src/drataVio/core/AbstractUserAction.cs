@@ -1,3 +1,5 @@
+using drataVio.core.actions;
+
 namespace drataVio.core
 {
 	/// <summary>
