@@ -1,5 +1,4 @@
 using drataVio;
-using drataVio.models.actions;
 using drataVio.tutorial;
 
 namespace prefabs {

@@ -1,0 +1,184 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using drataVio.core.serverEvent;
+using drataVio.tutorial;
+using prefabs;
+using scene.audio;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace drataVio
+{
+	/// <summary>
+	/// The queue of popups (server events, messages, tutorial steps): one shows at a time, in the
+	/// order they were added, and closing it shows the next. Nothing shows while the queue is empty.
+	/// </summary>
+	public class FeedbackController : MonoBehaviour
+	{
+		/// <summary>
+		/// One prefab per kind of popup; each is copied under this object the first time it shows.
+		/// </summary>
+		public AbstractFeedback[] popups;
+
+		/// <summary>
+		/// The frame's OK button, under every popup.
+		/// </summary>
+		public Button closeButton;
+
+		private sealed class Entry
+		{
+			public Func<AbstractFeedback> show;
+			public int battleID;
+		}
+
+		private readonly List<Entry> _queue = new List<Entry>();
+		private readonly Dictionary<Type, AbstractFeedback> _instances = new Dictionary<Type, AbstractFeedback>();
+		private readonly HashSet<int> _discardedBattles = new HashSet<int>();
+		private AbstractFeedback _current;
+
+		private void Awake()
+		{
+			closeButton.onClick.AddListener(() =>
+			{
+				Sound.BUTTON.Play();
+				Next();
+			});
+			gameObject.SetActive(false);
+		}
+
+		/// <summary>
+		/// Shows the first queued popup, unless one is showing already.
+		/// </summary>
+		public void Show()
+		{
+			if (_current != null)
+			{
+				return;
+			}
+
+			// An entry may decline to show (a discarded report), so the next one is tried.
+			while (_current == null && _queue.Count > 0)
+			{
+				var entry = _queue[0];
+				_queue.RemoveAt(0);
+				if (entry.battleID == 0 || !_discardedBattles.Contains(entry.battleID))
+				{
+					_current = entry.show();
+				}
+			}
+
+			gameObject.SetActive(_current != null);
+			if (_current != null)
+			{
+				_current.gameObject.SetActive(true);
+			}
+		}
+
+		/// <summary>
+		/// Closes the popup on screen and shows the next one.
+		/// </summary>
+		public void Next()
+		{
+			if (_current != null)
+			{
+				_current.gameObject.SetActive(false);
+				_current = null;
+			}
+			Show();
+		}
+
+		public FeedbackController AddFeedbackMessage(string message, Sound sound)
+		{
+			return Add(() => Popup<MessageFeedback>().SetData(message, sound));
+		}
+
+		/// <summary>
+		/// Queues a server event's popup, the prefab made for that event type. A battle report
+		/// names its battle, so that DiscardBattleReport can drop it.
+		/// </summary>
+		public FeedbackController AddEvent<TEvent>(TEvent e, int battleID = 0) where TEvent : IServerEvent
+		{
+			return Add(() => Popup<AbstractFeedback<TEvent>>().InitFromEvent(e), battleID);
+		}
+
+		/// <summary>
+		/// Queues a hint unless it is done; whether it shows is asked again when its turn comes.
+		/// </summary>
+		public FeedbackController AddTutorialStep(ATutorialStep step)
+		{
+			if (step.IsCompleted())
+			{
+				return this;
+			}
+			return Add(() =>
+			{
+				if (!step.Init())
+				{
+					return null;
+				}
+				// TutorialFeedback waits for the battle guide page, which it opens.
+				Debug.LogWarning("no tutorial popup yet: " + step.text);
+				return null;
+			});
+		}
+
+		/// <summary>
+		/// Shows the queued hints now, if no popup is in the way.
+		/// </summary>
+		public void MaybeShowTutorial()
+		{
+			Show();
+		}
+
+		public void AddPaymentOffer()
+		{
+			Debug.LogWarning("no payment offer popup yet");
+		}
+
+		public void AddDailyReward()
+		{
+			Debug.LogWarning("no daily reward page yet");
+		}
+
+		public void AddNewsFlash()
+		{
+			Debug.LogWarning("no news page yet");
+		}
+
+		/// <summary>
+		/// The player watches this battle, so its report, queued or still to come, is not shown.
+		/// </summary>
+		public void DiscardBattleReport(int battleID)
+		{
+			_discardedBattles.Add(battleID);
+		}
+
+		private FeedbackController Add(Func<AbstractFeedback> show, int battleID = 0)
+		{
+			_queue.Add(new Entry { show = show, battleID = battleID });
+			return this;
+		}
+
+		/// <summary>
+		/// The live copy of the popup prefab of that type, made under this object on first use;
+		/// it stays inactive until shown.
+		/// </summary>
+		private T Popup<T>() where T : AbstractFeedback
+		{
+			AbstractFeedback popup;
+			if (!_instances.TryGetValue(typeof(T), out popup))
+			{
+				var prefab = popups.OfType<T>().FirstOrDefault();
+				if (prefab == null)
+				{
+					throw new InvalidOperationException("no feedback popup for " + typeof(T).Name);
+				}
+				popup = Instantiate(prefab, transform, false);
+				popup.gameObject.SetActive(false);
+				_instances[typeof(T)] = popup;
+			}
+			return (T)popup;
+		}
+	}
+}

@@ -1,0 +1,163 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using drataVio;
+using drataVio.core;
+using drataVio.core.serverEvent;
+using drataVio.models.types;
+using prefabs;
+using scene.audio;
+using UnityEngine;
+using UnityEngine.Audio;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// J4/J5: the feedback queue and the sound controller of the boot scene, with the timers.
+	/// </summary>
+	public class FeedbackAudioTests
+	{
+		private class TestEvent : IServerEvent
+		{
+			public string text;
+			public void Fire() { }
+		}
+
+		private class TestFeedback : AbstractFeedback<TestEvent>
+		{
+			public Text text;
+			public override AbstractFeedback InitFromEvent(TestEvent e) { text.text = e.text; return this; }
+		}
+
+		/// <summary>
+		/// The text of the popup on screen, or null when none shows.
+		/// </summary>
+		private static string Shown()
+		{
+			var feedback = App.instance.feedback;
+			if (!feedback.gameObject.activeInHierarchy) return null;
+			return feedback.GetComponentsInChildren<AbstractFeedback>().Single().GetComponentInChildren<Text>().text;
+		}
+
+		private static void Close()
+		{
+			player.Program.Tap(App.instance.feedback.closeButton.gameObject);
+		}
+
+		private static AudioSource Source(string path)
+		{
+			return player.Program.Find("SoundController/" + path).GetComponent<AudioSource>();
+		}
+
+		[Fact]
+		public void QueuedMessagesShowOneAfterTheOtherAsEachCloses()
+		{
+			player.Boot.Scene(StartTests.NewDataFolder());
+			Feedback.AddFeedbackMessage("first", Sound.FEEDBACK);
+			Feedback.AddFeedbackMessage("second", Sound.NEW_MESSAGE);
+			Assert.Null(Shown());
+
+			Feedback.Show();
+			Assert.Equal("first", Shown());
+			Assert.True(Source("sounds/feedback").isPlaying);
+
+			Close();
+			Assert.Equal("second", Shown());
+			Close();
+			Assert.Null(Shown());
+		}
+
+		[Fact]
+		public void QueueKeepsItsOrderAndDropsDiscardedBattleReports()
+		{
+			player.Boot.Scene(StartTests.NewDataFolder());
+			var feedback = App.instance.feedback;
+			var prefab = new GameObject("TestFeedback");
+			prefab.SetActive(false);
+			var popup = prefab.AddComponent<TestFeedback>();
+			SceneLoader.Wire(popup);
+			feedback.popups = feedback.popups.Append(popup).ToArray();
+
+			Feedback.DiscardBattleReport(3);
+			feedback.AddEvent(new TestEvent { text = "report 1" }, 1);
+			Feedback.AddFeedbackMessage("message", Sound.FEEDBACK);
+			feedback.AddEvent(new TestEvent { text = "report 2" }, 2);
+			feedback.AddEvent(new TestEvent { text = "report 3" }, 3);
+			feedback.AddEvent(new TestEvent { text = "event" });
+
+			var shown = new List<string>();
+			Feedback.Show();
+			// A second Show keeps the popup on screen; the queued report 2 is discarded meanwhile.
+			Feedback.Show();
+			Feedback.DiscardBattleReport(2);
+			while (Shown() != null)
+			{
+				shown.Add(Shown());
+				Feedback.Next();
+			}
+			Assert.Equal(new[] { "report 1", "message", "event" }, shown);
+		}
+
+		[Fact]
+		public void TimersTickUntilTheirEndAndStopWhenDeregistered()
+		{
+			player.Boot.Scene(StartTests.NewDataFolder());
+			var ticks = new List<double>();
+			var done = 0;
+			TimerController.RegisterTimer(App.ServerNow.AddSeconds(3), ticks.Add, 1, () => done++);
+			var up = new List<double>();
+			var upTimer = TimerController.RegisterUpTimer(App.ServerNow.AddSeconds(-10), up.Add);
+
+			EngineHost.Wait(2.5f);
+			TimerController.DeregisterTimer(upTimer);
+			EngineHost.Wait(3);
+
+			Assert.Equal(new double[] { 2, 1, 0 }, ticks.Select(t => Math.Round(t)));
+			Assert.Equal(1, done);
+			Assert.Equal(new double[] { 11, 12 }, up.Select(t => Math.Round(t)));
+		}
+
+		[Fact]
+		public void AButtonClickPlaysItsSoundAndASettingTurnedOffStopsItsChannel()
+		{
+			player.Boot.Scene(StartTests.NewDataFolder());
+			Assert.True(Source("music/default").isPlaying);
+			Assert.True(Source("ambience/default").isPlaying);
+
+			Feedback.AddFeedbackMessage("hello", Sound.FEEDBACK);
+			Feedback.Show();
+			Close();
+			Assert.True(Source("sounds/buttonClick").isPlaying);
+
+			Settings.SOUND.SetEnabled(false);
+			Settings.MUSIC.SetEnabled(false);
+			Settings.AMBIENCE.SetEnabled(false);
+			Assert.False(Source("sounds/buttonClick").isPlaying);
+			Assert.False(Source("music/default").isPlaying);
+			Assert.False(Source("ambience/default").isPlaying);
+
+			// Turned off, a sound no longer plays; turned on again, the default music returns.
+			Sound.BUTTON.Play();
+			Assert.False(Source("sounds/buttonClick").isPlaying);
+			Settings.MUSIC.SetEnabled(true);
+			Assert.True(Source("music/default").isPlaying);
+		}
+
+		[Fact]
+		public void ChannelVolumeFollowsALogCurveFromMinus80To0Decibels()
+		{
+			player.Boot.Scene(StartTests.NewDataFolder());
+			var master = UnityEngine.Object.FindObjectOfType<SoundController>().master;
+			var db = new List<float>();
+			foreach (var volume in new[] { 10, 5, 1, 0 })
+			{
+				SoundController.SetChannelVolume(SoundChannel.MUSIC, volume);
+				master.GetFloat("musicVol", out var value);
+				db.Add(value);
+			}
+			Assert.Equal(new[] { 0f, -12f, -39f, -80f }, db.Select(d => (float)Math.Round(d)));
+		}
+	}
+}
