@@ -190,7 +190,7 @@ namespace scene.audio
         public void OnSoundSettingChanged(bool isEnabled)
         {
             // Stop any current sounds
-            if (!isEnabled) soundSource.Stop();
+            if (!isEnabled) foreach (var s in soundSources) s.Stop();
 
             // Volume is applied whether or not the setting is enabled.
             SoundController.SetChannelVolume(SoundChannel.SFX, SoundSetting.GetVolume());
@@ -205,7 +205,7 @@ namespace scene.audio
             else
             {
                 // Stop any current ambient sounds
-                ambientSource.Stop();
+                _currentAmbient.Stop();
                 soundSource.Stop();
             }
 
@@ -221,7 +221,7 @@ namespace scene.audio
             else
             {
                 // Stop any current music
-                musicSource.Stop();
+                _currentMusic.Stop();
             }
 
             SoundController.SetChannelVolume(SoundChannel.MUSIC, MusicSetting.GetVolume());
