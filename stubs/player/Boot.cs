@@ -1,0 +1,51 @@
+// Host program (Unity's part): builds the boot scene that the game's scene file would hold.
+using System.Linq;
+using drataVio;
+using scene;
+using scene.audio;
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+namespace player
+{
+    public static class Boot
+    {
+        /// <summary>
+        /// A fresh engine on the given data folder, the boot scene's root objects created and wired,
+        /// and one frame run so that every Start has run.
+        /// </summary>
+        public static void Scene(string dataPath)
+        {
+            EngineHost.Reset(dataPath);
+            EngineHost.gameAssembly = typeof(App).Assembly;
+            SceneLoader.Create<EventSystem>("EventSystem");
+            SceneLoader.Create<App>("App");
+            SceneLoader.Create<GameController>("GameController");
+            // SoundController keys its sources by object name in Awake, so they are made first.
+            var audio = new GameObject("SoundController");
+            audio.SetActive(false);
+            var sound = audio.AddComponent<SoundController>();
+            sound.soundSources = Sources(audio, "sounds", typeof(Sound).GetFields().Where(f => f.IsStatic).Select(f => ((Sound)f.GetValue(null)).name).ToArray());
+            sound.ambientSources = Sources(audio, "ambience", AmbientSound.DEFAULT.name, AmbientSound.BATTLE.name);
+            sound.musicSources = Sources(audio, "music", MusicTrack.DEFAULT.name, MusicTrack.BATTLE.name);
+            SceneLoader.Wire(sound);
+            audio.SetActive(true);
+            EngineHost.Frame();
+        }
+
+        /// <summary>
+        /// AudioSources under owner/group, named as the game looks them up.
+        /// </summary>
+        private static AudioSource[] Sources(GameObject owner, string group, params string[] names)
+        {
+            var parent = new GameObject(group);
+            parent.transform.SetParent(owner.transform, false);
+            return names.Select(name =>
+            {
+                var source = new GameObject(name);
+                source.transform.SetParent(parent.transform, false);
+                return source.AddComponent<AudioSource>();
+            }).ToArray();
+        }
+    }
+}
