@@ -4,6 +4,7 @@ using System.Linq;
 using drataVio.core.serverEvent;
 using drataVio.tutorial;
 using prefabs;
+using prefabs.dailyReward;
 using scene.audio;
 using UnityEngine;
 using UnityEngine.UI;
@@ -26,9 +27,12 @@ namespace drataVio
 		/// </summary>
 		public Button closeButton;
 
+		/// <summary>
+		/// A queued popup or window; show returns whether it showed.
+		/// </summary>
 		private sealed class Entry
 		{
-			public Func<AbstractFeedback> show;
+			public Func<bool> show;
 			public int battleID;
 		}
 
@@ -48,24 +52,25 @@ namespace drataVio
 		}
 
 		/// <summary>
-		/// Shows the first queued popup, unless one is showing already.
+		/// Shows the first queued entry, unless a popup is showing already or the window on screen
+		/// is tagged "noFeedback". A queued window shows through Fullscreen, which calls Next or Show
+		/// again when it closes.
 		/// </summary>
 		public void Show()
 		{
-			if (_current != null)
+			if (_current != null || Fullscreen.IsNoFeedback())
 			{
 				return;
 			}
 
-			// An entry may decline to show (a discarded report), so the next one is tried.
-			while (_current == null && _queue.Count > 0)
+			// An entry may decline to show (a discarded report, a hint not due), so the next one is
+			// tried.
+			var shown = false;
+			while (!shown && _queue.Count > 0)
 			{
 				var entry = _queue[0];
 				_queue.RemoveAt(0);
-				if (entry.battleID == 0 || !_discardedBattles.Contains(entry.battleID))
-				{
-					_current = entry.show();
-				}
+				shown = (entry.battleID == 0 || !_discardedBattles.Contains(entry.battleID)) && entry.show();
 			}
 
 			gameObject.SetActive(_current != null);
@@ -90,7 +95,7 @@ namespace drataVio
 
 		public FeedbackController AddFeedbackMessage(string message, Sound sound)
 		{
-			return Add(() => Popup<MessageFeedback>().SetData(message, sound));
+			return Add(() => Open(Popup<MessageFeedback>().SetData(message, sound)));
 		}
 
 		/// <summary>
@@ -99,7 +104,7 @@ namespace drataVio
 		/// </summary>
 		public FeedbackController AddEvent<TEvent>(TEvent e, int battleID = 0) where TEvent : IServerEvent
 		{
-			return Add(() => Popup<AbstractFeedback<TEvent>>().InitFromEvent(e), battleID);
+			return Add(() => Open(Popup<AbstractFeedback<TEvent>>().InitFromEvent(e)), battleID);
 		}
 
 		/// <summary>
@@ -115,11 +120,11 @@ namespace drataVio
 			{
 				if (!step.Init())
 				{
-					return null;
+					return false;
 				}
 				// TutorialFeedback waits for the battle guide page, which it opens.
 				Debug.LogWarning("no tutorial popup yet: " + step.text);
-				return null;
+				return false;
 			});
 		}
 
@@ -138,7 +143,7 @@ namespace drataVio
 
 		public void AddDailyReward()
 		{
-			Debug.LogWarning("no daily reward page yet");
+			Add(() => Open<DailyRewardPage>(null));
 		}
 
 		public void AddNewsFlash()
@@ -154,10 +159,22 @@ namespace drataVio
 			_discardedBattles.Add(battleID);
 		}
 
-		private FeedbackController Add(Func<AbstractFeedback> show, int battleID = 0)
+		private FeedbackController Add(Func<bool> show, int battleID = 0)
 		{
 			_queue.Add(new Entry { show = show, battleID = battleID });
 			return this;
+		}
+
+		private bool Open(AbstractFeedback popup)
+		{
+			_current = popup;
+			return popup != null;
+		}
+
+		private static bool Open<T>(Action<T> init) where T : FullscreenWindow
+		{
+			Fullscreen.Show(init);
+			return true;
 		}
 
 		/// <summary>
