@@ -4,7 +4,6 @@ using System.Linq;
 using drataVio.core.serverEvent;
 using drataVio.tutorial;
 using prefabs;
-using prefabs.dailyReward;
 using scene.audio;
 using UnityEngine;
 using UnityEngine.UI;
@@ -52,13 +51,11 @@ namespace drataVio
 		}
 
 		/// <summary>
-		/// Shows the first queued entry, unless a popup is showing already or the window on screen
-		/// is tagged "noFeedback". A queued window shows through Fullscreen, which calls Next or Show
-		/// again when it closes.
+		/// Shows the first queued entry, unless a popup is showing already.
 		/// </summary>
 		public void Show()
 		{
-			if (_current != null || Fullscreen.IsNoFeedback())
+			if (_current != null)
 			{
 				return;
 			}
@@ -143,7 +140,7 @@ namespace drataVio
 
 		public void AddDailyReward()
 		{
-			Add(() => Open<DailyRewardPage>(null));
+			Debug.LogWarning("no daily reward page yet");
 		}
 
 		public void AddNewsFlash()
@@ -169,12 +166,6 @@ namespace drataVio
 		{
 			_current = popup;
 			return popup != null;
-		}
-
-		private static bool Open<T>(Action<T> init) where T : FullscreenWindow
-		{
-			Fullscreen.Show(init);
-			return true;
 		}
 
 		/// <summary>

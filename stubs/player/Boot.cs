@@ -21,6 +21,7 @@ namespace player
             SceneLoader.Create<EventSystem>("EventSystem");
             SceneLoader.Create<App>("App");
             SceneLoader.Create<GameController>("GameController");
+            SceneLoader.Create<Controllers>("Controllers");
             // SoundController keys its sources by object name in Awake, so they are made first.
             var audio = new GameObject("SoundController");
             audio.SetActive(false);
