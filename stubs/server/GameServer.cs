@@ -80,8 +80,19 @@ namespace server
                 try { ctx = _listener.GetContext(); } catch (Exception) { return; }
                 string body;
                 using (var reader = new StreamReader(ctx.Request.InputStream, Encoding.UTF8)) body = reader.ReadToEnd();
-                var answer = Answer(ctx.Request.Url.AbsolutePath.Trim('/'), HttpUtility.ParseQueryString(body), ctx.Request.Headers["X-Token"]);
-                var bytes = Encoding.UTF8.GetBytes(answer.ToString(Formatting.None));
+                string text;
+                try
+                {
+                    text = Answer(ctx.Request.Url.AbsolutePath.Trim('/'), HttpUtility.ParseQueryString(body), ctx.Request.Headers["X-Token"]).ToString(Formatting.None);
+                }
+                catch (Exception e)
+                {
+                    // A request the handler can't read (e.g. bad params JSON) fails the server's way.
+                    Console.Error.WriteLine("server: " + e);
+                    ctx.Response.StatusCode = 500;
+                    text = e.Message;
+                }
+                var bytes = Encoding.UTF8.GetBytes(text);
                 ctx.Response.ContentType = "application/json";
                 ctx.Response.ContentLength64 = bytes.Length;
                 ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
