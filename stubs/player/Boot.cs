@@ -1,6 +1,8 @@
 // Host program (Unity's part): builds the boot scene that the game's scene file would hold.
+using System.Linq;
 using drataVio;
 using scene;
+using scene.audio;
 using UnityEngine;
 using UnityEngine.EventSystems;
 
@@ -20,7 +22,31 @@ namespace player
             SceneLoader.Create<App>("App");
             SceneLoader.Create<GameController>("GameController");
             SceneLoader.Create<Controllers>("Controllers");
+            // SoundController keys its sources by object name in Awake, so they are made first.
+            var audio = new GameObject("SoundController");
+            audio.SetActive(false);
+            var sound = audio.AddComponent<SoundController>();
+            sound.soundSources = Sources(audio, "sounds", typeof(Sound).GetFields().Where(f => f.IsStatic).Select(f => ((Sound)f.GetValue(null)).name).ToArray());
+            sound.ambientSources = Sources(audio, "ambience", AmbientSound.DEFAULT.name, AmbientSound.BATTLE.name);
+            sound.musicSources = Sources(audio, "music", MusicTrack.DEFAULT.name, MusicTrack.BATTLE.name);
+            SceneLoader.Wire(sound);
+            audio.SetActive(true);
             EngineHost.Frame();
+        }
+
+        /// <summary>
+        /// AudioSources under owner/group, named as the game looks them up.
+        /// </summary>
+        private static AudioSource[] Sources(GameObject owner, string group, params string[] names)
+        {
+            var parent = new GameObject(group);
+            parent.transform.SetParent(owner.transform, false);
+            return names.Select(name =>
+            {
+                var source = new GameObject(name);
+                source.transform.SetParent(parent.transform, false);
+                return source.AddComponent<AudioSource>();
+            }).ToArray();
         }
     }
 }
