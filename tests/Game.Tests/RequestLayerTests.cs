@@ -163,14 +163,12 @@ namespace Game.Tests
         {
             public static readonly List<string> fired = new List<string>();
             public int n;
-
             public void Fire() => fired.Add(n + " " + Models.i18n.Get("ping"));
         }
 
         private sealed class Probe : AbstractAction<DefaultResult>
         {
             public bool cacheable;
-
             public Probe() : base("probe") { AddField("n", 1); }
             public override SerializationBinder GetBinder() => new ServerEventBinder(typeof(PingEvent).Assembly);
             protected override bool IsCacheable() => cacheable;
@@ -180,28 +178,30 @@ namespace Game.Tests
         private sealed class Canned : IDisposable
         {
             private readonly HttpListener _listener = new HttpListener();
-            public readonly string url;
+            public readonly string url = FreeUrl();
             public string body;
             public int hits;
 
             public Canned(string answer)
             {
-                url = FreeUrl();
                 body = answer;
                 _listener.Prefixes.Add(url + "/");
                 _listener.Start();
                 new Thread(() =>
                 {
-                    while (_listener.IsListening)
+                    HttpListenerContext context;
+                    while ((context = Next()) != null)
                     {
-                        HttpListenerContext context;
-                        try { context = _listener.GetContext(); } catch (Exception) { return; }
                         Interlocked.Increment(ref hits);
-                        var bytes = Encoding.UTF8.GetBytes(body);
-                        context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                        context.Response.OutputStream.Write(Encoding.UTF8.GetBytes(body));
                         context.Response.Close();
                     }
                 }) { IsBackground = true }.Start();
+            }
+
+            private HttpListenerContext Next()
+            {
+                try { return _listener.GetContext(); } catch (Exception) { return null; }
             }
 
             public void Dispose() => _listener.Close();
