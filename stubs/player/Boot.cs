@@ -20,6 +20,7 @@ namespace player
             SceneLoader.Create<App>("App");
             SceneLoader.Create<GameController>("GameController");
             SceneLoader.Create<Controllers>("Controllers");
+            SceneLoader.Create<Dialog>("Dialog");
             EngineHost.Frame();
         }
     }

@@ -75,6 +75,11 @@ namespace drataVio.core
 			return length >= min && length <= max;
 		}
 
+		public static bool IsValidEmail(this string email)
+		{
+			return Utilities.IsValidEmail(email);
+		}
+
 		public static string FormatTime(this double seconds)
 		{
 			return Utilities.FormatTime(seconds);
