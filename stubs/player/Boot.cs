@@ -21,6 +21,7 @@ namespace player
             SceneLoader.Create<GameController>("GameController");
             SceneLoader.Create<Controllers>("Controllers");
             SceneLoader.Create<Dialog>("Dialog");
+            SceneLoader.Create<scene.ui.ScreenBlocker>("ScreenBlocker").Hide();
             EngineHost.Frame();
         }
     }
