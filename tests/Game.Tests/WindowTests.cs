@@ -13,6 +13,7 @@ namespace Game.Tests
         public void DialogButtonsCallBackAndTheNextDialogWaits()
         {
             player.Boot.Scene(StartTests.NewDataFolder());
+            drataVio.models.Models.LoadCached(); // the texts, as the start loads them
             var answers = new List<string>();
 
             Dialog.YesNo("Delete clan", "Really delete it?", () => answers.Add("yes"));
