@@ -31,6 +31,8 @@ namespace player
             sound.musicSources = Sources(audio, "music", MusicTrack.DEFAULT.name, MusicTrack.BATTLE.name);
             SceneLoader.Wire(sound);
             audio.SetActive(true);
+            SceneLoader.Create<Dialog>("Dialog");
+            SceneLoader.Create<scene.ui.ScreenBlocker>("ScreenBlocker").Hide();
             EngineHost.Frame();
         }
 
