@@ -1,6 +1,10 @@
 using System;
 using System.Globalization;
+using drataVio.core;
+using drataVio.core.actions;
+using drataVio.models;
 using RSG;
+using scene;
 using UnityEngine;
 
 namespace drataVio
@@ -44,6 +48,22 @@ namespace drataVio
 			promiseTimer = new PromiseTimer();
 			DontDestroyOnLoad(gameObject);
 			SetupCulture(false);
+		}
+
+		/// <summary>
+		/// Cached constants and texts first, then the device logs in; the answer brings the
+		/// player's models, and the game has started.
+		/// </summary>
+		void Start()
+		{
+			Models.LoadCached();
+			SocketConnection.tokenStorage = new DeviceTokenStorage();
+			var device = DeviceIdentifier.Get();
+			new Login(device.id, SocketConnection.tokenStorage.GetToken()).Run(result => {
+				SocketConnection.tokenStorage.MaybeUpdate(device, result.token);
+				Debug.Log("logged in as user " + result.userID);
+				GameController.instance.StartWith(null);
+			});
 		}
 
 		void Update()

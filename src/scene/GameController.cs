@@ -31,13 +31,16 @@ namespace scene
 		}
 
 		/// <summary>
-		/// Shows the first view without a transition and resolves startPromise.
+		/// Shows the first view, if any, without a transition and resolves startPromise.
 		/// </summary>
 		public void StartWith(IViewState first)
 		{
 			_current = first;
-			first.OnEnter(null);
-			first.GetViewCamera().SetState(first.GetCameraState());
+			if (first != null)
+			{
+				first.OnEnter(null);
+				first.GetViewCamera().SetState(first.GetCameraState());
+			}
 			_started = true;
 			_startPromise.Resolve();
 		}

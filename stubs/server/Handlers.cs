@@ -36,11 +36,12 @@ namespace server
 
         private static void Check(bool ok, string error) { if (!ok) throw new ServerError(error); }
 
-        /// <summary>A known token logs its player in; otherwise a new player with no name is made.</summary>
+        /// <summary>A known token logs its player in; otherwise a new player with no name is made. The
+        /// world isn't kept between runs, so a returning device's token gets its player made anew.</summary>
         private void Login(Call c)
         {
             Check(c.F("deviceID") != "", "errInvalidDevice");
-            c.player = w.ByToken(c.F("token")) ?? w.NewPlayer();
+            c.player = w.ByToken(c.F("token")) ?? w.NewPlayer(c.F("token"));
             c.player.user["deviceID"] = c.F("deviceID");
             c.result["token"] = c.player.token;
             c.result["userID"] = c.player.user["userID"];

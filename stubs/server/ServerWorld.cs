@@ -51,10 +51,10 @@ namespace server
         public JObject Group(Player p) => groups.TryGetValue((int?)p.user["groupID"] ?? 0, out var g) ? g : null;
 
         /// <summary>A new player from the template: no name, a fresh token and id.</summary>
-        public Player NewPlayer()
+        public Player NewPlayer(string token = "")
         {
             var p = Fill((JObject)newPlayer.DeepClone());
-            p.token = Guid.NewGuid().ToString("N");
+            p.token = token != "" ? token : Guid.NewGuid().ToString("N");
             p.user["userID"] = NextID();
             players.Add(p);
             return p;

@@ -1,9 +1,12 @@
 using System.Collections.Generic;
 using System.IO;
+using System;
 using drataVio;
+using drataVio.models;
 using RSG;
 using scene;
 using scene.transitions;
+using server;
 using UnityEngine;
 using Xunit;
 
@@ -83,6 +86,31 @@ namespace Game.Tests
             Assert.Equal("enter town", log[log.Count - 1]);
             Assert.True(town.gameObject.activeSelf);
             Assert.False(map.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void NewDeviceStartsAsNewPlayerAndTheSameDataFolderLogsTheSamePlayerInFromCache()
+        {
+            using var server = new GameServer(Path.Combine(AppContext.BaseDirectory, "world.json"), 0);
+            server.Start();
+            App.serverUrl = server.Url.TrimEnd('/');
+            var data = NewDataFolder();
+
+            player.Boot.Scene(data);
+            var started = false;
+            GameController.startPromise.Then(() => started = true);
+            EngineHost.Frames(2);
+            Assert.True(started);
+            Assert.Null(Models.user.name);
+            Assert.NotNull(Models.town);
+            var userID = Models.user.userID;
+            var textsVersion = Models.i18n.version;
+            Assert.True(textsVersion > 0);
+
+            Assert.Equal(textsVersion, Localization.TryReadFromFile().version);
+            player.Boot.Scene(data);
+            EngineHost.Frames(2);
+            Assert.Equal(userID, Models.user.userID);
         }
     }
 }
