@@ -55,6 +55,7 @@ namespace drataVio.models {
         public bool hasGroup;
         public int rankPoints;
         public int coin;
+        public int numUnreadMessages;
         /// <summary>
         /// Owned items by type or id, with the time each was got or runs out.
         /// </summary>
