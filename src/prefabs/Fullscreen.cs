@@ -89,7 +89,7 @@ namespace prefabs
             {
                 // With no history the only sensible back action is to close, so it falls through
                 // to a full hide.
-                Debug.LogWarning("back() used on empty history, current = " + (fullscreen._current ? fullscreen._current.GetType().Name : "null"));
+                UnityEngine.Debug.LogWarning("back() used on empty history, current = " + (fullscreen._current ? fullscreen._current.GetType().Name : "null"));
                 fullscreen.HideFullscreen(false);
                 return;
             }
@@ -99,7 +99,7 @@ namespace prefabs
 
             if (fullscreen._history.Count == 0)
             {
-                Debug.Log("back() used to hide");
+                UnityEngine.Debug.Log("back() used to hide");
                 fullscreen.HideFullscreen(false);
             }
             else
@@ -110,7 +110,7 @@ namespace prefabs
                 }
                 catch (Exception e)
                 {
-                    Debug.LogException(e);
+                    UnityEngine.Debug.LogException(e);
                     // A restore that throws is skipped by stepping back one more level; each call
                     // pops an entry, so this ends once the stack is empty.
                     Back();
@@ -128,7 +128,7 @@ namespace prefabs
 
             for (var i = 0; i < instance.Length; i++)
             {
-                Debug.Log(i + ") " + instance[i]);
+                UnityEngine.Debug.Log(i + ") " + instance[i]);
             }
         }
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using drataVio.core;
 using drataVio.models;
-using drataVio.module;
 using prefabs.ui;
 using UnityEngine;
 using UnityEngine.UI;

@@ -20,6 +20,8 @@ namespace player
             SceneLoader.Create<App>("App");
             SceneLoader.Create<GameController>("GameController");
             SceneLoader.Create<Controllers>("Controllers");
+            SceneLoader.Create<prefabs.Fullscreen>("Fullscreen");
+            SceneLoader.Create<prefabs.Window>("Window");
             SceneLoader.Create<Dialog>("Dialog");
             SceneLoader.Create<scene.ui.ScreenBlocker>("ScreenBlocker").Hide();
             EngineHost.Frame();

@@ -1,14 +1,89 @@
+using System;
 using System.Collections.Generic;
+using prefabs;
+using prefabs.chat;
+using prefabs.dailyReward;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
     /// <summary>
-    /// J3: a dialog shows its texts and buttons on the screen, a tap on a button closes it and
+    /// J3: full-screen windows over one another with back and the escape rule, the blurred freeze
+    /// behind them, and a dialog shows its texts and buttons on the screen, a tap on a button closes it and
     /// calls back, and a dialog asked for meanwhile waits its turn.
     /// </summary>
     public class WindowTests
     {
+        private static T Page<T>() where T : Component
+        {
+            return player.Program.Find("Fullscreen").GetComponentInChildren<T>(true);
+        }
+
+        [Fact]
+        public void SecondWindowOnTopBackReturnsAndEscapeIsRefusedWhereRequired()
+        {
+            player.Boot.Scene(StartTests.NewDataFolder());
+
+            Fullscreen.Show<AccountDeleted>();
+            Assert.True(Fullscreen.IsShowing<AccountDeleted>());
+            Assert.False(Fullscreen.IsEscapable());
+            Assert.False(Fullscreen.IsBackAllowed());
+            var frozen = scene.GameController.instance.switcher.renderTarget.gameObject;
+            Assert.True(frozen.activeSelf);
+
+            Fullscreen.Show<ChatPageController>();
+            var chat = Page<ChatPageController>();
+            var deleted = Page<AccountDeleted>();
+            Assert.True(chat.gameObject.activeSelf);
+            Assert.False(deleted.gameObject.activeSelf);
+            Assert.True(Fullscreen.IsEscapable());
+            Assert.False(frozen.activeSelf);
+            Assert.True(SceneLoader.Create<BackButton>().button.interactable);
+
+            chat.OnBackClick();
+            Assert.True(Fullscreen.IsShowing<AccountDeleted>());
+            Assert.True(deleted.gameObject.activeSelf);
+            Assert.False(chat.gameObject.activeSelf);
+
+            deleted.OnCloseClick();
+            Assert.False(Fullscreen.IsVisible());
+            Assert.True(Fullscreen.IsHistoryEmpty());
+            Assert.False(frozen.activeSelf);
+        }
+
+        [Fact]
+        public void HistoryReplaysInitSkipsFailedRestoresAndBackOnEmptyHides()
+        {
+            player.Boot.Scene(StartTests.NewDataFolder());
+            var inits = new List<string>();
+
+            Fullscreen.Show<AccountDeleted>(w => inits.Add("deleted"));
+            Fullscreen.Show<DailyRewardPage>(w => { if (inits.Contains("daily")) throw new InvalidOperationException("gone"); inits.Add("daily"); });
+            Fullscreen.ShowIgnoringHistory<ChatPageController>();
+            Fullscreen.Show<ChatPageController>();
+
+            // Back from chat restores the daily page, whose replayed init throws: it is skipped.
+            Fullscreen.Back();
+            Assert.True(Fullscreen.IsShowing<AccountDeleted>());
+            Assert.Equal(new[] { "deleted", "daily", "deleted" }, inits);
+
+            // A stale hide from a window that is not on screen does nothing.
+            Fullscreen.Hide(Page<ChatPageController>());
+            Assert.True(Fullscreen.IsVisible());
+
+            Fullscreen.Show<ChatPageController>();
+            Fullscreen.HideKeepingHistory();
+            Assert.False(Fullscreen.IsVisible());
+            Fullscreen.Back();
+            Assert.True(Fullscreen.IsShowing<AccountDeleted>());
+
+            Fullscreen.Back();
+            Assert.False(Fullscreen.IsVisible());
+            Fullscreen.Back();
+            Assert.False(Fullscreen.IsVisible());
+        }
+
         [Fact]
         public void DialogButtonsCallBackAndTheNextDialogWaits()
         {

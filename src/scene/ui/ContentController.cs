@@ -1,8 +1,6 @@
 using prefabs;
 using UnityEngine;
 using drataVio.models;
-using prefabs.popups;
-using drataVio.town;
 
 namespace scene.ui
 {
