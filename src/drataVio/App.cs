@@ -21,6 +21,8 @@ namespace drataVio
 
 		public static IPromiseTimer promiseTimer = new PromiseTimer();
 
+		public FeedbackController feedback;
+
 		private static DateTime _serverNow = DateTime.UtcNow;
 		private static float _serverNowAt;
 
