@@ -1,3 +1,4 @@
+using drataVio.town;
 using prefabs.ui;
 using UnityEngine;
 
@@ -12,10 +13,22 @@ namespace scene
 		private static Controllers _instance;
 
 		public BattleGuideArea _battleGuideArea;
+		public TownController _town;
+		public SpecialEventsController _specialEvents;
 
 		public static BattleGuideArea battleGuideArea
 		{
 			get { return _instance._battleGuideArea; }
+		}
+
+		public static TownController town
+		{
+			get { return _instance._town; }
+		}
+
+		public static SpecialEventsController specialEvents
+		{
+			get { return _instance._specialEvents; }
 		}
 
 		void Awake()

@@ -19,6 +19,8 @@ namespace scene
 		private static bool _started;
 		public static IPromise startPromise { get { return _startPromise; } }
 
+		public prefabs.ui.Switcher switcher;
+
 		private IViewState _current;
 		private readonly Stack<IViewState> _history = new Stack<IViewState>();
 

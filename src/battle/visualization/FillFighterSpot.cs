@@ -9,9 +9,9 @@ namespace battle.visualization
     /// </summary>
     public class FillFighterSpot : MonoBehaviour
     {
-        public FillFighterGenerator.CharacterType characterType;
+        public scene.FillFighterGenerator.CharacterType characterType;
         public FillFighterSpot targetSpot;
-        public FillFighterGenerator[] fillFighterPrefabs;
+        public scene.FillFighterGenerator[] fillFighterPrefabs;
 
         private void Start()
         {

@@ -1,6 +1,7 @@
 using drataVio.core;
 using RSG;
 using UnityEngine;
+using scene;
 using UnityEngine.AI;
 using Color = UnityEngine.Color;
 

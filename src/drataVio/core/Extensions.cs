@@ -11,6 +11,14 @@ namespace drataVio.core
 	/// </summary>
 	public static class Extensions
 	{
+		/// <summary>
+		/// A wait that starts when called, e.g. as a later step of a promise chain.
+		/// </summary>
+		public static Func<RSG.IPromise> WaitUntilFunc(this RSG.IPromiseTimer timer, Func<RSG.TimeData, bool> predicate)
+		{
+			return () => timer.WaitUntil(predicate);
+		}
+
 		public static void SetActive(this Component component, bool active = true)
 		{
 			component.gameObject.SetActive(active);

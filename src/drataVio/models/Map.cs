@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace drataVio.models {
     /// <summary>
@@ -35,6 +36,12 @@ namespace drataVio.models {
             public DateTime dtStart;
             public DateTime dtEnd;
             public DateTime? dtBlocked;
+
+            /// <summary>
+            /// Arrived and waiting in town to be unloaded.
+            /// </summary>
+            public bool IsUnloading()
+                => dtEnd <= App.ServerNow;
         }
 
         public sealed class OutpostSector {
@@ -58,5 +65,8 @@ namespace drataVio.models {
         /// Keyed by outpost id.
         /// </summary>
         public Dictionary<int, OutpostSector> outposts = new Dictionary<int, OutpostSector>();
+
+        public bool IsOutpostAssigned( string wareType )
+            => outposts.Values.Any( o => o.wareType == wareType );
     }
 }

@@ -48,6 +48,12 @@ namespace drataVio.models {
             public int num;
             public DateTime dtStart;
             public DateTime dtEnd;
+
+            /// <summary>
+            /// Coins to finish the job now, from the time left.
+            /// </summary>
+            public int GetCompletionCoins()
+                => core.actions.BuyAndStart.GetCoinsForTime( ( dtEnd - App.ServerNow ).TotalSeconds );
         }
 
         public sealed class UnitTraining {
@@ -62,6 +68,11 @@ namespace drataVio.models {
             public string[] boosters;
         }
 
+        /// <summary>
+        /// Why a building may not be upgraded now; None when it may.
+        /// </summary>
+        public enum FailureReason { None, MaxLevel, Upgrading, Outpost, Requirements }
+
         public override Models.Types type => Models.Types.town;
 
         public Ware wares;
@@ -73,6 +84,41 @@ namespace drataVio.models {
         public Defense defense;
         public int energyGain;
         public int energyLoss;
+        /// <summary>
+        /// Production per hour of all production buildings, by resource.
+        /// </summary>
+        public Dictionary<string, int> maxProduction = new Dictionary<string, int>();
+
+        /// <summary>
+        /// Checked in this order: maximum level, a running upgrade, an outpost ware whose outpost
+        /// the player lacks, then the other buildings' required levels.
+        /// </summary>
+        public FailureReason MayUpgrade( Building building ) {
+            if ( building.level >= building.GetCon().maxLevel ) return FailureReason.MaxLevel;
+            if ( building.GetNext() != null ) return FailureReason.Upgrading;
+            string wareType = Constants.Outpost.SHOP_TO_WARETYPE[building.type];
+            if ( wareType != null && !Models.map.IsOutpostAssigned( wareType ) ) return FailureReason.Outpost;
+            if ( building.buildingRequirements.Any( r => buildings[r.Key].level < r.Value ) ) return FailureReason.Requirements;
+            return FailureReason.None;
+        }
+
+        /// <summary>
+        /// The upgrade needs no coins: the money is there and no other building job runs.
+        /// </summary>
+        public bool IsCoinlessUpgrade( Building building )
+            => core.actions.BuyAndStart.GetCoinsForCost( building.upgradeCosts ) == 0 && GetJobCoins() == 0;
+
+        /// <summary>
+        /// One building job at a time; starting another while one runs costs the game's nextJobCoins.
+        /// </summary>
+        public int GetJobCoins()
+            => GetNext( types.NextEntry.Clazz.building ) != null ? Models.con.game.nextJobCoins : 0;
+
+        public bool IsStorageFull( string resource )
+            => wares[resource] >= maxWares[resource];
+
+        public static void ShowStorageFull( string resource )
+            => Dialog.Ok( Models.i18n.Get( "storageFull.title" ), Models.i18n.Get( "storageFull.text", "resource", Models.i18n.Get( "resource." + resource ) ) );
 
         public NextEntry GetNext( types.NextEntry.Clazz clazz )
             => next.FirstOrDefault( n => n.clazz == clazz );

@@ -37,6 +37,24 @@ namespace drataVio.models {
                 => objectives.FirstOrDefault( o => !o.completed );
         }
 
+        /// <summary>
+        /// A running seasonal event: tokens collected toward the reward; null while none runs.
+        /// </summary>
+        public sealed class EasterEvent {
+            public int eggs;
+            public int eggsNeeded;
+        }
+
+        public sealed class XmasEvent {
+            public int stars;
+            public int starsNeeded;
+        }
+
+        public sealed class HalloweenEvent {
+            public int spiders;
+            public int spidersNeeded;
+        }
+
         public override Models.Types type => Models.Types.user;
 
         public int userID { get; set; }
@@ -64,6 +82,9 @@ namespace drataVio.models {
         public Dictionary<int, DateTime> avatarItems = new Dictionary<int, DateTime>();
         public List<string> tutorial = new List<string>();
         public UserQuest[] quests = new UserQuest[0];
+        public EasterEvent easterEvent;
+        public XmasEvent xmasEvent;
+        public HalloweenEvent halloweenEvent;
 
         public void Accept( IProfileView view ) {
             view.Visit( this );

@@ -1,20 +1,12 @@
-using models.factories.validation;
 using drataVio.core;
 using prefabs;
 using UnityEngine.Assertions;
-using drataVio.models.specs.rules;
-using drataVio.models.specs;
 using drataVio.models.types;
-using prefabs.popups;
 using prefabs.shop;
 using drataVio.town;
 using drataVio.tutorial;
-using drataVio.village;
-using user.notifications;
 using UnityEngine;
 using RSG;
-using drataVio.assets;
-using drataVio.models.factories;
 using Newtonsoft.Json;
 
 namespace scene.ui

@@ -5,8 +5,6 @@ using UnityEngine.UI;
 using battle;
 using models;
 using drataVio.models;
-using drataVio.models.specs;
-using prefabs.popups;
 using UnityEngine.SceneManagement;
 using System.Collections.Generic;
 using RSG;

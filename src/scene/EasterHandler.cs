@@ -1,0 +1,8 @@
+using drataVio.models;
+
+namespace scene
+{
+	public class EasterHandler : ASpecialEventHandler<User.EasterEvent>
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using drataVio.models;
+
+namespace scene
+{
+	public class HalloweenHandler : ASpecialEventHandler<User.HalloweenEvent>
+	{
+	}
+}
