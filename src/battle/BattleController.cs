@@ -1,7 +1,6 @@
 using System;
 using scene;
 using scene.transitions;
-using scripts.models;
 using UnityEngine;
 using drataVio.town;
 using Action = System.Action;

@@ -11,9 +11,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Action = System.Action;
 using Constants = drataVio.models.Constants;
-using Assets.scripts.models.events;
 using drataVio.models;
-using drataVio.screens.town;
 
 namespace battle
 {

@@ -1,4 +1,3 @@
-using Assets.scripts.models;
 using drataVio.core.actions;
 using drataVio.models;
 using drataVio.models.profiles;

@@ -1,4 +1,3 @@
-using Com.BriroRex.VikingsEmpire.Actions;
 using UnityEngine;
 using Action = System.Action;
 using UnityEngine.UI;

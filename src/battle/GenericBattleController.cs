@@ -6,7 +6,6 @@ using UnityEngine;
 using battle;
 using battle.start;
 using town;
-using town.chat;
 using scene.audio;
 using battle.play;
 

@@ -1,4 +1,3 @@
-using TownUnitController = _.TownUnitController;
 using Constants = drataVio.models.Constants;
 using UnityEngine;
 using drataVio.core.actions;

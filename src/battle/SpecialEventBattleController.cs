@@ -6,7 +6,6 @@ using UnityEngine;
 using battle;
 using battle.start;
 using drataVio.town;
-using town.chat;
 using battle.play;
 
 namespace battle

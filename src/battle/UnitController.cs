@@ -1,4 +1,3 @@
-using Com.BriroRex.VikingsEmpire.Actions;
 using Constants = drataVio.models.Constants;
 using scene;
 using System;
@@ -7,11 +6,8 @@ using battle.visualization;
 using RSG;
 using UnityEngine;
 using UnityEngine.Events;
-using promises;
 using drataVio.core;
 using town;
-using town.model;
-using communication;
 using drataVio.core.actions;
 using User = drataVio.models.User;
 using drataVio.animations;

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using drataVio.models;
-using drataVio.models.Constants;
+using static drataVio.models.Constants;
 using UnityEngine;
 
 namespace prefabs

@@ -12,10 +12,22 @@ namespace scene
 		private static Controllers _instance;
 
 		public BattleGuideArea _battleGuideArea;
+		public IntroController _intro;
+		public battle.BattleController _battle;
 
 		public static BattleGuideArea battleGuideArea
 		{
 			get { return _instance._battleGuideArea; }
+		}
+
+		public static IntroController intro
+		{
+			get { return _instance._intro; }
+		}
+
+		public static battle.BattleController battle
+		{
+			get { return _instance._battle; }
 		}
 
 		void Awake()

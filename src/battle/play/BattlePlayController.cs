@@ -11,7 +11,6 @@ using prefabs;
 using RSG;
 using RSG.Promises;
 using scene.ui;
-using UI;
 using UnityEngine;
 
 namespace battle.play {

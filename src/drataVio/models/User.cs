@@ -64,6 +64,12 @@ namespace drataVio.models {
         public Dictionary<int, DateTime> avatarItems = new Dictionary<int, DateTime>();
         public List<string> tutorial = new List<string>();
         public UserQuest[] quests = new UserQuest[0];
+        public Inventory inventory = new Inventory();
+        /// <summary>
+        /// Booster charges by booster type.
+        /// </summary>
+        public Dictionary<string, int> boosters = new Dictionary<string, int>();
+        public string currentSkin = "";
 
         public void Accept( IProfileView view ) {
             view.Visit( this );

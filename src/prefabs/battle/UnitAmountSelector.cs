@@ -1,7 +1,7 @@
 using System.Linq;
 using battle;
 using drataVio.models;
-using drataVio.models.Constants;
+using static drataVio.models.Constants;
 using scene;
 using scene.audio;
 using UnityEngine;

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using drataVio.models;
 using drataVio.models.profiles;
 
 namespace drataVio.core.actions
@@ -7,9 +10,52 @@ namespace drataVio.core.actions
     /// </summary>
     public sealed class GetBattleInfo : AbstractAction<GetBattleInfo.Result>
     {
+        /// <summary>
+        /// One turn: each side's subturns as [own slot, target slot, damage].
+        /// </summary>
+        public sealed class TurnStruct
+        {
+            public int[][] a;
+            public int[][] d;
+        }
+
+        /// <summary>
+        /// One side of a battle: units and slots by unit type, skin and boosters.
+        /// </summary>
+        public sealed class BattleTeam
+        {
+            public Dictionary<string, int> startUnits;
+            public Dictionary<string, int> positions;
+            public string skin;
+            public string[] boosters;
+        }
+
+        public sealed class BattleStruct
+        {
+            public TurnStruct[] turns;
+            public BattleTeam attacker;
+            public BattleTeam defender;
+        }
+
         public sealed class Result : AResult
         {
+            public int battleID;
+            public int sectorID;
+            public IProfile attacker;
             public IProfile defender;
+            /// <summary>
+            /// "attacker", "defender", or "none" while the battle runs.
+            /// </summary>
+            public string winner;
+            public DateTime dtEnd;
+            public BattleStruct battle;
+
+            public bool IsChallenge() => Constants.Sector.IsChallenge(sectorID);
+            public bool IsGroupWar() => Constants.Sector.IsGroupWar(sectorID);
+            public bool IsRevenge() => Constants.Sector.IsRevenge(sectorID);
+            public bool IsDuel() => Constants.Sector.IsDuel(sectorID);
+            public bool IsTown() => Constants.Sector.IsTown(sectorID);
+            public bool IsOutpost() => Constants.Sector.IsOutpost(sectorID);
         }
 
         public GetBattleInfo(int battleID) : base("getBattleInfo")

@@ -31,5 +31,13 @@ namespace drataVio.models.types
 				}
 			}
 		}
+
+		/// <summary>
+		/// Each resource times n, e.g. the cost of n units.
+		/// </summary>
+		public static Ware operator *(Ware w, int n)
+		{
+			return new Ware { money = w.money * n, amber = w.amber * n, iron = w.iron * n, cloth = w.cloth * n, silver = w.silver * n };
+		}
 	}
 }
