@@ -1,5 +1,7 @@
 // Stands in for the game's wrapper over the Facebook SDK's analytics calls.
+using System;
 using System.Collections.Generic;
+using RSG;
 using UnityEngine;
 
 /// <summary>
@@ -10,5 +12,25 @@ public static class FacebookHelper
     public static void FireSpendVirtualCurrencyMoney(int value, string itemType, string itemName, Dictionary<string, object> parameters)
     {
         Debug.Log("analytics facebook spend money " + value + " " + itemType + " " + itemName);
+    }
+
+    public static void FireTutorialBegin()
+    {
+        Debug.Log("analytics facebook tutorial begin");
+    }
+
+    public static void FireTutorialComplete()
+    {
+        Debug.Log("analytics facebook tutorial complete");
+    }
+
+    /// <summary>
+    /// Signs the player in to Facebook; rejects when the player cancels.
+    /// </summary>
+    public static IPromise<string> GetAccessToken()
+    {
+        var promise = new Promise<string>();
+        Facebook.Unity.FB.LogIn(promise.Resolve, reason => promise.Reject(new Exception("facebook login: " + reason)));
+        return promise;
     }
 }

@@ -11,4 +11,14 @@ public static class FirebaseHelper
     {
         Debug.Log("analytics firebase spend " + currency + " " + value + " " + itemType + " " + itemName);
     }
+
+    public static void FireTutorialBegin()
+    {
+        Debug.Log("analytics firebase tutorial begin");
+    }
+
+    public static void FireTutorialComplete()
+    {
+        Debug.Log("analytics firebase tutorial complete");
+    }
 }

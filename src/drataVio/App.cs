@@ -3,6 +3,7 @@ using System.Globalization;
 using drataVio.core;
 using drataVio.core.actions;
 using drataVio.models;
+using prefabs;
 using RSG;
 using scene;
 using UnityEngine;
@@ -65,7 +66,17 @@ namespace drataVio
 				SocketConnection.tokenStorage.MaybeUpdate(device, result.token);
 				Debug.Log("logged in as user " + result.userID);
 				GameController.instance.StartWith(null);
+				if (string.IsNullOrEmpty(Models.user.name))
+					Fullscreen.Show<NameOrLogin>();
 			});
+		}
+
+		/// <summary>
+		/// Opens the page that the constants' urls name, e.g. "terms_en".
+		/// </summary>
+		public static void OpenExternalSite(string name)
+		{
+			Application.OpenURL(Models.con.game.TryGetUrl(name));
 		}
 
 		void Update()

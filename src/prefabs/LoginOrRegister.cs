@@ -104,7 +104,7 @@ namespace prefabs
             }
             else
             {
-                new AddCredentials(new ActionButton(loginOrRegisterButton), email).Run();
+                new drataVio.core.actions.AddCredentials(new ActionButton(loginOrRegisterButton), email).Run();
             }
         }
 

@@ -12,10 +12,16 @@ namespace scene
 		private static Controllers _instance;
 
 		public BattleGuideArea _battleGuideArea;
+		public IntroController _intro;
 
 		public static BattleGuideArea battleGuideArea
 		{
 			get { return _instance._battleGuideArea; }
+		}
+
+		public static IntroController intro
+		{
+			get { return _instance._intro; }
 		}
 
 		void Awake()

@@ -57,6 +57,15 @@ namespace drataVio.models {
         public int coin;
         public int numUnreadMessages;
         /// <summary>
+        /// The login: an e-mail (verified or not yet) and/or a Facebook connection; terms the
+        /// player has still to accept.
+        /// </summary>
+        public string email;
+        public bool hasEmail;
+        public bool needsVerification;
+        public bool hasFacebook;
+        public bool mustAcceptTerms;
+        /// <summary>
         /// Owned items by type or id, with the time each was got or runs out.
         /// </summary>
         public Dictionary<string, DateTime> premiumItems = new Dictionary<string, DateTime>();
