@@ -15,6 +15,8 @@ namespace scene
 		public BattleGuideArea _battleGuideArea;
 		public TownController _town;
 		public SpecialEventsController _specialEvents;
+		public IntroController _intro;
+		public battle.BattleController _battle;
 
 		public static BattleGuideArea battleGuideArea
 		{
@@ -29,6 +31,16 @@ namespace scene
 		public static SpecialEventsController specialEvents
 		{
 			get { return _instance._specialEvents; }
+		}
+
+		public static IntroController intro
+		{
+			get { return _instance._intro; }
+		}
+
+		public static battle.BattleController battle
+		{
+			get { return _instance._battle; }
 		}
 
 		void Awake()
