@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using drataVio.models;
 using drataVio.core;
-using drataVio.models.buildings;
 using models;
 
 namespace prefabs {

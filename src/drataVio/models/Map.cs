@@ -44,6 +44,25 @@ namespace drataVio.models {
                 => dtEnd <= App.ServerNow;
         }
 
+        /// <summary>
+        /// A seasonal event's boss sector: its defenders, how far it is freed (percent) and its loot.
+        /// </summary>
+        public sealed class BossSector {
+            public int sectorID;
+            public int state;
+            public Dictionary<string, int> units = new Dictionary<string, int>();
+            public types.Ware loot;
+
+            public bool IsBattleActive()
+                => Models.map.activeBattles.ContainsKey( sectorID );
+
+            public ActiveBattle GetActiveBattle()
+                => IsBattleActive() ? Models.map.activeBattles[sectorID] : null;
+
+            public types.Ware GetSectorLoot()
+                => loot;
+        }
+
         public sealed class OutpostSector {
             public int outpostID;
             public string wareType;
@@ -65,6 +84,21 @@ namespace drataVio.models {
         /// Keyed by outpost id.
         /// </summary>
         public Dictionary<int, OutpostSector> outposts = new Dictionary<int, OutpostSector>();
+
+        /// <summary>
+        /// Keyed by event: easter, xmas, halloween; none while the event's boss is freed or no
+        /// event runs.
+        /// </summary>
+        public Dictionary<string, BossSector> bossSectors = new Dictionary<string, BossSector>();
+
+        public BossSector GetEasterBossSector()
+            => bossSectors.TryGetValue( "easter", out var s ) ? s : null;
+
+        public BossSector GetXmasBossSector()
+            => bossSectors.TryGetValue( "xmas", out var s ) ? s : null;
+
+        public BossSector GetHalloweenBossSector()
+            => bossSectors.TryGetValue( "halloween", out var s ) ? s : null;
 
         public bool IsOutpostAssigned( string wareType )
             => outposts.Values.Any( o => o.wareType == wareType );

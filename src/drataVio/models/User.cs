@@ -51,6 +51,10 @@ namespace drataVio.models {
         }
 
         public sealed class HalloweenEvent {
+            public int bats;
+            public int batsNeeded;
+            public int pumpkins;
+            public int pumpkinsNeeded;
             public int spiders;
             public int spidersNeeded;
         }

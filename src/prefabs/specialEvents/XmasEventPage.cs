@@ -1,4 +1,5 @@
 using drataVio.core.actions;
+using drataVio.core;
 using drataVio.models;
 using UnityEngine;
 using UnityEngine.UI;
