@@ -28,6 +28,11 @@ namespace drataVio
 
 		public FeedbackController feedback;
 
+		/// <summary>
+		/// Asks a named player to accept changed terms; hidden otherwise.
+		/// </summary>
+		public AcceptTermsDialog acceptTermsDialog;
+
 		private static DateTime _serverNow = DateTime.UtcNow;
 		private static float _serverNowAt;
 
@@ -60,6 +65,7 @@ namespace drataVio
 		void Start()
 		{
 			Models.LoadCached();
+			acceptTermsDialog.gameObject.SetActive(false);
 			SocketConnection.tokenStorage = new DeviceTokenStorage();
 			var device = DeviceIdentifier.Get();
 			new Login(device.id, SocketConnection.tokenStorage.GetToken()).Run(result => {
@@ -68,6 +74,8 @@ namespace drataVio
 				GameController.instance.StartWith(null);
 				if (string.IsNullOrEmpty(Models.user.name))
 					Fullscreen.Show<NameOrLogin>();
+				else
+					acceptTermsDialog.gameObject.SetActive(Models.user.mustAcceptTerms);
 			});
 		}
 

@@ -33,6 +33,7 @@ namespace player
             audio.SetActive(true);
             SceneLoader.Create<prefabs.Fullscreen>("Fullscreen");
             SceneLoader.Create<prefabs.Window>("Window");
+            AccountScene.Wire();
             SceneLoader.Create<Dialog>("Dialog");
             SceneLoader.Create<scene.ui.ScreenBlocker>("ScreenBlocker").Hide();
             EngineHost.Frame();

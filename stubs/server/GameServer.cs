@@ -43,6 +43,7 @@ namespace server
         private Thread _thread;
 
         public string Url { get; }
+        public ServerWorld World => _world;
 
         public GameServer(string worldJsonPath, int port)
         {

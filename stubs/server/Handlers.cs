@@ -31,6 +31,19 @@ namespace server
                 ["setTraining"] = h.SetTraining,
                 ["startBattle"] = h.StartBattle,
                 ["setTownDefense"] = h.SetTownDefense,
+                ["getRandomName"] = h.GetRandomName,
+                ["checkNameExists"] = h.CheckNameExists,
+                ["modifyUser"] = h.ModifyUser,
+                ["reportTutorialFinished"] = h.ReportTutorialFinished,
+                ["acceptTerms"] = h.AcceptTerms,
+                ["checkEmailExists"] = h.CheckEmailExists,
+                ["addCredentials"] = h.AddCredentials,
+                ["resendEmailVerification"] = h.ResendEmailVerification,
+                ["sendDevicePin"] = h.SendDevicePin,
+                ["addDeviceWithPin"] = h.AddDeviceWithPin,
+                ["addCredentialsFacebook"] = h.AddCredentialsFacebook,
+                ["addDeviceWithFacebook"] = h.AddDeviceWithFacebook,
+                ["requestSupport"] = h.RequestSupport,
             };
         }
 

@@ -14,6 +14,8 @@ namespace server
         public JObject user, town, map, wares = new JObject { ["version"] = 0 };
         public DateTime produced = DateTime.UtcNow;
         public readonly Dictionary<string, double> carry = new Dictionary<string, double>();
+        /// <summary>Tokens of further devices moved to this player (PIN or Facebook login).</summary>
+        public readonly HashSet<string> devices = new HashSet<string>();
 
         public JObject Model(string name) => name == "user" ? user : name == "town" ? town : name == "map" ? map : name == "wares" ? wares : null;
     }
@@ -27,6 +29,8 @@ namespace server
         public readonly Dictionary<int, JObject> groups = new Dictionary<int, JObject>();
         public readonly List<Player> players = new List<Player>();
         public readonly Dictionary<int, JObject> battles = new Dictionary<int, JObject>();
+        /// <summary>The mails the server would send (PINs, verification links, support tickets), also printed.</summary>
+        public readonly List<JObject> mails = new List<JObject>();
         private int _nextID = 1000;
 
         /// <summary>The texts come from the file that i18n.textsFile names beside world.json.</summary>
@@ -46,7 +50,7 @@ namespace server
         }
 
         public int NextID() => ++_nextID;
-        public Player ByToken(string token) => string.IsNullOrEmpty(token) ? null : players.FirstOrDefault(p => p.token == token);
+        public Player ByToken(string token) => string.IsNullOrEmpty(token) ? null : players.FirstOrDefault(p => p.token == token || p.devices.Contains(token));
         public JObject Con(string section, string key) => (JObject)con[section]?[key];
         public JObject Group(Player p) => groups.TryGetValue((int?)p.user["groupID"] ?? 0, out var g) ? g : null;
 

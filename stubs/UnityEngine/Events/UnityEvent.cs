@@ -1,6 +1,9 @@
 // Stand-in for UnityEngine.Events' UnityEvent classes.
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
 
 namespace UnityEngine.Events
 {
@@ -16,6 +19,30 @@ namespace UnityEngine.Events
         protected void Remove(Delegate call) { Listeners.RemoveAll(d => d.Equals(call)); }
         public void RemoveAllListeners() { Listeners.Clear(); }
 
+        /// <summary>A call that the scene file holds: a method of an object, by name, taking no argument or
+        /// the event's. Instantiate copies it, pointed at the copy's object, as in Unity.</summary>
+        [Serializable]
+        public sealed class PersistentCall { public Object target; public string methodName; }
+
+        List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
+
+        /// <summary>What the editor would save in the scene; the boot scene's code sets these.</summary>
+        public void AddPersistentListener(Object target, string methodName) =>
+            m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName });
+
+        /// <summary>Runs the persistent calls, before the runtime listeners as in Unity.</summary>
+        protected void InvokePersistent(params object[] args)
+        {
+            foreach (PersistentCall call in m_PersistentCalls.ToArray())
+            {
+                if (call.target == null) continue;
+                MethodInfo m = call.target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                    .First(x => x.Name == call.methodName && (x.GetParameters().Length == 0 || x.GetParameters().Length == args.Length));
+                try { m.Invoke(call.target, m.GetParameters().Length == 0 ? null : args); }
+                catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+            }
+        }
+
         /// <summary>Listeners added or removed while invoking take effect from the next Invoke.</summary>
         protected List<Delegate> Snapshot() => new List<Delegate>(Listeners);
     }
@@ -25,7 +52,7 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction call) => Add(call);
         public void RemoveListener(UnityAction call) => Remove(call);
-        public void Invoke() { foreach (UnityAction d in Snapshot()) d(); }
+        public void Invoke() { InvokePersistent(); foreach (UnityAction d in Snapshot()) d(); }
     }
 
     [Serializable]
@@ -33,7 +60,7 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction<T0> call) => Add(call);
         public void RemoveListener(UnityAction<T0> call) => Remove(call);
-        public void Invoke(T0 arg0) { foreach (UnityAction<T0> d in Snapshot()) d(arg0); }
+        public void Invoke(T0 arg0) { InvokePersistent(arg0); foreach (UnityAction<T0> d in Snapshot()) d(arg0); }
     }
 
     [Serializable]
@@ -41,7 +68,7 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction<T0, T1> call) => Add(call);
         public void RemoveListener(UnityAction<T0, T1> call) => Remove(call);
-        public void Invoke(T0 arg0, T1 arg1) { foreach (UnityAction<T0, T1> d in Snapshot()) d(arg0, arg1); }
+        public void Invoke(T0 arg0, T1 arg1) { InvokePersistent(arg0, arg1); foreach (UnityAction<T0, T1> d in Snapshot()) d(arg0, arg1); }
     }
 
     [Serializable]
@@ -49,7 +76,7 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction<T0, T1, T2> call) => Add(call);
         public void RemoveListener(UnityAction<T0, T1, T2> call) => Remove(call);
-        public void Invoke(T0 arg0, T1 arg1, T2 arg2) { foreach (UnityAction<T0, T1, T2> d in Snapshot()) d(arg0, arg1, arg2); }
+        public void Invoke(T0 arg0, T1 arg1, T2 arg2) { InvokePersistent(arg0, arg1, arg2); foreach (UnityAction<T0, T1, T2> d in Snapshot()) d(arg0, arg1, arg2); }
     }
 
     [Serializable]
@@ -57,6 +84,6 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction<T0, T1, T2, T3> call) => Add(call);
         public void RemoveListener(UnityAction<T0, T1, T2, T3> call) => Remove(call);
-        public void Invoke(T0 arg0, T1 arg1, T2 arg2, T3 arg3) { foreach (UnityAction<T0, T1, T2, T3> d in Snapshot()) d(arg0, arg1, arg2, arg3); }
+        public void Invoke(T0 arg0, T1 arg1, T2 arg2, T3 arg3) { InvokePersistent(arg0, arg1, arg2, arg3); foreach (UnityAction<T0, T1, T2, T3> d in Snapshot()) d(arg0, arg1, arg2, arg3); }
     }
 }

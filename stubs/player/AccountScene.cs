@@ -1,0 +1,99 @@
+// Host program (Unity's part): what the account pages' prefabs hold beyond their fields: which method
+// each button and input calls, the buttons no field names, and their fixed labels.
+using System.Linq;
+using prefabs;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace player
+{
+    public static class AccountScene
+    {
+        public static void Wire()
+        {
+            var fullscreen = Program.Find("Fullscreen").GetComponent<Fullscreen>();
+            var window = Program.Find("Window").GetComponent<Window>();
+            var name = Page<NameOrLogin>(fullscreen.pages);
+            On(name, "_input", "OnUsernameValueChanged");
+            On(name, "_usernameSubmit", "OnSubmitUsernameClick");
+            On(name, "_rerollUsername", "OnRerollUsernameClicked");
+            On(name, "loginButton", "OnLoginWithAccountClick");
+            On(name, "_acceptTerms/acceptButton", "OnAcceptTermsClick");
+            On(name, "_acceptTerms/termsButton", "OnViewTermsClick");
+            On(name, "_acceptTerms/privacyButton", "OnViewPrivacyClick");
+            Label(name, "_usernameTakenError", "This name is taken.");
+            Label(name, "_hintContainer/hint", "Try another one or roll a new name.");
+            Label(name, "_acceptTerms/text", "Please accept the terms of use and the privacy policy.");
+            foreach (var hidden in new[] { "_usernameTakenError", "_hintContainer", "_acceptTerms" })
+                Child(name.transform, hidden).SetActive(false);
+
+            var register = Page<LoginOrRegister>(fullscreen.pages);
+            On(register, "emailInput", "OnEmailValueChanged");
+            On(register, "loginOrRegisterButton", "OnStartGameClick");
+            On(register, "facebookButton", "OnFacebookLoginClick");
+            Label(register, "alreadyRegisteredHint/hint", "This e-mail is registered: log in with it.");
+            register.alreadyRegisteredHint.SetActive(false);
+            register.facebookPopupHint.SetActive(false);
+
+            var credentials = Page<LoginWithCredentials>(fullscreen.pages);
+            credentials.usernameOrEmailInput.gameObject.AddComponent<Image>();
+            On(credentials, "usernameOrEmailInput", "OnUsernameOrEmailValueChanged");
+            On(credentials, "sendDevicePinButton", "OnSendDevicePinClick");
+            On(credentials, "enterPinButton", "OnEnterPinClick");
+            On(credentials, "socialLogin/facebookButton", "OnFacebookLoginClick");
+
+            var pin = Page<EnterPin>(fullscreen.pages);
+            On(pin, "submitButton", "OnSubmitPinClick");
+
+            var add = Page<AddCredentials>(fullscreen.pages);
+            On(add, "emailInput", "OnEmailInputChanged");
+            On(add, "sendButton", "OnAddCredentialsClick");
+
+            var verify = Page<VerifyEmail>(fullscreen.pages);
+            On(verify, "emailInput", "OnEmailValueChanged");
+            On(verify, "changeAndResendButton", "OnResendClick");
+
+            var support = Page<SupportPage>(window.pages);
+            On(support, "inputMail", "OnEmailInputChanged");
+            On(support, "btnSend", "OnSubmitTicketClick");
+
+            var dialog = drataVio.App.instance.acceptTermsDialog;
+            On(dialog, "acceptButton", "OnAcceptTermsClick");
+            On(dialog, "termsButton", "OnViewTermsClick");
+            Label(dialog, "text", "Please accept our terms of use.");
+        }
+
+        private static T Page<T>(Component[] pages) where T : Component => pages.OfType<T>().First();
+
+        /// <summary>The object at path (made as a button if missing) calls the method: a button on click,
+        /// an input on each change.</summary>
+        private static void On(Component owner, string path, string method)
+        {
+            var go = Child(owner.transform, path);
+            var input = go.GetComponent<InputField>();
+            if (input != null) input.onValueChanged.AddPersistentListener(owner, method);
+            else (go.GetComponent<Button>() ?? go.AddComponent<Button>()).onClick.AddPersistentListener(owner, method);
+        }
+
+        private static void Label(Component owner, string path, string text)
+        {
+            var go = Child(owner.transform, path);
+            (go.GetComponent<Text>() ?? go.AddComponent<Text>()).text = text;
+        }
+
+        private static GameObject Child(Transform t, string path)
+        {
+            foreach (var part in path.Split('/'))
+            {
+                var next = t.Find(part);
+                if (next == null)
+                {
+                    next = new GameObject(part).transform;
+                    next.SetParent(t, false);
+                }
+                t = next;
+            }
+            return t.gameObject;
+        }
+    }
+}
