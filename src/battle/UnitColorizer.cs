@@ -19,7 +19,7 @@ namespace battle
         /// </summary>
         private void Start()
         {
-            var mat = _controller.model.partyType == BattlePartyType.PLAYER ? _playerMat : _opponentMat;
+            var mat = _controller.model.partyType == BattlePartyType.OWN ? _playerMat : _opponentMat;
 
             // sharedMaterials is edited as a copy and reassigned. The change affects this renderer
             // only, not the shared assets.

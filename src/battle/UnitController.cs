@@ -111,7 +111,7 @@ namespace battle
             // The player's unit stands on its own action spot and places the target on that spot's
             // target point. An opponent instead uses the target's spot, so the player's spot
             // anchors the pair either way.
-            if (model.partyType == BattlePartyType.PLAYER)
+            if (model.partyType == BattlePartyType.OWN)
             {
                 WarpTo(actionPosition.transform.position);
                 _lastTarget.WarpTo(actionPosition.targetPosition.position);

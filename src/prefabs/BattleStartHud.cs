@@ -32,7 +32,7 @@ namespace prefabs
         [Header("Control"), SerializeField] private Button _startButton;
         [SerializeField] private Button _closeButton;
         [SerializeField] private BoosterController _booster;
-        [SerializeField] private BattlePartyOverlayController _opponentNamePlate;
+        [SerializeField] private global::battle.BattlePartyOverlayController _opponentNamePlate;
 
         [Header("instant refill"), SerializeField]
         private Button _refillButton;
@@ -167,7 +167,7 @@ namespace prefabs
                 var totalCost = unit.costs * fromRecruitable;
                 var buyAndStartCoins = BuyAndStart.GetCoinsForCost(totalCost);
                 int buyAndFinishCoins;
-                var next = Models.town.GetNext(NextEntry.Clazz.unitBattle);
+                var next = Models.town.GetNext(drataVio.models.types.NextEntry.Clazz.unitBattle);
                 if (next != null)
                 {
                     // remaining seconds

@@ -146,7 +146,7 @@ namespace battle.play {
 		}
 
 		private void SetupAttacker() {
-			var partyType = _isAttacker ? BattlePartyType.PLAYER : BattlePartyType.OPPONENT;
+			var partyType = _isAttacker ? BattlePartyType.OWN : BattlePartyType.OPPONENT;
 			var prefabType = battleController.GetUnitPrefabType(_bi.attacker);
 
 			// Units start at the waiting position and only show up at their action position when
@@ -161,7 +161,7 @@ namespace battle.play {
 		}
 
 		private void SetupDefender() {
-			var partyType = _isAttacker ? BattlePartyType.OPPONENT : BattlePartyType.PLAYER;
+			var partyType = _isAttacker ? BattlePartyType.OPPONENT : BattlePartyType.OWN;
 			var prefabType = battleController.GetUnitPrefabType(_bi.defender);
 
 			// For a user defender, existing defense units whose start amount or position differ
@@ -329,7 +329,7 @@ namespace battle.play {
 				return () => {
 					// Player and opponent are resolved by party type, so the camera and HUD show a
 					// stable left and right whichever side is shooting.
-					var player = shooter.model.partyType == BattlePartyType.PLAYER ? shooter : target;
+					var player = shooter.model.partyType == BattlePartyType.OWN ? shooter : target;
 					var opponent = target.model.partyType == BattlePartyType.OPPONENT ? target : shooter;
 
 					_controller.SetCamera(player, opponent, finalBlow);

@@ -27,6 +27,14 @@ namespace drataVio.core
 		}
 
 		/// <summary>
+		/// A copy of the prefab object as the last child of parent, by its component T.
+		/// </summary>
+		public static T AddInstance<T>(this GameObject parent, GameObject prefab) where T : Component
+		{
+			return parent.AddInstance(prefab.transform).GetComponent<T>();
+		}
+
+		/// <summary>
 		/// The names from the root down, e.g. "UiController/Fullscreen/AccountDeleted".
 		/// </summary>
 		public static string GetPath(this GameObject go)

@@ -1,5 +1,6 @@
 using System.Linq;
 using battle;
+using drataVio.core;
 using drataVio.models;
 using static drataVio.models.Constants;
 using scene;

@@ -32,7 +32,7 @@ namespace scene.ui
 
         public RenderUnit Colorize(BattlePartyType partyType)
         {
-            Material mat = partyType == BattlePartyType.player ? playerMat : opponentMat;
+            Material mat = partyType == BattlePartyType.OWN ? playerMat : opponentMat;
 
             // The sharedMaterials getter returns a copy, so the edited array must be assigned back
             // below.

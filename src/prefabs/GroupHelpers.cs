@@ -1,0 +1,21 @@
+using drataVio.models;
+using drataVio.models.profiles;
+
+namespace prefabs
+{
+    /// <summary>
+    /// Shared helpers for showing clans.
+    /// </summary>
+    public static class GroupHelpers
+    {
+        /// <summary>
+        /// Shows the clan: name and tag, leader and members.
+        /// </summary>
+        public static void DisplayProfile(IGroupProfile profile)
+        {
+            Dialog.Ok(profile.name + " [" + profile.tag + "]", Models.i18n.Get("profile.group.text",
+                "boss", profile.bossName,
+                "members", profile.numMembers.ToString()));
+        }
+    }
+}
