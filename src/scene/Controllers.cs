@@ -1,3 +1,4 @@
+using drataVio.town;
 using prefabs.ui;
 using UnityEngine;
 
@@ -12,12 +13,24 @@ namespace scene
 		private static Controllers _instance;
 
 		public BattleGuideArea _battleGuideArea;
+		public TownController _town;
+		public SpecialEventsController _specialEvents;
 		public IntroController _intro;
 		public battle.BattleController _battle;
 
 		public static BattleGuideArea battleGuideArea
 		{
 			get { return _instance._battleGuideArea; }
+		}
+
+		public static TownController town
+		{
+			get { return _instance._town; }
+		}
+
+		public static SpecialEventsController specialEvents
+		{
+			get { return _instance._specialEvents; }
 		}
 
 		public static IntroController intro
