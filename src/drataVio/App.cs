@@ -3,6 +3,7 @@ using System.Globalization;
 using drataVio.core;
 using drataVio.core.actions;
 using drataVio.models;
+using drataVio.town;
 using prefabs;
 using RSG;
 using scene;
@@ -71,7 +72,8 @@ namespace drataVio
 			new Login(device.id, SocketConnection.tokenStorage.GetToken()).Run(result => {
 				SocketConnection.tokenStorage.MaybeUpdate(device, result.token);
 				Debug.Log("logged in as user " + result.userID);
-				GameController.instance.StartWith(null);
+				Controllers.town.Init();
+				GameController.instance.StartWith(new TownController.DefaultState());
 				if (string.IsNullOrEmpty(Models.user.name))
 					Fullscreen.Show<NameOrLogin>();
 				else

@@ -34,6 +34,7 @@ namespace player
             SceneLoader.Create<prefabs.Fullscreen>("Fullscreen");
             SceneLoader.Create<prefabs.Window>("Window");
             AccountScene.Wire();
+            TownScene.Build();
             SceneLoader.Create<Dialog>("Dialog");
             SceneLoader.Create<scene.ui.ScreenBlocker>("ScreenBlocker").Hide();
             EngineHost.Frame();

@@ -24,6 +24,8 @@ namespace server
                 ["setDevicePush"] = h.SetDevicePush,
                 ["unregisterFromGroupWar"] = h.UnregisterFromGroupWar,
                 ["upgradeBuilding"] = h.UpgradeBuilding,
+                ["buyAndStartBuilding"] = h.BuyAndStartBuilding,
+                ["finishNext"] = h.FinishNext,
                 ["transferWares"] = h.TransferWares,
                 ["transferAllWares"] = h.TransferAllWares,
                 ["startTransport"] = h.StartTransport,

@@ -14,23 +14,72 @@ namespace server
             return b;
         }
 
-        /// <summary>Takes the cost and starts the next level; it is reached at dtEnd.</summary>
+        // Coin prices, as the client's BuyAndStart: missing money per started 100, time per started minute.
+        private const int MoneyPerCoin = 100, SecondsPerCoin = 60;
+
+        private static bool BuildingJobRuns(JObject town) => ((JArray)town["next"]).Any(n => (string)n["clazz"] == "building");
+
+        /// <summary>Takes the cost and starts the next level; it is reached at dtEnd. One building job at a time.</summary>
         private void UpgradeBuilding(Call c)
+        {
+            var b = CheckUpgrade(c);
+            Check(!BuildingJobRuns(c.player.town), "errJobRunning");
+            int cost = (int)b["upgradeCosts"]["money"];
+            Check((int)c.player.town["wares"]["money"] >= cost, "errNotEnoughMoney");
+            StartUpgrade(c, b, cost);
+        }
+
+        /// <summary>Coins buy the missing money and a second building job; the price sent must be the price now.</summary>
+        private void BuyAndStartBuilding(Call c)
+        {
+            var town = c.player.town;
+            var b = CheckUpgrade(c);
+            int cost = (int)b["upgradeCosts"]["money"], money = (int)town["wares"]["money"];
+            int coins = (Math.Max(0, cost - money) + MoneyPerCoin - 1) / MoneyPerCoin
+                + (BuildingJobRuns(town) ? (int)w.con["game"]["nextJobCoins"] : 0);
+            Check(coins > 0 && c.F("coins") == coins.ToString(), "errPriceChanged");
+            TakeCoins(c, coins);
+            StartUpgrade(c, b, Math.Min(cost, money));
+        }
+
+        /// <summary>Coins for the time left finish a running job now.</summary>
+        private void FinishNext(Call c)
+        {
+            var town = c.player.town;
+            var next = ((JArray)town["next"]).FirstOrDefault(n => (string)n["nextID"] == c.F("nextID"));
+            Check(next != null, "errNoJob");
+            double left = ((DateTime)next["dtEnd"] - DateTime.UtcNow).TotalSeconds;
+            TakeCoins(c, left <= 0 ? 0 : (int)Math.Ceiling(left / SecondsPerCoin));
+            next["dtEnd"] = DateTime.UtcNow;
+            w.Tick(c);
+        }
+
+        private void TakeCoins(Call c, int coins)
+        {
+            Check((int)c.player.user["coin"] >= coins, "errNotEnoughCoins");
+            c.player.user["coin"] = (int)c.player.user["coin"] - coins;
+            c.Changed("user");
+        }
+
+        private JObject CheckUpgrade(Call c)
         {
             var town = c.player.town;
             var b = Building(c, c.F("type"));
-            int level = (int)b["level"];
-            Check(level < (int)w.Con("buildings", c.F("type"))["maxLevel"], "errMaxLevel");
+            Check((int)b["level"] < (int)w.Con("buildings", c.F("type"))["maxLevel"], "errMaxLevel");
             Check(!((JArray)town["next"]).Any(n => (string)n["type"] == c.F("type")), "errAlreadyUpgrading");
             foreach (var req in ((JObject)b["buildingRequirements"]).Properties())
                 Check((int)town["buildings"][req.Name]["level"] >= (int)req.Value, "errRequirements");
-            int cost = (int)b["upgradeCosts"]["money"];
-            Check((int)town["wares"]["money"] >= cost, "errNotEnoughMoney");
-            town["wares"]["money"] = (int)town["wares"]["money"] - cost;
+            return b;
+        }
+
+        private void StartUpgrade(Call c, JObject b, int money)
+        {
+            var town = c.player.town;
+            town["wares"]["money"] = (int)town["wares"]["money"] - money;
             var now = DateTime.UtcNow;
             ((JArray)town["next"]).Add(new JObject
             {
-                ["nextID"] = w.NextID(), ["clazz"] = "building", ["type"] = c.F("type"), ["level"] = level + 1, ["num"] = 1,
+                ["nextID"] = w.NextID(), ["clazz"] = "building", ["type"] = b["type"], ["level"] = (int)b["level"] + 1, ["num"] = 1,
                 ["dtStart"] = now, ["dtEnd"] = now.AddSeconds((int)b["upgradeDuration"]),
             });
             c.Changed("town");

@@ -95,6 +95,8 @@ namespace server
             var buildings = ((JObject)town["buildings"]).Properties().Select(x => (JObject)x.Value).ToList();
             town["energyGain"] = buildings.Where(x => (string)x["type"] == "energy").Sum(x => (int)x["primaryEffect"]);
             town["energyLoss"] = buildings.Sum(x => (int)x["energy"]);
+            town["maxProduction"] = new JObject(buildings.Where(x => (string)Con("buildings", (string)x["type"])["clazz"] == "production")
+                .GroupBy(x => (string)Con("buildings", (string)x["type"])["resource"]).Select(g => new JProperty(g.Key, g.Sum(x => (int)x["primaryEffect"]))));
         }
 
         /// <summary>What time did meanwhile: finished jobs take effect, battles end, production buildings fill up.</summary>
@@ -104,7 +106,7 @@ namespace server
             var town = c.player.town;
             foreach (var next in ((JArray)town["next"]).Where(n => (DateTime)n["dtEnd"] <= now).ToList())
             {
-                if ((string)next["clazz"] == "building") SetLevel(town, (string)next["type"], (int)next["level"]);
+                if ((string)next["clazz"] == "building") { SetLevel(town, (string)next["type"], (int)next["level"]); c.Changed("user"); }
                 else town["units"][(string)next["type"]] = ((int?)town["units"][(string)next["type"]] ?? 0) + (int)next["num"];
                 next.Remove();
                 c.Changed("town");
@@ -142,12 +144,14 @@ namespace server
                 var model = c.player.Model(name) ?? Shared(name, c.player);
                 if (model == null) continue;
                 model["version"] = ((int?)model["version"] ?? 0) + 1;
+                if (name == "user") model["builtBuildings"] = Built(c.player);
                 models[name] = model.DeepClone();
             }
             if (c.result["token"] != null)
                 foreach (var name in PlayerModels.Concat(SharedModels).Append("group"))
                 {
                     var model = c.player.Model(name) ?? Shared(name, c.player);
+                    if (name == "user") model["builtBuildings"] = Built(c.player);
                     if (model != null) models[name] = model.DeepClone();
                     // The player's own models come at version 0, which replaces what the client
                     // holds even if it held another player's newer models.
@@ -156,6 +160,10 @@ namespace server
             if (models["group"] is JObject g) g["userRights"] = Rights(c.player);
             return models;
         }
+
+        /// <summary>The user's built buildings with their levels, from the town.</summary>
+        private static JObject Built(Player p) =>
+            new JObject(((JObject)p.town["buildings"]).Properties().Where(b => (int)b.Value["level"] > 0).Select(b => new JProperty(b.Name, b.Value["level"])));
 
         private JObject Shared(string name, Player p) =>
             name == "con" ? con : name == "i18n" ? i18n : name == "all" ? all : name == "payment" ? payment :

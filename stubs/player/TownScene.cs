@@ -1,0 +1,80 @@
+// Host program (Unity's part): what the town's scene holds beyond the fields the loader fills: one
+// object per building type, named after it, with its stage, construction and sign handlers, the
+// shared signs prefab, and which method each town button calls.
+using System.Linq;
+using prefabs;
+using prefabs.ui;
+using scene;
+using scene.ui;
+using town.building;
+using UnityEngine;
+
+namespace player
+{
+    public static class TownScene
+    {
+        private static readonly string[] Buildings = {
+            "main", "moneyDepot", "energy", "barracks", "defense", "hideout", "wall", "clanTent", "trainingGrounds",
+            "farmer", "baker", "blacksmith", "fisherman", "pigFarmer", "butcher", "shipbuilder", "carpenter",
+            "amber", "iron", "cloth", "silver"
+        };
+        private static readonly string[] Producers = { "farmer", "baker", "blacksmith", "fisherman", "pigFarmer", "butcher", "shipbuilder", "carpenter" };
+        private static readonly string[] Shops = { "amber", "iron", "cloth", "silver" };
+
+        /// <summary>
+        /// The town stays hidden until the start enters it, so the buildings wake with the models loaded.
+        /// </summary>
+        public static void Build()
+        {
+            var town = Controllers.town;
+            town.gameObject.SetActive(false);
+            var prefabs = new GameObject("Prefabs");
+            prefabs.SetActive(false);
+            var signs = SceneLoader.Create<BuildingSignsHandler>("BuildingSigns");
+            signs.transform.SetParent(prefabs.transform, false);
+            signs.meshRenderer.materials = new[] { new Material(), new Material() };
+            town.buildingControllers = Buildings.Select(type => Building(town.transform, type, signs)).ToArray();
+
+            var hud = SceneLoader.Create<UiController>("UiController")._headUpDisplay;
+            On(hud.main.resources, "moneyButton", "OnMoneyClick");
+            GameController.instance.switcher.mainHud = hud.main.gameObject.AddComponent<CanvasGroup>();
+            var window = Program.Find("Window").GetComponent<Window>();
+            On(window.pages.OfType<BuildingUpgradePage>().First(), "upgradeButton/button", "OnUpgradeClick");
+            var money = window.pages.OfType<MoneyPage>().First();
+            On(money, "fetchAllButton", "OnFetchAllClick");
+            money.moneyInfoPrefab.gameObject.SetActive(false);
+        }
+
+        private static BuildingController Building(Transform town, string type, BuildingSignsHandler signs)
+        {
+            var go = new GameObject(type);
+            go.transform.SetParent(town, false);
+            var stage = new GameObject("stage");
+            stage.transform.SetParent(go.transform, false);
+            SceneLoader.Wire(stage.AddComponent<RenderCamDefinition>());
+            var building = go.AddComponent<BuildingController>();
+            building.buildingSignsPrefab = signs;
+            go.AddComponent<BuildingStageHandler>().stages = new Renderer[] { stage.AddComponent<MeshRenderer>() };
+            SceneLoader.Wire(go.AddComponent<BuildingConstructionHandler>());
+            if (Producers.Contains(type)) SceneLoader.Wire(go.AddComponent<BuildingWaresHandler>());
+            if (Shops.Contains(type)) SceneLoader.Wire(go.AddComponent<BuildingTransportHandler>());
+            return building;
+        }
+
+        private static void On(Component owner, string path, string method)
+        {
+            var t = owner.transform;
+            foreach (var part in path.Split('/'))
+            {
+                var next = t.Find(part);
+                if (next == null)
+                {
+                    next = new GameObject(part).transform;
+                    next.SetParent(t, false);
+                }
+                t = next;
+            }
+            (t.GetComponent<UnityEngine.UI.Button>() ?? t.gameObject.AddComponent<UnityEngine.UI.Button>()).onClick.AddPersistentListener(owner, method);
+        }
+    }
+}
