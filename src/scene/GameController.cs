@@ -20,6 +20,7 @@ namespace scene
 		public static IPromise startPromise { get { return _startPromise; } }
 
 		public prefabs.ui.Switcher switcher;
+		public prefabs.ui.overlay.animated.AnimatedOverlayController animatedOverlay;
 
 		private IViewState _current;
 		private readonly Stack<IViewState> _history = new Stack<IViewState>();

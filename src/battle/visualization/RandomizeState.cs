@@ -89,7 +89,7 @@ namespace battle.visualization
 			}
 			else
 			{
-				FillFighterGenerator fillFighterGenerator = anim.GetComponent<FillFighterGenerator>();
+				scene.FillFighterGenerator fillFighterGenerator = anim.GetComponent<scene.FillFighterGenerator>();
 				if (fillFighterGenerator)
 				{
 					// $FF

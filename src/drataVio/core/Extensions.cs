@@ -43,6 +43,14 @@ namespace drataVio.core
 		}
 
 		/// <summary>
+		/// Gives a render texture the colour format every platform renders to (8 bits a channel).
+		/// </summary>
+		public static void SetSupportedRenderTextureFormat(this Component component, RenderTexture texture)
+		{
+			texture.format = RenderTextureFormat.ARGB32;
+		}
+
+		/// <summary>
 		/// The names from the root down, e.g. "UiController/Fullscreen/AccountDeleted".
 		/// </summary>
 		public static string GetPath(this GameObject go)

@@ -63,9 +63,9 @@ namespace prefabs.profile
             }
 
             // Extra components are allowed; only fewer than the slot count is rejected.
-            if (avatarData.Length < Slot.ALL_SLOTS.Length)
+            if (avatarData.Length < Enum.GetValues(typeof(Slot)).Length)
             {
-                throw new ArgumentException("avatarString = " + avatarString + " doesn't have " + Slot.ALL_SLOTS.Length + " components");
+                throw new ArgumentException("avatarString = " + avatarString + " doesn't have " + Enum.GetValues(typeof(Slot)).Length + " components");
             }
 
             return avatarData;

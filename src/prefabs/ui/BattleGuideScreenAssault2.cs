@@ -7,10 +7,10 @@ namespace prefabs.ui {
         private void OnEnable() {
             // Shows the assault in own colours against three opponent types.
             var units = UiController.GetRenderUnits();
-            units["assault"].Enable().Colorize(battle.BattlePartyType.OWN);
-            units["trooper"].Enable().Colorize(battle.BattlePartyType.OPPONENT);
-            units["engineer"].Enable().Colorize(battle.BattlePartyType.OPPONENT);
-            units["support"].Enable().Colorize(battle.BattlePartyType.OPPONENT);
+            units["assault"].Enable().Colorize(global::battle.BattlePartyType.OWN);
+            units["trooper"].Enable().Colorize(global::battle.BattlePartyType.OPPONENT);
+            units["engineer"].Enable().Colorize(global::battle.BattlePartyType.OPPONENT);
+            units["support"].Enable().Colorize(global::battle.BattlePartyType.OPPONENT);
         }
     }
 }

@@ -9,11 +9,11 @@ namespace prefabs.ui
         {
             var units = UiController.GetRenderUnits();
             // Shows the recon in own colours against four opponent types.
-            units["recon"].Enable().Colorize(battle.BattlePartyType.OWN);
-            units["trooper"].Enable().Colorize(battle.BattlePartyType.OPPONENT);
-            units["engineer"].Enable().Colorize(battle.BattlePartyType.OPPONENT);
-            units["support"].Enable().Colorize(battle.BattlePartyType.OPPONENT);
-            units["assault"].Enable().Colorize(battle.BattlePartyType.OPPONENT);
+            units["recon"].Enable().Colorize(global::battle.BattlePartyType.OWN);
+            units["trooper"].Enable().Colorize(global::battle.BattlePartyType.OPPONENT);
+            units["engineer"].Enable().Colorize(global::battle.BattlePartyType.OPPONENT);
+            units["support"].Enable().Colorize(global::battle.BattlePartyType.OPPONENT);
+            units["assault"].Enable().Colorize(global::battle.BattlePartyType.OPPONENT);
         }
     }
  }

@@ -11,7 +11,7 @@ namespace prefabs.ui
         private void OnEnable() {
             // Turns on every render unit in own colours, with glow set per instance.
             foreach (var renderUnit in UiController.GetRenderUnits()) {
-                renderUnit.Value.Enable(true, withGlow).Colorize(battle.BattlePartyType.OWN);
+                renderUnit.Value.Enable(true, withGlow).Colorize(global::battle.BattlePartyType.OWN);
             }
         }
     }

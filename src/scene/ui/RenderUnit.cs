@@ -22,7 +22,7 @@ namespace scene.ui
             this.SetSupportedRenderTextureFormat(GetComponentInChildren<Camera>().targetTexture);
         }
 
-        public RenderUnit Enable(bool enable, bool enableGlow)
+        public RenderUnit Enable(bool enable = true, bool enableGlow = true)
         {
             // Speed 0 freezes the current pose instead of disabling the animator.
             animator.speed = (enable) ? 1f : 0f;

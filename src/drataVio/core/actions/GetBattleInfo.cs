@@ -25,6 +25,7 @@ namespace drataVio.core.actions
         public sealed class BattleTeam
         {
             public Dictionary<string, int> startUnits;
+            public Dictionary<string, int> endUnits;
             public Dictionary<string, int> positions;
             public string skin;
             public string[] boosters;

@@ -13,6 +13,10 @@ namespace drataVio.models.types
 		helmet,
 		eyepatch,
 		bracer,
-		cape
+		cape,
+		/// <summary>
+		/// The logo frame, last in an avatar string; no item has this slot.
+		/// </summary>
+		frame
 	}
 }
