@@ -32,10 +32,15 @@ namespace player
             prefabs.SetActive(false);
             var signs = SceneLoader.Create<BuildingSignsHandler>("BuildingSigns");
             signs.transform.SetParent(prefabs.transform, false);
-            signs.meshRenderer.materials = new[] { new Material(), new Material() };
+            signs.meshRenderer.materials = new[] { Blank(), Blank() };
             town.buildingControllers = Buildings.Select(type => Building(town.transform, type, signs)).ToArray();
 
-            var hud = SceneLoader.Create<UiController>("UiController")._headUpDisplay;
+            var ui = SceneLoader.Create<UiController>("UiController");
+            var hud = ui._headUpDisplay;
+            hud.battleStart = ui._battleStart.gameObject;
+            hud.battlePlay = ui._battlePlay.gameObject;
+            hud.battleDefence = ui._battleDefense.gameObject;
+            hud.Show(scene.ui.HUDView.NONE);
             On(hud.main.resources, "moneyButton", "OnMoneyClick");
             GameController.instance.switcher.mainHud = hud.main.gameObject.AddComponent<CanvasGroup>();
             var window = Program.Find("Window").GetComponent<Window>();
@@ -60,6 +65,8 @@ namespace player
             if (Shops.Contains(type)) SceneLoader.Wire(go.AddComponent<BuildingTransportHandler>());
             return building;
         }
+
+        private static Material Blank() => (Material)System.Activator.CreateInstance(typeof(Material), true);
 
         private static void On(Component owner, string path, string method)
         {
