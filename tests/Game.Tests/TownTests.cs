@@ -1,0 +1,68 @@
+using System;
+using System.IO;
+using System.Linq;
+using drataVio.models;
+using prefabs;
+using scene;
+using server;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// J12/J13: the town shown at start, a building's page, its upgrade through the server; the
+    /// upgrade rules.
+    /// </summary>
+    public class TownTests
+    {
+        private static GameServer StartTown()
+        {
+            var server = new GameServer(Path.Combine(AppContext.BaseDirectory, "world.json"), 0);
+            server.Start();
+            drataVio.App.serverUrl = server.Url.TrimEnd('/');
+            player.Boot.Scene(StartTests.NewDataFolder());
+            EngineHost.Frames(3);
+            return server;
+        }
+
+        [Fact]
+        public void TappedBuildingOpensItsPageAndTheUpgradeTakesTheMoney()
+        {
+            using var server = StartTown();
+            Assert.True(Controllers.town.IsActive());
+            Assert.Equal("500 / 1,000", player.Program.Find("UiController/_headUpDisplay/main/resources/money").GetComponent<UnityEngine.UI.Text>().text);
+
+            player.Program.Run("tap farmer");
+            Assert.Equal("Farm", player.Program.Find("Window/titleText").GetComponent<UnityEngine.UI.Text>().text);
+            var page = player.Program.Find("Window/content/BuildingUpgradePage").GetComponent<BuildingUpgradePage>();
+            Assert.Equal("Lvl. 1 / 3", page.levelText.text);
+
+            player.Program.Run("tap Window/content/BuildingUpgradePage/upgradeButton/button");
+            Assert.Equal(350, Models.town.wares.money);
+            Assert.NotNull(Models.town.buildings["farmer"].GetNext());
+            Assert.Equal("Finish for 1 coins", page.upgradeButton.label.text);
+            // Closed, the page hands the building back to the town, which shows its construction.
+            Window.Hide();
+            Assert.True(Controllers.town.buildingControllers.First(b => b.name == "farmer").Signs.progressSign.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void MayUpgradeGivesItsReasonsInOrder()
+        {
+            using var server = StartTown();
+            var town = Models.town;
+            Assert.Equal(Town.FailureReason.None, town.MayUpgrade(town.buildings["farmer"]));
+            Assert.Equal(Town.FailureReason.Requirements, town.MayUpgrade(town.buildings["hideout"]));
+            Assert.Equal(Town.FailureReason.Outpost, town.MayUpgrade(town.buildings["amber"]));
+            town.buildings["energy"].level = town.buildings["energy"].GetCon().maxLevel;
+            Assert.Equal(Town.FailureReason.MaxLevel, town.MayUpgrade(town.buildings["energy"]));
+
+            player.Program.Run("tap farmer");
+            player.Program.Run("tap Window/content/BuildingUpgradePage/upgradeButton/button");
+            Assert.Equal(Town.FailureReason.Upgrading, town.MayUpgrade(Models.town.buildings["farmer"]));
+            // A second building job costs the game's job coins, so it is no coinless upgrade.
+            Assert.False(Models.town.IsCoinlessUpgrade(Models.town.buildings["baker"]));
+        }
+    }
+}
