@@ -47,11 +47,24 @@ namespace server
             c.result["userID"] = c.player.user["userID"];
         }
 
-        /// <summary>System keys the client sets on the user; tutorialComplete records a finished hint.</summary>
+        /// <summary>System keys the client sets on the user; tutorialComplete records a finished hint,
+        /// clientObjective completes an objective the client saw done.</summary>
         private void ModifyUserSystem(Call c)
         {
-            Check(c.F("key") == "tutorialComplete", "errInvalidKey");
-            SetTutorialStep(c, c.F("value"));
+            Check(c.F("key") == "tutorialComplete" || c.F("key") == "clientObjective", "errInvalidKey");
+            if (c.F("key") == "tutorialComplete")
+                SetTutorialStep(c, c.F("value"));
+            else
+                CompleteObjective(c, c.I("value"));
+        }
+
+        private void CompleteObjective(Call c, int objectiveID)
+        {
+            var objective = c.player.user["quests"].Where(q => !(bool)q["completed"])
+                .Select(q => q["objectives"].FirstOrDefault(o => !(bool)o["completed"])).FirstOrDefault(o => (int?)o?["objectiveID"] == objectiveID);
+            Check(objective != null, "errQuestNotFound");
+            objective["completed"] = true;
+            c.Changed("user");
         }
 
         private void SetTutorialStepRead(Call c) => SetTutorialStep(c, c.F("name"));

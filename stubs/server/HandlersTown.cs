@@ -69,18 +69,16 @@ namespace server
         /// <summary>Sends a transport from the player's outpost of that ware; it arrives after the outpost's duration.</summary>
         private void StartTransport(Call c)
         {
-            var map = c.player.map;
             string ware = c.F("wareType");
-            var outpost = ((JObject)map["outposts"]).Properties().Select(p => p.Value).FirstOrDefault(o => (string)o["wareType"] == ware);
-            Check(outpost != null, "errNoOutpost");
-            Check(map["transports"][ware] == null, "errTransportRunning");
-            var con = w.Con("outposts", (string)outpost["outpostID"]);
+            var t = c.player.map["transports"][ware] as JObject;
+            Check(t != null, "errNoOutpost");
+            Check(t["dtEnd"].Type == JTokenType.Null && (int)t["amount"] == 0, "errTransportRunning");
+            var con = w.Con("outposts", (string)t["outpostID"]);
             var now = DateTime.UtcNow;
-            map["transports"][ware] = new JObject
-            {
-                ["outpostID"] = outpost["outpostID"], ["wareType"] = ware, ["amount"] = con["load"],
-                ["dtStart"] = now, ["dtEnd"] = now.AddSeconds((int)con["duration"]), ["dtBlocked"] = null,
-            };
+            t["amount"] = con["load"];
+            t["dtStart"] = now;
+            t["dtEnd"] = now.AddSeconds((int)con["duration"]);
+            t["dtBlocked"] = null;
             c.Changed("map");
         }
 
@@ -89,14 +87,13 @@ namespace server
         {
             string ware = c.F("wareType");
             var t = c.player.map["transports"][ware];
-            Check(t != null && t.Type == JTokenType.Object, "errNoTransport");
-            Check((DateTime)t["dtEnd"] <= DateTime.UtcNow, "errTransportMoving");
+            Check(t != null && t.Type == JTokenType.Object && (int)t["amount"] > 0, "errNoTransport");
+            Check(t["dtEnd"].Type == JTokenType.Null, "errTransportMoving");
             var town = c.player.town;
             int amount = Math.Min((int)t["amount"], (int)town["maxWares"][ware] - (int)town["wares"][ware]);
             Check(amount > 0, "errStorageFull");
             town["wares"][ware] = (int)town["wares"][ware] + amount;
             t["amount"] = (int)t["amount"] - amount;
-            if ((int)t["amount"] == 0) ((JObject)c.player.map["transports"]).Remove(ware);
             c.result["amount"] = amount;
             c.Changed("town", "map");
         }

@@ -105,6 +105,13 @@ namespace server
                 next.Remove();
                 c.Changed("town");
             }
+            // An arrived transport waits in town, with no dates, to be unloaded.
+            foreach (var t in ((JObject)c.player.map["transports"]).Properties().Select(p => p.Value)
+                .Where(t => t["dtEnd"].Type != JTokenType.Null && t["dtBlocked"].Type == JTokenType.Null && (DateTime)t["dtEnd"] <= now))
+            {
+                t["dtStart"] = t["dtEnd"] = null;
+                c.Changed("map");
+            }
             foreach (var battle in ((JObject)c.player.map["activeBattles"]).Properties().Where(b => (DateTime)b.Value["dtEnd"] <= now).ToList())
             {
                 battle.Remove();

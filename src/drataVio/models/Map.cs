@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace drataVio.models {
     /// <summary>
@@ -26,17 +27,38 @@ namespace drataVio.models {
         }
 
         /// <summary>
-        /// Travels from its outpost until dtEnd, then waits in town to be unloaded.
+        /// The transport of an assigned outpost: it travels from its outpost until dtEnd (back to
+        /// it when returning), then, with no dates, waits in town to be unloaded while it has a load.
+        /// A blocked transport stands where it was at dtBlocked.
         /// </summary>
         public sealed class Transport {
             public int outpostID;
             public string wareType;
             public int amount;
-            public DateTime dtStart;
-            public DateTime dtEnd;
+            public bool returning;
+            public DateTime? dtStart;
+            public DateTime? dtEnd;
             public DateTime? dtBlocked;
+
+            public bool IsBlocked()
+                => dtBlocked.HasValue;
+
+            public bool IsReturn()
+                => returning;
+
+            public bool IsMoving()
+                => dtEnd.HasValue && !IsBlocked() && dtEnd.Value > App.ServerNow;
+
+            public bool IsUnloading()
+                => !dtEnd.HasValue && amount > 0;
+
+            public bool IsOutpostBeingRobbed()
+                => Models.map.OutpostSectorOrDefault( outpostID ) != null;
         }
 
+        /// <summary>
+        /// Robbers on an outpost until dtEnd.
+        /// </summary>
         public sealed class OutpostSector {
             public int outpostID;
             public string wareType;
@@ -55,8 +77,29 @@ namespace drataVio.models {
         /// </summary>
         public Dictionary<string, Transport> transports = new Dictionary<string, Transport>();
         /// <summary>
-        /// Keyed by outpost id.
+        /// Outpost sectors keyed by outpost id.
         /// </summary>
         public Dictionary<int, OutpostSector> outposts = new Dictionary<int, OutpostSector>();
+
+        public Transport TransportOrDefault( int outpostID )
+            => transports.Values.FirstOrDefault( t => t.outpostID == outpostID );
+
+        public OutpostSector OutpostSectorOrDefault( int outpostID )
+            => outposts.TryGetValue( outpostID, out var sector ) ? sector : null;
+
+        /// <summary>
+        /// Ware types in outpost order; an outpost is assigned once it has a transport.
+        /// </summary>
+        public string GetFirstAssignedOutpostType()
+            => Constants.Outpost.WARETYPE_TO_OUTPOST_ID.Keys.FirstOrDefault( transports.ContainsKey );
+
+        public string GetFirstUnassignedOutpostType()
+            => Constants.Outpost.WARETYPE_TO_OUTPOST_ID.Keys.FirstOrDefault( w => !transports.ContainsKey( w ) );
+
+        /// <summary>
+        /// Regions are numbered by the iteration they belong to.
+        /// </summary>
+        public string GetRegionName( int regionID )
+            => Models.i18n.Get( "map.region." + regionID );
     }
 }

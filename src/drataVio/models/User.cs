@@ -14,6 +14,14 @@ namespace drataVio.models {
         public sealed class UserQuest {
 
             public sealed class QuestObjective {
+
+                /// <summary>
+                /// Objectives that the client completes itself (by id), e.g. TEXAS: open the happening.
+                /// </summary>
+                public enum ClientObjective {
+                    TEXAS = 30
+                }
+
                 public int objectiveID;
                 public bool completed;
 
@@ -67,6 +75,19 @@ namespace drataVio.models {
 
         public void Accept( IProfileView view ) {
             view.Visit( this );
+        }
+
+        public bool IsMyUser()
+            => true;
+
+        /// <summary>
+        /// Tells the server that the client objective is done when it is the next objective of one
+        /// of the user's open quests.
+        /// </summary>
+        public void HandleClientQuestProgress( UserQuest.QuestObjective.ClientObjective objective ) {
+            var id = (int) objective;
+            if( quests.Any( q => !q.completed && q.GetNextObjective()?.objectiveID == id ) )
+                new core.actions.ModifyUserSystem( "clientObjective", id.ToString() ).Run();
         }
 
         /// <summary>

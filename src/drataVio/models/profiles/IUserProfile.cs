@@ -23,6 +23,8 @@ namespace drataVio.models.profiles
 			set;
 		}
 
+		bool IsMyUser();
+
 		int groupRank
 		{
 			get;
