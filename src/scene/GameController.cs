@@ -31,7 +31,7 @@ namespace scene
 		}
 
 		/// <summary>
-		/// Shows the first view, if any, without a transition and resolves startPromise.
+		/// Shows the first view, if any, without a transition and resolves startPromise once.
 		/// </summary>
 		public void StartWith(IViewState first)
 		{
@@ -41,6 +41,8 @@ namespace scene
 				first.OnEnter(null);
 				first.GetViewCamera().SetState(first.GetCameraState());
 			}
+			if (_started)
+				return;
 			_started = true;
 			_startPromise.Resolve();
 		}

@@ -54,7 +54,7 @@ namespace Game.Tests
 		[Fact]
 		public void QueuedMessagesShowOneAfterTheOtherAsEachCloses()
 		{
-			player.Boot.Scene(StartTests.NewDataFolder());
+			StartTests.Boot();
 			Feedback.AddFeedbackMessage("first", Sound.FEEDBACK);
 			Feedback.AddFeedbackMessage("second", Sound.NEW_MESSAGE);
 			Assert.Null(Shown());
@@ -72,7 +72,7 @@ namespace Game.Tests
 		[Fact]
 		public void QueueKeepsItsOrderAndDropsDiscardedBattleReports()
 		{
-			player.Boot.Scene(StartTests.NewDataFolder());
+			StartTests.Boot();
 			var feedback = App.instance.feedback;
 			var prefab = new GameObject("TestFeedback");
 			prefab.SetActive(false);
@@ -103,7 +103,7 @@ namespace Game.Tests
 		[Fact]
 		public void TimersTickUntilTheirEndAndStopWhenDeregistered()
 		{
-			player.Boot.Scene(StartTests.NewDataFolder());
+			StartTests.Boot();
 			var ticks = new List<double>();
 			var done = 0;
 			TimerController.RegisterTimer(App.ServerNow.AddSeconds(3), ticks.Add, 1, () => done++);
@@ -122,7 +122,7 @@ namespace Game.Tests
 		[Fact]
 		public void AButtonClickPlaysItsSoundAndASettingTurnedOffStopsItsChannel()
 		{
-			player.Boot.Scene(StartTests.NewDataFolder());
+			StartTests.Boot();
 			Assert.True(Source("music/default").isPlaying);
 			Assert.True(Source("ambience/default").isPlaying);
 
@@ -148,7 +148,7 @@ namespace Game.Tests
 		[Fact]
 		public void ChannelVolumeFollowsALogCurveFromMinus80To0Decibels()
 		{
-			player.Boot.Scene(StartTests.NewDataFolder());
+			StartTests.Boot();
 			var master = UnityEngine.Object.FindObjectOfType<SoundController>().master;
 			var db = new List<float>();
 			foreach (var volume in new[] { 10, 5, 1, 0 })

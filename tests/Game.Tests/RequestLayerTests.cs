@@ -30,6 +30,7 @@ namespace Game.Tests
         public RequestLayerTests()
         {
             EngineHost.Reset(Directory.CreateTempSubdirectory("request-tests").FullName);
+            SceneLoader.Create<Dialog>("Dialog");
             EngineHost.Logged += OnLogged;
             _server.Start();
             App.serverUrl = _server.Url.TrimEnd('/');

@@ -46,6 +46,24 @@ namespace Game.Tests
             protected override void DoLeave(IViewState target) { log.Add("leave " + view.name); }
         }
 
+        private static GameServer _server;
+
+        /// <summary>
+        /// Boots the scene as a new device against the server stand-in (one for all tests) and lets
+        /// the start finish.
+        /// </summary>
+        public static void Boot()
+        {
+            if (_server == null)
+            {
+                _server = new GameServer(Path.Combine(AppContext.BaseDirectory, "world.json"), 0);
+                _server.Start();
+            }
+            App.serverUrl = _server.Url.TrimEnd('/');
+            player.Boot.Scene(NewDataFolder());
+            EngineHost.Frame();
+        }
+
         public static string NewDataFolder()
         {
             var dir = Path.Combine(Path.GetTempPath(), "game-tests", Path.GetRandomFileName());
@@ -56,7 +74,7 @@ namespace Game.Tests
         [Fact]
         public void BootShowsFirstViewAndRunsTransitionsOverTheViewStack()
         {
-            player.Boot.Scene(NewDataFolder());
+            Boot();
             Assert.NotNull(App.instance);
             Assert.NotNull(GameController.instance);
 

@@ -60,7 +60,7 @@ namespace Game.Tests
         [Fact]
         public void TransitionsFadeAndPanTheTownAndMapCameras()
         {
-            player.Boot.Scene(StartTests.NewDataFolder());
+            StartTests.Boot();
             var town = SceneLoader.Create<TownView>("town");
             var map = SceneLoader.Create<MapView>("map");
             var fader = SceneLoader.Create<ScreenFader>("fader");
@@ -117,7 +117,7 @@ namespace Game.Tests
         [Fact]
         public void MainHudShowsTheWidgetsOfItsParts()
         {
-            player.Boot.Scene(StartTests.NewDataFolder());
+            StartTests.Boot();
             var hud = SceneLoader.Create<MainHUD>("hud");
             bool[] Shown() => new[] {
                 hud.resources.gameObject.activeSelf, hud.wares.gameObject.activeSelf, hud.sidebar.gameObject.activeSelf,

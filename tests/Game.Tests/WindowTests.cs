@@ -12,7 +12,7 @@ namespace Game.Tests
         [Fact]
         public void DialogButtonsCallBackAndTheNextDialogWaits()
         {
-            player.Boot.Scene(StartTests.NewDataFolder());
+            StartTests.Boot();
             drataVio.models.Models.LoadCached(); // the texts, as the start loads them
             var answers = new List<string>();
 

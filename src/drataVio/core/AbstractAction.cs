@@ -151,8 +151,8 @@ namespace drataVio.core
 		private static void ShowError(string errorKey)
 		{
 			var text = Models.i18n != null ? Models.i18n.Get(errorKey ?? "errServer") : errorKey;
-			// Issue 4: becomes Dialog.Error(text) once Dialog exists.
 			Debug.LogError(text);
+			Dialog.Error(text);
 		}
 	}
 }
