@@ -1,0 +1,194 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using drataVio;
+using drataVio.core;
+using drataVio.core.actions;
+using drataVio.map;
+using drataVio.models;
+using prefabs;
+using server;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// J23–J27: the world map against the game server stand-in, logged in as the world's Alice
+    /// (iteration 2, an amber outpost being robbed, a clan).
+    /// </summary>
+    public class MapTests : IDisposable
+    {
+        private readonly GameServer _server = new GameServer(Path.Combine(AppContext.BaseDirectory, "world.json"), 0);
+
+        public MapTests()
+        {
+            EngineHost.Reset(StartTests.NewDataFolder());
+            EngineHost.gameAssembly = typeof(App).Assembly;
+            _server.Start();
+            App.serverUrl = _server.Url.TrimEnd('/');
+            SocketConnection.tokenStorage = null;
+            new Login(DeviceIdentifier.Get().id, "test-token-alice").Run(r => {
+                SocketConnection.tokenStorage = new DeviceTokenStorage();
+                SocketConnection.tokenStorage.MaybeUpdate(DeviceIdentifier.Get(), r.token);
+            });
+            EngineHost.Frame();
+        }
+
+        public void Dispose() { _server.Dispose(); }
+
+        private static Color ColorOf(Renderer renderer)
+        {
+            var block = new MaterialPropertyBlock();
+            renderer.GetPropertyBlock(block);
+            return block.GetColor("_Color");
+        }
+
+        private static T Child<T>(Component parent, string name) where T : Component
+        {
+            var go = new GameObject(name);
+            go.transform.SetParent(parent.transform, false);
+            return go.AddComponent<T>();
+        }
+
+        /// <summary>A region with its mesh and the given number of sectors.</summary>
+        private static T Region<T>(Component parent, int regionID, int sectors) where T : RegionController
+        {
+            var region = Child<T>(parent, "region" + regionID);
+            region.regionID = regionID;
+            region.region = Child<Region>(region, "mesh");
+            region.region.mesh = region.region.gameObject.AddComponent<MeshRenderer>();
+            region.sectors = Enumerable.Range(0, sectors).Select(i => {
+                var sector = Child<Sector>(region, "sector" + i);
+                sector.mesh = sector.gameObject.AddComponent<MeshRenderer>();
+                sector.tag = "sector";
+                return sector;
+            }).ToArray();
+            return region;
+        }
+
+        [Fact]
+        public void J23_RegionsAndSectorsAreColouredFromTheMapModel()
+        {
+            var mapRegions = SceneLoader.Create<MapRegions>("regions");
+            mapRegions.regions = new[] { Region<RegionController>(mapRegions, 1, 0), Region<RegionController>(mapRegions, 2, 3), Region<RegionController>(mapRegions, 3, 0) };
+
+            Assert.True(mapRegions.Refresh());
+            Assert.False(mapRegions.Refresh());
+            Assert.Equal(2, mapRegions.CurrentRegion.regionID);
+            Assert.Equal(new[] { MapColors.conqueredRegion, MapColors.currentRegion, MapColors.defaultRegion },
+                mapRegions.regions.Select(r => ColorOf(r.region.mesh)));
+
+            Models.map.activeBattles[1] = new Map.ActiveBattle { battleID = 7, sectorID = 1 };
+            Assert.True(mapRegions.ShowCurrentSectors());
+            Assert.Equal(new[] { MapColors.conqueredSector, MapColors.battledSector, MapColors.freeSector },
+                mapRegions.CurrentRegion.sectors.Select(s => ColorOf(s.mesh)));
+            Assert.False(mapRegions.CurrentRegion.region.gameObject.activeSelf);
+            Assert.Equal("Green Fields", mapRegions.sectorDetails.title.text);
+            Assert.Equal("120 money, 5 amber", mapRegions.sectorDetails.loot.text);
+            Assert.Equal(1, mapRegions.CurrentRegion.GetSectorIndex(mapRegions.CurrentRegion.sectors[1].transform));
+        }
+
+        [Fact]
+        public void J24_TransportIconsFollowTheirPathsAsTheTransportTravels()
+        {
+            var transports = SceneLoader.Create<MapTransports>("transports");
+            var path = Child<vTween>(transports, "1");
+            path.points = new[] { Child<Transform>(path, "a"), Child<Transform>(path, "b"), Child<Transform>(path, "c") };
+            path.points[1].position = new Vector3(30, 0, 0);
+            path.points[2].position = new Vector3(30, 0, 30);
+            var display = new GameObject("1");
+            var icon = Child<TransportIcon>(transports, "amber");
+            icon.icon = icon.gameObject.AddComponent<SpriteRenderer>();
+            icon.transporting = new Sprite { name = "transporting" };
+            transports.transportPaths = new[] { path };
+            transports.transportPathDisplay = new[] { display };
+            transports.transportIcons = new[] { icon };
+            transports.Init();
+
+            transports.PlaceTransports();
+            Assert.False(display.activeSelf);
+            Assert.False(icon.gameObject.activeSelf);
+
+            new StartTransport(new ActionButton(null), "amber").Run();
+            EngineHost.Frame();
+            EngineHost.Wait(30);
+            transports.PlaceTransports();
+            Assert.True(display.activeSelf);
+            Assert.True(icon.gameObject.activeSelf);
+            Assert.Equal("transporting", icon.icon.sprite.name);
+            Assert.InRange(icon.transform.position.x, 29f, 30f);
+            Assert.InRange(icon.transform.position.z, 0f, 1f);
+        }
+
+        /// <summary>
+        /// A blocked transport stands at its blocked share of the trip; a returning one travels the
+        /// path backwards; an arrived one with a load waits at the path's end.
+        /// </summary>
+        [Fact]
+        public void TransportPlacesFollowBlockingAndDirection()
+        {
+            var transports = SceneLoader.Create<MapTransports>("transports");
+            var path = Child<vTween>(transports, "1");
+            path.points = new[] { Child<Transform>(path, "a"), Child<Transform>(path, "b") };
+            path.points[1].position = new Vector3(100, 0, 0);
+            var icon = Child<TransportIcon>(transports, "amber");
+            icon.icon = icon.gameObject.AddComponent<SpriteRenderer>();
+            transports.transportPaths = new[] { path };
+            transports.transportPathDisplay = new[] { new GameObject("1") };
+            transports.transportIcons = new[] { icon };
+            transports.Init();
+            var t = Models.map.transports["amber"];
+            var now = App.ServerNow;
+
+            t.dtStart = now.AddSeconds(-90);
+            t.dtEnd = now.AddSeconds(30);
+            t.dtBlocked = now.AddSeconds(-60);
+            foreach (var (returning, x) in new[] { (false, 25f), (true, 75f) })
+            {
+                t.returning = returning;
+                transports.PlaceTransports();
+                Assert.Equal(x, icon.transform.position.x, 1);
+            }
+
+            t.dtBlocked = null;
+            transports.PlaceTransports();
+            Assert.Equal(25f, icon.transform.position.x, 1);
+            t.returning = false;
+            transports.PlaceTransports();
+            Assert.Equal(75f, icon.transform.position.x, 1);
+
+            t.dtStart = t.dtEnd = null;
+            t.amount = 10;
+            transports.PlaceTransports();
+            Assert.True(icon.gameObject.activeSelf);
+            Assert.Equal(100f, icon.transform.position.x, 1);
+        }
+
+        [Fact]
+        public void J25_OutpostRegionsShowTheRobberyCountdownOrTheirWare()
+        {
+            var outposts = SceneLoader.Create<MapOutposts>("outposts");
+            outposts.outposts = new[] { Region<OutpostRegionController>(outposts, 1, 0), Region<OutpostRegionController>(outposts, 6, 0) };
+            foreach (var o in outposts.outposts)
+                SceneLoader.Wire(o);
+
+            outposts.AdjustIcons();
+            var robbed = outposts.outposts[0];
+            Assert.True(robbed.robberyCountdown.gameObject.activeSelf);
+            Assert.False(robbed.wareIcon.gameObject.activeSelf);
+            var left = Models.map.outposts[1].dtEnd - App.ServerNow;
+            Assert.Equal(Utilities.FormatTime(left.TotalSeconds), robbed.robberyCountdown.countdown.text);
+            Assert.False(outposts.outposts[1].robberyCountdown.gameObject.activeSelf);
+            Assert.True(outposts.outposts[1].wareIcon.gameObject.activeSelf);
+
+            outposts.SetIconsActive(false);
+            Assert.False(robbed.iconsContainer.activeSelf);
+            Assert.Equal(1, Models.map.TransportOrDefault(1).outpostID);
+            Assert.Equal("amber", Models.map.GetFirstAssignedOutpostType());
+            Assert.Equal("iron", Models.map.GetFirstUnassignedOutpostType());
+        }
+    }
+}
