@@ -27,6 +27,9 @@ namespace player
         public static void Build()
         {
             var town = Controllers.town;
+            // The battle views are shown by their controllers when a battle starts.
+            foreach (var battle in town.transform.parent.GetComponentsInChildren<battle.ABattleController>(true))
+                battle.HideViews();
             town.gameObject.SetActive(false);
             var prefabs = new GameObject("Prefabs");
             prefabs.SetActive(false);
