@@ -45,6 +45,9 @@ namespace player
             hud.battleDefence = ui._battleDefense.gameObject;
             hud.Show(scene.ui.HUDView.NONE);
             On(hud.main.resources, "moneyButton", "OnMoneyClick");
+            var flyer = SceneLoader.Create<prefabs.ui.hud.HudTransferWaresAni>("transferWares");
+            flyer.transform.SetParent(hud.main.transform, false);
+            flyer.flyer.gameObject.SetActive(false);
             GameController.instance.switcher.mainHud = hud.main.gameObject.AddComponent<CanvasGroup>();
             var window = Program.Find("Window").GetComponent<Window>();
             On(window.pages.OfType<BuildingUpgradePage>().First(), "upgradeButton/button", "OnUpgradeClick");

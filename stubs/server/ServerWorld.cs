@@ -72,6 +72,10 @@ namespace server
             player.town["buildings"] = new JObject();
             foreach (var b in ((JObject)con["buildings"]).Properties())
                 SetLevel(player.town, b.Name, (int?)levels[b.Name] ?? 0);
+            // Wares already waiting in buildings, to be collected.
+            foreach (var w in ((JObject)player.town["buildingWares"] ?? new JObject()).Properties())
+                player.town["buildings"][w.Name]["wares"] = w.Value;
+            player.town.Remove("buildingWares");
             return player;
         }
 

@@ -48,6 +48,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void WaresAreCollectedAtTheBuildingsSignAndOnTheMoneyPage()
+        {
+            using var server = StartTown();
+            Assert.Equal(80, Models.town.buildings["farmer"].wares);
+            player.Program.Run("tap Controllers/_town/farmer/BuildingSigns(Clone)/resourceSign");
+            Assert.Equal(580, Models.town.wares.money);
+            Assert.Equal("+80", player.Program.Find("UiController/_headUpDisplay/main/transferWares/money/flyerText").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.False(player.Program.Find("Controllers/_town/farmer/BuildingSigns(Clone)/resourceSign").activeSelf);
+
+            // The money page moves what production buildings hold; with nothing held its button
+            // does nothing.
+            Models.town.buildings["farmer"].wares = 0;
+            Window.Show<MoneyPage>();
+            player.Program.Run("tap Window/content/MoneyPage/fetchAllButton");
+            Assert.Equal(580, Models.town.wares.money);
+            Assert.False(Dialog.IsVisible());
+        }
+
+        [Fact]
         public void MayUpgradeGivesItsReasonsInOrder()
         {
             using var server = StartTown();
