@@ -14,7 +14,7 @@ namespace server
             ["male"] = new[] { "Harald", "Erik", "Olaf", "Sven", "Ragnar", "Leif" },
             ["female"] = new[] { "Astrid", "Freya", "Ingrid", "Sigrid", "Thora", "Gudrun" },
         };
-        private readonly Dictionary<Player, int> _rolls = new Dictionary<Player, int>();
+        private readonly Dictionary<string, int> _rolls = new Dictionary<string, int>();
         private readonly Dictionary<string, Player> _pins = new Dictionary<string, Player>();
 
         private static string S(JObject user, string key) => (string)user[key] ?? "";
@@ -32,12 +32,13 @@ namespace server
         private void GetRandomName(Call c)
         {
             Check(Names.TryGetValue(c.F("sex"), out var names), "errInvalidValue");
-            _rolls.TryGetValue(c.player, out int roll);
+            var key = c.player.token + c.F("sex");
+            _rolls.TryGetValue(key, out int roll);
             for (int i = 0; ; i++, roll++)
             {
                 var name = names[roll % names.Length] + (i < names.Length ? "" : (100 + i).ToString());
                 if (NameTaken(name)) continue;
-                _rolls[c.player] = roll + 1;
+                _rolls[key] = roll + 1;
                 c.result["name"] = name;
                 return;
             }

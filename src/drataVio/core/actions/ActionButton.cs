@@ -3,13 +3,14 @@ using UnityEngine.UI;
 namespace drataVio.core.actions
 {
     /// <summary>
-    /// The buttons a user action locks while its request runs; each gets back the interactable
-    /// state it had before.
+    /// The buttons a user action locks while its request runs; the answer makes them interactable
+    /// again (a page that checks input while typing, e.g. LoginOrRegister, relies on that to turn its
+    /// button on).
     /// </summary>
     public sealed class ActionButton
     {
         private readonly Button[] _buttons;
-        private bool[] _before;
+        private bool _locked;
 
         public ActionButton(params Button[] buttons)
         {
@@ -18,12 +19,11 @@ namespace drataVio.core.actions
 
         public void Lock()
         {
-            _before = new bool[_buttons.Length];
+            _locked = true;
             for (var i = 0; i < _buttons.Length; i++)
             {
                 if (_buttons[i] != null)
                 {
-                    _before[i] = _buttons[i].interactable;
                     _buttons[i].interactable = false;
                 }
             }
@@ -34,7 +34,7 @@ namespace drataVio.core.actions
         /// </summary>
         public void Release()
         {
-            if (_before == null)
+            if (!_locked)
             {
                 return;
             }
@@ -42,10 +42,10 @@ namespace drataVio.core.actions
             {
                 if (_buttons[i] != null)
                 {
-                    _buttons[i].interactable = _before[i];
+                    _buttons[i].interactable = true;
                 }
             }
-            _before = null;
+            _locked = false;
         }
     }
 }

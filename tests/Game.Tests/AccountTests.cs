@@ -1,0 +1,247 @@
+using System;
+using System.IO;
+using System.Linq;
+using drataVio;
+using drataVio.core;
+using drataVio.core.actions;
+using drataVio.models;
+using Newtonsoft.Json.Linq;
+using prefabs;
+using server;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// J6–J9, J11: the account pages through taps and typing, against the server stand-in.
+    /// </summary>
+    public class AccountTests : IDisposable
+    {
+        private readonly GameServer _server = new GameServer(Path.Combine(AppContext.BaseDirectory, "world.json"), 0);
+        private readonly string _data = StartTests.NewDataFolder();
+
+        public AccountTests()
+        {
+            _server.Start();
+            App.serverUrl = _server.Url.TrimEnd('/');
+            Boot();
+        }
+
+        public void Dispose() => _server.Dispose();
+
+        private void Boot()
+        {
+            player.Boot.Scene(_data);
+            EngineHost.Frames(2);
+        }
+
+        private static string Run(string command)
+        {
+            var answer = player.Program.Run(command);
+            EngineHost.Frames(2);
+            return answer;
+        }
+
+        private static string Screen() => player.Program.Run("screen");
+
+        private static bool Shown(string path) => player.Program.Find(path).activeInHierarchy;
+
+        private JObject ServerUser() => _server.World.players.Single(p => (int)p.user["userID"] == Models.user.userID).user;
+
+        private void Named(string name)
+        {
+            new ModifyUser(null, "name", name).Run();
+            EngineHost.Frames(2);
+        }
+
+        [Fact]
+        public void J6_NewPlayerPicksAFreeNameAcceptsTheTermsAndTheIntroRuns()
+        {
+            Assert.True(Fullscreen.IsShowing<NameOrLogin>());
+            Assert.Contains("NameOrLogin/_input: input \"Harald\"", Screen());
+
+            Run("type _input Alice");
+            var screen = Screen();
+            Assert.Contains("_usernameTakenError: \"This name is taken.\"", screen);
+            Assert.Contains("_usernameSubmit: button (disabled)", screen);
+
+            Run("type _input Bjorn");
+            Run("tap _usernameSubmit");
+            Assert.Contains("_acceptTerms/acceptButton: button", Screen());
+            Assert.Null(Models.user.name);
+            Run("tap acceptButton");
+
+            Assert.Equal("Bjorn", Models.user.name);
+            Assert.False((bool)ServerUser()["mustAcceptTerms"]);
+            Assert.False(Fullscreen.IsVisible());
+            Assert.True(scene.Controllers.intro.IsRunning());
+            EngineHost.Wait(4);
+            Assert.False(scene.Controllers.intro.IsRunning());
+            Assert.True((bool)ServerUser()["tutorialFinished"]);
+        }
+
+        [Fact]
+        public void NameCheckSkipsShortGeneratedAndUniquePrefixedNamesAndTheServerStillRefusesATakenOne()
+        {
+            Run("tap _femaleButton");
+            Assert.Contains("_input: input \"Astrid\"", Screen());
+            Run("tap _maleButton");
+            Assert.Contains("_input: input \"Erik\"", Screen());
+
+            Run("type _input Ab");
+            Assert.Contains("_usernameSubmit: button (disabled)", Screen());
+
+            // "Zed" begins no name, so "Zedd" is taken as free without asking, though it is taken meanwhile.
+            Run("type _input Zed");
+            _server.World.NewPlayer().user["name"] = "Zedd";
+            Run("type _input Zedd");
+            Assert.DoesNotContain("_usernameTakenError", Screen());
+            Run("tap _usernameSubmit");
+            Run("tap acceptButton");
+            Assert.Null(Models.user.name);
+            Assert.True(Fullscreen.IsShowing<NameOrLogin>());
+
+            // "Al" begins Alice's name: "Alf" is asked again and is free.
+            Run("type _input Al");
+            Run("type _input Alf");
+            Run("tap _usernameSubmit");
+            Run("tap acceptButton");
+            Assert.Equal("Alf", Models.user.name);
+        }
+
+        [Fact]
+        public void J7_NewDeviceLogsInToItsAccountWithTheMailedPin()
+        {
+            Run("tap loginButton");
+            Run("type usernameOrEmailInput alice@example.org");
+            Run("tap sendDevicePinButton");
+            Assert.True(Fullscreen.IsShowing<EnterPin>());
+            var pin = (string)_server.World.mails.Last()["text"];
+
+            Run("type pinInput 0000");
+            Run("tap submitButton");
+            Assert.True(Fullscreen.IsShowing<EnterPin>());
+            Run("type pinInput " + pin);
+            Run("tap submitButton");
+            Assert.Equal("Alice", Models.user.name);
+            Assert.False(Fullscreen.IsVisible());
+
+            // The device stays on that account.
+            Boot();
+            Assert.Equal(1, Models.user.userID);
+            Assert.False(Fullscreen.IsVisible());
+        }
+
+        [Fact]
+        public void LoginOrRegisterLogsAKnownEmailInAndRegistersANewOneThenAsksForVerification()
+        {
+            Fullscreen.Show<LoginOrRegister>();
+            Assert.Contains("loginOrRegisterButton: button (disabled)", Screen());
+            Run("type emailInput alice@example.org");
+            Assert.Contains("loginOrRegisterText: \"Log in\"", Screen());
+            Assert.True(Shown("alreadyRegisteredHint"));
+            Run("tap loginOrRegisterButton");
+            Assert.True(Fullscreen.IsShowing<EnterPin>());
+            Assert.Equal("alice@example.org", (string)_server.World.mails.Last()["to"]);
+
+            Fullscreen.Back();
+            Run("type emailInput carol@example");
+            Assert.Contains("loginOrRegisterButton: button (disabled)", Screen());
+            Run("type emailInput carol@example.org");
+            Assert.False(Shown("alreadyRegisteredHint"));
+            Assert.Contains("loginOrRegisterText: \"Register\"", Screen());
+            Run("tap loginOrRegisterButton");
+            Assert.Equal("carol@example.org", Models.user.email);
+            Assert.True(Fullscreen.IsShowing<VerifyEmail>());
+        }
+
+        [Fact]
+        public void J8_AddTheLoginEmailThenResendOrChangeItsVerification()
+        {
+            Named("Dagmar");
+            Fullscreen.Show<prefabs.AddCredentials>();
+            Assert.Contains("buttonText: \"Create\"", Screen());
+            Run("type emailInput dagmar@");
+            Assert.True(Shown("emailErrorFrame"));
+            Assert.Contains("sendButton: button (disabled)", Screen());
+            Run("type emailInput alice@example.org");
+            Run("tap sendButton");
+            Assert.Null(Models.user.email);
+            Assert.True(Fullscreen.IsShowing<prefabs.AddCredentials>());
+
+            Run("type emailInput dagmar@example.org");
+            Run("tap sendButton");
+            Assert.Contains("Dialog/titleText: \"Login saved\"", Screen());
+            Assert.False(Fullscreen.IsVisible());
+            Assert.True(Models.user.needsVerification);
+            Run("tap Dialog/yesButton");
+
+            Fullscreen.Show<VerifyEmail>();
+            Assert.Contains("emailInput: input \"dagmar@example.org\"", Screen());
+            var mails = _server.World.mails.Count;
+            Run("tap changeAndResendButton");
+            Assert.Equal(mails + 1, _server.World.mails.Count);
+            Run("tap Dialog/yesButton");
+
+            Run("type emailInput alice@example.org");
+            Assert.Contains("changeAndResendButton: button (disabled)", Screen());
+            Run("type emailInput dagmar@example.net");
+            Assert.Contains("changeAndResendText: \"" + Models.i18n.Get("verify.email.changeAndResend") + "\"", Screen());
+            Run("tap changeAndResendButton");
+            Assert.Equal("dagmar@example.net", Models.user.email);
+            Assert.Equal("dagmar@example.net", (string)_server.World.mails.Last()["to"]);
+        }
+
+        [Fact]
+        public void J9_NamedPlayerWhoseTermsChangedAcceptsThemAndCanReadThem()
+        {
+            Run("type _input Eirik");
+            Run("tap _usernameSubmit");
+            Run("tap privacyButton");
+            Assert.Equal("https://example.org/privacy", Application.openedUrls.Last());
+            Run("tap acceptButton");
+            Assert.Equal("Eirik", Models.user.name);
+
+            ServerUser()["mustAcceptTerms"] = true;
+            Boot();
+            Assert.Contains("App/acceptTermsDialog/text", Screen());
+
+            Run("tap App/acceptTermsDialog/termsButton");
+            Assert.Equal("https://example.org/terms", Application.openedUrls.Last());
+            Run("tap App/acceptTermsDialog/acceptButton");
+            Assert.DoesNotContain("acceptTermsDialog", Screen());
+            Assert.False((bool)ServerUser()["mustAcceptTerms"]);
+        }
+
+        [Fact]
+        public void J11_SupportTicketNeedsMailMessageAndSubjectThenGoesOut()
+        {
+            Named("Frida");
+            Window.Show<SupportPage>();
+            Assert.Contains("textUsername: \"Frida\"", Screen());
+
+            Run("type inputMail frida@");
+            Run("tap btnSend");
+            Assert.True(Shown("mailErrorFrame"));
+            Run("type inputMail frida@example.org");
+            Run("tap btnSend");
+            Assert.Contains("Dialog/messageText: \"" + Models.i18n.Get("support.enterMessage") + "\"", Screen());
+            Run("tap Dialog/yesButton");
+            Run("type inputMessage My farm is gone.");
+            Run("tap btnSend");
+            Assert.Contains("Dialog/messageText: \"" + Models.i18n.Get("support.chooseSubject") + "\"", Screen());
+            Run("tap Dialog/yesButton");
+
+            Run("select categories 3");
+            Run("tap btnSend");
+            var ticket = _server.World.mails.Last();
+            Assert.StartsWith("ticket 49/11 from frida@example.org", (string)ticket["subject"]);
+            Assert.Equal("My farm is gone.", (string)ticket["text"]);
+            Assert.Contains("Dialog/titleText: \"" + Models.i18n.Get("support.page.ticket.title") + "\"", Screen());
+            Run("tap Dialog/yesButton");
+            Assert.Contains("inputMessage: input \"\"", Screen());
+            Assert.Contains("categories: dropdown 0", Screen());
+        }
+    }
+}
