@@ -1,4 +1,3 @@
-using Com.BriroRex.VikingsEmpire.Actions;
 using Constants = drataVio.models.Constants;
 using scene;
 using System;
@@ -7,11 +6,8 @@ using battle.visualization;
 using RSG;
 using UnityEngine;
 using UnityEngine.Events;
-using promises;
 using drataVio.core;
 using town;
-using town.model;
-using communication;
 using drataVio.core.actions;
 using User = drataVio.models.User;
 using drataVio.animations;
@@ -115,7 +111,7 @@ namespace battle
             // The player's unit stands on its own action spot and places the target on that spot's
             // target point. An opponent instead uses the target's spot, so the player's spot
             // anchors the pair either way.
-            if (model.partyType == BattlePartyType.PLAYER)
+            if (model.partyType == BattlePartyType.OWN)
             {
                 WarpTo(actionPosition.transform.position);
                 _lastTarget.WarpTo(actionPosition.targetPosition.position);

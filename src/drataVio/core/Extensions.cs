@@ -11,6 +11,14 @@ namespace drataVio.core
 	/// </summary>
 	public static class Extensions
 	{
+		/// <summary>
+		/// A wait that starts when called, e.g. as a later step of a promise chain.
+		/// </summary>
+		public static Func<RSG.IPromise> WaitUntilFunc(this RSG.IPromiseTimer timer, Func<RSG.TimeData, bool> predicate)
+		{
+			return () => timer.WaitUntil(predicate);
+		}
+
 		public static void SetActive(this Component component, bool active = true)
 		{
 			component.gameObject.SetActive(active);
@@ -24,6 +32,22 @@ namespace drataVio.core
 			var instance = UnityEngine.Object.Instantiate(prefab, parent.transform, false);
 			instance.name = prefab.name;
 			return instance;
+		}
+
+		/// <summary>
+		/// A copy of the prefab object as the last child of parent, by its component T.
+		/// </summary>
+		public static T AddInstance<T>(this GameObject parent, GameObject prefab) where T : Component
+		{
+			return parent.AddInstance(prefab.transform).GetComponent<T>();
+		}
+
+		/// <summary>
+		/// Gives a render texture the colour format every platform renders to (8 bits a channel).
+		/// </summary>
+		public static void SetSupportedRenderTextureFormat(this Component component, RenderTexture texture)
+		{
+			texture.format = RenderTextureFormat.ARGB32;
 		}
 
 		/// <summary>

@@ -22,7 +22,7 @@ namespace scene.ui
             this.SetSupportedRenderTextureFormat(GetComponentInChildren<Camera>().targetTexture);
         }
 
-        public RenderUnit Enable(bool enable, bool enableGlow)
+        public RenderUnit Enable(bool enable = true, bool enableGlow = true)
         {
             // Speed 0 freezes the current pose instead of disabling the animator.
             animator.speed = (enable) ? 1f : 0f;
@@ -32,7 +32,7 @@ namespace scene.ui
 
         public RenderUnit Colorize(BattlePartyType partyType)
         {
-            Material mat = partyType == BattlePartyType.player ? playerMat : opponentMat;
+            Material mat = partyType == BattlePartyType.OWN ? playerMat : opponentMat;
 
             // The sharedMaterials getter returns a copy, so the edited array must be assigned back
             // below.
