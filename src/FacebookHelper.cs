@@ -25,6 +25,14 @@ public static class FacebookHelper
     }
 
     /// <summary>
+    /// The Facebook picture of a user; with no Facebook here the image keeps what it shows.
+    /// </summary>
+    public static void LoadProfileImage(string portalUserID, UnityEngine.UI.Image image, Vector2Int size)
+    {
+        Debug.Log("facebook picture of " + portalUserID + " not loaded: no facebook here");
+    }
+
+    /// <summary>
     /// Signs the player in to Facebook; rejects when the player cancels.
     /// </summary>
     public static IPromise<string> GetAccessToken()

@@ -6,6 +6,7 @@ using drataVio.models.profiles;
 using scene.audio;
 using UnityEngine;
 using UnityEngine.UI;
+using models;
 using prefabs;
 
 namespace prefabs

@@ -155,6 +155,13 @@ namespace server
             c.player.user["hasFacebook"] = true;
             c.Changed("user");
             c.result["accountStatus"] = "connected";
+            // Players who have this login among their Facebook friends are new friends in the game.
+            foreach (var friend in w.players.Where(p => p != c.player && p.user["facebookFriends"] is JArray f && f.Any(x => (string)x == fb)))
+                c.Event("NewFacebookFriendEvent", new JObject
+                {
+                    ["profile"] = new JObject { ["$type"] = "UserProfile", ["userID"] = friend.user["userID"], ["name"] = friend.user["name"], ["image"] = friend.user["image"] },
+                    ["portalUserID"] = friend.user["facebookID"], ["firstName"] = friend.user["facebookName"], ["lastName"] = ""
+                });
         }
 
         private void AddDeviceWithFacebook(Call c)

@@ -215,6 +215,38 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void J10_FacebookConnectsShowsFriendsWhoPlayMovesANewDeviceOrIsRefused()
+        {
+            // Alice has this login among her Facebook friends.
+            Fullscreen.Show<LoginOrRegister>();
+            Facebook.Unity.FB.nextAccessToken = "fb-dora";
+            Run("tap facebookButton");
+            Assert.True(Models.user.hasFacebook);
+            Assert.True(Fullscreen.IsShowing<NameOrLogin>());
+            Assert.Matches("friendText: \"Your friend .*Alice Smith.* plays as .*Alice.*\"", Screen());
+
+            // A named player can't take Alice's login; a new device moves to her.
+            Named("Gorm");
+            Fullscreen.Show<LoginOrRegister>();
+            Facebook.Unity.FB.nextAccessToken = "fb-alice";
+            Run("tap facebookButton");
+            Assert.Contains("Dialog/titleText: \"" + Models.i18n.Get("facebookOtherAccountTitle") + "\"", Screen());
+            Run("tap Dialog/yesButton");
+
+            player.Boot.Scene(StartTests.NewDataFolder());
+            EngineHost.Frames(2);
+            Fullscreen.Show<LoginOrRegister>();
+            Run("tap facebookButton");
+            Assert.Null(Models.user.name);
+            Facebook.Unity.FB.nextAccessToken = "fb-alice";
+            Run("tap facebookButton");
+            Assert.Contains("Dialog/titleText: \"" + Models.i18n.Get("facebookMigrationTitle") + "\"", Screen());
+            Run("tap Dialog/yesButton");
+            Assert.Equal("Alice", Models.user.name);
+            Assert.False(Fullscreen.IsVisible());
+        }
+
+        [Fact]
         public void J11_SupportTicketNeedsMailMessageAndSubjectThenGoesOut()
         {
             Named("Frida");
