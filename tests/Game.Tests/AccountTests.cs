@@ -36,6 +36,12 @@ namespace Game.Tests
             EngineHost.Frames(2);
         }
 
+        private static void NewDevice()
+        {
+            player.Boot.Scene(StartTests.NewDataFolder());
+            EngineHost.Frames(2);
+        }
+
         private static string Run(string command)
         {
             var answer = player.Program.Run(command);
@@ -226,6 +232,7 @@ namespace Game.Tests
             Assert.Matches("friendText: \"Your friend .*Alice Smith.* plays as .*Alice.*\"", Screen());
 
             // A named player can't take Alice's login; a new device moves to her.
+            NewDevice();
             Named("Gorm");
             Fullscreen.Show<LoginOrRegister>();
             Facebook.Unity.FB.nextAccessToken = "fb-alice";
@@ -233,8 +240,7 @@ namespace Game.Tests
             Assert.Contains("Dialog/titleText: \"" + Models.i18n.Get("facebookOtherAccountTitle") + "\"", Screen());
             Run("tap Dialog/yesButton");
 
-            player.Boot.Scene(StartTests.NewDataFolder());
-            EngineHost.Frames(2);
+            NewDevice();
             Fullscreen.Show<LoginOrRegister>();
             Run("tap facebookButton");
             Assert.Null(Models.user.name);
