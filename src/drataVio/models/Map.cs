@@ -27,21 +27,33 @@ namespace drataVio.models {
         }
 
         /// <summary>
-        /// Travels from its outpost until dtEnd, then waits in town to be unloaded.
+        /// The transport of an assigned outpost: it travels from its outpost until dtEnd (back to
+        /// it when returning), then, with no dates, waits in town to be unloaded while it has a load.
+        /// A blocked transport stands where it was at dtBlocked.
         /// </summary>
         public sealed class Transport {
             public int outpostID;
             public string wareType;
             public int amount;
-            public DateTime dtStart;
-            public DateTime dtEnd;
+            public bool returning;
+            public DateTime? dtStart;
+            public DateTime? dtEnd;
             public DateTime? dtBlocked;
 
-            /// <summary>
-            /// Arrived and waiting in town to be unloaded.
-            /// </summary>
+            public bool IsBlocked()
+                => dtBlocked.HasValue;
+
+            public bool IsReturn()
+                => returning;
+
+            public bool IsMoving()
+                => dtEnd.HasValue && !IsBlocked() && dtEnd.Value > App.ServerNow;
+
             public bool IsUnloading()
-                => dtEnd <= App.ServerNow;
+                => !dtEnd.HasValue && amount > 0;
+
+            public bool IsOutpostBeingRobbed()
+                => Models.map.OutpostSectorOrDefault( outpostID ) != null;
         }
 
         /// <summary>
@@ -63,6 +75,9 @@ namespace drataVio.models {
                 => loot;
         }
 
+        /// <summary>
+        /// Robbers on an outpost until dtEnd.
+        /// </summary>
         public sealed class OutpostSector {
             public int outpostID;
             public string wareType;
@@ -81,7 +96,7 @@ namespace drataVio.models {
         /// </summary>
         public Dictionary<string, Transport> transports = new Dictionary<string, Transport>();
         /// <summary>
-        /// Keyed by outpost id.
+        /// Outpost sectors keyed by outpost id.
         /// </summary>
         public Dictionary<int, OutpostSector> outposts = new Dictionary<int, OutpostSector>();
 
@@ -100,7 +115,31 @@ namespace drataVio.models {
         public BossSector GetHalloweenBossSector()
             => bossSectors.TryGetValue( "halloween", out var s ) ? s : null;
 
+        /// <summary>
+        /// As GetFirstAssignedOutpostType: assigned once it has a transport.
+        /// </summary>
         public bool IsOutpostAssigned( string wareType )
-            => outposts.Values.Any( o => o.wareType == wareType );
+            => transports.ContainsKey( wareType );
+
+        public Transport TransportOrDefault( int outpostID )
+            => transports.Values.FirstOrDefault( t => t.outpostID == outpostID );
+
+        public OutpostSector OutpostSectorOrDefault( int outpostID )
+            => outposts.TryGetValue( outpostID, out var sector ) ? sector : null;
+
+        /// <summary>
+        /// Ware types in outpost order; an outpost is assigned once it has a transport.
+        /// </summary>
+        public string GetFirstAssignedOutpostType()
+            => Constants.Outpost.WARETYPE_TO_OUTPOST_ID.Keys.FirstOrDefault( transports.ContainsKey );
+
+        public string GetFirstUnassignedOutpostType()
+            => Constants.Outpost.WARETYPE_TO_OUTPOST_ID.Keys.FirstOrDefault( w => !transports.ContainsKey( w ) );
+
+        /// <summary>
+        /// Regions are numbered by the iteration they belong to.
+        /// </summary>
+        public string GetRegionName( int regionID )
+            => Models.i18n.Get( "map.region." + regionID );
     }
 }
