@@ -105,6 +105,8 @@ namespace Game.Tests
             Assert.DoesNotContain("_usernameTakenError", Screen());
             Run("tap _usernameSubmit");
             Run("tap acceptButton");
+            Assert.Contains("Dialog/messageText: \"This name is taken.\"", Screen());
+            Run("tap Dialog/yesButton");
             Assert.Null(Models.user.name);
             Assert.True(Fullscreen.IsShowing<NameOrLogin>());
 
@@ -127,6 +129,8 @@ namespace Game.Tests
 
             Run("type pinInput 0000");
             Run("tap submitButton");
+            Assert.Contains("Dialog/messageText: \"This PIN is wrong.\"", Screen());
+            Run("tap Dialog/yesButton");
             Assert.True(Fullscreen.IsShowing<EnterPin>());
             Run("type pinInput " + pin);
             Run("tap submitButton");
@@ -173,6 +177,8 @@ namespace Game.Tests
             Assert.Contains("sendButton: button (disabled)", Screen());
             Run("type emailInput alice@example.org");
             Run("tap sendButton");
+            Assert.Contains("Dialog/messageText: \"This e-mail belongs to another account.\"", Screen());
+            Run("tap Dialog/yesButton");
             Assert.Null(Models.user.email);
             Assert.True(Fullscreen.IsShowing<prefabs.AddCredentials>());
 
