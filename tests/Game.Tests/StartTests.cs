@@ -61,7 +61,8 @@ namespace Game.Tests
             }
             App.serverUrl = _server.Url.TrimEnd('/');
             player.Boot.Scene(NewDataFolder());
-            EngineHost.Frame();
+            // The login answers in the first frame, the new player's name page (a random name) in the next.
+            EngineHost.Frames(2);
         }
 
         public static string NewDataFolder()
