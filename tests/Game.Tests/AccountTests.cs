@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using drataVio;
-using drataVio.core;
 using drataVio.core.actions;
 using drataVio.models;
 using Newtonsoft.Json.Linq;
@@ -14,7 +13,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// J6–J9, J11: the account pages through taps and typing, against the server stand-in.
+    /// J6–J11: the account pages through taps and typing, each test against its own server stand-in.
     /// </summary>
     public class AccountTests : IDisposable
     {
