@@ -48,8 +48,18 @@ namespace player
             var flyer = SceneLoader.Create<prefabs.ui.hud.HudTransferWaresAni>("transferWares");
             flyer.transform.SetParent(hud.main.transform, false);
             flyer.flyer.gameObject.SetActive(false);
+            var menu = SceneLoader.Create<prefabs.ui.hud.HudBuildMenuScroller>("buildMenu");
+            menu.transform.SetParent(hud.main.transform, false);
+            var item = (prefabs.ui.hud.HudBuildMenuItem)menu.prefab;
+            item.requirementText.transform.SetParent(item.infoContainer.transform, false);
+            item.money.transform.SetParent(item.costsContainer.transform, false);
+            item.countdown.transform.SetParent(item.upgradeContainer.transform, false);
+            On(menu.prefab, "upgradeButton", "OnUpgradeClick");
+            On(menu.prefab, "completeButton", "OnCompleteClick");
+            On(menu.prefab, "infoButton", "OnInfoClick");
             GameController.instance.switcher.mainHud = hud.main.gameObject.AddComponent<CanvasGroup>();
             var window = Program.Find("Window").GetComponent<Window>();
+            On(window, "closeButton", "OnCloseClick");
             On(window.pages.OfType<BuildingUpgradePage>().First(), "upgradeButton/button", "OnUpgradeClick");
             var money = window.pages.OfType<MoneyPage>().First();
             On(money, "fetchAllButton", "OnFetchAllClick");
