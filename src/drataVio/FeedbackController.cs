@@ -4,6 +4,7 @@ using System.Linq;
 using drataVio.core.serverEvent;
 using drataVio.tutorial;
 using prefabs;
+using prefabs.dailyReward;
 using scene.audio;
 using UnityEngine;
 using UnityEngine.UI;
@@ -51,11 +52,13 @@ namespace drataVio
 		}
 
 		/// <summary>
-		/// Shows the first queued entry, unless a popup is showing already.
+		/// Shows the first queued entry, unless a popup is showing already or the window on screen
+		/// is tagged "noFeedback". A queued window shows through Fullscreen, which calls Next or Show
+		/// again when it closes.
 		/// </summary>
 		public void Show()
 		{
-			if (_current != null)
+			if (_current != null || Fullscreen.IsNoFeedback())
 			{
 				return;
 			}
@@ -113,16 +116,7 @@ namespace drataVio
 			{
 				return this;
 			}
-			return Add(() =>
-			{
-				if (!step.Init())
-				{
-					return false;
-				}
-				// TutorialFeedback waits for the battle guide page, which it opens.
-				Debug.LogWarning("no tutorial popup yet: " + step.text);
-				return false;
-			});
+			return Add(() => step.Init() && Open(Popup<TutorialFeedback>().SetData(step)));
 		}
 
 		/// <summary>
@@ -140,7 +134,7 @@ namespace drataVio
 
 		public void AddDailyReward()
 		{
-			Debug.LogWarning("no daily reward page yet");
+			Add(() => Open<DailyRewardPage>(null));
 		}
 
 		public void AddNewsFlash()
@@ -166,6 +160,12 @@ namespace drataVio
 		{
 			_current = popup;
 			return popup != null;
+		}
+
+		private static bool Open<T>(Action<T> init) where T : FullscreenWindow
+		{
+			Fullscreen.Show(init);
+			return true;
 		}
 
 		/// <summary>
