@@ -104,6 +104,8 @@ namespace Game.Tests
 		public void TimersTickUntilTheirEndAndStopWhenDeregistered()
 		{
 			StartTests.Boot();
+			// The start's answers set the server clock; the timers count on it afterwards.
+			EngineHost.Wait(1);
 			var ticks = new List<double>();
 			var done = 0;
 			TimerController.RegisterTimer(App.ServerNow.AddSeconds(3), ticks.Add, 1, () => done++);
