@@ -65,6 +65,15 @@ namespace drataVio.models {
         public int coin;
         public int numUnreadMessages;
         /// <summary>
+        /// The login: an e-mail (verified or not yet) and/or a Facebook connection; terms the
+        /// player has still to accept.
+        /// </summary>
+        public string email;
+        public bool hasEmail;
+        public bool needsVerification;
+        public bool hasFacebook;
+        public bool mustAcceptTerms;
+        /// <summary>
         /// Owned items by type or id, with the time each was got or runs out.
         /// </summary>
         public Dictionary<string, DateTime> premiumItems = new Dictionary<string, DateTime>();
@@ -72,6 +81,12 @@ namespace drataVio.models {
         public Dictionary<int, DateTime> avatarItems = new Dictionary<int, DateTime>();
         public List<string> tutorial = new List<string>();
         public UserQuest[] quests = new UserQuest[0];
+        public Inventory inventory = new Inventory();
+        /// <summary>
+        /// Booster charges by booster type.
+        /// </summary>
+        public Dictionary<string, int> boosters = new Dictionary<string, int>();
+        public string currentSkin = "";
 
         public void Accept( IProfileView view ) {
             view.Visit( this );
