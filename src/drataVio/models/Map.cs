@@ -49,8 +49,11 @@ namespace drataVio.models {
             public bool IsMoving()
                 => dtEnd.HasValue && !IsBlocked() && dtEnd.Value > App.ServerNow;
 
+            /// <summary>
+            /// Arrived (the server then drops its dates) and waiting in town to be unloaded.
+            /// </summary>
             public bool IsUnloading()
-                => !dtEnd.HasValue && amount > 0;
+                => amount > 0 && !IsBlocked() && !( dtEnd > App.ServerNow );
 
             public bool IsOutpostBeingRobbed()
                 => Models.map.OutpostSectorOrDefault( outpostID ) != null;
@@ -101,5 +104,8 @@ namespace drataVio.models {
         /// </summary>
         public string GetRegionName( int regionID )
             => Models.i18n.Get( "map.region." + regionID );
+
+        public bool IsOutpostAssigned( string wareType )
+            => transports.ContainsKey( wareType );
     }
 }
