@@ -31,6 +31,10 @@ namespace server
                 ["setTraining"] = h.SetTraining,
                 ["startBattle"] = h.StartBattle,
                 ["setTownDefense"] = h.SetTownDefense,
+                ["getBattleInfo"] = h.GetBattleInfo,
+                ["buyBooster"] = h.BuyBooster,
+                ["consumeInventoryItem"] = h.ConsumeInventoryItem,
+                ["buyAndFinishUnits"] = h.BuyAndFinishUnits,
             };
         }
 

@@ -40,11 +40,33 @@ namespace server
             ["startUnits"] = start, ["endUnits"] = end, ["positions"] = positions, ["boosters"] = boosters ?? new JArray(), ["skin"] = "",
         };
 
+        /// <summary>The losses as two turns, half in each: [shooter's index in con's unit order, target's index, units killed].
+        /// Each lost type is hit by the shooters in turn; a side without units left to lose shoots nothing.</summary>
+        private JArray Turns(Dictionary<string, int> att, Dictionary<string, int> attLeft, Dictionary<string, int> def, Dictionary<string, int> defLeft)
+        {
+            var order = ((JObject)w.con["units"]).Properties().Select(u => u.Name).ToList();
+            int Index(string type) => order.Where(t => (string)w.Con("units", t)["clazz"] == (string)w.Con("units", type)["clazz"]).ToList().IndexOf(type);
+            JArray Hits(Dictionary<string, int> shooters, Dictionary<string, int> targets, Dictionary<string, int> left, int turn)
+            {
+                var s = shooters.Where(u => u.Value > 0).Select(u => u.Key).ToList();
+                var hits = new JArray();
+                var lost = targets.Where(u => u.Value > left[u.Key]).ToList();
+                for (int i = 0; i < lost.Count && s.Count > 0; i++)
+                {
+                    int loss = lost[i].Value - left[lost[i].Key], damage = loss * (turn + 1) / 2 - loss * turn / 2;
+                    if (damage > 0) hits.Add(new JArray(Index(s[i % s.Count]), Index(lost[i].Key), damage));
+                }
+                return hits;
+            }
+            return new JArray(Enumerable.Range(0, 2).Select(t => new JObject { ["a"] = Hits(att, def, defLeft, t), ["d"] = Hits(def, att, attLeft, t) }));
+        }
+
         /// <summary>Attacks a sector of the map (or a player given by defenderUserID); the stronger side wins.</summary>
         private void StartBattle(Call c)
         {
             var p = c.Params();
             var units = OwnUnits(c, p["units"], "battle");
+            UseBoosters(c, p["boosters"]);
             int sectorID = (int)p["sectorID"];
             var map = c.player.map;
             Check(map["activeBattles"][sectorID.ToString()] == null, "errBattleActive");
@@ -57,24 +79,36 @@ namespace server
             var now = DateTime.UtcNow;
             int battleID = w.NextID();
             var left = Survivors(units, won, att, def);
+            var defLeft = Survivors(defense, !won, def, att);
+            var turns = Turns(units, left, defense, defLeft);
+            // The battle lasts a second per hit, about as long as the client's replay of it.
+            var dtEnd = now.AddSeconds(turns.Sum(t => t["a"].Count() + t["d"].Count()));
             foreach (var u in units) c.player.town["units"][u.Key] = (int)c.player.town["units"][u.Key] - u.Value + left[u.Key];
             if (won && sector != null) sector["isLiberated"] = true;
             if (won) AddRankPoints(c, 1);
-            map["activeBattles"][sectorID.ToString()] = new JObject { ["battleID"] = battleID, ["sectorID"] = sectorID, ["dtEnd"] = now.AddSeconds(20) };
+            map["activeBattles"][sectorID.ToString()] = new JObject { ["battleID"] = battleID, ["sectorID"] = sectorID, ["dtEnd"] = dtEnd };
             c.result.Merge(new JObject
             {
-                ["battleID"] = battleID, ["sectorID"] = sectorID, ["dtStart"] = now, ["dtEnd"] = now.AddSeconds(20),
+                ["battleID"] = battleID, ["sectorID"] = sectorID, ["dtStart"] = now, ["dtEnd"] = dtEnd,
                 ["winner"] = won ? "attacker" : "defender", ["revengeID"] = 0, ["attacker"] = Profile(c.player),
                 ["defender"] = foe != null ? Profile(foe) : new JObject { ["$type"] = "NpcProfile", ["name"] = sector["name"], ["faction"] = sector["faction"], ["region"] = c.player.user["iteration"] },
                 ["battle"] = new JObject
                 {
                     ["attacker"] = Team(JObject.FromObject(units), JObject.FromObject(left), p["positions"], p["boosters"]),
-                    ["defender"] = Team(JObject.FromObject(defense), JObject.FromObject(Survivors(defense, !won, def, att)),
+                    ["defender"] = Team(JObject.FromObject(defense), JObject.FromObject(defLeft),
                         foe != null ? foe.town["defense"]?["positions"] : sector["positions"], null),
+                    ["turns"] = turns,
                 },
             });
             w.battles[battleID] = c.result;
             c.Changed("town", "map", "user");
+        }
+
+        /// <summary>A battle the server keeps, as StartBattle answered it.</summary>
+        private void GetBattleInfo(Call c)
+        {
+            Check(w.battles.TryGetValue(c.I("battleID"), out var battle), "errUnknownBattle");
+            c.result.Merge(battle);
         }
 
         /// <summary>Reaching the next rank's points (con.ranks, from rank 1) raises the rank and gives 20 coins per rank.</summary>
@@ -104,6 +138,87 @@ namespace server
                 ["battle"] = new JObject { ["defender"] = Team(p["units"], p["units"], p["positions"], p["boosters"]) },
             });
             c.Changed("town");
+        }
+            /// <summary>Each booster sent takes one of the player's charges of it.</summary>
+        private void UseBoosters(Call c, JToken sent)
+        {
+            var boosters = (JObject)c.player.user["boosters"];
+            var types = sent?.Select(b => (string)b).ToList() ?? new List<string>();
+            Check(types.All(t => ((int?)boosters?[t] ?? 0) > 0), "errNoBooster");
+            foreach (var t in types) boosters[t] = (int)boosters[t] - 1;
+            if (types.Count > 0) c.Changed("user");
+        }
+
+        /// <summary>Buys charges of a booster: its coins times the number.</summary>
+        private void BuyBooster(Call c)
+        {
+            var booster = w.Con("boosterItems", c.F("type"));
+            int num = c.I("num"), coins = booster == null ? 0 : (int)booster["coin"] * num;
+            Check(booster != null && num > 0, "errUnknownBooster");
+            Check((int)c.player.user["coin"] >= coins, "errNotEnoughCoins");
+            c.player.user["coin"] = (int)c.player.user["coin"] - coins;
+            var boosters = (JObject)(c.player.user["boosters"] ??= new JObject());
+            boosters[c.F("type")] = ((int?)boosters[c.F("type")] ?? 0) + (int)booster["charges"] * num;
+            c.Changed("user");
+        }
+
+        /// <summary>Battle units the barracks (primary effect) has room for beyond those had and in training.</summary>
+        private int Recruitable(Call c, out JToken training)
+        {
+            var town = c.player.town;
+            training = ((JArray)town["next"]).FirstOrDefault(n => (string)n["clazz"] == "unitBattle");
+            int had = ((JObject)town["units"]).Properties().Where(u => (string)w.Con("units", u.Name)["clazz"] == "battle").Sum(u => (int)u.Value);
+            return Math.Max(0, ((int?)town["buildings"]["barracks"]?["primaryEffect"] ?? 0) - had - ((int?)training?["num"] ?? 0));
+        }
+
+        /// <summary>Finishes the running battle training and recruits the rest as the first battle unit; gives the units added.</summary>
+        private int RefillUnits(Call c)
+        {
+            var town = c.player.town;
+            int recruit = Recruitable(c, out var training), trained = (int?)training?["num"] ?? 0;
+            if (training != null)
+            {
+                town["units"][(string)training["type"]] = ((int?)town["units"][(string)training["type"]] ?? 0) + trained;
+                training.Remove();
+            }
+            string first = ((JObject)w.con["units"]).Properties().First(u => (string)u.Value["clazz"] == "battle").Name;
+            town["units"][first] = ((int?)town["units"][first] ?? 0) + recruit;
+            c.Changed("town");
+            return trained + recruit;
+        }
+
+        /// <summary>A "units" item refills the battle units; used up only when it added some.</summary>
+        private void ConsumeInventoryItem(Call c)
+        {
+            var item = ((JArray)c.player.user["inventory"]?["items"])?.FirstOrDefault(i => (int)i["itemID"] == c.I("itemID"));
+            Check(item != null && (int)item["charges"] > 0, "errUnknownItem");
+            Check((string)item["type"] == "units", "errNotConsumable");
+            int added = RefillUnits(c);
+            if (added > 0) item["charges"] = (int)item["charges"] - 1;
+            c.result["deltaCharges"] = added > 0 ? 1 : 0;
+            c.result["item"] = item.DeepClone();
+            c.result["received"] = added > 0 ? new JArray(new JObject { ["clazz"] = "units", ["type"] = "battle", ["amount"] = added }) : new JArray();
+            c.Changed("user");
+        }
+
+        /// <summary>Pays coins to recruit and finish battle units at once, priced as the client prices it: missing money at
+        /// 100 a coin, time (the training's rest plus each unit's share, or each unit's duration) at 60 seconds a coin.</summary>
+        private void BuyAndFinishUnits(Call c)
+        {
+            Check(c.F("clazz") == "battle", "errInvalidValue");
+            var first = ((JObject)w.con["units"]).Properties().First(u => (string)u.Value["clazz"] == "battle").Value;
+            int recruit = Recruitable(c, out var training), money = (int)c.player.town["wares"]["money"];
+            int cost = (int)first["costs"]["money"] * recruit;
+            double seconds = training == null ? (int)first["duration"] * recruit
+                : ((DateTime)training["dtEnd"] - DateTime.UtcNow).TotalSeconds
+                  + ((DateTime)training["dtEnd"] - (DateTime)training["dtStart"]).TotalSeconds / (int)training["num"] * recruit;
+            int coins = (Math.Max(0, cost - money) + 99) / 100 + (seconds <= 0 ? 0 : (int)Math.Ceiling(seconds / 60));
+            Check(c.I("amount") > 0 && Math.Abs(c.I("coins") - coins) <= 1, "errPriceChanged");
+            Check((int)c.player.user["coin"] >= coins, "errNotEnoughCoins");
+            c.player.user["coin"] = (int)c.player.user["coin"] - coins;
+            c.player.town["wares"]["money"] = Math.Max(0, money - cost);
+            RefillUnits(c);
+            c.Changed("user", "wares");
         }
     }
 }

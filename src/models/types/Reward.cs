@@ -34,6 +34,7 @@ namespace models.types
 				case "duration": return ResourceHolder.durationIconsNamed[type];
 				case "skin": return ResourceHolder.skinIconsNamed[type];
 				case "avatarItem": return ResourceHolder.avatarIconsNamed[int.Parse(type)];
+				case "units": return ResourceHolder.unitIconsNamed[type];
 				case "decoration": return ResourceHolder.townDecorationsNamed[int.Parse(type)];
 				default: throw new System.ArgumentException("reward clazz = " + clazz);
 			}
