@@ -3,6 +3,7 @@ using System.Globalization;
 using drataVio.core;
 using drataVio.core.actions;
 using drataVio.models;
+using drataVio.town;
 using prefabs;
 using RSG;
 using scene;
@@ -27,6 +28,11 @@ namespace drataVio
 		public static IPromiseTimer promiseTimer = new PromiseTimer();
 
 		public FeedbackController feedback;
+
+		/// <summary>
+		/// Asks a named player to accept changed terms; hidden otherwise.
+		/// </summary>
+		public AcceptTermsDialog acceptTermsDialog;
 
 		private static DateTime _serverNow = DateTime.UtcNow;
 		private static float _serverNowAt;
@@ -60,14 +66,18 @@ namespace drataVio
 		void Start()
 		{
 			Models.LoadCached();
+			acceptTermsDialog.gameObject.SetActive(false);
 			SocketConnection.tokenStorage = new DeviceTokenStorage();
 			var device = DeviceIdentifier.Get();
 			new Login(device.id, SocketConnection.tokenStorage.GetToken()).Run(result => {
 				SocketConnection.tokenStorage.MaybeUpdate(device, result.token);
 				Debug.Log("logged in as user " + result.userID);
-				GameController.instance.StartWith(null);
+				Controllers.town.Init();
+				GameController.instance.StartWith(new TownController.DefaultState());
 				if (string.IsNullOrEmpty(Models.user.name))
 					Fullscreen.Show<NameOrLogin>();
+				else
+					acceptTermsDialog.gameObject.SetActive(Models.user.mustAcceptTerms);
 			});
 		}
 

@@ -24,6 +24,8 @@ namespace server
                 ["setDevicePush"] = h.SetDevicePush,
                 ["unregisterFromGroupWar"] = h.UnregisterFromGroupWar,
                 ["upgradeBuilding"] = h.UpgradeBuilding,
+                ["buyAndStartBuilding"] = h.BuyAndStartBuilding,
+                ["finishNext"] = h.FinishNext,
                 ["transferWares"] = h.TransferWares,
                 ["transferAllWares"] = h.TransferAllWares,
                 ["startTransport"] = h.StartTransport,
@@ -31,10 +33,26 @@ namespace server
                 ["setTraining"] = h.SetTraining,
                 ["startBattle"] = h.StartBattle,
                 ["setTownDefense"] = h.SetTownDefense,
+<<<<<<< HEAD
                 ["getBattleInfo"] = h.GetBattleInfo,
                 ["buyBooster"] = h.BuyBooster,
                 ["consumeInventoryItem"] = h.ConsumeInventoryItem,
                 ["buyAndFinishUnits"] = h.BuyAndFinishUnits,
+=======
+                ["getRandomName"] = h.GetRandomName,
+                ["checkNameExists"] = h.CheckNameExists,
+                ["modifyUser"] = h.ModifyUser,
+                ["reportTutorialFinished"] = h.ReportTutorialFinished,
+                ["acceptTerms"] = h.AcceptTerms,
+                ["checkEmailExists"] = h.CheckEmailExists,
+                ["addCredentials"] = h.AddCredentials,
+                ["resendEmailVerification"] = h.ResendEmailVerification,
+                ["sendDevicePin"] = h.SendDevicePin,
+                ["addDeviceWithPin"] = h.AddDeviceWithPin,
+                ["addCredentialsFacebook"] = h.AddCredentialsFacebook,
+                ["addDeviceWithFacebook"] = h.AddDeviceWithFacebook,
+                ["requestSupport"] = h.RequestSupport,
+>>>>>>> town
             };
         }
 

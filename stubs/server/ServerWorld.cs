@@ -14,6 +14,8 @@ namespace server
         public JObject user, town, map, wares = new JObject { ["version"] = 0 };
         public DateTime produced = DateTime.UtcNow;
         public readonly Dictionary<string, double> carry = new Dictionary<string, double>();
+        /// <summary>Tokens of further devices moved to this player (PIN or Facebook login).</summary>
+        public readonly HashSet<string> devices = new HashSet<string>();
 
         public JObject Model(string name) => name == "user" ? user : name == "town" ? town : name == "map" ? map : name == "wares" ? wares : null;
     }
@@ -27,6 +29,8 @@ namespace server
         public readonly Dictionary<int, JObject> groups = new Dictionary<int, JObject>();
         public readonly List<Player> players = new List<Player>();
         public readonly Dictionary<int, JObject> battles = new Dictionary<int, JObject>();
+        /// <summary>The mails the server would send (PINs, verification links, support tickets), also printed.</summary>
+        public readonly List<JObject> mails = new List<JObject>();
         private int _nextID = 1000;
 
         /// <summary>The texts come from the file that i18n.textsFile names beside world.json.</summary>
@@ -46,7 +50,7 @@ namespace server
         }
 
         public int NextID() => ++_nextID;
-        public Player ByToken(string token) => string.IsNullOrEmpty(token) ? null : players.FirstOrDefault(p => p.token == token);
+        public Player ByToken(string token) => string.IsNullOrEmpty(token) ? null : players.FirstOrDefault(p => p.token == token || p.devices.Contains(token));
         public JObject Con(string section, string key) => (JObject)con[section]?[key];
         public JObject Group(Player p) => groups.TryGetValue((int?)p.user["groupID"] ?? 0, out var g) ? g : null;
 
@@ -91,6 +95,8 @@ namespace server
             var buildings = ((JObject)town["buildings"]).Properties().Select(x => (JObject)x.Value).ToList();
             town["energyGain"] = buildings.Where(x => (string)x["type"] == "energy").Sum(x => (int)x["primaryEffect"]);
             town["energyLoss"] = buildings.Sum(x => (int)x["energy"]);
+            town["maxProduction"] = new JObject(buildings.Where(x => (string)Con("buildings", (string)x["type"])["clazz"] == "production")
+                .GroupBy(x => (string)Con("buildings", (string)x["type"])["resource"]).Select(g => new JProperty(g.Key, g.Sum(x => (int)x["primaryEffect"]))));
         }
 
         /// <summary>What time did meanwhile: finished jobs take effect, battles end, production buildings fill up.</summary>
@@ -100,7 +106,7 @@ namespace server
             var town = c.player.town;
             foreach (var next in ((JArray)town["next"]).Where(n => (DateTime)n["dtEnd"] <= now).ToList())
             {
-                if ((string)next["clazz"] == "building") SetLevel(town, (string)next["type"], (int)next["level"]);
+                if ((string)next["clazz"] == "building") { SetLevel(town, (string)next["type"], (int)next["level"]); c.Changed("user"); }
                 else town["units"][(string)next["type"]] = ((int?)town["units"][(string)next["type"]] ?? 0) + (int)next["num"];
                 next.Remove();
                 c.Changed("town");
@@ -138,12 +144,14 @@ namespace server
                 var model = c.player.Model(name) ?? Shared(name, c.player);
                 if (model == null) continue;
                 model["version"] = ((int?)model["version"] ?? 0) + 1;
+                if (name == "user") model["builtBuildings"] = Built(c.player);
                 models[name] = model.DeepClone();
             }
             if (c.result["token"] != null)
                 foreach (var name in PlayerModels.Concat(SharedModels).Append("group"))
                 {
                     var model = c.player.Model(name) ?? Shared(name, c.player);
+                    if (name == "user") model["builtBuildings"] = Built(c.player);
                     if (model != null) models[name] = model.DeepClone();
                     // The player's own models come at version 0, which replaces what the client
                     // holds even if it held another player's newer models.
@@ -152,6 +160,10 @@ namespace server
             if (models["group"] is JObject g) g["userRights"] = Rights(c.player);
             return models;
         }
+
+        /// <summary>The user's built buildings with their levels, from the town.</summary>
+        private static JObject Built(Player p) =>
+            new JObject(((JObject)p.town["buildings"]).Properties().Where(b => (int)b.Value["level"] > 0).Select(b => new JProperty(b.Name, b.Value["level"])));
 
         private JObject Shared(string name, Player p) =>
             name == "con" ? con : name == "i18n" ? i18n : name == "all" ? all : name == "payment" ? payment :
