@@ -60,6 +60,25 @@ namespace drataVio.models {
         }
 
         /// <summary>
+        /// A seasonal event's boss sector: its defenders, how far it is freed (percent) and its loot.
+        /// </summary>
+        public sealed class BossSector {
+            public int sectorID;
+            public int state;
+            public Dictionary<string, int> units = new Dictionary<string, int>();
+            public types.Ware loot;
+
+            public bool IsBattleActive()
+                => Models.map.activeBattles.ContainsKey( sectorID );
+
+            public ActiveBattle GetActiveBattle()
+                => IsBattleActive() ? Models.map.activeBattles[sectorID] : null;
+
+            public types.Ware GetSectorLoot()
+                => loot;
+        }
+
+        /// <summary>
         /// Robbers on an outpost until dtEnd.
         /// </summary>
         public sealed class OutpostSector {
@@ -105,6 +124,20 @@ namespace drataVio.models {
         public string GetRegionName( int regionID )
             => Models.i18n.Get( "map.region." + regionID );
 
+        /// <summary>
+        /// Keyed by event: easter, xmas, halloween; none while the event's boss is freed or no
+        /// event runs.
+        /// </summary>
+        public Dictionary<string, BossSector> bossSectors = new Dictionary<string, BossSector>();
+
+        public BossSector GetEasterBossSector()
+            => bossSectors.TryGetValue( "easter", out var s ) ? s : null;
+
+        public BossSector GetXmasBossSector()
+            => bossSectors.TryGetValue( "xmas", out var s ) ? s : null;
+
+        public BossSector GetHalloweenBossSector()
+            => bossSectors.TryGetValue( "halloween", out var s ) ? s : null;
         public bool IsOutpostAssigned( string wareType )
             => transports.ContainsKey( wareType );
     }

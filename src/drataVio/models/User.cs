@@ -59,6 +59,10 @@ namespace drataVio.models {
         }
 
         public sealed class HalloweenEvent {
+            public int bats;
+            public int batsNeeded;
+            public int pumpkins;
+            public int pumpkinsNeeded;
             public int spiders;
             public int spidersNeeded;
         }
