@@ -2,7 +2,7 @@ using System;
 using drataVio;
 using drataVio.core;
 using drataVio.models;
-using drataVio.models.Constants;
+using static drataVio.models.Constants;
 using scene;
 using UnityEngine;
 using UnityEngine.UI;

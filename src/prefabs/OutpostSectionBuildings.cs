@@ -1,8 +1,8 @@
 using drataVio;
 using drataVio.core;
 using drataVio.models;
-using drataVio.models.Constants;
-using drataVio.models.Map;
+using static drataVio.models.Constants;
+using static drataVio.models.Map;
 using UnityEngine;
 using UnityEngine.UI;
 

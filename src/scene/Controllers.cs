@@ -1,3 +1,4 @@
+using drataVio.map;
 using drataVio.town;
 using prefabs.ui;
 using UnityEngine;
@@ -17,6 +18,7 @@ namespace scene
 		public SpecialEventsController _specialEvents;
 		public IntroController _intro;
 		public battle.BattleController _battle;
+		public MapController _map;
 
 		public static BattleGuideArea battleGuideArea
 		{
@@ -41,6 +43,11 @@ namespace scene
 		public static battle.BattleController battle
 		{
 			get { return _instance._battle; }
+		}
+
+		public static MapController map
+		{
+			get { return _instance._map; }
 		}
 
 		void Awake()

@@ -86,6 +86,17 @@ namespace scene
 				ReplaceView(Transitions.PAN, state);
 		}
 
+		/// <summary>
+		/// Fades from the town to the map's default state, or from any map state back to the town.
+		/// </summary>
+		public void ToggleMap()
+		{
+			if (Controllers.map.IsActive())
+				Transitions.FadeReplace(new drataVio.town.TownController.DefaultState());
+			else
+				Transitions.FadeReplace(new drataVio.map.MapState.Default());
+		}
+
 		public void ViewBack(ITransition transition)
 		{
 			if (_history.Count == 0)

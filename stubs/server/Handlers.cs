@@ -23,6 +23,9 @@ namespace server
                 ["submitReviewFeedback"] = h.SubmitReviewFeedback,
                 ["setDevicePush"] = h.SetDevicePush,
                 ["unregisterFromGroupWar"] = h.UnregisterFromGroupWar,
+                ["registerForGroupWar"] = h.RegisterForGroupWar,
+                ["getTransports"] = h.GetTransports,
+                ["getRanking"] = h.GetRanking,
                 ["upgradeBuilding"] = h.UpgradeBuilding,
                 ["buyAndStartBuilding"] = h.BuyAndStartBuilding,
                 ["finishNext"] = h.FinishNext,
@@ -33,12 +36,10 @@ namespace server
                 ["setTraining"] = h.SetTraining,
                 ["startBattle"] = h.StartBattle,
                 ["setTownDefense"] = h.SetTownDefense,
-<<<<<<< HEAD
                 ["getBattleInfo"] = h.GetBattleInfo,
                 ["buyBooster"] = h.BuyBooster,
                 ["consumeInventoryItem"] = h.ConsumeInventoryItem,
                 ["buyAndFinishUnits"] = h.BuyAndFinishUnits,
-=======
                 ["getRandomName"] = h.GetRandomName,
                 ["checkNameExists"] = h.CheckNameExists,
                 ["modifyUser"] = h.ModifyUser,
@@ -52,7 +53,6 @@ namespace server
                 ["addCredentialsFacebook"] = h.AddCredentialsFacebook,
                 ["addDeviceWithFacebook"] = h.AddDeviceWithFacebook,
                 ["requestSupport"] = h.RequestSupport,
->>>>>>> town
             };
         }
 

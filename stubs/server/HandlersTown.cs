@@ -128,6 +128,7 @@ namespace server
             t["dtStart"] = now;
             t["dtEnd"] = now.AddSeconds((int)con["duration"]);
             t["dtBlocked"] = null;
+            c.player.transportLog.Add(t.DeepClone());
             c.Changed("map");
         }
 

@@ -14,6 +14,7 @@ namespace server
         public JObject user, town, map, wares = new JObject { ["version"] = 0 };
         public DateTime produced = DateTime.UtcNow;
         public readonly Dictionary<string, double> carry = new Dictionary<string, double>();
+        public readonly JArray transportLog = new JArray();
         /// <summary>Tokens of further devices moved to this player (PIN or Facebook login).</summary>
         public readonly HashSet<string> devices = new HashSet<string>();
 

@@ -16,6 +16,13 @@ namespace drataVio.map {
         public static readonly CameraState[] REGION_ZOOM = RegionZooms();
 
         /// <summary>
+        /// The group war region lies beyond the last row of regions.
+        /// </summary>
+        public static readonly CameraState GROUP_WAR = new CameraState {
+            position = new Vector3(0, 60, 120), rotation = new Vector3(90, 0, 0), zoom = 30, animationSpeed = 2
+        };
+
+        /// <summary>
         /// Regions lie in rows of five across the map.
         /// </summary>
         private static CameraState[] RegionZooms() {

@@ -5,7 +5,6 @@ using UnityEngine.UI;
 using scene.transitions;
 using prefabs;
 using UnityEngine.Assertions;
-using prefabs.happening;
 
 using models;
 using drataVio.models;

@@ -1,3 +1,4 @@
+using prefabs;
 using UnityEngine;
 
 namespace drataVio.map {
@@ -9,6 +10,13 @@ namespace drataVio.map {
         public Sprite transporting;
         public Sprite returning;
         public Sprite blocked;
+
+        /// <summary>
+        /// Opens the outposts page on the icon's ware.
+        /// </summary>
+        public void OnClick() {
+            Fullscreen.Show<OutpostsPageController>(p => p.SetType(name));
+        }
 
         public void SetTransporting() {
             icon.sprite = transporting;

@@ -11,7 +11,10 @@ namespace drataVio.models {
         public sealed class Sector {
             public int sectorID;
             public string name;
+            public string faction;
             public bool isLiberated;
+            public Dictionary<string, int> units;
+            public Dictionary<string, int> positions;
 
             public bool IsBattleActive()
                 => Models.map.activeBattles.ContainsKey( sectorID );
@@ -83,8 +86,11 @@ namespace drataVio.models {
         /// </summary>
         public sealed class OutpostSector {
             public int outpostID;
+            public int sectorID;
             public string wareType;
             public DateTime dtEnd;
+            public Dictionary<string, int> units;
+            public Dictionary<string, int> positions;
         }
 
         public override Models.Types type => Models.Types.map;

@@ -103,6 +103,13 @@ namespace drataVio.models {
         }
 
         /// <summary>
+        /// The buildings still below the level the next upgrade needs, e.g. "Farm 3, Barracks 2".
+        /// </summary>
+        public string GetRequirementText( Building building )
+            => string.Join( ", ", building.buildingRequirements.Where( r => buildings[r.Key].level < r.Value )
+                .Select( r => Models.i18n.Get( "building." + r.Key + ".name" ) + " " + r.Value ) );
+
+        /// <summary>
         /// The upgrade needs no coins: the money is there and no other building job runs.
         /// </summary>
         public bool IsCoinlessUpgrade( Building building )

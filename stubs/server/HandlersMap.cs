@@ -1,0 +1,46 @@
+// Game server stand-in: the map's actions (group war registration, transport list, happening rankings).
+using System;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+
+namespace server
+{
+    public sealed partial class Handlers
+    {
+        /// <summary>A member with the war right registers a clan of at least three for the next war.</summary>
+        private void RegisterForGroupWar(Call c)
+        {
+            var group = w.Group(c.player);
+            Check(group != null, "errNoGroup");
+            Check((w.Rights(c.player) & 0x02) != 0, "groupWar.errNoRight");
+            Check((int)group["numMembers"] >= 3, "groupWar.registration.errMinMembers");
+            Check(group["groupWar"]?.Type != JTokenType.Object, "errGroupWarRunning");
+            Check(group["groupWarRegistration"]?.Type != JTokenType.Object, "errAlreadyRegistered");
+            group["groupWarRegistration"] = new JObject { ["member"] = Profile(c.player), ["dt"] = DateTime.UtcNow };
+            c.Changed("group");
+        }
+
+        /// <summary>The player's transports, latest first; one still under way is "transporting".</summary>
+        private void GetTransports(Call c)
+        {
+            c.result["transports"] = new JArray(c.player.transportLog.Reverse().Select(t => new JObject
+            {
+                ["wareType"] = t["wareType"], ["amount"] = t["amount"], ["dtStart"] = t["dtStart"],
+                ["state"] = (DateTime)t["dtEnd"] > DateTime.UtcNow ? "transporting" : "arrived",
+            }));
+        }
+
+        /// <summary>Players (or clans for the group happening) by their happening score, 20 from offset.</summary>
+        private void GetRanking(Call c)
+        {
+            Check(c.F("type") == "happening" || c.F("type") == "groupHappening", "errUnknownRanking");
+            var ranked = (c.F("type") == "happening" ? w.players.Select(p => p.user) : w.groups.Values)
+                .Select(x => (name: (string)x["name"], score: (int?)x["happeningScore"] ?? 0))
+                .Where(x => x.name != null).OrderByDescending(x => x.score).ThenBy(x => x.name).ToList();
+            c.result["ranking"] = new JArray(ranked.Select((x, i) => new JObject { ["pos"] = i + 1, ["name"] = x.name, ["score"] = x.score })
+                .Skip(c.I("offset")).Take(20));
+            c.result["chunkSize"] = 20;
+            c.result["range"] = ranked.Count;
+        }
+    }
+}
