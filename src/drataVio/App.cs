@@ -73,6 +73,7 @@ namespace drataVio
 				SocketConnection.tokenStorage.MaybeUpdate(device, result.token);
 				Debug.Log("logged in as user " + result.userID);
 				Controllers.town.Init();
+				Controllers.map.Init();
 				GameController.instance.StartWith(new TownController.DefaultState());
 				if (string.IsNullOrEmpty(Models.user.name))
 					Fullscreen.Show<NameOrLogin>();

@@ -35,6 +35,7 @@ namespace player
             SceneLoader.Create<prefabs.Window>("Window");
             AccountScene.Wire();
             TownScene.Build();
+            MapScene.Build();
             SceneLoader.Create<Dialog>("Dialog");
             SceneLoader.Create<scene.ui.ScreenBlocker>("ScreenBlocker").Hide();
             EngineHost.Frame();

@@ -1,0 +1,100 @@
+// Host program (Unity's part): what the map's scene holds beyond the fields the loader fills: a
+// region per iteration (outposts at their outpost ids) with its tagged area and sectors, the group
+// war sectors, the transports' icons and paths named as the map looks them up, the touch handler.
+using System.Linq;
+using drataVio.map;
+using drataVio.models;
+using scene;
+using UnityEngine;
+
+namespace player
+{
+    public static class MapScene
+    {
+        private const int Regions = 21, Sectors = 3, GroupWarSectors = 5;
+
+        /// <summary>
+        /// Names are unique so the player can tap them: area2 is region 2, sector2.1 its second sector.
+        /// </summary>
+        public static void Build()
+        {
+            // The battles' abstract view fields took the map's class, first by name; they hold a
+            // generic town, as they did before the map came in.
+            foreach (var battle in Object.FindObjectsOfType<battle.ABattleController>(true).Where(b => b.view is MapController))
+            {
+                battle.view.gameObject.SetActive(false);
+                Object.Destroy(battle.view.gameObject);
+                battle.view = Add<drataVio.town.GenericTownController>(battle, "view");
+                SceneLoader.Wire(battle.view);
+            }
+            var toggle = scene.ui.UiController.headUpDisplay.main.steady.toggleMapButton;
+            (toggle.GetComponent<UnityEngine.UI.Button>() ?? toggle.gameObject.AddComponent<UnityEngine.UI.Button>()).onClick.AddPersistentListener(GameController.instance, "ToggleMap");
+            var map = Controllers.map;
+            map.gameObject.SetActive(false);
+            // One screen fader over the screen, idle (inactive) until a fade runs, serves the town's
+            // and the map's camera.
+            map.camera.fader.transform.SetParent(null, false);
+            map.camera.fader.gameObject.SetActive(false);
+            Controllers.town.cameraController.fader = map.camera.fader;
+            map.gameObject.AddComponent<MapTouch>();
+            var outposts = Constants.Outpost.WARETYPE_TO_OUTPOST_ID;
+            map.mapRegions.regions = Enumerable.Range(0, Regions).Select(id => outposts.ContainsValue(id)
+                ? Region(Add<OutpostRegionController>(map.mapRegions, "region" + id), id)
+                : Region(Add<RegionController>(map.mapRegions, "region" + id), id)).ToArray();
+            map.mapOutposts.outposts = map.mapRegions.regions.OfType<OutpostRegionController>().ToArray();
+            foreach (var o in map.mapOutposts.outposts) SceneLoader.Wire(o);
+
+            Tag(map.happeningRegion.region, "happeningRegion");
+            Tag(map.groupHappeningRegion.region, "groupHappeningRegion");
+            Tag(map.challengeRegion.region, "challengeRegion");
+            Tag(map.groupWarRegion.region, "groupWarRegion");
+            map.groupWarRegion.sectors = Enumerable.Range(0, GroupWarSectors).Select(i => Sector(map.groupWarRegion, "groupWarSector" + i, "groupWarSector")).ToArray();
+
+            var transports = map.mapTransports;
+            transports.transportIcons = outposts.Keys.Select(ware => {
+                var icon = Add<TransportIcon>(transports, ware);
+                icon.icon = icon.gameObject.AddComponent<SpriteRenderer>();
+                icon.tag = "transportIcon";
+                return icon;
+            }).ToArray();
+            transports.transportPaths = outposts.Values.Select(id => {
+                var path = Add<vTween>(transports, id.ToString());
+                path.points = new[] { Add<Transform>(path, "outpost"), Add<Transform>(path, "town") };
+                path.points[0].position = new Vector3(id % 5 * 40 - 80, 0, id / 5 * 40 - 80);
+                return path;
+            }).ToArray();
+            transports.transportPathDisplay = outposts.Values.Select(id => Add<Transform>(transports, id.ToString()).gameObject).ToArray();
+        }
+
+        private static T Region<T>(T region, int id) where T : RegionController
+        {
+            region.regionID = id;
+            region.region = Add<Region>(region, "area" + id);
+            region.region.mesh = region.region.gameObject.AddComponent<MeshRenderer>();
+            Tag(region.region, "region");
+            region.sectors = Enumerable.Range(0, Sectors).Select(i => Sector(region, "sector" + id + "." + i, "sector")).ToArray();
+            return region;
+        }
+
+        private static Sector Sector(Component parent, string name, string tag)
+        {
+            var sector = Add<Sector>(parent, name);
+            sector.mesh = sector.gameObject.AddComponent<MeshRenderer>();
+            sector.tag = tag;
+            sector.gameObject.SetActive(false);
+            return sector;
+        }
+
+        private static void Tag(Region region, string tag)
+        {
+            region.tag = tag;
+        }
+
+        private static T Add<T>(Component parent, string name) where T : Component
+        {
+            var go = new GameObject(name);
+            go.transform.SetParent(parent.transform, false);
+            return go.GetComponent<T>() ?? go.AddComponent<T>();
+        }
+    }
+}
