@@ -36,6 +36,12 @@ namespace Game.Tests
             EngineHost.Frames(2);
         }
 
+        private static void NewDevice()
+        {
+            player.Boot.Scene(StartTests.NewDataFolder());
+            EngineHost.Frames(2);
+        }
+
         private static string Run(string command)
         {
             var answer = player.Program.Run(command);
@@ -99,6 +105,8 @@ namespace Game.Tests
             Assert.DoesNotContain("_usernameTakenError", Screen());
             Run("tap _usernameSubmit");
             Run("tap acceptButton");
+            Assert.Contains("Dialog/messageText: \"This name is taken.\"", Screen());
+            Run("tap Dialog/yesButton");
             Assert.Null(Models.user.name);
             Assert.True(Fullscreen.IsShowing<NameOrLogin>());
 
@@ -121,6 +129,8 @@ namespace Game.Tests
 
             Run("type pinInput 0000");
             Run("tap submitButton");
+            Assert.Contains("Dialog/messageText: \"This PIN is wrong.\"", Screen());
+            Run("tap Dialog/yesButton");
             Assert.True(Fullscreen.IsShowing<EnterPin>());
             Run("type pinInput " + pin);
             Run("tap submitButton");
@@ -167,6 +177,8 @@ namespace Game.Tests
             Assert.Contains("sendButton: button (disabled)", Screen());
             Run("type emailInput alice@example.org");
             Run("tap sendButton");
+            Assert.Contains("Dialog/messageText: \"This e-mail belongs to another account.\"", Screen());
+            Run("tap Dialog/yesButton");
             Assert.Null(Models.user.email);
             Assert.True(Fullscreen.IsShowing<prefabs.AddCredentials>());
 
@@ -212,6 +224,38 @@ namespace Game.Tests
             Run("tap App/acceptTermsDialog/acceptButton");
             Assert.DoesNotContain("acceptTermsDialog", Screen());
             Assert.False((bool)ServerUser()["mustAcceptTerms"]);
+        }
+
+        [Fact]
+        public void J10_FacebookConnectsShowsFriendsWhoPlayMovesANewDeviceOrIsRefused()
+        {
+            // Alice has this login among her Facebook friends.
+            Fullscreen.Show<LoginOrRegister>();
+            Facebook.Unity.FB.nextAccessToken = "fb-dora";
+            Run("tap facebookButton");
+            Assert.True(Models.user.hasFacebook);
+            Assert.True(Fullscreen.IsShowing<NameOrLogin>());
+            Assert.Matches("friendText: \"Your friend .*Alice Smith.* plays as .*Alice.*\"", Screen());
+
+            // A named player can't take Alice's login; a new device moves to her.
+            NewDevice();
+            Named("Gorm");
+            Fullscreen.Show<LoginOrRegister>();
+            Facebook.Unity.FB.nextAccessToken = "fb-alice";
+            Run("tap facebookButton");
+            Assert.Contains("Dialog/titleText: \"" + Models.i18n.Get("facebookOtherAccountTitle") + "\"", Screen());
+            Run("tap Dialog/yesButton");
+
+            NewDevice();
+            Fullscreen.Show<LoginOrRegister>();
+            Run("tap facebookButton");
+            Assert.Null(Models.user.name);
+            Facebook.Unity.FB.nextAccessToken = "fb-alice";
+            Run("tap facebookButton");
+            Assert.Contains("Dialog/titleText: \"" + Models.i18n.Get("facebookMigrationTitle") + "\"", Screen());
+            Run("tap Dialog/yesButton");
+            Assert.Equal("Alice", Models.user.name);
+            Assert.False(Fullscreen.IsVisible());
         }
 
         [Fact]

@@ -109,6 +109,27 @@ namespace drataVio.models {
         /// </summary>
         public Dictionary<int, OutpostSector> outposts = new Dictionary<int, OutpostSector>();
 
+        /// <summary>
+        /// Keyed by event: easter, xmas, halloween; none while the event's boss is freed or no
+        /// event runs.
+        /// </summary>
+        public Dictionary<string, BossSector> bossSectors = new Dictionary<string, BossSector>();
+
+        public BossSector GetEasterBossSector()
+            => bossSectors.TryGetValue( "easter", out var s ) ? s : null;
+
+        public BossSector GetXmasBossSector()
+            => bossSectors.TryGetValue( "xmas", out var s ) ? s : null;
+
+        public BossSector GetHalloweenBossSector()
+            => bossSectors.TryGetValue( "halloween", out var s ) ? s : null;
+
+        /// <summary>
+        /// As GetFirstAssignedOutpostType: assigned once it has a transport.
+        /// </summary>
+        public bool IsOutpostAssigned( string wareType )
+            => transports.ContainsKey( wareType );
+
         public Transport TransportOrDefault( int outpostID )
             => transports.Values.FirstOrDefault( t => t.outpostID == outpostID );
 
@@ -129,22 +150,5 @@ namespace drataVio.models {
         /// </summary>
         public string GetRegionName( int regionID )
             => Models.i18n.Get( "map.region." + regionID );
-
-        /// <summary>
-        /// Keyed by event: easter, xmas, halloween; none while the event's boss is freed or no
-        /// event runs.
-        /// </summary>
-        public Dictionary<string, BossSector> bossSectors = new Dictionary<string, BossSector>();
-
-        public BossSector GetEasterBossSector()
-            => bossSectors.TryGetValue( "easter", out var s ) ? s : null;
-
-        public BossSector GetXmasBossSector()
-            => bossSectors.TryGetValue( "xmas", out var s ) ? s : null;
-
-        public BossSector GetHalloweenBossSector()
-            => bossSectors.TryGetValue( "halloween", out var s ) ? s : null;
-        public bool IsOutpostAssigned( string wareType )
-            => transports.ContainsKey( wareType );
     }
 }
