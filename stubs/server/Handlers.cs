@@ -33,12 +33,10 @@ namespace server
                 ["setTraining"] = h.SetTraining,
                 ["startBattle"] = h.StartBattle,
                 ["setTownDefense"] = h.SetTownDefense,
-<<<<<<< HEAD
                 ["getBattleInfo"] = h.GetBattleInfo,
                 ["buyBooster"] = h.BuyBooster,
                 ["consumeInventoryItem"] = h.ConsumeInventoryItem,
                 ["buyAndFinishUnits"] = h.BuyAndFinishUnits,
-=======
                 ["getRandomName"] = h.GetRandomName,
                 ["checkNameExists"] = h.CheckNameExists,
                 ["modifyUser"] = h.ModifyUser,
@@ -52,7 +50,6 @@ namespace server
                 ["addCredentialsFacebook"] = h.AddCredentialsFacebook,
                 ["addDeviceWithFacebook"] = h.AddDeviceWithFacebook,
                 ["requestSupport"] = h.RequestSupport,
->>>>>>> town
             };
         }
 
