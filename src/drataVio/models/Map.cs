@@ -115,8 +115,11 @@ namespace drataVio.models {
         public BossSector GetHalloweenBossSector()
             => bossSectors.TryGetValue( "halloween", out var s ) ? s : null;
 
+        /// <summary>
+        /// As GetFirstAssignedOutpostType: assigned once it has a transport.
+        /// </summary>
         public bool IsOutpostAssigned( string wareType )
-            => outposts.Values.Any( o => o.wareType == wareType );
+            => transports.ContainsKey( wareType );
 
         public Transport TransportOrDefault( int outpostID )
             => transports.Values.FirstOrDefault( t => t.outpostID == outpostID );
