@@ -21,7 +21,7 @@ namespace player
             SceneLoader.Create<EventSystem>("EventSystem");
             SceneLoader.Create<App>("App");
             SceneLoader.Create<GameController>("GameController");
-            SceneLoader.Create<Controllers>("Controllers");
+            BattleScene.Controllers();
             // SoundController keys its sources by object name in Awake, so they are made first.
             var audio = new GameObject("SoundController");
             audio.SetActive(false);
@@ -35,6 +35,7 @@ namespace player
             SceneLoader.Create<prefabs.Window>("Window");
             AccountScene.Wire();
             TownScene.Build();
+            BattleScene.Build();
             SceneLoader.Create<Dialog>("Dialog");
             SceneLoader.Create<scene.ui.ScreenBlocker>("ScreenBlocker").Hide();
             EngineHost.Frame();

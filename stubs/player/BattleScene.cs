@@ -1,0 +1,190 @@
+// Host program (Unity's part): what the battle scenes hold beyond the fields the loader fills: the
+// battle views hidden until shown, the slots, the focus cameras, one unit prefab per unit type with
+// its animation states, the HUDs' unit selectors and booster buttons and which method each calls.
+using System.Linq;
+using battle;
+using battle.play;
+using drataVio.animations;
+using drataVio.town;
+using prefabs;
+using prefabs.battle;
+using scene;
+using scene.ui;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace player
+{
+    public static class BattleScene
+    {
+        private static readonly string[] BattleUnits = { "trooper", "engineer", "support", "assault", "recon", "specops" };
+        private static readonly string[] DefenseUnits = { "trooper2", "gunner", "support2", "assault2", "sniper", "response" };
+        private static readonly string[] Boosters = { "power", "health" };
+
+        /// <summary>
+        /// The scene's controllers, wired while inactive so that the battle views, which the scene
+        /// keeps hidden, wake only when first shown.
+        /// </summary>
+        public static void Controllers()
+        {
+            var go = new GameObject("Controllers");
+            go.SetActive(false);
+            SceneLoader.Wire(go.AddComponent<scene.Controllers>());
+            foreach (var battle in go.GetComponentsInChildren<ABattleController>(true))
+            {
+                battle.battlePlay.gameObject.SetActive(false);
+                battle.battleStart.gameObject.SetActive(false);
+                (battle as TownBattleController)?.battleDefense.gameObject.SetActive(false);
+            }
+            go.SetActive(true);
+        }
+
+        public static void Build()
+        {
+            var battles = scene.Controllers.battle;
+            var town = scene.Controllers.town;
+            Object.Destroy(battles.townBattle.gameObject);
+            battles.townBattle = town.battleController;
+            town.battleController.view = town;
+            var generic = SceneLoader.Create<GenericTownController>("GenericTown");
+            generic.gameObject.SetActive(false);
+            MainCamera(town.cmBrain.gameObject, false);
+            MainCamera(generic.cameraController.camera.gameObject, true);
+
+            var prefabs = new GameObject("UnitPrefabs");
+            prefabs.SetActive(false);
+            var units = BattleUnits.Select(type => Unit(prefabs.transform, type)).ToArray();
+            var all = new ABattleController[] { battles.townBattle, battles.npcBattle, battles.challengeBattle, battles.groupWarBattle, battles.outpostBattle };
+            foreach (var battle in all)
+            {
+                if (battle != battles.townBattle) battle.view = generic;
+                battle.unitPrefabs = battle.unitNpcPrefabs = units;
+                battle.battleStart.attackerPositions = Slots<PositionController>(battle.battleStart.transform, "attacker");
+                battle.battleStart.defenderPositions = Slots<PositionController>(battle.battleStart.transform, "defender");
+                battle.battlePlay.actionPositions = Slots<PlayPositionController>(battle.battlePlay.transform, "action");
+                foreach (var p in battle.battlePlay.actionPositions) p.targetPosition = Child(p.transform, "target");
+                battle.battlePlay.cmFocusCams = Enumerable.Range(0, 3).Select(i => SceneLoader.Create<Cinemachine.CinemachineVirtualCamera>("focusCam" + i)).ToArray();
+                foreach (var cam in new Component[] { battle.battleStart.cmStateCam, battle.battlePlay.cmStateCam })
+                    if (!cam.GetComponent<Animator>()) cam.gameObject.AddComponent<Animator>();
+            }
+            var defense = battles.townBattle.battleDefense;
+            defense.battleController = battles.townBattle;
+            defense.defenderPositions = Slots<PositionController>(defense.transform, "defender");
+
+            var ui = Object.FindObjectOfType<UiController>();
+            var start = ui._battleStart;
+            var selectors = Selectors(start.transform, "_attackers", BattleUnits);
+            typeof(BattleStartHud).GetField("_unitSelectors", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(start, selectors);
+            foreach (var s in selectors) s.button.onClick.AddListener(() => start.OnUnitSelectorClick(s));
+            var amount = start.GetComponentInChildren<UnitAmountSelector>(true);
+            AmountSelector(amount, start, BattleUnits);
+            Booster(start.GetComponentInChildren<BoosterController>(true));
+
+            var hud = ui._battleDefense;
+            hud.unitSelectors = Selectors(hud.transform, "defenders", DefenseUnits);
+            foreach (var s in hud.unitSelectors) s.button.onClick.AddListener(() => hud.OnUnitSelectorClick(s));
+            AmountSelector(hud.unitAmountSelector, hud, DefenseUnits);
+            hud.saveButton.onClick.AddPersistentListener(hud, "OnSaveDefenseClick");
+            Booster(hud.booster);
+        }
+
+        /// <summary>
+        /// The camera that films a battle, with the death overlay the units flash on it.
+        /// </summary>
+        private static void MainCamera(GameObject go, bool hasCamera)
+        {
+            if (!hasCamera) go.AddComponent<Camera>();
+            go.tag = "MainCamera";
+            go.AddComponent<DeathOverlay>().enabled = false;
+        }
+
+        /// <summary>
+        /// A unit: "attack" hits the target half-way and reports its end; "die" sinks the unit once
+        /// played through, "hit" and "cheer" just play.
+        /// </summary>
+        private static GameObject Unit(Transform parent, string type)
+        {
+            var go = new GameObject(type);
+            go.transform.SetParent(parent, false);
+            var animator = go.AddComponent<Animator>();
+            var attack = animator.State("attack");
+            attack.events.Add(new AnimationEvent { functionName = "HitTargetWithDamage", time = 0.5f });
+            attack.behaviours.Add(ScriptableObject.CreateInstance<AnimationExitStateMachine>());
+            var die = animator.State("die");
+            die.next = "dead";
+            die.behaviours.Add(ScriptableObject.CreateInstance<AnimationUpdateStateMachine>());
+            animator.State("dead").loop = true;
+            animator.transitions["die=true"] = "die";
+            var unit = go.AddComponent<UnitController>();
+            SceneLoader.Wire(unit);
+            unit.animator = animator;
+            return go;
+        }
+
+        private static T[] Slots<T>(Transform parent, string name) where T : PositionController =>
+            Enumerable.Range(0, 6).Select(i =>
+            {
+                var go = new GameObject(name + i);
+                go.transform.SetParent(parent, false);
+                go.transform.position = new Vector3(i, 0, name == "attacker" ? -5 : 5);
+                return go.AddComponent<T>();
+            }).ToArray();
+
+        private static Transform Child(Transform parent, string name)
+        {
+            var go = new GameObject(name);
+            go.transform.SetParent(parent, false);
+            return go.transform;
+        }
+
+        private static UnitSelector[] Selectors(Transform hud, string panel, string[] types)
+        {
+            var parent = hud.Find(panel) ?? Child(hud, panel);
+            return types.Select(type =>
+            {
+                var go = new GameObject(type);
+                go.transform.SetParent(parent, false);
+                var selector = go.AddComponent<UnitSelector>();
+                SceneLoader.Wire(selector);
+                return selector;
+            }).ToArray();
+        }
+
+        private static void AmountSelector(UnitAmountSelector amount, Component hud, string[] types)
+        {
+            amount.confirmButton.onClick.AddPersistentListener(hud, "OnConfirmUnitSelectionClick");
+            amount.removeButton.onClick.AddPersistentListener(hud, "OnRemoveUnitClick");
+            amount.closingPane.onClick.AddPersistentListener(hud, "OnCancelUnitSelectionClick");
+            amount.slider.onValueChanged.AddPersistentListener(amount, "OnSliderChange");
+            amount.damageMatrix.icons = BattleUnits.Select(type =>
+            {
+                var icon = SceneLoader.Create<DamageMatrixIcon>(type);
+                icon.transform.SetParent(amount.damageMatrix.transform, false);
+                icon.unitType = type;
+                return icon;
+            }).ToArray();
+            amount.gameObject.SetActive(false);
+        }
+
+        private static void Booster(BoosterController booster)
+        {
+            booster.buttons = Boosters.Select(type =>
+            {
+                var go = new GameObject(type);
+                go.SetActive(false);
+                go.transform.SetParent(booster.transform, false);
+                var button = go.AddComponent<BoosterButtonController>();
+                SceneLoader.Wire(button);
+                button.controller = booster;
+                button.activeMark.SetActive(false);
+                go.SetActive(true);
+                return button;
+            }).ToArray();
+            var popup = booster.popup;
+            popup.btnSubmit.onClick.AddPersistentListener(popup, "OnBuyBoosterClick");
+            popup.closePopupPane.onClick.AddPersistentListener(popup, "OnCloseClick");
+            popup.slider.onValueChanged.AddPersistentListener(popup, "OnSliderChange");
+            popup.Hide();
+        }
+    }
+}
