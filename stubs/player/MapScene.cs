@@ -18,14 +18,12 @@ namespace player
         /// </summary>
         public static void Build()
         {
-            // The battles' abstract view fields took the map's class, first by name; they hold a
-            // generic town, as they did before the map came in.
-            foreach (var battle in Object.FindObjectsOfType<battle.ABattleController>(true).Where(b => b.view is MapController))
+            // The loader gave the battles' abstract view fields the map's class, first by name; the
+            // battle scene sets their views, and those strays go.
+            foreach (var stray in Object.FindObjectsOfType<MapController>(true).Where(m => m != Controllers.map))
             {
-                battle.view.gameObject.SetActive(false);
-                Object.Destroy(battle.view.gameObject);
-                battle.view = Add<drataVio.town.GenericTownController>(battle, "view");
-                SceneLoader.Wire(battle.view);
+                stray.gameObject.SetActive(false);
+                Object.Destroy(stray.gameObject);
             }
             var toggle = scene.ui.UiController.headUpDisplay.main.steady.toggleMapButton;
             (toggle.GetComponent<UnityEngine.UI.Button>() ?? toggle.gameObject.AddComponent<UnityEngine.UI.Button>()).onClick.AddPersistentListener(GameController.instance, "ToggleMap");
@@ -49,6 +47,16 @@ namespace player
             Tag(map.challengeRegion.region, "challengeRegion");
             Tag(map.groupWarRegion.region, "groupWarRegion");
             map.groupWarRegion.sectors = Enumerable.Range(0, GroupWarSectors).Select(i => Sector(map.groupWarRegion, "groupWarSector" + i, "groupWarSector")).ToArray();
+
+            var window = Program.Find("Window").GetComponent<prefabs.Window>().pages;
+            On(window.OfType<prefabs.SectorDetailsPage>().First(), "attackButton", "OnAttackClick");
+            On(window.OfType<prefabs.OutpostDetailsPage>().First(), "attackButton", "OnAttackClick");
+            var sectorPage = window.OfType<prefabs.GroupWarSectorDetailsPage>().First();
+            sectorPage.attackButton.onClick.AddPersistentListener(sectorPage, "OnAttackClick");
+            var registration = window.OfType<prefabs.GroupWarRegistrationPage>().First();
+            On(registration, "registerButton", "OnRegisterClick");
+            On(registration, "unregisterButton", "OnUnregisterClick");
+            On(Program.Find("Fullscreen").GetComponent<prefabs.Fullscreen>().pages.OfType<prefabs.OutpostsPageController>().First(), "listButton", "OnListClick");
 
             var transports = map.mapTransports;
             transports.transportIcons = outposts.Keys.Select(ware => {
@@ -88,6 +96,15 @@ namespace player
         private static void Tag(Region region, string tag)
         {
             region.tag = tag;
+        }
+
+        /// <summary>
+        /// The button at owner/name (made if the loader made none) calls owner's method.
+        /// </summary>
+        private static void On(Component owner, string name, string method)
+        {
+            var t = owner.transform.Find(name) ?? Add<Transform>(owner, name);
+            (t.GetComponent<UnityEngine.UI.Button>() ?? t.gameObject.AddComponent<UnityEngine.UI.Button>()).onClick.AddPersistentListener(owner, method);
         }
 
         private static T Add<T>(Component parent, string name) where T : Component
