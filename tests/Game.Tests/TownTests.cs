@@ -53,19 +53,19 @@ namespace Game.Tests
             using var server = StartTown();
             var rows = player.Program.Find("UiController/_headUpDisplay/main/buildMenu/content").GetComponentsInChildren<prefabs.ui.hud.HudBuildMenuItem>();
             var farm = rows.First(r => r.buildingName.text == "Farm");
-            farm.upgradeButton.onClick.Invoke();
+            farm.OnUpgradeClick();
             EngineHost.Frames(2);
             Assert.Equal(350, Models.town.wares.money);
 
             // A second job while the farm's runs costs the job coins, asked for first.
             var hall = rows.First(r => r.buildingName.text == "Town hall");
-            hall.upgradeButton.onClick.Invoke();
+            hall.OnUpgradeClick();
             Assert.Equal("Start another job\nBuy for 10 coins?", player.Program.Find("Dialog/messageText").GetComponent<UnityEngine.UI.Text>().text);
             player.Program.Run("tap Dialog/yesButton");
             Assert.Equal(10, Models.user.coin);
             Assert.Equal(50, Models.town.wares.money);
 
-            hall.completeButton.onClick.Invoke();
+            hall.OnCompleteClick();
             player.Program.Run("tap Dialog/yesButton");
             Assert.Equal(9, Models.user.coin);
             Assert.Equal(2, Models.town.buildings["main"].level);
