@@ -8,6 +8,7 @@ using drataVio.core.actions;
 using drataVio.map;
 using drataVio.models;
 using prefabs;
+using scene;
 using server;
 using UnityEngine;
 using UnityEngine.UI;
@@ -25,11 +26,15 @@ namespace Game.Tests
 
         public MapTests()
         {
-            EngineHost.Reset(StartTests.NewDataFolder());
-            EngineHost.gameAssembly = typeof(App).Assembly;
             _server.Start();
             App.serverUrl = _server.Url.TrimEnd('/');
-            SocketConnection.tokenStorage = null;
+        }
+
+        public void Dispose() { _server.Dispose(); }
+
+        /// <summary>This device becomes Alice's.</summary>
+        private static void LogInAsAlice()
+        {
             new Login(DeviceIdentifier.Get().id, "test-token-alice").Run(r => {
                 SocketConnection.tokenStorage = new DeviceTokenStorage();
                 SocketConnection.tokenStorage.MaybeUpdate(DeviceIdentifier.Get(), r.token);
@@ -37,7 +42,37 @@ namespace Game.Tests
             EngineHost.Frame();
         }
 
-        public void Dispose() { _server.Dispose(); }
+        /// <summary>Map parts on their own, on a fresh engine.</summary>
+        private static void Alone()
+        {
+            EngineHost.Reset(StartTests.NewDataFolder());
+            EngineHost.gameAssembly = typeof(App).Assembly;
+            SocketConnection.tokenStorage = null;
+            LogInAsAlice();
+        }
+
+        /// <summary>The boot scene; the start's new player gives way to Alice, and the HUD's button
+        /// shows the map.</summary>
+        private static MapController ShowMapAsAlice()
+        {
+            player.Boot.Scene(StartTests.NewDataFolder());
+            EngineHost.Frames(3);
+            LogInAsAlice();
+            Fullscreen.Hide();
+            Run("tap toggleMapButton");
+            EngineHost.Wait(2);
+            return Controllers.map;
+        }
+
+        private static void Run(string command)
+        {
+            Assert.DoesNotContain("error", player.Program.Run(command));
+            EngineHost.Wait(1);
+        }
+
+        private static GameObject Find(string path) => player.Program.Find(path);
+
+        private static string Screen() => player.Program.Run("screen");
 
         private static Color ColorOf(Renderer renderer)
         {
@@ -72,6 +107,7 @@ namespace Game.Tests
         [Fact]
         public void J23_RegionsAndSectorsAreColouredFromTheMapModel()
         {
+            Alone();
             var mapRegions = SceneLoader.Create<MapRegions>("regions");
             mapRegions.regions = new[] { Region<RegionController>(mapRegions, 1, 0), Region<RegionController>(mapRegions, 2, 3), Region<RegionController>(mapRegions, 3, 0) };
 
@@ -94,6 +130,7 @@ namespace Game.Tests
         [Fact]
         public void J24_TransportIconsFollowTheirPathsAsTheTransportTravels()
         {
+            Alone();
             var transports = SceneLoader.Create<MapTransports>("transports");
             var path = Child<vTween>(transports, "1");
             path.points = new[] { Child<Transform>(path, "a"), Child<Transform>(path, "b"), Child<Transform>(path, "c") };
@@ -130,6 +167,7 @@ namespace Game.Tests
         [Fact]
         public void TransportPlacesFollowBlockingAndDirection()
         {
+            Alone();
             var transports = SceneLoader.Create<MapTransports>("transports");
             var path = Child<vTween>(transports, "1");
             path.points = new[] { Child<Transform>(path, "a"), Child<Transform>(path, "b") };
@@ -170,6 +208,7 @@ namespace Game.Tests
         [Fact]
         public void J25_OutpostRegionsShowTheRobberyCountdownOrTheirWare()
         {
+            Alone();
             var outposts = SceneLoader.Create<MapOutposts>("outposts");
             outposts.outposts = new[] { Region<OutpostRegionController>(outposts, 1, 0), Region<OutpostRegionController>(outposts, 6, 0) };
             foreach (var o in outposts.outposts)
@@ -189,6 +228,43 @@ namespace Game.Tests
             Assert.Equal(1, Models.map.TransportOrDefault(1).outpostID);
             Assert.Equal("amber", Models.map.GetFirstAssignedOutpostType());
             Assert.Equal("iron", Models.map.GetFirstUnassignedOutpostType());
+        }
+    
+        [Fact]
+        public void J23_TheMapShowsTheCurrentRegionAndATappedSectorOpensItsPage()
+        {
+            var map = ShowMapAsAlice();
+            Assert.True(map.IsActive());
+            Assert.False(Controllers.town.IsActive());
+            Assert.Equal(MapColors.currentRegion, ColorOf(Find("area2").GetComponent<Region>().mesh));
+            Assert.Equal(MapColors.conqueredRegion, ColorOf(Find("area0").GetComponent<Region>().mesh));
+
+            Run("tap area2");
+            Assert.IsType<MapState.Iteration>(GameController.instance.current);
+            Assert.True(Find("sector2.1").activeSelf);
+            Assert.Contains("sectorDetails/title: \"Green Fields\"", Screen());
+            Run("tap sector2.0");
+            Assert.False(Window.IsVisible());
+            Run("tap sector2.1");
+            Assert.Contains("SectorDetailsPage/sectorName: \"Old Mill\"", Screen());
+            Assert.Contains("SectorDetailsPage/units: \"8 Guard\n2 Gunner\"", Screen());
+            Window.Hide();
+
+            // A tap beside the sectors goes back to the whole map; the debug slider moves the
+            // current region on.
+            Run("tap area5");
+            Assert.IsType<MapState.Default>(GameController.instance.current);
+            Assert.False(Find("sector2.1").activeSelf);
+            var slider = SceneLoader.Create<Slider>("iteration");
+            slider.maxValue = 30;
+            slider.value = 3;
+            map.DBG_SetUserIteration(slider);
+            Assert.Equal(MapColors.conqueredRegion, ColorOf(Find("area2").GetComponent<Region>().mesh));
+            Assert.Equal(MapColors.currentRegion, ColorOf(Find("area3").GetComponent<Region>().mesh));
+
+            Run("tap toggleMapButton");
+            Assert.True(Controllers.town.IsActive());
+            Assert.False(map.IsActive());
         }
     }
 }
