@@ -266,5 +266,45 @@ namespace Game.Tests
             Assert.True(Controllers.town.IsActive());
             Assert.False(map.IsActive());
         }
+    
+        [Fact]
+        public void J27_TheClanWarRegionOpensTheRegistrationOrTheWarsSectors()
+        {
+            ShowMapAsAlice();
+            Run("tap Controllers/_map/groupWarRegion/region");
+            Assert.Contains("Window/titleText: \"Clan sector\"", Screen());
+            Assert.Contains("regText: \"Registered by", Screen());
+            Run("tap unregisterButton");
+            Assert.Null(Models.group.groupWarRegistration);
+            Assert.True(Find("Window/content/GroupWarRegistrationPage/noWarHint").activeSelf);
+            // Two members are too few to register.
+            Find("Window/content/GroupWarRegistrationPage").GetComponent<GroupWarRegistrationPage>().OnRegisterClick();
+            Assert.Contains("Your clan needs at least 3 members.", Screen());
+            Run("tap Dialog/yesButton");
+            Window.Hide();
+
+            var opponent = new UserProfile { userID = 9, name = "Olaf", group = new GroupProfile { groupID = 2 } };
+            var bob = new UserProfile { userID = 2, name = "Bob", group = new GroupProfile { groupID = 1 } };
+            Models.group.groupWar = new Group.GroupWar { sectors = new[] {
+                new Group.GroupWar.Sector { sectorID = 200, owner = new UserProfile { userID = 1, name = "Alice" } },
+                new Group.GroupWar.Sector { sectorID = 201, owner = bob },
+                new Group.GroupWar.Sector { sectorID = 202, owner = opponent, points = 40, units = new Dictionary<string, int> { ["gunner"] = 3 } },
+                new Group.GroupWar.Sector { sectorID = 203 },
+                new Group.GroupWar.Sector { sectorID = 204, owner = opponent, dtBattleEnd = App.ServerNow.AddMinutes(5) } } };
+            Run("tap Controllers/_map/groupWarRegion/region");
+            Assert.IsType<MapState.GroupWar>(GameController.instance.current);
+            Assert.Equal(new[] { MapColors.conqueredByMe, MapColors.conqueredByGroup, MapColors.conqueredByOpponent, MapColors.freeSector, MapColors.battledSector },
+                Controllers.map.groupWarRegion.sectors.Select(x => ColorOf(x.mesh)));
+            Run("tap groupWarSector2");
+            Assert.Contains("GroupWarSectorDetailsPage/owner: \"Olaf\"", Screen());
+            Assert.Contains("GroupWarSectorDetailsPage/units: \"3 Gunner\"", Screen());
+            Window.Hide();
+
+            // Someone else's running battle can't be entered.
+            Models.map.activeBattles[204] = new Map.ActiveBattle { battleID = 5, sectorID = 204 };
+            Run("tap groupWarSector4");
+            Assert.Contains("Dialog/messageText: \"This sector is under attack.\"", Screen());
+            Assert.False(Window.IsVisible());
+        }
     }
 }
