@@ -306,5 +306,35 @@ namespace Game.Tests
             Assert.Contains("Dialog/messageText: \"This sector is under attack.\"", Screen());
             Assert.False(Window.IsVisible());
         }
+    
+        [Fact]
+        public void J26_HappeningAndChallengeRegionsFollowTheirPhaseAndOpenTheirPages()
+        {
+            var map = ShowMapAsAlice();
+            Assert.Equal(MapColors.happeningWarmup, ColorOf(map.happeningRegion.region.mesh));
+            Assert.Equal(MapColors.happeningActive, ColorOf(map.groupHappeningRegion.region.mesh));
+            var left = Models.all.happening.dtEnd - App.ServerNow;
+            Assert.Contains("happeningRegion/countdown: \"" + left.Days + "d ", Screen());
+
+            // The tap also completes the user's client objective on the server.
+            Run("tap Controllers/_map/happeningRegion/region");
+            Assert.Contains("Window/titleText: \"Frontier event\"", Screen());
+            Assert.True(Models.user.quests[1].objectives[0].completed);
+            Window.Hide();
+            Run("tap Controllers/_map/groupHappeningRegion/region");
+            Assert.Contains("RankingPageController/ranking: \"1. Iron Wolves 200\"", Screen());
+            Fullscreen.Hide();
+
+            // The challenge opens above iteration 20 only.
+            Run("tap Controllers/_map/challengeRegion/region");
+            Assert.False(Fullscreen.IsVisible());
+            var slider = SceneLoader.Create<Slider>("iteration");
+            slider.maxValue = 30;
+            slider.value = 21;
+            map.DBG_SetUserIteration(slider);
+            Assert.Equal(MapColors.challengeRegion, ColorOf(map.challengeRegion.region.mesh));
+            Run("tap Controllers/_map/challengeRegion/region");
+            Assert.Contains("Challenge/ranks: \"Rank 1: 10 points, award 5 coins", Screen());
+        }
     }
 }
