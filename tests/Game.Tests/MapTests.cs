@@ -336,5 +336,26 @@ namespace Game.Tests
             Run("tap Controllers/_map/challengeRegion/region");
             Assert.Contains("Challenge/ranks: \"Rank 1: 10 points, award 5 coins", Screen());
         }
+    
+        [Fact]
+        public void J24_J25_OutpostRegionsAndTheTransportIconOpenTheOutpostPages()
+        {
+            ShowMapAsAlice();
+            Run("tap area1");
+            Assert.Contains("Window/titleText: \"Amber outpost\"", Screen());
+            Assert.Contains("OutpostDetailsPage/units: \"6 Guard\"", Screen());
+            Window.Hide();
+            Run("tap area6");
+            Assert.Contains("Iron Hills</color> to unlock this outpost.", Screen());
+            Run("tap Dialog/yesButton");
+
+            new StartTransport(new ActionButton(null), "amber").Run();
+            Run("tap Controllers/_map/mapTransports/amber");
+            Assert.Contains("OutpostsPageController/title: \"Amber outpost\"", Screen());
+            Assert.Contains("buildings/production/titleText: \"Amber pit (0/2)\"", Screen());
+            Run("tap listButton");
+            Assert.Contains("content/prefab(Clone)/load: \"50 amber\"", Screen());
+            Assert.Contains("on its way", Screen());
+        }
     }
 }
