@@ -4,9 +4,11 @@ using System.Linq;
 using drataVio;
 using drataVio.core;
 using drataVio.core.serverEvent;
+using drataVio.models;
 using drataVio.models.types;
 using prefabs;
 using scene.audio;
+using scene.ui;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.UI;
@@ -67,6 +69,10 @@ namespace Game.Tests
 			Assert.Equal("second", Shown());
 			Close();
 			Assert.Null(Shown());
+
+			// The coin shop for low coins queues its hint and shows it at once.
+			UiController.overlay.ShowCoinShop(true);
+			Assert.Equal(Models.i18n.Get("tutorial.step.shopView"), Shown());
 		}
 
 		[Fact]
