@@ -31,12 +31,14 @@ namespace player
             foreach (var battle in town.transform.parent.GetComponentsInChildren<battle.ABattleController>(true))
                 battle.HideViews();
             town.gameObject.SetActive(false);
+            town.cameraController.camera.gameObject.AddComponent<UnityStandardAssets.Cameras.HandHeldCam>().enabled = false;
             var prefabs = new GameObject("Prefabs");
             prefabs.SetActive(false);
             var signs = SceneLoader.Create<BuildingSignsHandler>("BuildingSigns");
             signs.transform.SetParent(prefabs.transform, false);
             signs.meshRenderer.materials = new[] { Blank(), Blank() };
             town.buildingControllers = Buildings.Select(type => Building(town.transform, type, signs)).ToArray();
+            Citizens(town.environment.citizens, prefabs.transform);
 
             var ui = SceneLoader.Create<UiController>("UiController");
             var hud = ui._headUpDisplay;
@@ -45,6 +47,7 @@ namespace player
             hud.battleDefence = ui._battleDefense.gameObject;
             hud.Show(scene.ui.HUDView.NONE);
             On(hud.main.resources, "moneyButton", "OnMoneyClick");
+            On(hud, "main/sidebar/defenseButton", "ShowDefense");
             var flyer = SceneLoader.Create<prefabs.ui.hud.HudTransferWaresAni>("transferWares");
             flyer.transform.SetParent(hud.main.transform, false);
             flyer.flyer.gameObject.SetActive(false);
@@ -64,6 +67,35 @@ namespace player
             var money = window.pages.OfType<MoneyPage>().First();
             On(money, "fetchAllButton", "OnFetchAllClick");
             money.moneyInfoPrefab.gameObject.SetActive(false);
+        }
+
+        /// <summary>
+        /// One walk through the town: a spawn point, a way point and a despawner, 10 units apart,
+        /// and one citizen prefab; a citizen comes every 2 to 4 seconds.
+        /// </summary>
+        private static void Citizens(town.citizens.CitizenSystemController citizens, Transform prefabs)
+        {
+            var citizen = new GameObject("citizen").AddComponent<town.citizens.CitizenController>();
+            citizen.transform.SetParent(prefabs, false);
+            citizens.citizenPrefabs = new[] { citizen };
+            var spawn = Point<town.citizens.CitizenSpawnPoint>(citizens.transform, "spawn", 0);
+            var way = Point<town.citizens.CitizenWayPoint>(citizens.transform, "way", 5);
+            var end = Point<town.citizens.CitizenDespawner>(citizens.transform, "despawner", 10);
+            spawn.nextWayPoints = new town.citizens.ACitizenWayPoint[] { way };
+            way.nextWayPoints = new town.citizens.ACitizenWayPoint[] { end };
+            citizens.otherSpawnPoints = new[] { spawn };
+            citizens.otherDespawners = new[] { end };
+            citizens.minSpawnTime = 2;
+            citizens.maxSpawnTime = 4;
+        }
+
+        private static T Point<T>(Transform parent, string name, float x) where T : town.citizens.ACitizenWayPoint
+        {
+            var point = new GameObject(name).AddComponent<T>();
+            point.transform.SetParent(parent, false);
+            point.transform.position = new Vector3(x, 0, 0);
+            point.nextWayPoints = new town.citizens.ACitizenWayPoint[0];
+            return point;
         }
 
         private static BuildingController Building(Transform town, string type, BuildingSignsHandler signs)

@@ -92,6 +92,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void CitizensComeFromTheirSpawnPointAndLeaveAtTheDespawner()
+        {
+            using var server = StartTown();
+            var container = Controllers.town.environment.citizens.citizenContainer;
+            Assert.Equal(0, container.childCount);
+            EngineHost.Wait(4.5f);
+            Assert.Equal(1, container.childCount);
+            // Spawned 2 to 4 s in, walking 1.5 units a second toward the way point at 5.
+            var walker = container.GetChild(0);
+            Assert.InRange(walker.position.x, 0.5f, 3.8f);
+            EngineHost.Wait(7f);
+            Assert.True(walker == null);
+        }
+
+        [Fact]
         public void MayUpgradeGivesItsReasonsInOrder()
         {
             using var server = StartTown();
