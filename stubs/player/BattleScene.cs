@@ -72,6 +72,9 @@ namespace player
             defense.defenderPositions = Slots<PositionController>(defense.transform, "defender");
 
             var ui = Object.FindObjectOfType<UiController>();
+            // One fader, hidden until a fade, for the cameras that fade to and from a battle.
+            town.cameraController.fader = generic.cameraController.fader = ui._fader;
+            ui._fader.gameObject.SetActive(false);
             var start = ui._battleStart;
             var selectors = Selectors(start.transform, "_attackers", BattleUnits);
             typeof(BattleStartHud).GetField("_unitSelectors", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(start, selectors);

@@ -1,0 +1,125 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using battle;
+using drataVio.core;
+using drataVio.core.actions;
+using drataVio.models;
+using drataVio.town;
+using prefabs;
+using scene;
+using scene.transitions;
+using server;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// J18–J20: the attack set-up, the playback of the battle and the town's defence, logged in as
+    /// the world's Alice (30 troopers, 10 engineers; a defence of 10 trooper2 and 5 gunners) against
+    /// the server stand-in.
+    /// </summary>
+    public class BattleTests : IDisposable
+    {
+        private readonly GameServer _server = new GameServer(Path.Combine(AppContext.BaseDirectory, "world.json"), 0);
+        private readonly List<string> _errors = new List<string>();
+
+        public BattleTests()
+        {
+            _server.Start();
+            drataVio.App.serverUrl = _server.Url.TrimEnd('/');
+            var data = StartTests.NewDataFolder();
+            EngineHost.Reset(data);
+            new DeviceTokenStorage().MaybeUpdate(DeviceIdentifier.Get(), "test-token-alice");
+            player.Boot.Scene(data);
+            EngineHost.Logged += OnLogged;
+            EngineHost.Frames(3);
+        }
+
+        public void Dispose()
+        {
+            EngineHost.Logged -= OnLogged;
+            _server.Dispose();
+        }
+
+        private void OnLogged(LogType type, string text)
+        {
+            if (type == LogType.Error || type == LogType.Exception) _errors.Add(text);
+        }
+
+        private static BattleTargetModel OldMill() =>
+            new BattleTargetModel(1, new NpcProfile { name = "Old Mill", faction = "regional", region = 2 },
+                new Dictionary<string, int> { ["trooper2"] = 8, ["gunner"] = 2 },
+                new Dictionary<string, int> { ["trooper2"] = 0, ["gunner"] = 1 }, "");
+
+        private static T Hud<T>(string path) where T : Component => player.Program.Find(path).GetComponent<T>();
+
+        /// <summary>Opens the set-up for Old Mill and assigns the given number of units of a type through its selector.</summary>
+        private static void SetUp(params (string type, int num)[] units)
+        {
+            Transitions.FadeTo(Controllers.battle.GetBattleStart(OldMill()));
+            EngineHost.Wait(1.5f);
+            foreach (var (type, num) in units)
+            {
+                player.Program.Run("tap UiController/_battleStart/_attackers/" + type + "/button");
+                Hud<Slider>("UiController/_battleStart/_unitAmountSelector/slider").value = num;
+                player.Program.Run("tap UiController/_battleStart/_unitAmountSelector/confirmButton");
+            }
+        }
+
+        private static bool StartButtonShown() =>
+            player.Program.Find("UiController/_battleStart/_startButton").activeInHierarchy;
+
+        [Fact]
+        public void SetUpPlacesTheDefendersAndStartsTheBattleWithTheAssignedUnits()
+        {
+            SetUp(("trooper", 20));
+            var npc = Controllers.battle.npcBattle;
+            Assert.True(_errors.Count == 0, string.Join("\n", _errors));
+            Assert.True(npc.battleStart.gameObject.activeSelf);
+            Assert.Equal(new[] { "gunner", "trooper2" }, npc.defenseUnits.Select(u => u.model.type).OrderBy(t => t));
+            Assert.Equal(20, npc.battleStart.GetAssignedUnitsCount());
+            Assert.True(StartButtonShown());
+
+            player.Program.Run("tap UiController/_battleStart/_startButton");
+            EngineHost.Frames(2);
+            Assert.True(npc.battlePlay.gameObject.activeSelf);
+            Assert.False(npc.battleStart.gameObject.activeSelf);
+            // 20 troopers (strength 20 x (10 + 6 x 4) = 680) beat 8 trooper2 and 2 gunners (330) and lose 10.
+            Assert.Equal(20, Models.town.units["trooper"]);
+            Assert.Empty(_errors);
+        }
+
+        [Fact]
+        public void SetUpRefusesAnEmptyArmyAndShowsTheErrorsForTooManyUnits()
+        {
+            SetUp();
+            Assert.False(StartButtonShown());
+            Controllers.battle.npcBattle.battleStart.StartBattle(Hud<Button>("UiController/_battleStart/_startButton"));
+            EngineHost.Frames(2);
+            Assert.False(Dialog.IsVisible());
+            Assert.True(Controllers.battle.npcBattle.battleStart.gameObject.activeSelf);
+            player.Program.Run("tap UiController/_battleStart/_closeButton");
+            Assert.True(Controllers.town.IsActive());
+
+            // The picker allows every battle unit of the town (40), the server only the 30 troopers it has.
+            SetUp(("trooper", 40));
+            player.Program.Run("tap UiController/_battleStart/_startButton");
+            EngineHost.Frames(2);
+            Assert.True(Dialog.IsVisible());
+            Assert.Equal(Models.i18n.Get("errUnitsExceedingMax"), Hud<Text>("Dialog/messageText").text);
+            Assert.False(Controllers.battle.npcBattle.battleStart.gameObject.activeSelf);
+            player.Program.Run("tap Dialog/yesButton");
+
+            // Units lost meanwhile: the set-up's own check.
+            SetUp(("trooper", 30));
+            Models.town.units["trooper"] = 10;
+            player.Program.Run("tap UiController/_battleStart/_startButton");
+            Assert.True(Dialog.IsVisible());
+            Assert.True(Controllers.battle.npcBattle.battleStart.gameObject.activeSelf);
+        }
+    }
+}
