@@ -83,6 +83,11 @@ namespace player
             AmountSelector(amount, start, BattleUnits);
             Booster(start.GetComponentInChildren<BoosterController>(true));
 
+            var damage = new GameObject("damage");
+            damage.transform.SetParent(prefabs.transform, false);
+            SceneLoader.Wire(damage.AddComponent<BattleUiDamage>());
+            foreach (var actor in ui._battlePlay.GetComponentsInChildren<BattleUIActor>(true)) actor.damagePrefab = damage;
+
             var hud = ui._battleDefense;
             hud.unitSelectors = Selectors(hud.transform, "defenders", DefenseUnits);
             foreach (var s in hud.unitSelectors) s.button.onClick.AddListener(() => hud.OnUnitSelectorClick(s));
@@ -102,26 +107,38 @@ namespace player
         }
 
         /// <summary>
-        /// A unit: "attack" hits the target half-way and reports its end; "die" sinks the unit once
-        /// played through, "hit" and "cheer" just play.
+        /// A unit with its animator; the states come with each copy (UnitAnimations).
         /// </summary>
         private static GameObject Unit(Transform parent, string type)
         {
             var go = new GameObject(type);
             go.transform.SetParent(parent, false);
             var animator = go.AddComponent<Animator>();
-            var attack = animator.State("attack");
-            attack.events.Add(new AnimationEvent { functionName = "HitTargetWithDamage", time = 0.5f });
-            attack.behaviours.Add(ScriptableObject.CreateInstance<AnimationExitStateMachine>());
-            var die = animator.State("die");
-            die.next = "dead";
-            die.behaviours.Add(ScriptableObject.CreateInstance<AnimationUpdateStateMachine>());
-            animator.State("dead").loop = true;
-            animator.transitions["die=true"] = "die";
+            go.AddComponent<UnitAnimations>();
             var unit = go.AddComponent<UnitController>();
             SceneLoader.Wire(unit);
             unit.animator = animator;
             return go;
+        }
+
+        /// <summary>
+        /// The units' animator controller: "attack" hits the target half-way and reports its end;
+        /// "die" sinks the unit once played through; "hit" and "cheer" just play.
+        /// </summary>
+        public sealed class UnitAnimations : MonoBehaviour
+        {
+            private void Awake()
+            {
+                var animator = GetComponent<Animator>();
+                var attack = animator.State("attack");
+                attack.events.Add(new AnimationEvent { functionName = "HitTargetWithDamage", time = 0.5f });
+                attack.behaviours.Add(ScriptableObject.CreateInstance<AnimationExitStateMachine>());
+                var die = animator.State("die");
+                die.next = "dead";
+                die.behaviours.Add(ScriptableObject.CreateInstance<AnimationUpdateStateMachine>());
+                animator.State("dead").loop = true;
+                animator.transitions["die=true"] = "die";
+            }
         }
 
         private static T[] Slots<T>(Transform parent, string name) where T : PositionController =>

@@ -121,5 +121,54 @@ namespace Game.Tests
             Assert.True(Dialog.IsVisible());
             Assert.True(Controllers.battle.npcBattle.battleStart.gameObject.activeSelf);
         }
-    }
+            [Fact]
+        public void PlaybackReplaysTheTurnsToTheReportAndAFinishedBattleReplaysBack()
+        {
+            SetUp(("trooper", 20));
+            player.Program.Run("tap UiController/_battleStart/_startButton");
+            EngineHost.Frames(2);
+            var npc = Controllers.battle.npcBattle;
+            var battleID = Models.map.activeBattles[1].battleID;
+            var defenders = npc.defenseUnits.ToList();
+            var plate = Hud<BattlePartyOverlayController>("UiController/_battlePlay/opponentNameplate");
+            Assert.Equal("10", plate.start.text);
+
+            EngineHost.Wait(30);
+            Assert.All(defenders, d => Assert.Equal(0, d.model.amount));
+            Assert.Equal("10", plate.losses.text);
+            Assert.True(Fullscreen.IsShowing<BattleReport>());
+            var report = Hud<BattleReport>("Fullscreen/BattleReport");
+            Assert.Equal(Models.i18n.Get("battleReport.victory"), report.result.text);
+            Assert.Equal("10", report.attackerLosses.text);
+            Assert.False(npc.IsActive());
+            Assert.True(_errors.Count == 0, string.Join("\n", _errors));
+
+            // The finished battle, opened again, replays and goes back where it was opened.
+            Fullscreen.Hide();
+            Controllers.battle.ShowBattlePlay(battleID);
+            EngineHost.Wait(1);
+            Assert.True(npc.battlePlay.gameObject.activeSelf);
+            EngineHost.Wait(40);
+            Assert.False(npc.IsActive());
+            Assert.False(Fullscreen.IsShowing<BattleReport>());
+            Assert.True(Controllers.town.IsActive());
+        }
+
+        [Fact]
+        public void BattlePlayGoesToTheSceneOfItsSector()
+        {
+            var battles = Controllers.battle;
+            GetBattleInfo.Result Battle(int sectorID) => new GetBattleInfo.Result { sectorID = sectorID };
+            IView View(int sectorID) => battles.GetBattlePlay(Battle(sectorID)).GetView();
+            var generic = battles.npcBattle.view;
+            Assert.Same(generic, View(1000));
+            Assert.Same(generic, View(200));
+            Assert.Same(Controllers.town, View(501));
+            Assert.Same(Controllers.town, View(500));
+            Assert.Same(generic, View(5));
+            Assert.Same(generic, View(701));
+            Assert.Throws<InvalidOperationException>(() => battles.GetBattlePlay(Battle(300)));
+            Assert.Throws<InvalidOperationException>(() => battles.GetBattlePlay(Battle(650)));
+        }
+}
 }
