@@ -129,6 +129,7 @@ namespace Game.Tests
             EngineHost.Frames(2);
             var npc = Controllers.battle.npcBattle;
             var battleID = Models.map.activeBattles[1].battleID;
+            var dtEnd = Models.map.activeBattles[1].dtEnd;
             var defenders = npc.defenseUnits.ToList();
             var plate = Hud<BattlePartyOverlayController>("UiController/_battlePlay/opponentNameplate");
             Assert.Equal("10", plate.start.text);
@@ -143,8 +144,10 @@ namespace Game.Tests
             Assert.False(npc.IsActive());
             Assert.True(_errors.Count == 0, string.Join("\n", _errors));
 
-            // The finished battle, opened again, replays and goes back where it was opened.
+            // The finished battle, opened again, replays and goes back where it was opened. The
+            // server keeps real time, so the test waits for the battle's end on that clock.
             Fullscreen.Hide();
+            System.Threading.Thread.Sleep(TimeSpan.FromTicks(Math.Max(0, (dtEnd - DateTime.UtcNow).Ticks)));
             Controllers.battle.ShowBattlePlay(battleID);
             EngineHost.Wait(1);
             Assert.True(npc.battlePlay.gameObject.activeSelf);
