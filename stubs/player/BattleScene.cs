@@ -49,6 +49,8 @@ namespace player
             var generic = SceneLoader.Create<GenericTownController>("GenericTown");
             generic.gameObject.SetActive(false);
             MainCamera(town.cmBrain.gameObject, false);
+            // The town camera sways by hand while the defence is shown.
+            town.cameraController.camera.gameObject.AddComponent<UnityStandardAssets.Cameras.HandHeldCam>().enabled = false;
             MainCamera(generic.cameraController.camera.gameObject, true);
 
             var prefabs = new GameObject("UnitPrefabs");

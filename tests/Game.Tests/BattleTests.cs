@@ -173,5 +173,30 @@ namespace Game.Tests
             Assert.Throws<InvalidOperationException>(() => battles.GetBattlePlay(Battle(300)));
             Assert.Throws<InvalidOperationException>(() => battles.GetBattlePlay(Battle(650)));
         }
+        [Fact]
+        public void DefenceShowsTheSavedLineUpAndSavesAChangedOne()
+        {
+            scene.ui.UiController.headUpDisplay.ShowDefense();
+            EngineHost.Wait(2);
+            var town = Controllers.town.battleController;
+            Assert.Equal(new[] { "gunner:5", "trooper2:10" }, town.defenseUnits.Select(u => u.model.type + ":" + u.model.amount).OrderBy(t => t));
+            var plate = Hud<BattlePartyOverlayController>("UiController/_battleDefense/myNamePlate");
+            Assert.Equal(new[] { "25", "15", "10" }, new[] { plate.start.text, plate.losses.text, plate.current.text });
+            var saved = player.Program.Find("UiController/_battleDefense/saveStateImage");
+            Assert.True(saved.activeSelf);
+
+            player.Program.Run("tap UiController/_battleDefense/defenders/trooper2/button");
+            Hud<Slider>("UiController/_battleDefense/unitAmountSelector/slider").value = 20;
+            player.Program.Run("tap UiController/_battleDefense/unitAmountSelector/confirmButton");
+            Assert.Equal("0", plate.current.text);
+            Assert.False(saved.activeSelf);
+
+            player.Program.Run("tap UiController/_battleDefense/saveButton");
+            EngineHost.Frames(2);
+            Assert.Equal(20, Models.town.defense.units["trooper2"]);
+            Assert.Equal(1, Models.town.defense.positions["gunner"]);
+            Assert.True(saved.activeSelf);
+            Assert.True(_errors.Count == 0, string.Join("\n", _errors));
+        }
 }
 }
