@@ -36,6 +36,7 @@ namespace player
             AccountScene.Wire();
             TownScene.Build();
             BattleScene.Build();
+            MapScene.Build();
             SceneLoader.Create<Dialog>("Dialog");
             SceneLoader.Create<scene.ui.ScreenBlocker>("ScreenBlocker").Hide();
             EngineHost.Frame();

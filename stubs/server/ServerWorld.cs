@@ -14,6 +14,7 @@ namespace server
         public JObject user, town, map, wares = new JObject { ["version"] = 0 };
         public DateTime produced = DateTime.UtcNow;
         public readonly Dictionary<string, double> carry = new Dictionary<string, double>();
+        public readonly JArray transportLog = new JArray();
         /// <summary>Tokens of further devices moved to this player (PIN or Facebook login).</summary>
         public readonly HashSet<string> devices = new HashSet<string>();
 
@@ -72,6 +73,10 @@ namespace server
             player.town["buildings"] = new JObject();
             foreach (var b in ((JObject)con["buildings"]).Properties())
                 SetLevel(player.town, b.Name, (int?)levels[b.Name] ?? 0);
+            // Wares already waiting in buildings, to be collected.
+            foreach (var w in ((JObject)player.town["buildingWares"] ?? new JObject()).Properties())
+                player.town["buildings"][w.Name]["wares"] = w.Value;
+            player.town.Remove("buildingWares");
             return player;
         }
 

@@ -11,7 +11,10 @@ namespace drataVio.models {
         public sealed class Sector {
             public int sectorID;
             public string name;
+            public string faction;
             public bool isLiberated;
+            public Dictionary<string, int> units;
+            public Dictionary<string, int> positions;
 
             public bool IsBattleActive()
                 => Models.map.activeBattles.ContainsKey( sectorID );
@@ -49,8 +52,11 @@ namespace drataVio.models {
             public bool IsMoving()
                 => dtEnd.HasValue && !IsBlocked() && dtEnd.Value > App.ServerNow;
 
+            /// <summary>
+            /// Arrived (the server then drops its dates) and waiting in town to be unloaded.
+            /// </summary>
             public bool IsUnloading()
-                => !dtEnd.HasValue && amount > 0;
+                => amount > 0 && !IsBlocked() && !( dtEnd > App.ServerNow );
 
             public bool IsOutpostBeingRobbed()
                 => Models.map.OutpostSectorOrDefault( outpostID ) != null;
@@ -80,8 +86,11 @@ namespace drataVio.models {
         /// </summary>
         public sealed class OutpostSector {
             public int outpostID;
+            public int sectorID;
             public string wareType;
             public DateTime dtEnd;
+            public Dictionary<string, int> units;
+            public Dictionary<string, int> positions;
         }
 
         public override Models.Types type => Models.Types.map;
