@@ -75,7 +75,7 @@ namespace player
 
             var ui = Object.FindObjectOfType<UiController>();
             // One fader, hidden until a fade, for the cameras that fade to and from a battle.
-            town.cameraController.fader = generic.cameraController.fader = ui._fader;
+            generic.cameraController.fader = ui._fader;
             ui._fader.gameObject.SetActive(false);
             var start = ui._battleStart;
             var selectors = Selectors(start.transform, "_attackers", BattleUnits);
@@ -197,6 +197,8 @@ namespace player
                 go.transform.SetParent(booster.transform, false);
                 var button = go.AddComponent<BoosterButtonController>();
                 SceneLoader.Wire(button);
+                // The loader gave the bar's own field a bar of its own; the button belongs to this one.
+                Object.Destroy(button.controller.gameObject);
                 button.controller = booster;
                 button.activeMark.SetActive(false);
                 go.SetActive(true);
