@@ -29,11 +29,12 @@ namespace player
             (toggle.GetComponent<UnityEngine.UI.Button>() ?? toggle.gameObject.AddComponent<UnityEngine.UI.Button>()).onClick.AddPersistentListener(GameController.instance, "ToggleMap");
             var map = Controllers.map;
             map.gameObject.SetActive(false);
-            // One screen fader over the screen, idle (inactive) until a fade runs, serves the town's
-            // and the map's camera.
+            // One screen fader over the screen, idle (inactive) until a fade runs, serves every view's
+            // camera.
             map.camera.fader.transform.SetParent(null, false);
             map.camera.fader.gameObject.SetActive(false);
-            Controllers.town.cameraController.fader = map.camera.fader;
+            foreach (var camera in Object.FindObjectsOfType<PanCameraController>(true))
+                camera.fader = map.camera.fader;
             map.gameObject.AddComponent<MapTouch>();
             var outposts = Constants.Outpost.WARETYPE_TO_OUTPOST_ID;
             map.mapRegions.regions = Enumerable.Range(0, Regions).Select(id => outposts.ContainsValue(id)

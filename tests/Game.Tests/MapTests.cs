@@ -250,6 +250,16 @@ namespace Game.Tests
             Assert.Contains("SectorDetailsPage/units: \"8 Guard\n2 Gunner\"", Screen());
             Window.Hide();
 
+            // A sector under attack shows as battled and opens its running battle.
+            new StartBattle(new ActionButton(null), 1, new Dictionary<string, int> { ["trooper"] = 1 }, new Dictionary<string, int> { ["trooper"] = 0 },
+                new string[0], 0, 0).Run();
+            EngineHost.Frame();
+            Assert.Equal(MapColors.battledSector, ColorOf(Find("sector2.1").GetComponent<Sector>().mesh));
+            Run("tap sector2.1");
+            Assert.IsType<drataVio.town.GenericTownController.BattlePlayState>(GameController.instance.current);
+            GameController.instance.ViewBackInstant();
+            Assert.IsType<MapState.Iteration>(GameController.instance.current);
+
             // A tap beside the sectors goes back to the whole map; the debug slider moves the
             // current region on.
             Run("tap area5");
@@ -265,6 +275,15 @@ namespace Game.Tests
             Run("tap toggleMapButton");
             Assert.True(Controllers.town.IsActive());
             Assert.False(map.IsActive());
+
+            // The quest's way to the current region: from the town straight onto its sectors.
+            EngineHost.Wait(1);
+            map.ShowIterationRegion();
+            EngineHost.Wait(2);
+            Assert.IsType<MapState.Iteration>(GameController.instance.current);
+            Assert.True(map.IsActive());
+            Assert.False(Controllers.town.IsActive());
+            Assert.True(Find("sector3.0").activeSelf);
         }
     
         [Fact]
