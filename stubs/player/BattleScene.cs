@@ -49,6 +49,8 @@ namespace player
             var generic = SceneLoader.Create<GenericTownController>("GenericTown");
             generic.gameObject.SetActive(false);
             MainCamera(town.cmBrain.gameObject, false);
+            // The town camera sways by hand while the defence is shown.
+            town.cameraController.camera.gameObject.AddComponent<UnityStandardAssets.Cameras.HandHeldCam>().enabled = false;
             MainCamera(generic.cameraController.camera.gameObject, true);
 
             var prefabs = new GameObject("UnitPrefabs");
@@ -72,6 +74,9 @@ namespace player
             defense.defenderPositions = Slots<PositionController>(defense.transform, "defender");
 
             var ui = Object.FindObjectOfType<UiController>();
+            // One fader, hidden until a fade, for the cameras that fade to and from a battle.
+            generic.cameraController.fader = ui._fader;
+            ui._fader.gameObject.SetActive(false);
             var start = ui._battleStart;
             var selectors = Selectors(start.transform, "_attackers", BattleUnits);
             typeof(BattleStartHud).GetField("_unitSelectors", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(start, selectors);
@@ -79,6 +84,11 @@ namespace player
             var amount = start.GetComponentInChildren<UnitAmountSelector>(true);
             AmountSelector(amount, start, BattleUnits);
             Booster(start.GetComponentInChildren<BoosterController>(true));
+
+            var damage = new GameObject("damage");
+            damage.transform.SetParent(prefabs.transform, false);
+            SceneLoader.Wire(damage.AddComponent<BattleUiDamage>());
+            foreach (var actor in ui._battlePlay.GetComponentsInChildren<BattleUIActor>(true)) actor.damagePrefab = damage;
 
             var hud = ui._battleDefense;
             hud.unitSelectors = Selectors(hud.transform, "defenders", DefenseUnits);
@@ -99,26 +109,38 @@ namespace player
         }
 
         /// <summary>
-        /// A unit: "attack" hits the target half-way and reports its end; "die" sinks the unit once
-        /// played through, "hit" and "cheer" just play.
+        /// A unit with its animator; the states come with each copy (UnitAnimations).
         /// </summary>
         private static GameObject Unit(Transform parent, string type)
         {
             var go = new GameObject(type);
             go.transform.SetParent(parent, false);
             var animator = go.AddComponent<Animator>();
-            var attack = animator.State("attack");
-            attack.events.Add(new AnimationEvent { functionName = "HitTargetWithDamage", time = 0.5f });
-            attack.behaviours.Add(ScriptableObject.CreateInstance<AnimationExitStateMachine>());
-            var die = animator.State("die");
-            die.next = "dead";
-            die.behaviours.Add(ScriptableObject.CreateInstance<AnimationUpdateStateMachine>());
-            animator.State("dead").loop = true;
-            animator.transitions["die=true"] = "die";
+            go.AddComponent<UnitAnimations>();
             var unit = go.AddComponent<UnitController>();
             SceneLoader.Wire(unit);
             unit.animator = animator;
             return go;
+        }
+
+        /// <summary>
+        /// The units' animator controller: "attack" hits the target half-way and reports its end;
+        /// "die" sinks the unit once played through; "hit" and "cheer" just play.
+        /// </summary>
+        public sealed class UnitAnimations : MonoBehaviour
+        {
+            private void Awake()
+            {
+                var animator = GetComponent<Animator>();
+                var attack = animator.State("attack");
+                attack.events.Add(new AnimationEvent { functionName = "HitTargetWithDamage", time = 0.5f });
+                attack.behaviours.Add(ScriptableObject.CreateInstance<AnimationExitStateMachine>());
+                var die = animator.State("die");
+                die.next = "dead";
+                die.behaviours.Add(ScriptableObject.CreateInstance<AnimationUpdateStateMachine>());
+                animator.State("dead").loop = true;
+                animator.transitions["die=true"] = "die";
+            }
         }
 
         private static T[] Slots<T>(Transform parent, string name) where T : PositionController =>
@@ -175,6 +197,8 @@ namespace player
                 go.transform.SetParent(booster.transform, false);
                 var button = go.AddComponent<BoosterButtonController>();
                 SceneLoader.Wire(button);
+                // The loader gave the bar's own field a bar of its own; the button belongs to this one.
+                Object.Destroy(button.controller.gameObject);
                 button.controller = booster;
                 button.activeMark.SetActive(false);
                 go.SetActive(true);
