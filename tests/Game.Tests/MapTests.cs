@@ -248,7 +248,10 @@ namespace Game.Tests
             Run("tap sector2.1");
             Assert.Contains("SectorDetailsPage/sectorName: \"Old Mill\"", Screen());
             Assert.Contains("SectorDetailsPage/units: \"8 Guard\n2 Gunner\"", Screen());
-            Window.Hide();
+            Run("tap attackButton");
+            Assert.False(Window.IsVisible());
+            Assert.IsType<drataVio.town.GenericTownController.BattleStartState>(GameController.instance.current);
+            GameController.instance.ViewBackInstant();
 
             // A sector under attack shows as battled and opens its running battle.
             new StartBattle(new ActionButton(null), 1, new Dictionary<string, int> { ["trooper"] = 1 }, new Dictionary<string, int> { ["trooper"] = 0 },
