@@ -16,9 +16,10 @@ namespace Game.Tests
     /// </summary>
     public class TownTests
     {
-        private static GameServer StartTown()
+        private static GameServer StartTown(Action<ServerWorld> setUp = null)
         {
             var server = new GameServer(Path.Combine(AppContext.BaseDirectory, "world.json"), 0);
+            setUp?.Invoke(server.World);
             server.Start();
             drataVio.App.serverUrl = server.Url.TrimEnd('/');
             player.Boot.Scene(StartTests.NewDataFolder());
@@ -89,6 +90,35 @@ namespace Game.Tests
             player.Program.Run("tap Window/content/MoneyPage/fetchAllButton");
             Assert.Equal(580, Models.town.wares.money);
             Assert.False(Dialog.IsVisible());
+        }
+
+        [Fact]
+        public void AnArrivedTransportIsUnloadedAtItsStoreAsFarAsTheStorageHasRoom()
+        {
+            using var server = StartTown(w =>
+            {
+                w.newPlayer["town"]["buildings"]["amber"] = 1;
+                w.newPlayer["map"]["transports"]["amber"] = new Newtonsoft.Json.Linq.JObject
+                {
+                    ["outpostID"] = 1, ["wareType"] = "amber", ["amount"] = 150, ["returning"] = false,
+                    ["dtStart"] = null, ["dtEnd"] = null, ["dtBlocked"] = null,
+                };
+            });
+            const string sign = "tap Controllers/_town/amber/BuildingSigns(Clone)/resourceSign";
+            Assert.True(player.Program.Find(sign.Substring(4)).activeSelf);
+
+            player.Program.Run(sign);
+            EngineHost.Frames(2);
+            Assert.Equal(100, Models.town.wares.amber);
+            Assert.Equal(50, Models.map.transports["amber"].amount);
+            Assert.Equal("100 of 150 amber fitted into your storage; the rest stays on the transport.",
+                player.Program.Find("Dialog/messageText").GetComponent<UnityEngine.UI.Text>().text);
+            player.Program.Run("tap Dialog/yesButton");
+
+            // Full now: the warning comes without asking the server.
+            player.Program.Run(sign);
+            Assert.Equal("Storage full", player.Program.Find("Dialog/titleText").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.Equal(50, Models.map.transports["amber"].amount);
         }
 
         [Fact]
