@@ -52,7 +52,7 @@ namespace Game.Tests
         /// Boots the scene as a new device against the server stand-in (one for all tests) and lets
         /// the start finish.
         /// </summary>
-        public static void Boot()
+        internal static void Boot()
         {
             if (_server == null)
             {
