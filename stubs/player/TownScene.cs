@@ -51,8 +51,11 @@ namespace player
             var flyer = SceneLoader.Create<prefabs.ui.hud.HudTransferWaresAni>("transferWares");
             flyer.transform.SetParent(hud.main.transform, false);
             flyer.flyer.gameObject.SetActive(false);
-            var menu = SceneLoader.Create<prefabs.ui.hud.HudBuildMenuScroller>("buildMenu");
-            menu.transform.SetParent(hud.main.transform, false);
+            // Made under the hidden HUD, so its rows are made from the template only once it is wired.
+            var menuObject = new GameObject("buildMenu");
+            menuObject.transform.SetParent(hud.main.transform, false);
+            var menu = menuObject.AddComponent<prefabs.ui.hud.HudBuildMenuScroller>();
+            SceneLoader.Wire(menu);
             var item = (prefabs.ui.hud.HudBuildMenuItem)menu.prefab;
             item.requirementText.transform.SetParent(item.infoContainer.transform, false);
             item.money.transform.SetParent(item.costsContainer.transform, false);

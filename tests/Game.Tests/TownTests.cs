@@ -54,19 +54,19 @@ namespace Game.Tests
             using var server = StartTown();
             var rows = player.Program.Find("UiController/_headUpDisplay/main/buildMenu/content").GetComponentsInChildren<prefabs.ui.hud.HudBuildMenuItem>();
             var farm = rows.First(r => r.buildingName.text == "Farm");
-            farm.OnUpgradeClick();
+            farm.upgradeButton.onClick.Invoke();
             EngineHost.Frames(2);
             Assert.Equal(350, Models.town.wares.money);
 
             // A second job while the farm's runs costs the job coins, asked for first.
             var hall = rows.First(r => r.buildingName.text == "Town hall");
-            hall.OnUpgradeClick();
+            hall.upgradeButton.onClick.Invoke();
             Assert.Equal("Start another job\nBuy for 10 coins?", player.Program.Find("Dialog/messageText").GetComponent<UnityEngine.UI.Text>().text);
             player.Program.Run("tap Dialog/yesButton");
             Assert.Equal(10, Models.user.coin);
             Assert.Equal(50, Models.town.wares.money);
 
-            hall.OnCompleteClick();
+            hall.completeButton.onClick.Invoke();
             player.Program.Run("tap Dialog/yesButton");
             Assert.Equal(9, Models.user.coin);
             Assert.Equal(2, Models.town.buildings["main"].level);
