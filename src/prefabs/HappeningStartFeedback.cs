@@ -1,4 +1,5 @@
 using System;
+using drataVio.core;
 using drataVio.core.serverEvent;
 using drataVio.models;
 using models;

@@ -43,6 +43,15 @@ namespace drataVio.core
 		}
 
 		/// <summary>
+		/// A local time as a person says it: just the time when it is today and relative is set,
+		/// else the short date and time.
+		/// </summary>
+		public static string GetNaturalTime(this DateTime time, bool relative = true)
+		{
+			return time.ToString(relative && time.Date == DateTime.Now.Date ? "t" : "g");
+		}
+
+		/// <summary>
 		/// 950, 12.3k, 4.5M; withSign puts a "+" before positive values.
 		/// </summary>
 		public static string ShortNum(double value, bool withSign = false)

@@ -60,6 +60,15 @@ namespace drataVio.models {
 
             public bool IsOutpostBeingRobbed()
                 => Models.map.OutpostSectorOrDefault( outpostID ) != null;
+
+            /// <summary>
+            /// The police stopped this transport ("patrol" or "razzia"); kept until the map reloads.
+            /// </summary>
+            [Newtonsoft.Json.JsonIgnore]
+            public string policeIncident;
+
+            public void SetPoliceIncident( string incident )
+                => policeIncident = incident;
         }
 
         /// <summary>

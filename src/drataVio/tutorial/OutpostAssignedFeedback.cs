@@ -53,7 +53,7 @@ namespace drataVio.tutorial
                 default:
                     // An unknown ware type shows the empty sprite rather than leaving the previous
                     // icon.
-                    return scene.ResourceHolder.emptySprite;
+                    return global::scene.ResourceHolder.emptySprite;
             }
         }
     }

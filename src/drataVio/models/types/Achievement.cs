@@ -7,5 +7,10 @@ namespace drataVio.models.types
 	{
 		public int acvID;
 		public int stage;
+
+		public Constants.Achievement GetCon()
+		{
+			return Models.con.achievements[acvID];
+		}
 	}
 }
