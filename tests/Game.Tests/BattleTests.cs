@@ -31,11 +31,17 @@ namespace Game.Tests
         {
             _server.Start();
             drataVio.App.serverUrl = _server.Url.TrimEnd('/');
+            EngineHost.Logged += OnLogged;
+            Boot("test-token-alice");
+        }
+
+        /// <summary>The start on a device that keeps the given player's token.</summary>
+        private static void Boot(string token)
+        {
             var data = StartTests.NewDataFolder();
             EngineHost.Reset(data);
-            new DeviceTokenStorage().MaybeUpdate(DeviceIdentifier.Get(), "test-token-alice");
+            new DeviceTokenStorage().MaybeUpdate(DeviceIdentifier.Get(), token);
             player.Boot.Scene(data);
-            EngineHost.Logged += OnLogged;
             EngineHost.Frames(3);
         }
 
@@ -198,5 +204,22 @@ namespace Game.Tests
             Assert.True(saved.activeSelf);
             Assert.True(_errors.Count == 0, string.Join("\n", _errors));
         }
-}
+
+        /// <summary>As the world's Bob: 5 troopers in barracks for 20, a troop refill item, no coins.</summary>
+        [Fact]
+        public void RefillUsesTheUnitsItemAndFillsTheBarracks()
+        {
+            Boot("test-token-bob");
+            SetUp();
+            Assert.Equal("+15", Hud<Text>("UiController/_battleStart/_recruitsNum").text);
+            Assert.True(player.Program.Find("UiController/_battleStart/_inventoryImg").activeSelf);
+
+            player.Program.Run("tap UiController/_battleStart/_refillButton");
+            EngineHost.Frames(2);
+            Assert.Equal(20, Models.town.units["trooper"]);
+            Assert.Equal(0, Models.user.inventory.items[0].charges);
+            Assert.False(player.Program.Find("UiController/_battleStart/_refillButton").activeSelf);
+            Assert.True(_errors.Count == 0, string.Join("\n", _errors));
+        }
+    }
 }
