@@ -1,0 +1,63 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using battle;
+using drataVio;
+using drataVio.models;
+using prefabs;
+using scene;
+using scene.transitions;
+using server;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// J34–J36: the news page, the server-event popups and the tutorial hints, on a new player
+    /// booted against the server stand-in.
+    /// </summary>
+    public class MessagesTests
+    {
+        private static Player ServerPlayer()
+        {
+            var server = (GameServer)typeof(StartTests).GetField("_server", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            return server.World.players.Single(p => (int)p.user["userID"] == Models.user.userID);
+        }
+
+        /// <summary>The popup on screen, or null when the queue shows none.</summary>
+        private static AbstractFeedback Shown()
+        {
+            var feedback = App.instance.feedback;
+            return feedback.gameObject.activeInHierarchy ? feedback.GetComponentsInChildren<AbstractFeedback>().SingleOrDefault() : null;
+        }
+
+        [Fact]
+        public void AWonBattleRaisesTheRankTwiceAndEachRankUpPopupShowsInTurn()
+        {
+            StartTests.Boot();
+            Fullscreen.Hide();
+            // One point short of rank 3 (con.ranks 10 and 50): the win's point passes both.
+            ServerPlayer().user["rankPoints"] = 49;
+            var camp = new BattleTargetModel(0, new NpcProfile { name = "Bandit Camp", faction = "regional", region = 1 },
+                new Dictionary<string, int> { ["trooper2"] = 3 }, new Dictionary<string, int> { ["trooper2"] = 0 }, "");
+            Transitions.FadeTo(Controllers.battle.GetBattleStart(camp));
+            EngineHost.Wait(1.5f);
+            player.Program.Run("tap UiController/_battleStart/_attackers/trooper/button");
+            player.Program.Find("UiController/_battleStart/_unitAmountSelector/slider").GetComponent<Slider>().value = 10;
+            player.Program.Run("tap UiController/_battleStart/_unitAmountSelector/confirmButton");
+            player.Program.Run("tap UiController/_battleStart/_startButton");
+            EngineHost.Frames(2);
+
+            var popup = Assert.IsType<RankUpFeedback>(Shown());
+            Assert.Equal(Models.i18n.Get("rankUp.header", "rank", 2), popup.header.text);
+            Assert.Equal("40", popup.reward.text);
+            player.Program.Tap(App.instance.feedback.closeButton.gameObject);
+            Assert.Equal(Models.i18n.Get("rankUp.header", "rank", 3), Assert.IsType<RankUpFeedback>(Shown()).header.text);
+            player.Program.Tap(App.instance.feedback.closeButton.gameObject);
+            Assert.Null(Shown());
+            Assert.Equal(3, Models.user.rank);
+        }
+    }
+}
