@@ -137,9 +137,12 @@ namespace drataVio
 			Add(() => Open<DailyRewardPage>(null));
 		}
 
+		/// <summary>
+		/// Queues the news page as feedback: closing it goes on with the queue.
+		/// </summary>
 		public void AddNewsFlash()
 		{
-			Debug.LogWarning("no news page yet");
+			Add(() => Open<NewsPageController>(p => p.ShowAsFeedback()));
 		}
 
 		/// <summary>

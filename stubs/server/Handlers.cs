@@ -53,6 +53,8 @@ namespace server
                 ["addCredentialsFacebook"] = h.AddCredentialsFacebook,
                 ["addDeviceWithFacebook"] = h.AddDeviceWithFacebook,
                 ["requestSupport"] = h.RequestSupport,
+                ["getNews"] = h.GetNews,
+                ["markNewsRead"] = h.MarkNewsRead,
             };
         }
 

@@ -26,7 +26,7 @@ namespace server
         public static readonly string[] PlayerModels = { "user", "town", "map", "wares" };
         public static readonly string[] SharedModels = { "con", "i18n", "all", "payment" };
 
-        public readonly JObject con, i18n, all, payment, newPlayer;
+        public readonly JObject con, i18n, all, payment, newPlayer, news;
         public readonly Dictionary<int, JObject> groups = new Dictionary<int, JObject>();
         public readonly List<Player> players = new List<Player>();
         public readonly Dictionary<int, JObject> battles = new Dictionary<int, JObject>();
@@ -46,6 +46,9 @@ namespace server
             all = (JObject)w["all"];
             payment = (JObject)w["payment"];
             newPlayer = (JObject)w["newPlayer"];
+            // The news comes out when the server starts.
+            news = (JObject)w["news"] ?? new JObject();
+            news["dt"] = all["latestNews"] = DateTime.UtcNow;
             foreach (JObject g in w["groups"]) groups[(int)g["groupID"]] = g;
             foreach (JObject p in w["players"]) players.Add(Fill(p));
         }

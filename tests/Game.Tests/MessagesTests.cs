@@ -59,5 +59,34 @@ namespace Game.Tests
             Assert.Null(Shown());
             Assert.Equal(3, Models.user.rank);
         }
+
+        [Fact]
+        public void TheNewsFlashShowsTheNewsAsRichTextWithItsLinkedImageAndMarksItRead()
+        {
+            StartTests.Boot();
+            Fullscreen.Hide();
+            Assert.True(Models.user.NewsUnread());
+            Feedback.AddNewsFlash();
+            Feedback.AddFeedbackMessage("after the news", scene.audio.Sound.FEEDBACK);
+            Feedback.Show();
+            EngineHost.Frames(2);
+
+            var page = Object.FindObjectOfType<NewsPageController>();
+            Assert.True(Fullscreen.IsShowing<NewsPageController>());
+            Assert.Equal("Spring is here", page.newsHeader.text);
+            var texts = page.newsContent.GetComponentsInChildren<Text>().Select(t => t.text).ToArray();
+            Assert.Equal(new[] { "\nThe <b>markets</b> are open & busy.\n<color=#ff0000>Hurry</color>, <i>traders</i>!\n  - Amber\n  - Iron\n" }, texts);
+            var image = page.newsContent.GetComponentInChildren<NewsImage>();
+            Assert.Equal("https://example.org/market.png", image.imageUrl);
+            Assert.Equal(new Vector2(200, 100), ((RectTransform)image.image.transform).sizeDelta);
+            Assert.Equal("https://example.org/market", image.linkUrl);
+            Assert.False(Models.user.NewsUnread());
+
+            // The page is feedback: closing it shows the next popup of the queue.
+            Assert.Null(Shown());
+            page.OnCloseClick();
+            EngineHost.Frames(1);
+            Assert.IsType<MessageFeedback>(Shown());
+        }
     }
 }

@@ -121,6 +121,17 @@ namespace drataVio.models {
             => true;
 
         /// <summary>
+        /// When the player last read the news (none yet: null).
+        /// </summary>
+        public DateTime? dtNewsRead;
+
+        /// <summary>
+        /// News is out that the player has not read since it came out.
+        /// </summary>
+        public bool NewsUnread()
+            => Models.all.NewsAvailable() && !( dtNewsRead >= Models.all.latestNews );
+
+        /// <summary>
         /// Tells the server that the client objective is done when it is the next objective of one
         /// of the user's open quests.
         /// </summary>
