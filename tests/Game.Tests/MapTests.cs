@@ -378,6 +378,9 @@ namespace Game.Tests
             Run("tap listButton");
             Assert.Contains("content/prefab(Clone)/load: \"50 amber\"", Screen());
             Assert.Contains("on its way", Screen());
+            // An outpost not yet assigned shows how to get it.
+            Fullscreen.Show<OutpostsPageController>(p => p.SetType("iron"));
+            Assert.Contains("hint/hintText: \"Conquer <color=#01ADEFFF>Iron Hills</color> to get this outpost.\"", Screen());
         }
     }
 }
