@@ -43,6 +43,11 @@ namespace UnityEngine
         /// <summary>Root objects of the running scene (prefabs left out).</summary>
         public static IEnumerable<GameObject> Roots => objects.Where(g => g.transform.parent == null && !g.asset).ToArray();
 
+        private static DateTime startedUtc = DateTime.UtcNow;
+
+        /// <summary>The simulated clock as a date: the real time at Reset, run on by game time.</summary>
+        public static DateTime utcNow => startedUtc.AddSeconds(Time.realtimeSinceStartup);
+
         /// <summary>Destroys every object, sets time to 0 and clears what is pending; data goes to dataPath.</summary>
         public static void Reset(string dataPath)
         {
@@ -56,6 +61,7 @@ namespace UnityEngine
             timers.Clear();
             Scheduler.running.Clear();
             Time.Reset();
+            startedUtc = DateTime.UtcNow;
             Input.Reset();
             AudioListener.pause = false;
             Application.openedUrls.Clear();

@@ -49,6 +49,8 @@ namespace UnityEngine.Networking
             try
             {
                 var message = new HttpRequestMessage(HttpMethod.Post, _url) { Content = new FormUrlEncodedContent(_form) };
+                // The server stand-in runs on the game's simulated clock, which it reads from here.
+                message.Headers.TryAddWithoutValidation("X-Client-Time", EngineHost.utcNow.ToString("o"));
                 foreach (var header in _headers)
                     message.Headers.TryAddWithoutValidation(header.Key, header.Value);
                 var cancel = new System.Threading.CancellationTokenSource(TimeSpan.FromSeconds(timeout > 0 ? timeout : 30));
