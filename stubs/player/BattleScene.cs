@@ -96,6 +96,61 @@ namespace player
             AmountSelector(hud.unitAmountSelector, hud, DefenseUnits);
             hud.saveButton.onClick.AddPersistentListener(hud, "OnSaveDefenseClick");
             Booster(hud.booster);
+            Guide(ui, prefabs.transform);
+        }
+
+        private static readonly string[] GuideScreens = { "assault2", "assault3", "engineer3", "recon2", "specops2", "support3", "trooper3", "trainingGrounds1", "trainingGrounds2", "trainingGrounds3", "booster", "skins" };
+
+        /// <summary>
+        /// The battle guide: a render unit and its texture per unit type, the mini-fight's units, the
+        /// info screens by name (with their own script where they have one) and the booster hints.
+        /// </summary>
+        private static void Guide(UiController ui, Transform prefabs)
+        {
+            var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            var textures = BattleUnits.Select(type => new RenderTexture(256, 256, 16) { name = type }).ToArray();
+            foreach (var texture in textures)
+            {
+                var go = new GameObject(texture.name);
+                go.SetActive(false);
+                go.transform.SetParent(ui.renderUnitsContainer, false);
+                Child(go.transform, "camera").gameObject.AddComponent<Camera>().targetTexture = texture;
+                var unit = go.AddComponent<RenderUnit>();
+                SceneLoader.Wire(unit);
+                go.SetActive(true);
+                UiController.GetRenderUnits().Add(texture.name, unit);
+            }
+            UiController.EnableRenderUnits(false);
+
+            var guide = Program.Find("Fullscreen").GetComponent<Fullscreen>().pages.OfType<prefabs.battleGuide.BattleGuide>().First();
+            typeof(prefabs.battleGuide.BattleGuideContent2D).GetField("unitRenderTextures", flags).SetValue(guide.content2D, textures);
+            typeof(prefabs.battleGuide.BattleGuideContent3D).GetField("unitPrefabs", flags).SetValue(guide.content3D, BattleUnits.Select(type =>
+            {
+                var go = Unit(prefabs, type + "Guide");
+                go.name = type;
+                var unit = go.AddComponent<prefabs.battleGuide.BattleGuideUnit>();
+                unit.animator = go.GetComponent<Animator>();
+                return unit;
+            }).ToArray());
+            var screens = (prefabs.battleGuide.BattleGuideScreens)typeof(prefabs.battleGuide.BattleGuideContent2D).GetField("guideScreens", flags).GetValue(guide.content2D);
+            var scripts = new System.Collections.Generic.Dictionary<string, System.Type>
+            {
+                ["assault2"] = typeof(prefabs.ui.BattleGuideScreenAssault2), ["engineer3"] = typeof(prefabs.ui.BattleGuideScreenEngineer3),
+                ["recon2"] = typeof(prefabs.ui.BattleGuideScreenRecon2), ["specops2"] = typeof(prefabs.ui.BattleGuideScreenSpecops2),
+            };
+            typeof(prefabs.battleGuide.BattleGuideScreens).GetField("guideScreens", flags).SetValue(screens, GuideScreens.Select(name =>
+            {
+                var go = new GameObject(name);
+                go.SetActive(false);
+                go.transform.SetParent(screens.transform, false);
+                if (scripts.TryGetValue(name, out var script)) go.AddComponent(script);
+                return go;
+            }).ToArray());
+            typeof(prefabs.battleGuide.BattleGuideScreens).GetField("boosterHints", flags).SetValue(screens, Boosters.Select(type =>
+            {
+                var text = Child(screens.transform, type).gameObject.AddComponent<Text>();
+                return text;
+            }).ToArray());
         }
 
         /// <summary>
@@ -178,6 +233,7 @@ namespace player
             amount.removeButton.onClick.AddPersistentListener(hud, "OnRemoveUnitClick");
             amount.closingPane.onClick.AddPersistentListener(hud, "OnCancelUnitSelectionClick");
             amount.slider.onValueChanged.AddPersistentListener(amount, "OnSliderChange");
+            Child(amount.transform, "helpButton").gameObject.AddComponent<Button>().onClick.AddPersistentListener(amount, "OnUnitHelpClick");
             amount.damageMatrix.icons = BattleUnits.Select(type =>
             {
                 var icon = SceneLoader.Create<DamageMatrixIcon>(type);

@@ -221,5 +221,27 @@ namespace Game.Tests
             Assert.False(player.Program.Find("UiController/_battleStart/_refillButton").activeSelf);
             Assert.True(_errors.Count == 0, string.Join("\n", _errors));
         }
-    }
+            [Fact]
+        public void UnitHelpOpensTheGuideWhoseStepsPlayTheirFights()
+        {
+            SetUp();
+            player.Program.Run("tap UiController/_battleStart/_attackers/engineer/button");
+            player.Program.Run("tap UiController/_battleStart/_unitAmountSelector/helpButton");
+            Assert.True(Fullscreen.IsShowing<prefabs.battleGuide.BattleGuide>());
+            var text = Hud<Text>("Fullscreen/BattleGuide/content2D/text");
+            Assert.Equal(Models.i18n.Get("battleGuide.engineer.text1"), text.text);
+            Assert.False(player.Program.Find("Fullscreen/BattleGuide/content2D/backButton").activeSelf);
+
+            // A fight step: both sides stand in the guide's area and the losses count down.
+            EngineHost.Wait(8);
+            Assert.Equal(2, Controllers.battleGuideArea.GetComponentsInChildren<prefabs.battleGuide.BattleGuideUnit>().Length);
+            player.Program.Run("tap Fullscreen/BattleGuide/content2D/enterButton");
+            player.Program.Run("tap Fullscreen/BattleGuide/content2D/enterButton");
+            Assert.Equal(Models.i18n.Get("battleGuide.engineer.text3"), text.text);
+            Assert.True(player.Program.Find("Fullscreen/BattleGuide/content2D/guideScreens/engineer3").activeSelf);
+            Assert.False(player.Program.Find("Fullscreen/BattleGuide/content2D/enterButton").activeSelf);
+            // Leaving a fight step cancels its timers, whose Done() reports the cancellation.
+            Assert.All(_errors, e => Assert.Contains("PromiseCancelledException", e));
+        }
+}
 }
