@@ -243,5 +243,28 @@ namespace Game.Tests
             // Leaving a fight step cancels its timers, whose Done() reports the cancellation.
             Assert.All(_errors, e => Assert.Contains("PromiseCancelledException", e));
         }
+        [Fact]
+        public void BoosterWithoutChargesIsBoughtThroughItsPopupAndGoesIntoTheBattle()
+        {
+            SetUp(("trooper", 20));
+            const string bar = "UiController/_battleStart/_booster/";
+            player.Program.Run("tap " + bar + "health/button");
+            Assert.True(player.Program.Find(bar + "popup").activeSelf);
+            Hud<Slider>(bar + "popup/slider").value = 2;
+            player.Program.Run("tap " + bar + "popup/btnSubmit");
+            EngineHost.Frames(2);
+            Assert.Equal(40, Models.user.coin);
+            Assert.Equal(2, Models.user.boosters["health"]);
+            Assert.False(player.Program.Find(bar + "popup").activeSelf);
+
+            player.Program.Run("tap " + bar + "health/button");
+            player.Program.Run("tap " + bar + "power/button");
+            Assert.Equal(new[] { "power", "health" }, Hud<BoosterController>("UiController/_battleStart/_booster").GetActiveBoosters());
+            player.Program.Run("tap UiController/_battleStart/_startButton");
+            EngineHost.Frames(2);
+            Assert.Equal(1, Models.user.boosters["health"]);
+            Assert.Equal(0, Models.user.boosters["power"]);
+            Assert.True(_errors.Count == 0, string.Join("\n", _errors));
+        }
 }
 }
