@@ -14,6 +14,16 @@ public static class FacebookHelper
         Debug.Log("analytics facebook spend money " + value + " " + itemType + " " + itemName);
     }
 
+    public static void FirePurchase(float price, string currency, string productID)
+    {
+        Debug.Log("analytics facebook purchase " + productID + " " + price + " " + currency);
+    }
+
+    public static void FireRewardedAdView(core.ads.VideoReward.Type type)
+    {
+        Debug.Log("analytics facebook rewarded ad view " + type);
+    }
+
     public static void FireTutorialBegin()
     {
         Debug.Log("analytics facebook tutorial begin");

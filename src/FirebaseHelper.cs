@@ -12,6 +12,11 @@ public static class FirebaseHelper
         Debug.Log("analytics firebase spend " + currency + " " + value + " " + itemType + " " + itemName);
     }
 
+    public static void FireRewardedAdView(core.ads.VideoReward.Type type)
+    {
+        Debug.Log("analytics firebase rewarded ad view " + type);
+    }
+
     public static void FireTutorialBegin()
     {
         Debug.Log("analytics firebase tutorial begin");

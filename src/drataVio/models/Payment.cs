@@ -4,14 +4,9 @@ namespace drataVio.models {
     /// </summary>
     public sealed class Payment : ChangeEventSource<Payment> {
 
-        public sealed class Product {
-            public string productID;
-            public int coin;
-        }
-
         public override Models.Types type => Models.Types.payment;
 
         public bool aPayer;
-        public Product[] products = new Product[0];
+        public payment.PaymentProductModel[] products = new payment.PaymentProductModel[0];
     }
 }

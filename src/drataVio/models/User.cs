@@ -86,6 +86,7 @@ namespace drataVio.models {
         public int rankPoints;
         public int coin;
         public int numUnreadMessages;
+        public int rewardedVideoToken;
         /// <summary>
         /// The login: an e-mail (verified or not yet) and/or a Facebook connection; terms the
         /// player has still to accept.
