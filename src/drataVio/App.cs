@@ -4,6 +4,7 @@ using drataVio.core;
 using drataVio.core.actions;
 using drataVio.models;
 using drataVio.town;
+using merc.core.payment;
 using prefabs;
 using RSG;
 using scene;
@@ -28,6 +29,11 @@ namespace drataVio
 		public static IPromiseTimer promiseTimer = new PromiseTimer();
 
 		public FeedbackController feedback;
+
+		/// <summary>
+		/// The store's products and purchases; made at start, since nothing else makes it.
+		/// </summary>
+		public static IPaymentController paymentController;
 
 		/// <summary>
 		/// Asks a named player to accept changed terms; hidden otherwise.
@@ -66,6 +72,8 @@ namespace drataVio
 		void Start()
 		{
 			Models.LoadCached();
+			paymentController = new UnityPaymentController();
+			global::core.ads.AdHelper.Init();
 			acceptTermsDialog.gameObject.SetActive(false);
 			SocketConnection.tokenStorage = new DeviceTokenStorage();
 			var device = DeviceIdentifier.Get();

@@ -58,6 +58,7 @@ namespace server
             Url = "http://127.0.0.1:" + port + "/";
             _listener.Prefixes.Add(Url);
             _handlers = Handlers.All(_world);
+            Handlers.AddShop(_handlers, _world);
         }
 
         public void Start()

@@ -1,0 +1,33 @@
+// Host program (Unity's part): the shop's coins page under the shop's pages, the version label, and
+// a fresh store for each start.
+using System.Linq;
+using prefabs;
+using prefabs.shop;
+using prefabs.shop.page;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using UnityEngine.UI;
+
+namespace player
+{
+    public static class ShopScene
+    {
+        public static void Build()
+        {
+            UnityPurchasing.Reset();
+            var shop = Program.Find("Fullscreen").GetComponent<Fullscreen>().pages.OfType<Shop>().First();
+            var coins = new GameObject("coins");
+            coins.SetActive(false);
+            coins.transform.SetParent(shop.pages, false);
+            var page = coins.AddComponent<CoinsPage>();
+            SceneLoader.Wire(page);
+            page.prefab.gameObject.SetActive(false);
+
+            var version = new GameObject("VersionText");
+            version.SetActive(false);
+            version.AddComponent<Text>();
+            version.AddComponent<scene.VersionText>();
+            version.SetActive(true);
+        }
+    }
+}
