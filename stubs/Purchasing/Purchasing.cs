@@ -111,10 +111,10 @@ namespace UnityEngine.Purchasing
 
         public ProductCollection products { get; private set; }
 
-        /// <summary>Forgets the store between runs (tests booting anew).</summary>
+        /// <summary>Forgets the store between runs (tests booting anew); initFailure is the test's to clear.</summary>
         public static void Reset()
         {
-            initFailure = null; initializeCalls = 0; pending = null; confirmed.Clear(); store = null;
+            initializeCalls = 0; pending = null; confirmed.Clear(); store = null;
         }
 
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
@@ -143,12 +143,13 @@ namespace UnityEngine.Purchasing
 
         /// <summary>
         /// A test's own call: the store approves the pending purchase with a receipt of the given
-        /// store and store-specific payload and hands it to the game.
+        /// store, whose payload the test makes from the store's id of the product, and hands it to the game.
         /// </summary>
-        public static void Deliver(string storeName, string storePayload)
+        public static void Deliver(string storeName, Func<string, string> storePayload)
         {
             var product = store.products.all.First(p => p.definition.id == pending.Value.productId);
-            product.receipt = JsonSerializer.Serialize(new { Store = storeName, TransactionID = Guid.NewGuid().ToString(), Payload = storePayload });
+            var payload = storePayload(product.definition.storeIDs.byStore[storeName]);
+            product.receipt = JsonSerializer.Serialize(new { Store = storeName, TransactionID = Guid.NewGuid().ToString(), Payload = payload });
             store.listener.ProcessPurchase(new PurchaseEventArgs(product));
         }
 
