@@ -4,6 +4,8 @@ using System.Reflection;
 using battle;
 using drataVio;
 using drataVio.models;
+using drataVio.tutorial;
+using Newtonsoft.Json.Linq;
 using prefabs;
 using scene;
 using scene.transitions;
@@ -87,6 +89,32 @@ namespace Game.Tests
             page.OnCloseClick();
             EngineHost.Frames(1);
             Assert.IsType<MessageFeedback>(Shown());
+        }
+
+        [Fact]
+        public void TheGroupWarRegionShowsTheHintForAPlayerWithoutClanAndSkipsTheClanOne()
+        {
+            StartTests.Boot();
+            Fullscreen.Hide();
+            Controllers.map.OpenGroupWarRegion();
+            var hint = Assert.IsType<TutorialFeedback>(Shown());
+            Assert.Equal(Models.i18n.Get("tutorial.step.groupWarSector.solo"), hint.text.text);
+            player.Program.Tap(hint.guideButton.gameObject);
+            Assert.Null(Shown());
+        }
+
+        [Fact]
+        public void AHintThatCompletesOnShowingIsRecordedByTheServerAndNotQueuedAgain()
+        {
+            StartTests.Boot();
+            Fullscreen.Hide();
+            Feedback.AddTutorialStep(new OutpostHint()).MaybeShowTutorial();
+            EngineHost.Frames(1);
+            Assert.IsType<TutorialFeedback>(Shown());
+            Assert.Contains("outpostMenu", ServerPlayer().user["tutorial"].Values<string>());
+            Feedback.Next();
+            Feedback.AddTutorialStep(new OutpostHint()).MaybeShowTutorial();
+            Assert.Null(Shown());
         }
     }
 }
