@@ -19,6 +19,7 @@ namespace scene
 		public IntroController _intro;
 		public battle.BattleController _battle;
 		public MapController _map;
+		public drataVio.tutorial.QuestTutorial _questTutorial;
 
 		public static BattleGuideArea battleGuideArea
 		{
@@ -48,6 +49,11 @@ namespace scene
 		public static MapController map
 		{
 			get { return _instance._map; }
+		}
+
+		public static drataVio.tutorial.QuestTutorial questTutorial
+		{
+			get { return _instance._questTutorial; }
 		}
 
 		void Awake()

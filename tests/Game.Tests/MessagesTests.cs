@@ -116,5 +116,20 @@ namespace Game.Tests
             Feedback.AddTutorialStep(new OutpostHint()).MaybeShowTutorial();
             Assert.Null(Shown());
         }
+
+        [Fact]
+        public void TheQuestBannerShowsTheFirstTrackedQuestAndItsButtonOpensTheObjectivesPage()
+        {
+            StartTests.Boot();
+            Fullscreen.Hide();
+            var banner = Controllers.questTutorial;
+            Assert.True(banner.gameObject.activeInHierarchy);
+            var texts = banner.GetComponentsInChildren<Text>().Select(t => t.text).ToArray();
+            Assert.Equal(new[] { "First steps", "Upgrade your town hall" }, texts);
+            player.Program.Tap(banner.GetComponentInChildren<Button>().gameObject);
+            EngineHost.Frames(1);
+            Assert.True(Window.IsVisible());
+            Assert.Equal(Models.i18n.Get("building.main.name"), Object.FindObjectOfType<BuildingUpgradePage>().GetTitle());
+        }
     }
 }

@@ -1,0 +1,9 @@
+namespace prefabs
+{
+	/// <summary>
+	/// The full-screen training of units.
+	/// </summary>
+	public class Training : FullscreenWindow
+	{
+	}
+}
