@@ -7,7 +7,11 @@ using scene.ui;
 using UnityEngine;
 
 public static class UTNotificationHelper {
-	public static void Init() { }
+	public static void Init() {
+		UTNotifications.Manager.Instance.OnSendRegistrationId += (providerName, registrationId) => new drataVio.core.actions.SetDevicePush(providerName, registrationId).Run(result => { });
+		UTNotifications.Manager.Instance.OnNotificationClicked += notification => HandleOpen(notification.userData);
+		UTNotifications.Manager.Instance.Initialize(true);
+	}
 
 	/// <summary>
 	/// The "open" key must be present; its value selects the screen and unknown values do nothing.

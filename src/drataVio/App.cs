@@ -80,6 +80,7 @@ namespace drataVio
 			new Login(device.id, SocketConnection.tokenStorage.GetToken()).Run(result => {
 				SocketConnection.tokenStorage.MaybeUpdate(device, result.token);
 				Debug.Log("logged in as user " + result.userID);
+				UTNotificationHelper.Init();
 				Controllers.town.Init();
 				Controllers.map.Init();
 				GameController.instance.StartWith(new TownController.DefaultState());

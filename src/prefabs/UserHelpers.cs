@@ -1,3 +1,4 @@
+using drataVio.core.actions;
 using drataVio.models;
 using drataVio.models.profiles;
 using UnityEngine;
@@ -22,6 +23,14 @@ namespace prefabs
             Dialog.Ok(profile.name, Models.i18n.Get("profile.user.text",
                 "rank", profile.rank.ToString(),
                 "group", profile.group != null ? profile.group.name : "-"));
+        }
+
+        /// <summary>
+        /// Shows a player known only by id, once the server has sent the profile.
+        /// </summary>
+        public static void DisplayProfile(int userID)
+        {
+            new GetUserProfile(userID).Run(result => DisplayProfile(result.profile));
         }
     }
 }

@@ -1,5 +1,5 @@
 // Host program (Unity's part): the shop's coins page under the shop's pages, the version label, and
-// a fresh store for each start.
+// a fresh store and push service for each start.
 using System.Linq;
 using prefabs;
 using prefabs.shop;
@@ -15,6 +15,7 @@ namespace player
         public static void Build()
         {
             UnityPurchasing.Reset();
+            UTNotifications.Manager.Reset();
             var shop = Program.Find("Fullscreen").GetComponent<Fullscreen>().pages.OfType<Shop>().First();
             var coins = new GameObject("coins");
             coins.SetActive(false);

@@ -1,4 +1,4 @@
-// Game server stand-in: store receipts (each credits its product's coins once) and video rewards.
+// Game server stand-in: store receipts (each credits its product's coins once), video rewards, profiles by id.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -18,6 +18,7 @@ namespace server
             all["payApplePayment"] = h.PayApplePayment;
             all["payGooglePayment"] = h.PayGooglePayment;
             all["payAmazonPayment"] = h.PayAmazonPayment;
+            all["getUserProfile"] = h.GetUserProfile;
             foreach (var type in new[] { "Coin", "Construction", "FinishTransport", "PveOpponent", "RankBoost", "SalesBoost", "DoubleLoot", "PvpOpponent" })
                 all["claimVideoReward" + type] = c => h.ClaimVideoReward(c, type);
         }
@@ -69,6 +70,16 @@ namespace server
             if (type == "Coin")
                 c.player.user["coin"] = (int)c.player.user["coin"] + ((int?)w.con["game"]?["videoRewardCoins"] ?? 0);
             c.Changed("user");
+        }
+    
+        /// <summary>Another player's profile (a push notification names the player by id).</summary>
+        private void GetUserProfile(Call c)
+        {
+            var player = w.players.FirstOrDefault(p => (int?)p.user["userID"] == c.I("userID"));
+            Check(player != null, "errUserNotFound");
+            var profile = Profile(player);
+            profile.Remove("$type");
+            c.result["profile"] = profile;
         }
     }
 }

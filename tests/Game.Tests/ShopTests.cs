@@ -136,6 +136,33 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void PushRegistrationReachesTheServerAndATappedNotificationOpensItsScreen()
+        {
+            var server = new server.GameServer(System.IO.Path.Combine(AppContext.BaseDirectory, "world.json"), 0);
+            server.Start();
+            try
+            {
+                App.serverUrl = server.Url.TrimEnd('/');
+                player.Boot.Scene(StartTests.NewDataFolder());
+                EngineHost.Frames(3);
+                Assert.Equal("FCM", (string)server.World.players.Single(p => (int)p.user["userID"] == Models.user.userID).user["pushProvider"]);
+
+                UTNotifications.Manager.Click(new Dictionary<string, string> { ["open"] = "payment" });
+                EngineHost.Frame();
+                Assert.True(player.Program.Find("coins_small").activeInHierarchy);
+
+                var other = server.World.players.First(p => (int)p.user["userID"] != Models.user.userID && p.user["name"] != null);
+                UTNotifications.Manager.Click(new Dictionary<string, string> { ["open"] = "profile", ["userID"] = other.user["userID"].ToString() });
+                EngineHost.Frames(2);
+                Assert.Equal((string)other.user["name"], player.Program.Find("Dialog/titleText").GetComponent<UnityEngine.UI.Text>().text);
+            }
+            finally
+            {
+                server.Dispose();
+            }
+        }
+
+        [Fact]
         public void VersionLabelAndPlainLogsGoToTheEngineLog()
         {
             StartTests.Boot();
