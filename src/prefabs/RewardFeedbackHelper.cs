@@ -1,5 +1,7 @@
+using drataVio.core;
 using drataVio.models;
 using drataVio.models.types;
+using SpecialEventReward = drataVio.models.types.SpecialEventReward;
 using models;
 using UnityEngine;
 using prefabs;
