@@ -67,6 +67,16 @@ namespace drataVio.models {
             public int spidersNeeded;
         }
 
+        /// <summary>
+        /// The stage reached in an achievement, the progress counted toward the next and when the
+        /// last stage was reached.
+        /// </summary>
+        public sealed class UserAchievement {
+            public int stage;
+            public int progress;
+            public DateTime? dtDone;
+        }
+
         public override Models.Types type => Models.Types.user;
 
         public int userID { get; set; }
@@ -86,6 +96,23 @@ namespace drataVio.models {
         public int rankPoints;
         public int coin;
         public int numUnreadMessages;
+        public Dictionary<int, UserAchievement> achievements = new Dictionary<int, UserAchievement>();
+        public int numUnreadAchievements;
+
+        /// <summary>
+        /// Percent of the way from this rank's points to the next rank's (con.ranks); 100 at the
+        /// last rank.
+        /// </summary>
+        [JsonIgnore]
+        public int rankProgress {
+            get {
+                var ranks = Models.con.ranks;
+                if( rank >= ranks.Length )
+                    return 100;
+                int from = ranks[rank - 1], to = ranks[rank];
+                return Math.Max( 0, Math.Min( 100, ( rankPoints - from ) * 100 / ( to - from ) ) );
+            }
+        }
         /// <summary>
         /// The login: an e-mail (verified or not yet) and/or a Facebook connection; terms the
         /// player has still to accept.

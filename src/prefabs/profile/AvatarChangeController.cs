@@ -3,7 +3,7 @@ using System.Linq;
 using drataVio.core;
 using drataVio.core.actions;
 using drataVio.models;
-using drataVio.models.Constants;
+using static drataVio.models.Constants;
 using drataVio.models.types;
 using scene.audio;
 using UnityEngine;
@@ -72,7 +72,7 @@ namespace prefabs.profile
                 }
             }
 
-            if (activeAvatar.sex == drataVio.models.types.AvatarItem.Sex.MALE)
+            if (activeAvatar.sex == drataVio.models.types.AvatarItem.Sex.male)
             {
                 _maleItems = oppositeFaces;
                 _femaleItems = oppositeItems;
@@ -143,7 +143,7 @@ namespace prefabs.profile
         {
             var newAvatar = _allAvatars[_currentIndex];
             // A copy, so adding the face does not change the stored set for that sex.
-            var newItems = new Dictionary<Slot, AvatarItem>(newAvatar.sex == drataVio.models.types.AvatarItem.Sex.MALE ? _maleItems : _femaleItems);
+            var newItems = new Dictionary<Slot, AvatarItem>(newAvatar.sex == drataVio.models.types.AvatarItem.Sex.male ? _maleItems : _femaleItems);
 
             newItems.Add(Slot.face, newAvatar);
 
@@ -165,7 +165,7 @@ namespace prefabs.profile
                     Models.group.members[Models.user.userID].image = Models.user.image;
                 }
 
-                var displayItems = new Dictionary<Slot, AvatarItem>(newAvatar.sex == drataVio.models.types.AvatarItem.Sex.MALE ? _maleItems : _femaleItems);
+                var displayItems = new Dictionary<Slot, AvatarItem>(newAvatar.sex == drataVio.models.types.AvatarItem.Sex.male ? _maleItems : _femaleItems);
                 displayItems.Add(Slot.face, newAvatar);
 
                 controller.ChangeAvatar(displayItems);

@@ -7,5 +7,8 @@ namespace drataVio.models.types
 	{
 		public int acvID;
 		public int stage;
+
+		public Constants.Achievement GetCon()
+			=> Models.con.achievements[acvID];
 	}
 }
