@@ -53,6 +53,9 @@ namespace server
                 ["addCredentialsFacebook"] = h.AddCredentialsFacebook,
                 ["addDeviceWithFacebook"] = h.AddDeviceWithFacebook,
                 ["requestSupport"] = h.RequestSupport,
+                ["markAchievementsRead"] = h.MarkAchievementsRead,
+                ["setAvatarItems"] = h.SetAvatarItems,
+                ["getRankingHof"] = h.GetRankingHof,
             };
         }
 

@@ -86,6 +86,7 @@ namespace server
             foreach (var u in units) c.player.town["units"][u.Key] = (int)c.player.town["units"][u.Key] - u.Value + left[u.Key];
             if (won && sector != null) sector["isLiberated"] = true;
             if (won) AddRankPoints(c, 1);
+            if (won) Achieve(c, "battlesWon");
             map["activeBattles"][sectorID.ToString()] = new JObject { ["battleID"] = battleID, ["sectorID"] = sectorID, ["dtEnd"] = dtEnd };
             c.result.Merge(new JObject
             {

@@ -1,4 +1,4 @@
-// Game server stand-in: the map's actions (group war registration, transport list, happening rankings).
+// Game server stand-in: the map's actions (group war registration, transport list, rankings).
 using System;
 using System.Linq;
 using Newtonsoft.Json.Linq;
@@ -30,15 +30,12 @@ namespace server
             }));
         }
 
-        /// <summary>Players (or clans for the group happening) by their happening score, 20 from offset.</summary>
+        /// <summary>A ranking (happening, group happening, battle), 20 from offset.</summary>
         private void GetRanking(Call c)
         {
-            Check(c.F("type") == "happening" || c.F("type") == "groupHappening", "errUnknownRanking");
-            var ranked = (c.F("type") == "happening" ? w.players.Select(p => p.user) : w.groups.Values)
-                .Select(x => (name: (string)x["name"], score: (int?)x["happeningScore"] ?? 0))
-                .Where(x => x.name != null).OrderByDescending(x => x.score).ThenBy(x => x.name).ToList();
-            c.result["ranking"] = new JArray(ranked.Select((x, i) => new JObject { ["pos"] = i + 1, ["name"] = x.name, ["score"] = x.score })
-                .Skip(c.I("offset")).Take(20));
+            Check(c.F("type") == "happening" || c.F("type") == "groupHappening" || c.F("type") == "battle", "errUnknownRanking");
+            var ranked = Ranked(c.F("type"));
+            c.result["ranking"] = Rows(ranked, c.I("offset"), 20);
             c.result["chunkSize"] = 20;
             c.result["range"] = ranked.Count;
         }

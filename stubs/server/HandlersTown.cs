@@ -83,6 +83,7 @@ namespace server
                 ["dtStart"] = now, ["dtEnd"] = now.AddSeconds((int)b["upgradeDuration"]),
             });
             c.Changed("town");
+            Achieve(c, "buildingsUpgraded");
         }
 
         /// <summary>Moves a building's wares into the town's store as far as it has room.</summary>
