@@ -1,0 +1,148 @@
+using System;
+using System.IO;
+using System.Linq;
+using drataVio.core.actions;
+using drataVio.models;
+using drataVio.models.types;
+using Newtonsoft.Json.Linq;
+using prefabs;
+using server;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// J31–J33: the player's profile (achievements, avatar) and the rankings, opened from the HUD
+    /// avatar, each test against its own server stand-in.
+    /// </summary>
+    public class ProfileTests : IDisposable
+    {
+        private readonly GameServer _server = new GameServer(Path.Combine(AppContext.BaseDirectory, "world.json"), 0);
+
+        public ProfileTests()
+        {
+            _server.Start();
+            drataVio.App.serverUrl = _server.Url.TrimEnd('/');
+            player.Boot.Scene(StartTests.NewDataFolder());
+            EngineHost.Frames(2);
+            new ModifyUser(null, "name", "Bjorn").Run();
+            EngineHost.Frames(2);
+            Fullscreen.Hide();
+        }
+
+        public void Dispose() => _server.Dispose();
+
+        private JObject ServerUser() => _server.World.players.Single(p => (int)p.user["userID"] == Models.user.userID).user;
+
+        private static string Run(string command)
+        {
+            var answer = player.Program.Run(command);
+            EngineHost.Frames(2);
+            Assert.False(answer.Contains("error"), answer);
+            return answer;
+        }
+
+        private static string Screen() => player.Program.Run("screen");
+
+        [Fact]
+        public void J31_AStageReachedShowsItsPopupAndTheAchievementsPageMarksItRead()
+        {
+            ServerUser()["achievements"] = new JObject { ["2"] = new JObject { ["stage"] = 0, ["progress"] = 4, ["dtDone"] = null } };
+            Run("tap farmer");
+            Run("tap Window/content/BuildingUpgradePage/upgradeButton/button");
+            Assert.Contains("/header: \"Builder (1)\"", Screen());
+            Assert.Contains("/description: \"Upgrade 5 buildings\"", Screen());
+            Assert.Equal(22, Models.user.coin);
+            Window.Hide();
+            App().feedback.Next();
+
+            Run("tap hudAvatar");
+            Assert.Contains("MyProfilePageController/unreadAchievements: \"1\"", Screen());
+            Run("tap achievementsButton");
+            Assert.Equal(0, Models.user.numUnreadAchievements);
+            Assert.Equal(0, (int)ServerUser()["numUnreadAchievements"]);
+            var screen = Screen();
+            Assert.Contains("left/_textTitle: \"Builder (1)\"", screen);
+            Assert.Contains("left/_textProgress: \"5 / 25\"", screen);
+            Assert.Contains("progressStagesText: \"Stages: 1 / 5\"", screen);
+            Run("tap backButton");
+            Assert.True(Fullscreen.IsShowing<prefabs.profile.MyProfilePageController>());
+        }
+
+        private static drataVio.App App() => drataVio.App.instance;
+
+        [Fact]
+        public void J32_TheAvatarPageChangesTheFaceAcrossSexesAndBuysATriedOnItem()
+        {
+            Run("tap hudAvatar");
+            Run("tap avatarButton");
+            Run("tap Fullscreen/AvatarPageController/avatarChange/nextButton");
+            Run("tap Fullscreen/AvatarPageController/avatarChange/saveButton");
+            Assert.Equal("1.8.3.0.0.0.0.0.0.1", Models.user.image);
+            // The next face is a woman's: body and dress follow the sex.
+            Run("tap Fullscreen/AvatarPageController/avatarChange/nextButton");
+            Run("tap Fullscreen/AvatarPageController/avatarChange/saveButton");
+            Assert.Equal("5.6.7.0.0.0.0.0.0.1", Models.user.image);
+            Assert.Equal("0", Screen().Split('\n').First(l => l.Contains("AvatarPageController/price")).Split('"')[1]);
+
+            // Trying the helmet on shows its price; saving buys it with the coins.
+            var helmet = UnityEngine.Object.FindObjectsOfType<prefabs.profile.AvatarItemController>().Single(t => t.item.id == 9);
+            helmet.OnClick();
+            Assert.Contains("AvatarPageController/price: \"20\"", Screen());
+            Run("tap Fullscreen/AvatarPageController/saveButton");
+            Assert.Equal("5.6.7.0.0.9.0.0.0.1", Models.user.image);
+            Assert.Equal(0, Models.user.coin);
+            Assert.True(Models.user.avatarItems.ContainsKey(9));
+        }
+
+        [Fact]
+        public void AvatarItemsAreSoldOnlyWhenForSaleAndPaidFor()
+        {
+            string Set(string items)
+            {
+                string error = null;
+                new SetAvatarItems(null, items.Split('.').Select(int.Parse).ToDictionary(id => Models.con.avatarItems[id].slot, id => Models.con.avatarItems[id]))
+                    .Run(r => error = "", e => error = e.error);
+                EngineHost.Frames(2);
+                return error;
+            }
+            Assert.False(Models.con.avatarItems[10].IsBuyableOrBought());
+            Assert.Equal("errAvatarItemNotAvailable", Set("1.10.3"));
+            Assert.Equal("errAvatarItem", Set("1.2"));
+            ServerUser()["coin"] = 10;
+            Assert.Equal("errNotEnoughCoins", Set("1.2.3.4"));
+            Assert.Equal("1.2.3.0.0.0.0.0.0.1", Models.user.image);
+            Models.con.avatarItems[4].dtEnd = DateTime.UtcNow.AddDays(-1);
+            Assert.False(Models.con.avatarItems[4].IsBuyableOrBought());
+        }
+
+        [Fact]
+        public void AchievementStagesPayEachStageOnceAndClampPastTheLast()
+        {
+            var acv = Models.con.achievements[1];
+            Assert.Equal(new[] { 0, 1, 3, 10, 10 }, Enumerable.Range(0, 5).Select(acv.GetReward));
+            Assert.Equal(new[] { 1, 10, 50, 50 }, Enumerable.Range(0, 4).Select(acv.GetRequired));
+            Assert.Equal("Victor (3)", acv.GetTitle(3));
+
+            // One upgrade past two goals reaches both stages: both rewards, two unread; at the last
+            // stage more progress pays nothing.
+            ServerUser()["achievements"] = new JObject { ["2"] = new JObject { ["stage"] = 0, ["progress"] = 24, ["dtDone"] = null } };
+            new UpgradeBuilding(null, Models.town.buildings["farmer"]).Run();
+            EngineHost.Frames(2);
+            Assert.Equal(2, Models.user.achievements[2].stage);
+            Assert.Equal(2, Models.user.numUnreadAchievements);
+            Assert.Equal(20 + 2 + 5, Models.user.coin);
+            _server.World.players.Single(p => (int)p.user["userID"] == Models.user.userID).town["next"] = new JArray();
+            new UpgradeBuilding(null, Models.town.buildings["energy"]).Run();
+            EngineHost.Frames(2);
+            Assert.Equal(26, Models.user.achievements[2].progress);
+            Assert.Equal(27, Models.user.coin);
+
+            ServerUser()["rankPoints"] = 5;
+            new ModifyUser(null, "name", "Bjarne").Run();
+            EngineHost.Frames(2);
+            Assert.Equal(50, Models.user.rankProgress);
+        }
+    }
+}
