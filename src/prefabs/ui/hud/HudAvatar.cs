@@ -16,6 +16,11 @@ namespace prefabs.ui.hud
 		{
 			ChangeEventSource<User>.Changed += OnUserChanged;
 		}
+
+		private void OnDestroy()
+		{
+			ChangeEventSource<User>.Changed -= OnUserChanged;
+		}
 		
 		public override void OnClick()
 		{
