@@ -14,6 +14,8 @@ namespace player
     public static class ProfileScene
     {
         private static readonly string[] Rankings = { "hof", "groupHof", "battle" };
+        private static readonly System.Collections.Generic.Dictionary<string, string> Labels =
+            new System.Collections.Generic.Dictionary<string, string> { ["hof"] = "Hall of fame", ["groupHof"] = "Clans", ["battle"] = "Battles" };
 
         public static void Build()
         {
@@ -42,6 +44,8 @@ namespace player
             var ranking = pages.OfType<RankingPageController>().First();
             On(ranking, "closeButton", "OnCloseClick", "Close");
             Label(ranking.preview.button.transform, "Show details");
+            // The ranking pages sit inside the rankings page, which they fill.
+            ranking.pages = new ARankingPage[] { Page<HofPage>(ranking), Page<RankingPage>(ranking) };
             ranking.nav.navItems = Rankings.Select(type =>
             {
                 var item = SceneLoader.Create<NavItem>(type);
@@ -49,8 +53,17 @@ namespace player
                 item.payload = item.gameObject;
                 item.gameObject.AddComponent<RankingNavItem>().rankingType = type;
                 item.Register(ranking.nav);
+                Label(item.transform, Labels[type]);
                 return item;
             }).ToArray();
+        }
+
+        private static T Page<T>(RankingPageController parent) where T : ARankingPage
+        {
+            var page = new GameObject(typeof(T).Name).AddComponent<T>();
+            page.transform.SetParent(parent.transform, false);
+            page.parent = parent;
+            return page;
         }
 
         /// <summary>The button at owner/path (owner itself for ""; made if missing) calls owner's method.</summary>

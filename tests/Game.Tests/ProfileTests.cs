@@ -97,6 +97,38 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void J33_TheHallOfFameShowsItsLeadersThenTheMonthsAndTheTabsSwitchRankings()
+        {
+            Run("tap hudAvatar");
+            Run("tap rankingsButton");
+            var screen = Screen();
+            Assert.Contains("RankingPageController/title: \"Hall of fame\"", screen);
+            Assert.Contains("preview/leaders: \"1. Alice 12\n2. Bob 9\n3. Bjorn 0\"", screen);
+            Assert.Contains("countdown: \"<color=#8CC63FFF>" + DateTime.UtcNow.ToString("MMMM").ToUpper(), screen);
+            Assert.DoesNotContain("details/list", screen);
+
+            Run("tap Fullscreen/RankingPageController/preview/button");
+            Assert.Contains("details/list: \"1. Alice 12", Screen());
+            // A past month: no records, and its name instead of the countdown.
+            Run("select Fullscreen/RankingPageController/details/yearMonthSelector/dropdown 1");
+            screen = Screen();
+            Assert.Contains("details/list: \"No one is ranked yet.\"", screen);
+            Assert.Contains("countdown: \"<color=#8CC63FFF>" + DateTime.UtcNow.AddMonths(-1).ToString("MMMM yyyy").ToUpper(), screen);
+
+            Run("tap Fullscreen/RankingPageController/nav/groupHof");
+            Assert.Contains("preview/leaders: \"1. Iron Wolves 21\"", Screen());
+            Run("tap Fullscreen/RankingPageController/nav/battle");
+            screen = Screen();
+            Assert.Contains("RankingPageController/title: \"Battle ranking\"", screen);
+            Assert.Contains("details/list: \"1. Alice 12", screen);
+            Assert.DoesNotContain("RankingPageController/countdown", screen);
+            Assert.DoesNotContain("yearMonthSelector", screen);
+            // Back on the hall of fame the details show at once, the preview was left once.
+            Run("tap Fullscreen/RankingPageController/nav/hof");
+            Assert.Contains("details/list: \"1. Alice 12", Screen());
+        }
+
+        [Fact]
         public void AvatarItemsAreSoldOnlyWhenForSaleAndPaidFor()
         {
             string Set(string items)
