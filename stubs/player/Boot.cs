@@ -38,6 +38,7 @@ namespace player
             BattleScene.Build();
             MapScene.Build();
             ProfileScene.Build();
+            ShopScene.Build();
             SceneLoader.Create<Dialog>("Dialog");
             SceneLoader.Create<scene.ui.ScreenBlocker>("ScreenBlocker").Hide();
             EngineHost.Frame();

@@ -56,6 +56,8 @@ namespace server
                 ["markAchievementsRead"] = h.MarkAchievementsRead,
                 ["setAvatarItems"] = h.SetAvatarItems,
                 ["getRankingHof"] = h.GetRankingHof,
+                ["getNews"] = h.GetNews,
+                ["markNewsRead"] = h.MarkNewsRead,
             };
         }
 

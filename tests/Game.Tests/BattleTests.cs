@@ -31,11 +31,17 @@ namespace Game.Tests
         {
             _server.Start();
             drataVio.App.serverUrl = _server.Url.TrimEnd('/');
+            EngineHost.Logged += OnLogged;
+            Boot("test-token-alice");
+        }
+
+        /// <summary>The start on a device that keeps the given player's token.</summary>
+        private static void Boot(string token)
+        {
             var data = StartTests.NewDataFolder();
             EngineHost.Reset(data);
-            new DeviceTokenStorage().MaybeUpdate(DeviceIdentifier.Get(), "test-token-alice");
+            new DeviceTokenStorage().MaybeUpdate(DeviceIdentifier.Get(), token);
             player.Boot.Scene(data);
-            EngineHost.Logged += OnLogged;
             EngineHost.Frames(3);
         }
 
@@ -197,6 +203,45 @@ namespace Game.Tests
             Assert.Equal(1, Models.town.defense.positions["gunner"]);
             Assert.True(saved.activeSelf);
             Assert.True(_errors.Count == 0, string.Join("\n", _errors));
+        }
+
+        /// <summary>As the world's Bob: 5 troopers in barracks for 20, a troop refill item, no coins.</summary>
+        [Fact]
+        public void RefillUsesTheUnitsItemAndFillsTheBarracks()
+        {
+            Boot("test-token-bob");
+            SetUp();
+            Assert.Equal("+15", Hud<Text>("UiController/_battleStart/_recruitsNum").text);
+            Assert.True(player.Program.Find("UiController/_battleStart/_inventoryImg").activeSelf);
+
+            player.Program.Run("tap UiController/_battleStart/_refillButton");
+            EngineHost.Frames(2);
+            Assert.Equal(20, Models.town.units["trooper"]);
+            Assert.Equal(0, Models.user.inventory.items[0].charges);
+            Assert.False(player.Program.Find("UiController/_battleStart/_refillButton").activeSelf);
+            Assert.True(_errors.Count == 0, string.Join("\n", _errors));
+        }
+            [Fact]
+        public void UnitHelpOpensTheGuideWhoseStepsPlayTheirFights()
+        {
+            SetUp();
+            player.Program.Run("tap UiController/_battleStart/_attackers/engineer/button");
+            player.Program.Run("tap UiController/_battleStart/_unitAmountSelector/helpButton");
+            Assert.True(Fullscreen.IsShowing<prefabs.battleGuide.BattleGuide>());
+            var text = Hud<Text>("Fullscreen/BattleGuide/content2D/text");
+            Assert.Equal(Models.i18n.Get("battleGuide.engineer.text1"), text.text);
+            Assert.False(player.Program.Find("Fullscreen/BattleGuide/content2D/backButton").activeSelf);
+
+            // A fight step: both sides stand in the guide's area and the losses count down.
+            EngineHost.Wait(8);
+            Assert.Equal(2, Controllers.battleGuideArea.GetComponentsInChildren<prefabs.battleGuide.BattleGuideUnit>().Length);
+            player.Program.Run("tap Fullscreen/BattleGuide/content2D/enterButton");
+            player.Program.Run("tap Fullscreen/BattleGuide/content2D/enterButton");
+            Assert.Equal(Models.i18n.Get("battleGuide.engineer.text3"), text.text);
+            Assert.True(player.Program.Find("Fullscreen/BattleGuide/content2D/guideScreens/engineer3").activeSelf);
+            Assert.False(player.Program.Find("Fullscreen/BattleGuide/content2D/enterButton").activeSelf);
+            // Leaving a fight step cancels its timers, whose Done() reports the cancellation.
+            Assert.All(_errors, e => Assert.Contains("PromiseCancelledException", e));
         }
 }
 }

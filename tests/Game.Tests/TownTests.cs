@@ -16,9 +16,10 @@ namespace Game.Tests
     /// </summary>
     public class TownTests
     {
-        private static GameServer StartTown()
+        private static GameServer StartTown(Action<ServerWorld> setUp = null)
         {
             var server = new GameServer(Path.Combine(AppContext.BaseDirectory, "world.json"), 0);
+            setUp?.Invoke(server.World);
             server.Start();
             drataVio.App.serverUrl = server.Url.TrimEnd('/');
             player.Boot.Scene(StartTests.NewDataFolder());
@@ -53,19 +54,19 @@ namespace Game.Tests
             using var server = StartTown();
             var rows = player.Program.Find("UiController/_headUpDisplay/main/buildMenu/content").GetComponentsInChildren<prefabs.ui.hud.HudBuildMenuItem>();
             var farm = rows.First(r => r.buildingName.text == "Farm");
-            farm.OnUpgradeClick();
+            farm.upgradeButton.onClick.Invoke();
             EngineHost.Frames(2);
             Assert.Equal(350, Models.town.wares.money);
 
             // A second job while the farm's runs costs the job coins, asked for first.
             var hall = rows.First(r => r.buildingName.text == "Town hall");
-            hall.OnUpgradeClick();
+            hall.upgradeButton.onClick.Invoke();
             Assert.Equal("Start another job\nBuy for 10 coins?", player.Program.Find("Dialog/messageText").GetComponent<UnityEngine.UI.Text>().text);
             player.Program.Run("tap Dialog/yesButton");
             Assert.Equal(10, Models.user.coin);
             Assert.Equal(50, Models.town.wares.money);
 
-            hall.OnCompleteClick();
+            hall.completeButton.onClick.Invoke();
             player.Program.Run("tap Dialog/yesButton");
             Assert.Equal(9, Models.user.coin);
             Assert.Equal(2, Models.town.buildings["main"].level);
@@ -89,6 +90,50 @@ namespace Game.Tests
             player.Program.Run("tap Window/content/MoneyPage/fetchAllButton");
             Assert.Equal(580, Models.town.wares.money);
             Assert.False(Dialog.IsVisible());
+        }
+
+        [Fact]
+        public void AnArrivedTransportIsUnloadedAtItsStoreAsFarAsTheStorageHasRoom()
+        {
+            using var server = StartTown(w =>
+            {
+                w.newPlayer["town"]["buildings"]["amber"] = 1;
+                w.newPlayer["map"]["transports"]["amber"] = new Newtonsoft.Json.Linq.JObject
+                {
+                    ["outpostID"] = 1, ["wareType"] = "amber", ["amount"] = 150, ["returning"] = false,
+                    ["dtStart"] = null, ["dtEnd"] = null, ["dtBlocked"] = null,
+                };
+            });
+            const string sign = "tap Controllers/_town/amber/BuildingSigns(Clone)/resourceSign";
+            Assert.True(player.Program.Find(sign.Substring(4)).activeSelf);
+
+            player.Program.Run(sign);
+            EngineHost.Frames(2);
+            Assert.Equal(100, Models.town.wares.amber);
+            Assert.Equal(50, Models.map.transports["amber"].amount);
+            Assert.Equal("100 of 150 amber fitted into your storage; the rest stays on the transport.",
+                player.Program.Find("Dialog/messageText").GetComponent<UnityEngine.UI.Text>().text);
+            player.Program.Run("tap Dialog/yesButton");
+
+            // Full now: the warning comes without asking the server.
+            player.Program.Run(sign);
+            Assert.Equal("Storage full", player.Program.Find("Dialog/titleText").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.Equal(50, Models.map.transports["amber"].amount);
+        }
+
+        [Fact]
+        public void CitizensComeFromTheirSpawnPointAndLeaveAtTheDespawner()
+        {
+            using var server = StartTown();
+            var container = Controllers.town.environment.citizens.citizenContainer;
+            Assert.Equal(0, container.childCount);
+            EngineHost.Wait(4.5f);
+            Assert.Equal(1, container.childCount);
+            // Spawned 2 to 4 s in, walking 1.5 units a second toward the way point at 5.
+            var walker = container.GetChild(0);
+            Assert.InRange(walker.position.x, 0.5f, 3.8f);
+            EngineHost.Wait(7f);
+            Assert.True(walker == null);
         }
 
         [Fact]

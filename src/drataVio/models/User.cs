@@ -113,6 +113,7 @@ namespace drataVio.models {
                 return Math.Max( 0, Math.Min( 100, ( rankPoints - from ) * 100 / ( to - from ) ) );
             }
         }
+        public int rewardedVideoToken;
         /// <summary>
         /// The login: an e-mail (verified or not yet) and/or a Facebook connection; terms the
         /// player has still to accept.
@@ -146,6 +147,17 @@ namespace drataVio.models {
 
         public bool IsMyUser()
             => true;
+
+        /// <summary>
+        /// When the player last read the news (none yet: null).
+        /// </summary>
+        public DateTime? dtNewsRead;
+
+        /// <summary>
+        /// News is out that the player has not read since it came out.
+        /// </summary>
+        public bool NewsUnread()
+            => Models.all.NewsAvailable() && !( dtNewsRead >= Models.all.latestNews );
 
         /// <summary>
         /// Tells the server that the client objective is done when it is the next objective of one

@@ -4,7 +4,7 @@ using prefabs;
 namespace drataVio.core.serverEvent
 {
 	/// <summary>
-	/// The player reached an achievement's next stage; its popup is queued.
+	/// The player reached a new stage of an achievement.
 	/// </summary>
 	public sealed class AchievementEvent : IServerEvent
 	{

@@ -9,6 +9,8 @@ namespace drataVio.models.types
 		public int stage;
 
 		public Constants.Achievement GetCon()
-			=> Models.con.achievements[acvID];
+		{
+			return Models.con.achievements[acvID];
+		}
 	}
 }
