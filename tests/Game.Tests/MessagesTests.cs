@@ -56,6 +56,9 @@ namespace Game.Tests
             player.Program.Tap(App.instance.feedback.closeButton.gameObject);
             Assert.Equal(Models.i18n.Get("rankUp.header", "rank", 3), Assert.IsType<RankUpFeedback>(Shown()).header.text);
             player.Program.Tap(App.instance.feedback.closeButton.gameObject);
+            // The first win also reaches the first stage of the battles-won achievement.
+            Assert.Equal("Victor (1)", Assert.IsType<AchievementFeedback>(Shown()).header.text);
+            player.Program.Tap(App.instance.feedback.closeButton.gameObject);
             Assert.Null(Shown());
             Assert.Equal(3, Models.user.rank);
         }
