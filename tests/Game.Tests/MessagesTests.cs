@@ -4,6 +4,8 @@ using System.Reflection;
 using battle;
 using drataVio;
 using drataVio.models;
+using drataVio.tutorial;
+using Newtonsoft.Json.Linq;
 using prefabs;
 using scene;
 using scene.transitions;
@@ -90,6 +92,47 @@ namespace Game.Tests
             page.OnCloseClick();
             EngineHost.Frames(1);
             Assert.IsType<MessageFeedback>(Shown());
+        }
+
+        [Fact]
+        public void TheGroupWarRegionShowsTheHintForAPlayerWithoutClanAndSkipsTheClanOne()
+        {
+            StartTests.Boot();
+            Fullscreen.Hide();
+            Controllers.map.OpenGroupWarRegion();
+            var hint = Assert.IsType<TutorialFeedback>(Shown());
+            Assert.Equal(Models.i18n.Get("tutorial.step.groupWarSector.solo"), hint.text.text);
+            player.Program.Tap(hint.guideButton.gameObject);
+            Assert.Null(Shown());
+        }
+
+        [Fact]
+        public void AHintThatCompletesOnShowingIsRecordedByTheServerAndNotQueuedAgain()
+        {
+            StartTests.Boot();
+            Fullscreen.Hide();
+            Feedback.AddTutorialStep(new OutpostHint()).MaybeShowTutorial();
+            EngineHost.Frames(1);
+            Assert.IsType<TutorialFeedback>(Shown());
+            Assert.Contains("outpostMenu", ServerPlayer().user["tutorial"].Values<string>());
+            Feedback.Next();
+            Feedback.AddTutorialStep(new OutpostHint()).MaybeShowTutorial();
+            Assert.Null(Shown());
+        }
+
+        [Fact]
+        public void TheQuestBannerShowsTheFirstTrackedQuestAndItsButtonOpensTheObjectivesPage()
+        {
+            StartTests.Boot();
+            Fullscreen.Hide();
+            var banner = Controllers.questTutorial;
+            Assert.True(banner.gameObject.activeInHierarchy);
+            var texts = banner.GetComponentsInChildren<Text>().Select(t => t.text).ToArray();
+            Assert.Equal(new[] { "First steps", "Upgrade your town hall" }, texts);
+            player.Program.Tap(banner.GetComponentInChildren<Button>().gameObject);
+            EngineHost.Frames(1);
+            Assert.True(Window.IsVisible());
+            Assert.Equal(Models.i18n.Get("building.main.name"), Object.FindObjectOfType<BuildingUpgradePage>().GetTitle());
         }
     }
 }
