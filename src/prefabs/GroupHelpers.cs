@@ -9,6 +9,14 @@ namespace prefabs
     public static class GroupHelpers
     {
         /// <summary>
+        /// The clan's name with its tag, e.g. "Iron Wolves [IW]".
+        /// </summary>
+        public static string GroupText(IGroupProfile profile)
+        {
+            return profile.name + " [" + profile.tag + "]";
+        }
+
+        /// <summary>
         /// Shows the clan: name and tag, leader and members.
         /// </summary>
         public static void DisplayProfile(IGroupProfile profile)

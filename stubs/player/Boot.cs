@@ -37,6 +37,7 @@ namespace player
             TownScene.Build();
             BattleScene.Build();
             MapScene.Build();
+            ClanScene.Build();
             SceneLoader.Create<Dialog>("Dialog");
             SceneLoader.Create<scene.ui.ScreenBlocker>("ScreenBlocker").Hide();
             EngineHost.Frame();

@@ -53,6 +53,10 @@ namespace server
                 ["addCredentialsFacebook"] = h.AddCredentialsFacebook,
                 ["addDeviceWithFacebook"] = h.AddDeviceWithFacebook,
                 ["requestSupport"] = h.RequestSupport,
+                ["createGroup"] = h.CreateGroup,
+                ["modifyGroup"] = h.ModifyGroup,
+                ["deleteGroup"] = h.DeleteGroup,
+                ["searchGroup"] = h.SearchGroup,
             };
         }
 

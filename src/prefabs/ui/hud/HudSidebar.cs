@@ -1,3 +1,5 @@
+using prefabs.group;
+using scene.audio;
 using UnityEngine;
 
 namespace prefabs.ui.hud
@@ -7,5 +9,13 @@ namespace prefabs.ui.hud
 	/// </summary>
 	public class HudSidebar : MonoBehaviour
 	{
+		/// <summary>
+		/// The clan button opens the clan screen.
+		/// </summary>
+		public void OnGroupClick()
+		{
+			Sound.BUTTON.Play();
+			Fullscreen.Show<GroupPageController>();
+		}
 	}
 }
