@@ -57,6 +57,8 @@ namespace server
                 ["modifyGroup"] = h.ModifyGroup,
                 ["deleteGroup"] = h.DeleteGroup,
                 ["searchGroup"] = h.SearchGroup,
+                ["getNews"] = h.GetNews,
+                ["markNewsRead"] = h.MarkNewsRead,
             };
         }
 
