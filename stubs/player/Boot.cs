@@ -38,6 +38,7 @@ namespace player
             BattleScene.Build();
             MapScene.Build();
             ClanScene.Build();
+            ShopScene.Build();
             SceneLoader.Create<Dialog>("Dialog");
             SceneLoader.Create<scene.ui.ScreenBlocker>("ScreenBlocker").Hide();
             EngineHost.Frame();
