@@ -57,6 +57,9 @@ namespace server
                 ["modifyGroup"] = h.ModifyGroup,
                 ["deleteGroup"] = h.DeleteGroup,
                 ["searchGroup"] = h.SearchGroup,
+                ["markAchievementsRead"] = h.MarkAchievementsRead,
+                ["setAvatarItems"] = h.SetAvatarItems,
+                ["getRankingHof"] = h.GetRankingHof,
                 ["getNews"] = h.GetNews,
                 ["markNewsRead"] = h.MarkNewsRead,
             };
