@@ -37,6 +37,7 @@ namespace player
             TownScene.Build();
             BattleScene.Build();
             MapScene.Build();
+            ClanScene.Build();
             ProfileScene.Build();
             ShopScene.Build();
             SceneLoader.Create<Dialog>("Dialog");
