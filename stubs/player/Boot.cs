@@ -37,6 +37,9 @@ namespace player
             TownScene.Build();
             BattleScene.Build();
             MapScene.Build();
+            ClanScene.Build();
+            ProfileScene.Build();
+            ShopScene.Build();
             SceneLoader.Create<Dialog>("Dialog");
             SceneLoader.Create<scene.ui.ScreenBlocker>("ScreenBlocker").Hide();
             EngineHost.Frame();

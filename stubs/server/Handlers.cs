@@ -53,6 +53,13 @@ namespace server
                 ["addCredentialsFacebook"] = h.AddCredentialsFacebook,
                 ["addDeviceWithFacebook"] = h.AddDeviceWithFacebook,
                 ["requestSupport"] = h.RequestSupport,
+                ["createGroup"] = h.CreateGroup,
+                ["modifyGroup"] = h.ModifyGroup,
+                ["deleteGroup"] = h.DeleteGroup,
+                ["searchGroup"] = h.SearchGroup,
+                ["markAchievementsRead"] = h.MarkAchievementsRead,
+                ["setAvatarItems"] = h.SetAvatarItems,
+                ["getRankingHof"] = h.GetRankingHof,
                 ["getNews"] = h.GetNews,
                 ["markNewsRead"] = h.MarkNewsRead,
             };
