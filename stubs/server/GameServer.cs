@@ -35,6 +35,18 @@ namespace server
         public void Event(string type, JObject data) { data.AddFirst(new JProperty("$type", type)); events.Add(data); }
     }
 
+    /// <summary>The server's time: the game's simulated clock when the request names it (the engine
+    /// stand-in sends it), else the real one.</summary>
+    public static class Clock
+    {
+        [ThreadStatic] private static DateTime? _client;
+
+        public static DateTime Now => _client ?? DateTime.UtcNow;
+
+        public static void Set(string clientTime) =>
+            _client = DateTime.TryParse(clientTime, null, System.Globalization.DateTimeStyles.RoundtripKind, out var t) ? t.ToUniversalTime() : null;
+    }
+
     public sealed class GameServer : IDisposable
     {
         private readonly HttpListener _listener = new HttpListener();
@@ -83,6 +95,7 @@ namespace server
                 string body;
                 using (var reader = new StreamReader(ctx.Request.InputStream, Encoding.UTF8)) body = reader.ReadToEnd();
                 string text;
+                Clock.Set(ctx.Request.Headers["X-Client-Time"]);
                 try
                 {
                     text = Answer(ctx.Request.Url.AbsolutePath.Trim('/'), HttpUtility.ParseQueryString(body), ctx.Request.Headers["X-Token"]).ToString(Formatting.None);
@@ -122,7 +135,7 @@ namespace server
             }
             answer["models"] = _world.Models(call);
             answer["events"] = call.events;
-            answer["now"] = DateTime.UtcNow.ToString("o");
+            answer["now"] = Clock.Now.ToString("o");
             return answer;
         }
     }

@@ -76,7 +76,7 @@ namespace server
             var defense = Units(foe != null ? foe.town["defense"]?["units"] : sector["units"]);
             int att = Strength(units), def = Strength(defense);
             bool won = att > def;
-            var now = DateTime.UtcNow;
+            var now = Clock.Now;
             int battleID = w.NextID();
             var left = Survivors(units, won, att, def);
             var defLeft = Survivors(defense, !won, def, att);
@@ -211,7 +211,7 @@ namespace server
             int recruit = Recruitable(c, out var training), money = (int)c.player.town["wares"]["money"];
             int cost = (int)first["costs"]["money"] * recruit;
             double seconds = training == null ? (int)first["duration"] * recruit
-                : ((DateTime)training["dtEnd"] - DateTime.UtcNow).TotalSeconds
+                : ((DateTime)training["dtEnd"] - Clock.Now).TotalSeconds
                   + ((DateTime)training["dtEnd"] - (DateTime)training["dtStart"]).TotalSeconds / (int)training["num"] * recruit;
             int coins = (Math.Max(0, cost - money) + 99) / 100 + (seconds <= 0 ? 0 : (int)Math.Ceiling(seconds / 60));
             Check(c.I("amount") > 0 && Math.Abs(c.I("coins") - coins) <= 1, "errPriceChanged");

@@ -16,7 +16,7 @@ namespace server
             Check((int)group["numMembers"] >= 3, "groupWar.registration.errMinMembers");
             Check(group["groupWar"]?.Type != JTokenType.Object, "errGroupWarRunning");
             Check(group["groupWarRegistration"]?.Type != JTokenType.Object, "errAlreadyRegistered");
-            group["groupWarRegistration"] = new JObject { ["member"] = Profile(c.player), ["dt"] = DateTime.UtcNow };
+            group["groupWarRegistration"] = new JObject { ["member"] = Profile(c.player), ["dt"] = Clock.Now };
             c.Changed("group");
         }
 
@@ -26,7 +26,7 @@ namespace server
             c.result["transports"] = new JArray(c.player.transportLog.Reverse().Select(t => new JObject
             {
                 ["wareType"] = t["wareType"], ["amount"] = t["amount"], ["dtStart"] = t["dtStart"],
-                ["state"] = (DateTime)t["dtEnd"] > DateTime.UtcNow ? "transporting" : "arrived",
+                ["state"] = (DateTime)t["dtEnd"] > Clock.Now ? "transporting" : "arrived",
             }));
         }
 

@@ -14,7 +14,7 @@ namespace server
         /// <summary>The player has read the news up to now.</summary>
         private void MarkNewsRead(Call c)
         {
-            c.player.user["dtNewsRead"] = DateTime.UtcNow;
+            c.player.user["dtNewsRead"] = Clock.Now;
             c.Changed("user");
         }
     }

@@ -25,7 +25,7 @@ namespace server
                 {
                     int stage = (int)acv["stage"] + 1;
                     acv["stage"] = stage;
-                    acv["dtDone"] = DateTime.UtcNow;
+                    acv["dtDone"] = Clock.Now;
                     user["coin"] = (int)user["coin"] + (int)con["coinRewards"][stage - 1];
                     user["numUnreadAchievements"] = ((int?)user["numUnreadAchievements"] ?? 0) + 1;
                     c.Event("AchievementEvent", new JObject { ["achievement"] = new JObject { ["acvID"] = con["acvID"], ["stage"] = stage } });
@@ -60,7 +60,7 @@ namespace server
             var unowned = items.Where(i => owned[(string)i["id"]] == null).ToList();
             Check((int)user["coin"] >= unowned.Sum(i => (int)i["price"]), "errNotEnoughCoins");
             user["coin"] = (int)user["coin"] - unowned.Sum(i => (int)i["price"]);
-            foreach (var i in unowned) owned[(string)i["id"]] = DateTime.UtcNow;
+            foreach (var i in unowned) owned[(string)i["id"]] = Clock.Now;
             var image = ((string)user["image"]).Split('.');
             foreach (var slot in AvatarSlots.Take(image.Length - 1)) image[Array.IndexOf(AvatarSlots, slot)] = "0";
             foreach (var i in items) image[Array.IndexOf(AvatarSlots, (string)i["slot"])] = (string)i["id"];
@@ -74,7 +74,7 @@ namespace server
         /// <summary>Owned, or for sale now (price -1 is never sold; a time window must have begun and not ended).</summary>
         private static bool Available(JObject user, JToken item) =>
             user["avatarItems"]?[(string)item["id"]] != null || (int)item["price"] != -1
-            && !((DateTime?)item["dtStart"] > DateTime.UtcNow) && !((DateTime?)item["dtEnd"] < DateTime.UtcNow);
+            && !((DateTime?)item["dtStart"] > Clock.Now) && !((DateTime?)item["dtEnd"] < Clock.Now);
 
         /// <summary>Names and scores of a ranking, best first: players (or clans, their members' sum) by
         /// happening score, or by rank points for the battle ranking and this month's hall of fame.</summary>
@@ -98,7 +98,7 @@ namespace server
         private void GetRankingHof(Call c)
         {
             Check(c.F("type") == "hof" || c.F("type") == "groupHof", "errUnknownRanking");
-            var now = DateTime.UtcNow;
+            var now = Clock.Now;
             int index = Math.Max(0, Math.Min(HofMonths - 1, c.I("yearMonthIndex")));
             var ranked = index == 0 ? Ranked(c.F("type")) : new System.Collections.Generic.List<(string, int)>();
             c.result["leaders"] = Rows(ranked, 0, Leaders);

@@ -48,9 +48,9 @@ namespace server
             var town = c.player.town;
             var next = ((JArray)town["next"]).FirstOrDefault(n => (string)n["nextID"] == c.F("nextID"));
             Check(next != null, "errNoJob");
-            double left = ((DateTime)next["dtEnd"] - DateTime.UtcNow).TotalSeconds;
+            double left = ((DateTime)next["dtEnd"] - Clock.Now).TotalSeconds;
             TakeCoins(c, left <= 0 ? 0 : (int)Math.Ceiling(left / SecondsPerCoin));
-            next["dtEnd"] = DateTime.UtcNow;
+            next["dtEnd"] = Clock.Now;
             w.Tick(c);
         }
 
@@ -76,7 +76,7 @@ namespace server
         {
             var town = c.player.town;
             town["wares"]["money"] = (int)town["wares"]["money"] - money;
-            var now = DateTime.UtcNow;
+            var now = Clock.Now;
             ((JArray)town["next"]).Add(new JObject
             {
                 ["nextID"] = w.NextID(), ["clazz"] = "building", ["type"] = b["type"], ["level"] = (int)b["level"] + 1, ["num"] = 1,
@@ -124,7 +124,7 @@ namespace server
             Check(t != null, "errNoOutpost");
             Check(t["dtEnd"].Type == JTokenType.Null && (int)t["amount"] == 0, "errTransportRunning");
             var con = w.Con("outposts", (string)t["outpostID"]);
-            var now = DateTime.UtcNow;
+            var now = Clock.Now;
             t["amount"] = con["load"];
             t["dtStart"] = now;
             t["dtEnd"] = now.AddSeconds((int)con["duration"]);

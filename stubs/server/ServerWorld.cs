@@ -12,7 +12,7 @@ namespace server
     {
         public string token;
         public JObject user, town, map, wares = new JObject { ["version"] = 0 };
-        public DateTime produced = DateTime.UtcNow;
+        public DateTime produced = Clock.Now;
         public readonly Dictionary<string, double> carry = new Dictionary<string, double>();
         public readonly JArray transportLog = new JArray();
         /// <summary>Tokens of further devices moved to this player (PIN or Facebook login).</summary>
@@ -48,7 +48,7 @@ namespace server
             newPlayer = (JObject)w["newPlayer"];
             // The news comes out when the server starts.
             news = (JObject)w["news"] ?? new JObject();
-            news["dt"] = all["latestNews"] = DateTime.UtcNow;
+            news["dt"] = all["latestNews"] = Clock.Now;
             foreach (JObject g in w["groups"]) groups[(int)g["groupID"]] = g;
             foreach (JObject p in w["players"]) players.Add(Fill(p));
         }
@@ -110,7 +110,7 @@ namespace server
         /// <summary>What time did meanwhile: finished jobs take effect, battles end, production buildings fill up.</summary>
         public void Tick(Call c)
         {
-            var now = DateTime.UtcNow;
+            var now = Clock.Now;
             var town = c.player.town;
             foreach (var next in ((JArray)town["next"]).Where(n => (DateTime)n["dtEnd"] <= now).ToList())
             {
@@ -131,8 +131,9 @@ namespace server
                 battle.Remove();
                 c.Changed("map");
             }
-            double hours = (now - c.player.produced).TotalHours;
-            c.player.produced = now;
+            // Each test's game clock starts anew, so a known player's clock may be behind its last request.
+            double hours = Math.Max(0, (now - c.player.produced).TotalHours);
+            if (now > c.player.produced) c.player.produced = now;
             double gain = (double)town["energyGain"], loss = (double)town["energyLoss"];
             double energy = loss <= 0 ? 1 : Math.Min(1, gain / loss);
             foreach (JObject b in ((JObject)town["buildings"]).Properties().Select(x => x.Value))
