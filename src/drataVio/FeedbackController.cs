@@ -108,6 +108,14 @@ namespace drataVio
 		}
 
 		/// <summary>
+		/// Queues a full-screen window that counts as feedback (IsFeedback), e.g. a server event's.
+		/// </summary>
+		public FeedbackController AddWindow<T>(Action<T> init) where T : FullscreenWindow
+		{
+			return Add(() => Open(init));
+		}
+
+		/// <summary>
 		/// Queues a hint unless it is done; whether it shows is asked again when its turn comes.
 		/// </summary>
 		public FeedbackController AddTutorialStep(ATutorialStep step)

@@ -101,6 +101,7 @@ namespace server
                 },
             });
             w.battles[battleID] = c.result;
+            if (won && sector != null) MaybeClearMap(c);
             c.Changed("town", "map", "user");
         }
 

@@ -35,13 +35,9 @@ namespace Game.Tests
             return feedback.gameObject.activeInHierarchy ? feedback.GetComponentsInChildren<AbstractFeedback>().SingleOrDefault() : null;
         }
 
-        [Fact]
-        public void AWonBattleRaisesTheRankTwiceAndEachRankUpPopupShowsInTurn()
+        /// <summary>Attacks Bandit Camp (3 trooper2) with 10 troopers through the battle set-up, and wins.</summary>
+        private static void WinAtBanditCamp()
         {
-            StartTests.Boot();
-            Fullscreen.Hide();
-            // One point short of rank 3 (con.ranks 10 and 50): the win's point passes both.
-            ServerPlayer().user["rankPoints"] = 49;
             var camp = new BattleTargetModel(0, new NpcProfile { name = "Bandit Camp", faction = "regional", region = 1 },
                 new Dictionary<string, int> { ["trooper2"] = 3 }, new Dictionary<string, int> { ["trooper2"] = 0 }, "");
             Transitions.FadeTo(Controllers.battle.GetBattleStart(camp));
@@ -51,6 +47,16 @@ namespace Game.Tests
             player.Program.Run("tap UiController/_battleStart/_unitAmountSelector/confirmButton");
             player.Program.Run("tap UiController/_battleStart/_startButton");
             EngineHost.Frames(2);
+        }
+
+        [Fact]
+        public void AWonBattleRaisesTheRankTwiceAndEachRankUpPopupShowsInTurn()
+        {
+            StartTests.Boot();
+            Fullscreen.Hide();
+            // One point short of rank 3 (con.ranks 10 and 50): the win's point passes both.
+            ServerPlayer().user["rankPoints"] = 49;
+            WinAtBanditCamp();
 
             var popup = Assert.IsType<RankUpFeedback>(Shown());
             Assert.Equal(Models.i18n.Get("rankUp.header", "rank", 2), popup.header.text);
