@@ -87,8 +87,7 @@ namespace Game.Tests
             Assert.Equal("0", Screen().Split('\n').First(l => l.Contains("AvatarPageController/price")).Split('"')[1]);
 
             // Trying the helmet on shows its price; saving buys it with the coins.
-            var helmet = UnityEngine.Object.FindObjectsOfType<prefabs.profile.AvatarItemController>().Single(t => t.item.id == 9);
-            helmet.OnClick();
+            Run("tap female.helmet.1");
             Assert.Contains("AvatarPageController/price: \"20\"", Screen());
             Run("tap Fullscreen/AvatarPageController/saveButton");
             Assert.Equal("5.6.7.0.0.9.0.0.0.1", Models.user.image);

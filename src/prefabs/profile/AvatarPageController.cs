@@ -98,6 +98,8 @@ namespace prefabs.profile
                     _tiles[i].Hide();
                     continue;
                 }
+                // Named after its item (e.g. "female.helmet.1"), so each tile can be found.
+                _tiles[i].name = offered[i].ToString();
                 _tiles[i].Init(this, offered[i]);
                 _tiles[i].Show(Models.user.avatarItems.ContainsKey(offered[i].id) || offered[i].price == 0,
                     _selected.TryGetValue(offered[i].slot, out var worn) && worn.Equals(offered[i]));
