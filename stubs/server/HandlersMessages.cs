@@ -32,7 +32,7 @@ namespace server
                 ["townMapStats"] = new JObject
                 {
                     ["iteration"] = c.player.user["iteration"], ["ops"] = battles.Count,
-                    ["duration"] = (int)(DateTime.UtcNow - battles.Min(b => (DateTime)b["dtStart"])).TotalSeconds,
+                    ["duration"] = (int)(Clock.Now - battles.Min(b => (DateTime)b["dtStart"])).TotalSeconds,
                     ["killed"] = Sum("defender", "startUnits") - Sum("defender", "endUnits"),
                     ["lost"] = Sum("attacker", "startUnits") - Sum("attacker", "endUnits"),
                     ["rewards"] = new JArray(new JObject { ["clazz"] = "resource", ["type"] = "coin", ["amount"] = 100 }),
