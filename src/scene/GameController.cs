@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using prefabs;
 using RSG;
 using scene.transitions;
 using UnityEngine;
@@ -31,6 +32,21 @@ namespace scene
 			if (_started)
 				_startPromise = new Promise();
 			_started = false;
+		}
+
+		/// <summary>
+		/// The escape key (a device's back button) closes the open window, else goes back in the
+		/// full-screen history where the page allows it.
+		/// </summary>
+		void Update()
+		{
+			if (!Input.GetKeyDown(KeyCode.Escape))
+				return;
+
+			if (Window.IsVisible())
+				Window.Hide();
+			else if (Fullscreen.IsVisible() && Fullscreen.IsEscapable())
+				Fullscreen.Back();
 		}
 
 		/// <summary>

@@ -23,7 +23,8 @@ namespace Game.Tests
         [Fact]
         public void SecondWindowOnTopBackReturnsAndEscapeIsRefusedWhereRequired()
         {
-            player.Boot.Scene(StartTests.NewDataFolder());
+            StartTests.Boot();
+            Fullscreen.Hide(); // the new player's name page
 
             Fullscreen.Show<AccountDeleted>();
             Assert.True(Fullscreen.IsShowing<AccountDeleted>());
@@ -41,10 +42,12 @@ namespace Game.Tests
             Assert.False(frozen.activeSelf);
             Assert.True(SceneLoader.Create<BackButton>().button.interactable);
 
-            chat.OnBackClick();
+            player.Program.Run("key Escape");
             Assert.True(Fullscreen.IsShowing<AccountDeleted>());
             Assert.True(deleted.gameObject.activeSelf);
             Assert.False(chat.gameObject.activeSelf);
+            player.Program.Run("key Escape");
+            Assert.True(Fullscreen.IsShowing<AccountDeleted>());
 
             deleted.OnCloseClick();
             Assert.False(Fullscreen.IsVisible());
