@@ -1,4 +1,5 @@
-// Host program (Unity's part): prints what the screen shows, each active UI object a line.
+// Host program (Unity's part): prints what the screen shows, each active UI object a line, and
+// the sounds that play.
 using System.Linq;
 using System.Text;
 using UnityEngine;
@@ -35,6 +36,8 @@ namespace player
             if (dropdown != null) return "dropdown " + dropdown.value + (dropdown.interactable ? "" : " (disabled)");
             var button = go.GetComponent<Button>();
             if (button != null) return "button" + (button.interactable ? "" : " (disabled)");
+            var audio = go.GetComponent<AudioSource>();
+            if (audio != null && audio.isPlaying && !AudioListener.pause) return "sound playing";
             var text = go.GetComponent<Text>();
             if (text != null && text.enabled && !string.IsNullOrEmpty(text.text)) return "\"" + text.text + "\"";
             return null;
