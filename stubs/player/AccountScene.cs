@@ -4,6 +4,7 @@ using System.Linq;
 using prefabs;
 using UnityEngine;
 using UnityEngine.UI;
+using static player.SceneWiring;
 
 namespace player
 {
@@ -64,36 +65,5 @@ namespace player
         }
 
         private static T Page<T>(Component[] pages) where T : Component => pages.OfType<T>().First();
-
-        /// <summary>The object at path (made as a button if missing) calls the method: a button on click,
-        /// an input on each change.</summary>
-        private static void On(Component owner, string path, string method)
-        {
-            var go = Child(owner.transform, path);
-            var input = go.GetComponent<InputField>();
-            if (input != null) input.onValueChanged.AddPersistentListener(owner, method);
-            else (go.GetComponent<Button>() ?? go.AddComponent<Button>()).onClick.AddPersistentListener(owner, method);
-        }
-
-        private static void Label(Component owner, string path, string text)
-        {
-            var go = Child(owner.transform, path);
-            (go.GetComponent<Text>() ?? go.AddComponent<Text>()).text = text;
-        }
-
-        private static GameObject Child(Transform t, string path)
-        {
-            foreach (var part in path.Split('/'))
-            {
-                var next = t.Find(part);
-                if (next == null)
-                {
-                    next = new GameObject(part).transform;
-                    next.SetParent(t, false);
-                }
-                t = next;
-            }
-            return t.gameObject;
-        }
     }
 }

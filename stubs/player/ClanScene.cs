@@ -7,6 +7,7 @@ using prefabs;
 using prefabs.group;
 using UnityEngine;
 using UnityEngine.UI;
+using static player.SceneWiring;
 
 namespace player
 {
@@ -77,33 +78,6 @@ namespace player
             var input = (MyInputField)typeof(GroupEditPage).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(page);
             Object.DestroyImmediate(own.gameObject);
             return input;
-        }
-
-        private static void On(Component owner, string path, string method)
-        {
-            var go = Child(owner.transform, path);
-            (go.GetComponent<Button>() ?? go.AddComponent<Button>()).onClick.AddPersistentListener(owner, method);
-        }
-
-        private static void Label(Component owner, string path, string text)
-        {
-            var go = Child(owner.transform, path);
-            (go.GetComponent<Text>() ?? go.AddComponent<Text>()).text = text;
-        }
-
-        private static GameObject Child(Transform t, string path)
-        {
-            foreach (var part in path.Split('/', System.StringSplitOptions.RemoveEmptyEntries))
-            {
-                var next = t.Find(part);
-                if (next == null)
-                {
-                    next = new GameObject(part).transform;
-                    next.SetParent(t, false);
-                }
-                t = next;
-            }
-            return t.gameObject;
         }
     }
 }

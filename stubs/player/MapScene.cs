@@ -6,6 +6,7 @@ using drataVio.map;
 using drataVio.models;
 using scene;
 using UnityEngine;
+using static player.SceneWiring;
 
 namespace player
 {
@@ -97,15 +98,6 @@ namespace player
         private static void Tag(Region region, string tag)
         {
             region.tag = tag;
-        }
-
-        /// <summary>
-        /// The button at owner/name (made if the loader made none) calls owner's method.
-        /// </summary>
-        private static void On(Component owner, string name, string method)
-        {
-            var t = owner.transform.Find(name) ?? Add<Transform>(owner, name);
-            (t.GetComponent<UnityEngine.UI.Button>() ?? t.gameObject.AddComponent<UnityEngine.UI.Button>()).onClick.AddPersistentListener(owner, method);
         }
 
         private static T Add<T>(Component parent, string name) where T : Component

@@ -8,6 +8,7 @@ using prefabs.ui.hud;
 using scene;
 using UnityEngine;
 using UnityEngine.UI;
+using static player.SceneWiring;
 
 namespace player
 {
@@ -69,14 +70,8 @@ namespace player
         /// <summary>The button at owner/path (owner itself for ""; made if missing) calls owner's method.</summary>
         private static void On(Component owner, string path, string method, string label = null)
         {
-            var t = path == "" ? owner.transform : owner.transform.Find(path);
-            if (t == null)
-            {
-                t = new GameObject(path).transform;
-                t.SetParent(owner.transform, false);
-            }
-            (t.GetComponent<Button>() ?? t.gameObject.AddComponent<Button>()).onClick.AddPersistentListener(owner, method);
-            if (label != null) Label(t, label);
+            SceneWiring.On(owner, path, method);
+            if (label != null) Label(Child(owner.transform, path).transform, label);
         }
 
         private static void Label(Transform button, string text)

@@ -8,6 +8,7 @@ using scene;
 using scene.ui;
 using town.building;
 using UnityEngine;
+using static player.SceneWiring;
 
 namespace player
 {
@@ -118,21 +119,5 @@ namespace player
         }
 
         private static Material Blank() => (Material)System.Activator.CreateInstance(typeof(Material), true);
-
-        private static void On(Component owner, string path, string method)
-        {
-            var t = owner.transform;
-            foreach (var part in path.Split('/'))
-            {
-                var next = t.Find(part);
-                if (next == null)
-                {
-                    next = new GameObject(part).transform;
-                    next.SetParent(t, false);
-                }
-                t = next;
-            }
-            (t.GetComponent<UnityEngine.UI.Button>() ?? t.gameObject.AddComponent<UnityEngine.UI.Button>()).onClick.AddPersistentListener(owner, method);
-        }
     }
 }
