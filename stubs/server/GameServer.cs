@@ -133,6 +133,11 @@ namespace server
                 answer["status"] = "error";
                 answer["error"] = e.Message;
             }
+            if (call.player != null)
+            {
+                foreach (var e in call.player.pending) call.events.Add(e);
+                call.player.pending.Clear();
+            }
             answer["models"] = _world.Models(call);
             answer["events"] = call.events;
             answer["now"] = Clock.Now.ToString("o");

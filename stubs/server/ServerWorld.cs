@@ -17,6 +17,8 @@ namespace server
         public readonly JArray transportLog = new JArray();
         /// <summary>Tokens of further devices moved to this player (PIN or Facebook login).</summary>
         public readonly HashSet<string> devices = new HashSet<string>();
+        /// <summary>Server events kept for this player until its next answer.</summary>
+        public readonly JArray pending = new JArray();
 
         public JObject Model(string name) => name == "user" ? user : name == "town" ? town : name == "map" ? map : name == "wares" ? wares : null;
     }
@@ -33,6 +35,10 @@ namespace server
         /// <summary>The mails the server would send (PINs, verification links, support tickets), also printed.</summary>
         public readonly List<JObject> mails = new List<JObject>();
         private int _nextID = 1000;
+        /// <summary>When the world started: world.json's schedule counts seconds from here, on the game's clock.</summary>
+        public readonly DateTime started = Clock.Now;
+        /// <summary>Rules that run after Tick, at each request of a player: each area adds its own.</summary>
+        public event Action<Call> Ticks;
 
         /// <summary>The texts come from the file that i18n.textsFile names beside world.json.</summary>
         public ServerWorld(string worldJsonPath)
@@ -54,6 +60,14 @@ namespace server
         }
 
         public int NextID() => ++_nextID;
+        public DateTime At(JToken secondsAfterStart) => started.AddSeconds((double)secondsAfterStart);
+
+        /// <summary>Keeps a server event for a player; it goes out with that player's next answer.</summary>
+        public void Send(Player p, string type, JObject data)
+        {
+            data.AddFirst(new JProperty("$type", type));
+            p.pending.Add(data);
+        }
         public Player ByToken(string token) => string.IsNullOrEmpty(token) ? null : players.FirstOrDefault(p => p.token == token || p.devices.Contains(token));
         public JObject Con(string section, string key) => (JObject)con[section]?[key];
         public JObject Group(Player p) => groups.TryGetValue((int?)p.user["groupID"] ?? 0, out var g) ? g : null;
@@ -148,6 +162,7 @@ namespace server
                 b["wares"] = (int)b["wares"] + add;
                 c.Changed("town", "wares");
             }
+            Ticks?.Invoke(c);
         }
 
         /// <summary>The changed models with bumped versions (every model on login).</summary>
