@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using battle;
 using drataVio;
 using drataVio.models;
@@ -24,8 +23,7 @@ namespace Game.Tests
     {
         private static Player ServerPlayer()
         {
-            var server = (GameServer)typeof(StartTests).GetField("_server", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            return server.World.players.Single(p => (int)p.user["userID"] == Models.user.userID);
+            return StartTests._server.World.players.Single(p => (int)p.user["userID"] == Models.user.userID);
         }
 
         /// <summary>The popup on screen, or null when the queue shows none.</summary>

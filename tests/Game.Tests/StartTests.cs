@@ -46,7 +46,7 @@ namespace Game.Tests
             protected override void DoLeave(IViewState target) { log.Add("leave " + view.name); }
         }
 
-        private static GameServer _server;
+        internal static GameServer _server;
 
         /// <summary>
         /// Boots the scene as a new device against the server stand-in (one for all tests) and lets
