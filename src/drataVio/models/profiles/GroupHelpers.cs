@@ -1,7 +1,6 @@
 using drataVio.models;
-using drataVio.models.profiles;
 
-namespace prefabs
+namespace drataVio.models.profiles
 {
     /// <summary>
     /// Shared helpers for showing clans.
@@ -19,7 +18,7 @@ namespace prefabs
         /// <summary>
         /// Shows the clan: name and tag, leader and members.
         /// </summary>
-        public static void DisplayProfile(IGroupProfile profile)
+        public static void DisplayProfile(this IGroupProfile profile)
         {
             Dialog.Ok(profile.name + " [" + profile.tag + "]", Models.i18n.Get("profile.group.text",
                 "boss", profile.bossName,
