@@ -95,6 +95,8 @@ namespace player
             foreach (var s in hud.unitSelectors) s.button.onClick.AddListener(() => hud.OnUnitSelectorClick(s));
             AmountSelector(hud.unitAmountSelector, hud, DefenseUnits);
             hud.saveButton.onClick.AddPersistentListener(hud, "OnSaveDefenseClick");
+            hud.closeButton.onClick.AddPersistentListener(GameController.instance, "OnLastViewInstantClick");
+            SceneWiring.On(Program.Find("Fullscreen").GetComponent<Fullscreen>().pages.OfType<BattleReport>().First(), "closeButton", "OnCloseClick");
             Booster(hud.booster);
             Guide(ui, prefabs.transform);
         }

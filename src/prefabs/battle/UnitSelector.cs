@@ -44,7 +44,7 @@ public class UnitSelector : MonoBehaviour {
 	}
 
 	public void Enable(bool enable) {
-		button.interactable = enable;
+		slider.interactable = enable;
 	}
 
 	public void PlayActionEffect() {
