@@ -25,7 +25,8 @@ namespace RSG
     /// <summary>Callbacks run synchronously when the promise settles (at once if it already has).</summary>
     public class Promise : IPromise, IPendingPromise
     {
-        /// <summary>Rejections that reach Done(); without a handler they are logged as exceptions.</summary>
+        /// <summary>Rejections that reach Done(); without a handler they are logged as exceptions, except a
+        /// timer's cancelled wait, which the code cancels on purpose.</summary>
         public static event Action<Exception> UnhandledException;
 
         private bool settled;
@@ -75,7 +76,7 @@ namespace RSG
         {
             if (ex == null) return;
             if (UnhandledException != null) UnhandledException(ex);
-            else UnityEngine.Debug.LogException(ex);
+            else if (!(ex is PromiseCancelledException)) UnityEngine.Debug.LogException(ex);
         });
 
         public static IPromise Resolved()

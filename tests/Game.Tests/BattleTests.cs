@@ -240,8 +240,8 @@ namespace Game.Tests
             Assert.Equal(Models.i18n.Get("battleGuide.engineer.text3"), text.text);
             Assert.True(player.Program.Find("Fullscreen/BattleGuide/content2D/guideScreens/engineer3").activeSelf);
             Assert.False(player.Program.Find("Fullscreen/BattleGuide/content2D/enterButton").activeSelf);
-            // Leaving a fight step cancels its timers, whose Done() reports the cancellation.
-            Assert.All(_errors, e => Assert.Contains("PromiseCancelledException", e));
+            // Leaving a fight step cancels its timers: part of the flow, nothing logged.
+            Assert.Empty(_errors);
         }
         [Fact]
         public void BoosterWithoutChargesIsBoughtThroughItsPopupAndGoesIntoTheBattle()
