@@ -25,9 +25,9 @@ namespace server
         private int Strength(Dictionary<string, int> units) =>
             units.Sum(u => u.Value * ((int)w.Con("units", u.Key)["health"] + ((JObject)w.Con("units", u.Key)["power"]).Properties().Sum(p => (int)p.Value)));
 
-        /// <summary>The loser loses all; the winner loses the loser's share of its strength, rounded up.</summary>
+        /// <summary>The loser loses all; the winner loses the loser's share of its strength, rounded up, keeping at least one of each type.</summary>
         private static Dictionary<string, int> Survivors(Dictionary<string, int> units, bool won, int own, int other) =>
-            units.ToDictionary(u => u.Key, u => won ? u.Value - (int)Math.Ceiling(u.Value * (double)other / own) : 0);
+            units.ToDictionary(u => u.Key, u => won ? Math.Max(Math.Min(u.Value, 1), u.Value - (int)Math.Ceiling(u.Value * (double)other / own)) : 0);
 
         public static JObject Profile(Player p) => new JObject
         {
