@@ -1,6 +1,7 @@
 using prefabs.battleReports;
 using drataVio.models;
 using drataVio.models.types;
+using Reports = drataVio.models.types.Reports;
 using drataVio.models.profiles;
 using drataVio.core.serverEvent;
 using drataVio.core;
@@ -21,7 +22,7 @@ namespace prefabs {
 		private void SetData(GetBattleInfo.Result bi) {
 
 			// The player is the defender whenever they are not the attacker.
-			var isAttacker = bi.attacker.userID == Models.user.userID;
+			var isAttacker = ((IUserProfile)bi.attacker).userID == Models.user.userID;
 			// The winner string is compared from the player's side. Any value other than
 			// "attacker" or "defender" counts as a loss for both roles.
 			var hasWon = (isAttacker && bi.winner == "attacker") || (!isAttacker && bi.winner == "defender");
@@ -30,7 +31,7 @@ namespace prefabs {
 			// points all come from the other side or the own side according to the role.
 			var model = new GetBattles.Entry {
 				battleID = bi.battleID,
-				opponent = isAttacker ? (IUserProfile)bi.defender : (IUserProfile)bi.attacker,
+				opponent = isAttacker ? bi.defender : bi.attacker,
 				loot = isAttacker ? bi.battle.attacker.loot : bi.battle.defender.loot,
 				sectorID = bi.sectorID,
 				role = isAttacker ? Reports.BattleRole.ATTACKER : Reports.BattleRole.DEFENDER,

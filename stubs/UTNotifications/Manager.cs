@@ -1,4 +1,4 @@
-// Stand-in for the UTNotifications push service: registers the device at once; a notification is tapped only by a test's own call.
+// Stand-in for the UTNotifications push service: registers the device at once; a notification is tapped by a test's own call or the player's push command.
 using System;
 using System.Collections.Generic;
 
@@ -25,7 +25,7 @@ namespace UTNotifications
             OnSendRegistrationId?.Invoke("FCM", "registration-" + Guid.NewGuid().ToString("N"));
         }
 
-        /// <summary>A test's own call: the player taps a notification carrying this data.</summary>
+        /// <summary>A test's own call or the player's push command: the user taps a notification carrying this data.</summary>
         public static void Click(IDictionary<string, string> userData)
         {
             Instance.OnNotificationClicked?.Invoke(new ReceivedNotification { userData = userData });

@@ -99,6 +99,24 @@ namespace player
             SceneWiring.On(Program.Find("Fullscreen").GetComponent<Fullscreen>().pages.OfType<BattleReport>().First(), "closeButton", "OnCloseClick");
             Booster(hud.booster);
             Guide(ui, prefabs.transform);
+
+            // The under-attack popup's button opens the battle; a report, as popup or as a row of
+            // the reports page, opens the battle's report or replays it, and the popup goes on.
+            var popups = drataVio.App.instance.feedback.popups;
+            SceneWiring.On(popups.OfType<UnderAttackFeedback>().First(), "showButton", "ShowBattle");
+            var reportPopup = popups.OfType<BattleReportFeedback>().First();
+            foreach (var button in ReportsEntry(reportPopup.report)) button.onClick.AddPersistentListener(reportPopup, "OnDetailsOrProfileClick");
+            var reports = Program.Find("Fullscreen").GetComponent<Fullscreen>().pages.OfType<prefabs.battleReports.BattleReportsPageController>().First();
+            ReportsEntry(reports.entryPrefab);
+            SceneWiring.On(reports, "closeButton", "OnCloseClick");
+            SceneWiring.On(Program.Find("Window").GetComponent<Window>().pages.OfType<PvPDetailsPage>().First(), "attackButton", "OnAttackClick");
+        }
+
+        private static Button[] ReportsEntry(prefabs.battleReports.ReportsEntry entry)
+        {
+            SceneWiring.On(entry, "detailsButton", "OnDetailsClick");
+            SceneWiring.On(entry, "replayButton", "OnReplayClick");
+            return entry.GetComponentsInChildren<Button>(true);
         }
 
         private static readonly string[] GuideScreens = { "assault2", "assault3", "engineer3", "recon2", "specops2", "support3", "trooper3", "trainingGrounds1", "trainingGrounds2", "trainingGrounds3", "booster", "skins" };

@@ -14,6 +14,7 @@ namespace server
         public static Dictionary<string, Action<Call>> All(ServerWorld world)
         {
             var h = new Handlers(world);
+            world.Ticks += h.ReportBattles;
             return new Dictionary<string, Action<Call>>
             {
                 ["login"] = h.Login,
@@ -62,6 +63,8 @@ namespace server
                 ["getRankingHof"] = h.GetRankingHof,
                 ["getNews"] = h.GetNews,
                 ["markNewsRead"] = h.MarkNewsRead,
+                ["getBattles"] = h.GetBattles,
+                ["getDuelOpponent"] = h.GetDuelOpponent,
             };
         }
 

@@ -38,6 +38,7 @@ namespace server
         private static JObject Team(JToken start, JToken end, JToken positions, JToken boosters) => new JObject
         {
             ["startUnits"] = start, ["endUnits"] = end, ["positions"] = positions, ["boosters"] = boosters ?? new JArray(), ["skin"] = "",
+            ["loot"] = new JObject(), ["rankPoints"] = 0,
         };
 
         /// <summary>The losses as two turns, half in each: [shooter's index in con's unit order, target's index, units killed].
@@ -101,9 +102,54 @@ namespace server
                     ["turns"] = turns,
                 },
             });
+            if (won) c.result["battle"]["attacker"]["rankPoints"] = 1;
             w.battles[battleID] = c.result;
+            if (foe != null) w.Send(foe, "BattleStartEvent", new JObject { ["battleStart"] = c.result.DeepClone() });
             if (won && sector != null) MaybeClearMap(c);
             c.Changed("town", "map", "user");
+        }
+
+        /// <summary>A battle's end: its report goes to the attacker and a defending player, each at their next request.</summary>
+        private void ReportBattles(Call c)
+        {
+            foreach (var b in w.battles.Values.Where(b => b["reported"] == null && (DateTime)b["dtEnd"] <= Clock.Now).ToList())
+            {
+                b["reported"] = true;
+                foreach (var p in w.players.Where(p => p.user["userID"].Equals(b["attacker"]["userID"]) || p.user["userID"].Equals(b["defender"]["userID"])))
+                    w.Send(p, "BattleReportEvent", new JObject { ["battle"] = b.DeepClone() });
+            }
+        }
+
+        /// <summary>The player's battles from its side, the latest first.</summary>
+        private void GetBattles(Call c)
+        {
+            var id = c.player.user["userID"];
+            c.result["battles"] = new JArray(w.battles.Values.Reverse().Where(b => id.Equals(b["attacker"]["userID"]) || id.Equals(b["defender"]["userID"])).Select(b =>
+            {
+                string role = id.Equals(b["attacker"]["userID"]) ? "attacker" : "defender";
+                return new JObject
+                {
+                    ["battleID"] = b["battleID"], ["opponent"] = b[role == "attacker" ? "defender" : "attacker"], ["loot"] = b["battle"][role]["loot"],
+                    ["sectorID"] = b["sectorID"], ["role"] = role, ["rankPoints"] = b["battle"][role]["rankPoints"], ["dtEnd"] = b["dtEnd"], ["revengeID"] = b["revengeID"],
+                    ["result"] = (DateTime)b["dtEnd"] > Clock.Now ? "active" : (string)b["winner"] == role ? "win" : "lose",
+                };
+            }));
+        }
+
+        /// <summary>The player's duel: the opponent kept for it, at first the other named player nearest in rank, and its town's defence.</summary>
+        private void GetDuelOpponent(Call c)
+        {
+            var foe = w.players.FirstOrDefault(p => p.user["userID"].Equals(c.player.user["duelOpponent"]))
+                ?? w.players.Where(p => p != c.player && !string.IsNullOrEmpty((string)p.user["name"])).OrderBy(p => Math.Abs((int)p.user["rank"] - (int)c.player.user["rank"])).FirstOrDefault();
+            Check(foe != null, "errNoOpponent");
+            c.player.user["duelOpponent"] = foe.user["userID"];
+            var opponent = Profile(foe);
+            opponent["$type"] = "User";
+            c.result["duel"] = new JObject
+            {
+                ["opponent"] = opponent, ["units"] = foe.town["defense"]["units"], ["positions"] = foe.town["defense"]["positions"],
+                ["wares"] = foe.town["wares"], ["skin"] = "",
+            };
         }
 
         /// <summary>A battle the server keeps, as StartBattle answered it.</summary>

@@ -29,6 +29,8 @@ namespace drataVio.core.actions
             public Dictionary<string, int> positions;
             public string skin;
             public string[] boosters;
+            public Dictionary<string, int> loot;
+            public int rankPoints;
         }
 
         public sealed class BattleStruct
@@ -50,6 +52,7 @@ namespace drataVio.core.actions
             public string winner;
             public DateTime dtEnd;
             public BattleStruct battle;
+            public int revengeID;
 
             public bool IsChallenge() => Constants.Sector.IsChallenge(sectorID);
             public bool IsGroupWar() => Constants.Sector.IsGroupWar(sectorID);

@@ -3,7 +3,8 @@ namespace drataVio.models.types.Reports
 	public enum BattleRole
 	{
 		attacker,
-		defender
+		defender,
+		ATTACKER = attacker, DEFENDER
 	}
 
 	public enum BattleResult
@@ -13,6 +14,7 @@ namespace drataVio.models.types.Reports
 		/// </summary>
 		active,
 		lose,
-		win
+		win,
+		WON = win, LOST = lose
 	}
 }
