@@ -46,6 +46,11 @@ namespace player
             Object.Destroy(battles.townBattle.gameObject);
             battles.townBattle = town.battleController;
             town.battleController.view = town;
+            // The game controller's object holds the performance switches (water) that a battle in the town turns off.
+            var game = GameController.instance.gameObject;
+            game.SetActive(false);
+            SceneLoader.Wire(game.AddComponent<PerformanceController>());
+            game.SetActive(true);
             var generic = SceneLoader.Create<GenericTownController>("GenericTown");
             generic.gameObject.SetActive(false);
             MainCamera(town.cmBrain.gameObject, false);

@@ -145,6 +145,8 @@ namespace server
             c.player.user["duelOpponent"] = foe.user["userID"];
             var opponent = Profile(foe);
             opponent["$type"] = "User";
+            opponent["builtBuildings"] = ServerWorld.Built(foe);
+            opponent["townDecorations"] = foe.user["townDecorations"] ?? new JArray();
             c.result["duel"] = new JObject
             {
                 ["opponent"] = opponent, ["units"] = foe.town["defense"]["units"], ["positions"] = foe.town["defense"]["positions"],

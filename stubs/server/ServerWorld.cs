@@ -193,7 +193,7 @@ namespace server
         }
 
         /// <summary>The user's built buildings with their levels, from the town.</summary>
-        private static JObject Built(Player p) =>
+        public static JObject Built(Player p) =>
             new JObject(((JObject)p.town["buildings"]).Properties().Where(b => (int)b.Value["level"] > 0).Select(b => new JProperty(b.Name, b.Value["level"])));
 
         private JObject Shared(string name, Player p) =>

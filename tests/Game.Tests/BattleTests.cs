@@ -266,5 +266,95 @@ namespace Game.Tests
             Assert.Equal(0, Models.user.boosters["power"]);
             Assert.True(_errors.Count == 0, string.Join("\n", _errors));
         }
+
+        /// <summary>A new player's empty defence: a type is assigned through its selector, saved, and the view left by its close button.</summary>
+        [Fact]
+        public void AnEmptyDefenceIsAssignedSavedAndLeft()
+        {
+            Boot("test-token-new");
+            player.Program.Run("tap _usernameSubmit");
+            player.Program.Run("tap acceptButton");
+            player.Program.Run("tap UiController/_headUpDisplay/main/sidebar/defenseButton");
+            EngineHost.Wait(2);
+            player.Program.Run("tap UiController/_battleDefense/defenders/trooper2/button");
+            Hud<Slider>("UiController/_battleDefense/unitAmountSelector/slider").value = 4;
+            player.Program.Run("tap UiController/_battleDefense/unitAmountSelector/confirmButton");
+            player.Program.Run("tap UiController/_battleDefense/saveButton");
+            EngineHost.Frames(2);
+            Assert.Equal(4, Models.town.defense.units["trooper2"]);
+            Assert.True(player.Program.Find("UiController/_battleDefense/saveStateImage").activeSelf);
+
+            player.Program.Run("tap UiController/_battleDefense/closeButton");
+            EngineHost.Wait(1);
+            Assert.False(player.Program.Find("UiController/_battleDefense").activeInHierarchy);
+            Assert.IsType<TownController.DefaultState>(GameController.instance.current);
+            Assert.True(_errors.Count == 0, string.Join("\n", _errors));
+        }
+
+        /// <summary>10 troopers (340) just beat Old Mill (330): the loss share rounded up would take all ten.</summary>
+        [Fact]
+        public void AWinnerKeepsAUnitAndItsReplayEndsCleanly()
+        {
+            SetUp(("trooper", 10));
+            player.Program.Run("tap UiController/_battleStart/_startButton");
+            EngineHost.Wait(40);
+            Assert.Equal(21, Models.town.units["trooper"]);
+            Assert.Equal(Models.i18n.Get("battleReport.victory"), Hud<Text>("Fullscreen/BattleReport/result").text);
+            Assert.True(_errors.Count == 0, string.Join("\n", _errors));
+        }
+
+        /// <summary>A battle left before its end: its report comes with the next answer as a popup, and the
+        /// battle reports notification opens the page, whose row opens the report.</summary>
+        [Fact]
+        public void AnEndedBattleSendsItsReportPopupAndTheNotificationListsIt()
+        {
+            SetUp(("trooper", 20));
+            player.Program.Run("tap UiController/_battleStart/_startButton");
+            EngineHost.Wait(3);
+            var battleID = Models.map.activeBattles[1].battleID;
+            player.Program.Run("tap App/feedback/closeButton");
+            player.Program.Run("tap UiController/_battlePlay/closeButton");
+            EngineHost.Wait(30);
+
+            player.Program.Run("push battleReports");
+            EngineHost.Wait(1);
+            var screen = player.Program.Run("screen");
+            Assert.Contains("App/feedback/BattleReportFeedback(Clone)/report/opponent: \"Old Mill\"", screen);
+            Assert.Contains("Fullscreen/BattleReportsPageController/list/" + battleID + "/result: \"Attacked: Victory\"", screen);
+            player.Program.Run("tap App/feedback/closeButton");
+            player.Program.Run("tap Fullscreen/BattleReportsPageController/list/" + battleID + "/detailsButton");
+            EngineHost.Wait(1);
+            Assert.True(Fullscreen.IsShowing<BattleReport>());
+            player.Program.Run("tap Fullscreen/BattleReport/closeButton");
+            Assert.False(Fullscreen.IsShowing<BattleReport>());
+            Assert.True(_errors.Count == 0, string.Join("\n", _errors));
+        }
+
+        /// <summary>Alice's quest banner finds her duel opponent Bob and attacks his town; Bob, at his next
+        /// start, gets the under-attack popup, which opens the battle, then its report.</summary>
+        [Fact]
+        public void TheDuelAttacksAnotherPlayersTownWhoSeesTheUnderAttackPopup()
+        {
+            player.Program.Run("tap Controllers/_questTutorial/_button");
+            EngineHost.Frames(2);
+            Assert.Contains("Window/content/PvPDetailsPage/units: \"5 Guard\"", player.Program.Run("screen"));
+            player.Program.Run("tap Window/content/PvPDetailsPage/attackButton");
+            EngineHost.Wait(1.5f);
+            player.Program.Run("tap UiController/_battleStart/_attackers/trooper/button");
+            Hud<Slider>("UiController/_battleStart/_unitAmountSelector/slider").value = 20;
+            player.Program.Run("tap UiController/_battleStart/_unitAmountSelector/confirmButton");
+            player.Program.Run("tap UiController/_battleStart/_startButton");
+            EngineHost.Frames(2);
+            Assert.True(Controllers.town.battleController.battlePlay.gameObject.activeSelf);
+
+            Boot("test-token-bob");
+            EngineHost.Frames(2);
+            Assert.Contains("UnderAttackFeedback(Clone)/text: \"Bob, your town is under attack!\"", player.Program.Run("screen"));
+            player.Program.Run("tap App/feedback/UnderAttackFeedback(Clone)/showButton");
+            EngineHost.Wait(2);
+            Assert.True(Controllers.town.battleController.battlePlay.gameObject.activeSelf);
+            Assert.Equal("Alice", Hud<Text>("UiController/_battlePlay/myNamePlate/username").text);
+            Assert.True(_errors.Count == 0, string.Join("\n", _errors));
+        }
 }
 }
