@@ -303,6 +303,21 @@ namespace Game.Tests
             Assert.True(_errors.Count == 0, string.Join("\n", _errors));
         }
 
+        /// <summary>Once the battle's end has passed, its report arrives during the replay and the skip button shows it.</summary>
+        [Fact]
+        public void TheReportArrivingDuringTheReplayOffersTheSkip()
+        {
+            SetUp(("trooper", 20));
+            player.Program.Run("tap UiController/_battleStart/_startButton");
+            EngineHost.Wait(1);
+            Assert.False(player.Program.Find("UiController/_battlePlay/skipButton").activeInHierarchy);
+            EngineHost.Wait(8);
+            Assert.True(player.Program.Find("UiController/_battlePlay/skipButton").activeInHierarchy);
+            player.Program.Run("tap UiController/_battlePlay/skipButton");
+            Assert.True(Fullscreen.IsShowing<BattleReport>());
+            Assert.True(_errors.Count == 0, string.Join("\n", _errors));
+        }
+
         /// <summary>A battle left before its end: its report comes with the next answer as a popup, and the
         /// battle reports notification opens the page, whose row opens the report.</summary>
         [Fact]
