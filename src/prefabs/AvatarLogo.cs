@@ -1,5 +1,6 @@
 using drataVio.models;
 using drataVio.models.types;
+using drataVio.models.types.AvatarItem;
 using prefabs.profile;
 using scene;
 using UnityEngine;
@@ -26,13 +27,13 @@ namespace prefabs
             int[] avatar = parseAvatarString(valueString);
             Constants.AvatarItem faceItem = Models.con.avatarItems[avatar[(int)Slot.face]];
             // The face item's sex decides the layout and the x offset below.
-            SetAllPositions(faceItem.sex == AvatarItem.Sex.male ? AvatarItemPositions.logoMale : AvatarItemPositions.logoFemale);
+            SetAllPositions(faceItem.sex == Sex.male ? AvatarItemPositions.logoMale : AvatarItemPositions.logoFemale);
             SetAllImages(avatar);
             frame.sprite = ResourceHolder.avatarFrameNamed[avatar[(int)Slot.frame]];
 
             var pos = avatarImagePosition.localPosition;
             // The x offset is -135 for a male face and -125 otherwise.
-            pos.x = faceItem.sex == AvatarItem.Sex.male ? MALE_X : FEMALE_X;
+            pos.x = faceItem.sex == Sex.male ? MALE_X : FEMALE_X;
             avatarImagePosition.localPosition = pos;
         }
     }

@@ -9,6 +9,7 @@ using scene.audio;
 using UnityEngine;
 using UnityEngine.UI;
 using Debug = UnityEngine.Debug;
+using AvatarItem = drataVio.models.types.AvatarItem;
 
 namespace prefabs
 {

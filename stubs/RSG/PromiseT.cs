@@ -8,6 +8,8 @@ namespace RSG
         IPromise Then(Action<T> onResolved);
         /// <summary>onRejected handles a rejection of this promise (not one thrown by onResolved).</summary>
         IPromise Then(Action<T> onResolved, Action<Exception> onRejected);
+        /// <summary>The promise of what transform makes of the value.</summary>
+        IPromise<U> Then<U>(Func<T, U> transform);
         void Done();
     }
 
@@ -35,6 +37,13 @@ namespace RSG
         public IPromise Then(Action<T> onResolved, Action<Exception> onRejected) => inner.Chain(
             () => { onResolved(value); return Promise.Resolved(); },
             ex => { onRejected(ex); return Promise.Resolved(); });
+        public IPromise<U> Then<U>(Func<T, U> transform)
+        {
+            var next = new Promise<U>();
+            inner.Then(() => next.Resolve(transform(value))).Catch(next.Reject);
+            return next;
+        }
+
         public void Done() => inner.Done();
     }
 }

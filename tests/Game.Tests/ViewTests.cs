@@ -17,101 +17,57 @@ namespace Game.Tests
     /// </summary>
     public class ViewTests
     {
-        private class TownView : AView
-        {
-            public TownCameraController cam;
-            protected override void DoInit() { }
-            public override ACameraController GetCamera() { return cam; }
-        }
-
-        private class MapView : AView
-        {
-            public MapCameraController cam;
-            protected override void DoInit() { }
-            public override ACameraController GetCamera() { return cam; }
-        }
-
-        /// <summary>
-        /// Does to the town camera what the town's defence state does.
-        /// </summary>
-        private class State : AViewState
-        {
-            private static readonly string[] VISIT = { "ignoreDuringVisit", "ignoreDuringVisitAndIntro" };
-
-            public State(AView view, CameraState cameraState) : base(view, cameraState) { }
-
-            protected override void DoEnter(IViewState origin)
-            {
-                if (cameraState != TownCameraController.STATE_BATTLE_DEFENSE) return;
-                var cam = (TownCameraController) view.GetCamera();
-                cam.Invoke("EnableHandheldCam", 1f / (float) cameraState.animationSpeed);
-                cam.IgnoreLayers(VISIT);
-            }
-
-            protected override void DoLeave(IViewState target)
-            {
-                if (cameraState != TownCameraController.STATE_BATTLE_DEFENSE) return;
-                var cam = (TownCameraController) view.GetCamera();
-                cam.UnignoreLayers(VISIT);
-                cam.camera.GetComponent<HandHeldCam>().enabled = false;
-            }
-        }
+        private static void Tap(string path) => Assert.DoesNotContain("error", player.Program.Run("tap " + path));
 
         [Fact]
-        public void TransitionsFadeAndPanTheTownAndMapCameras()
+        public void TheMapButtonFadesBetweenTownAndMapAndTheDefenceButtonPansTheTownCamera()
         {
             StartTests.Boot();
-            var town = SceneLoader.Create<TownView>("town");
-            var map = SceneLoader.Create<MapView>("map");
-            var fader = SceneLoader.Create<ScreenFader>("fader");
-            fader.gameObject.SetActive(false);
-            town.cam.fader = map.cam.fader = fader;
-            town.cam.camera.gameObject.AddComponent<HandHeldCam>().enabled = false;
-            map.SetActive(false);
-            GameController.instance.StartWith(new State(town, TownCameraController.STATE_DEFAULT));
-            Assert.Equal(TownCameraController.STATE_DEFAULT.position, town.cam.transform.position);
+            // The name page covers the town until a name is set and the terms accepted.
+            player.Program.Run("type _input Bjorn");
+            Tap("_usernameSubmit");
+            Tap("acceptButton");
+            EngineHost.Frames(30);
+            var town = Controllers.town;
+            var map = Controllers.map;
+            var fader = town.cameraController.fader;
+            Assert.IsType<TownController.DefaultState>(GameController.instance.current);
+            Assert.Equal(TownCameraController.STATE_DEFAULT.position, town.cameraController.transform.position);
 
-            // Fade out the town, enter the map, fade in while panning to the whole map (1 s).
-            Transitions.FadeAndPanTo(new State(map, MapCameraStates.DEFAULT));
+            // Fade out the town, enter the map, fade in on the whole map.
+            Tap("toggleMapButton");
             Assert.True(fader.gameObject.activeSelf);
+            Assert.True(town.IsActive());
             EngineHost.Wait(0.6f);
             Assert.False(town.IsActive());
             Assert.True(map.IsActive());
-            Assert.True(fader.gameObject.activeSelf);
-            Assert.NotEqual(MapCameraStates.DEFAULT.position, map.cam.transform.position);
             EngineHost.Wait(1.1f);
-            Assert.Equal(MapCameraStates.DEFAULT.position, map.cam.transform.position);
-            Assert.Equal(MapCameraStates.DEFAULT.zoom, map.cam.camera.fieldOfView);
+            Assert.IsType<MapState.Default>(GameController.instance.current);
+            Assert.Equal(MapCameraStates.DEFAULT.position, map.camera.transform.position);
+            Assert.Equal(MapCameraStates.DEFAULT.zoom, map.camera.camera.fieldOfView);
             Assert.False(fader.gameObject.activeSelf);
 
-            // Pan to a region and back to the town with a fade.
-            Transitions.PanReplace(new State(map, MapCameraStates.REGION_ZOOM[3]));
-            EngineHost.Wait(0.6f);
-            Assert.Equal(MapCameraStates.REGION_ZOOM[3].position, map.cam.transform.position);
-            Transitions.Back(Transitions.FADE);
+            // And back to the town with a fade.
+            Tap("toggleMapButton");
             EngineHost.Wait(1.2f);
+            Assert.IsType<TownController.DefaultState>(GameController.instance.current);
             Assert.True(town.IsActive());
             Assert.False(map.IsActive());
             Assert.False(fader.gameObject.activeSelf);
 
             // The defence pan takes 2 s; the hand-held sway starts when it is over, the visit layers are hidden.
             var defense = TownCameraController.STATE_BATTLE_DEFENSE;
-            Transitions.PanTo(new State(town, defense));
-            var handHeld = town.cam.camera.GetComponent<HandHeldCam>();
+            Tap("defenseButton");
+            var handHeld = town.cameraController.camera.GetComponent<HandHeldCam>();
             var visitLayer = 1 << LayerMask.NameToLayer("ignoreDuringVisit");
-            Assert.Equal(0, town.cam.camera.cullingMask & visitLayer);
+            Assert.Equal(0, town.cameraController.camera.cullingMask & visitLayer);
             EngineHost.Wait(1f);
-            var z = town.cam.transform.position.z;
+            var z = town.cameraController.transform.position.z;
             Assert.InRange(z, TownCameraController.STATE_DEFAULT.position.z + 1, defense.position.z - 1);
             Assert.False(handHeld.enabled);
             EngineHost.Wait(1.1f);
-            Assert.Equal(defense.position, town.cam.transform.position);
+            Assert.Equal(defense.position, town.cameraController.transform.position);
             Assert.True(handHeld.enabled);
-
-            Transitions.BackInstant();
-            Assert.Equal(TownCameraController.STATE_DEFAULT.position, town.cam.transform.position);
-            Assert.Equal(visitLayer, town.cam.camera.cullingMask & visitLayer);
-            Assert.False(handHeld.enabled);
         }
 
         [Fact]

@@ -67,8 +67,8 @@ namespace core.ads
             // Blocks input during the ad and claim; Finally hides it again on success or failure.
             ScreenBlocker.instance.Show();
             core.ads.AdHelper.ShowAd()
-                .Then(Track(type) + (showResult => HandleShowAdResult(showResult, claimRequest, onSuccess)))
-                .Then(() => { })
+                .Then(showResult => { HandleShowAdResult(showResult, claimRequest, onSuccess); return showResult; })
+                .Then(Track(type))
                 .Finally(
                     () =>
                         {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using drataVio.models;
 using drataVio.models.types;
+using drataVio.models.types.AvatarItem;
 
 namespace prefabs.profile
 {
@@ -17,7 +18,7 @@ namespace prefabs.profile
             {
                 values[(int) item.slot] = item.id;
             }
-            SetAllPositions(items[Slot.face].sex == AvatarItem.Sex.male ? AvatarItemPositions.logoMale : AvatarItemPositions.logoFemale);
+            SetAllPositions(items[Slot.face].sex == Sex.male ? AvatarItemPositions.logoMale : AvatarItemPositions.logoFemale);
             SetAllImages(values);
         }
     }

@@ -1,4 +1,4 @@
-using drataVio.models.types;
+using AvatarItem = drataVio.models.types.AvatarItem;
 
 namespace drataVio.core.actions
 {
