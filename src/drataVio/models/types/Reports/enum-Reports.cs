@@ -3,8 +3,8 @@ namespace drataVio.models.types.Reports
 	public enum BattleRole
 	{
 		attacker,
-		defender,
-		ATTACKER = attacker, DEFENDER
+		defender
+		, ATTACKER = attacker, DEFENDER
 	}
 
 	public enum BattleResult
@@ -14,7 +14,7 @@ namespace drataVio.models.types.Reports
 		/// </summary>
 		active,
 		lose,
-		win,
-		WON = win, LOST = lose
+		win
+		, WON = win, LOST = lose
 	}
 }
