@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Linq;
 using drataVio.core;
 using drataVio.core.actions;
 using drataVio.models;
@@ -81,6 +82,7 @@ namespace drataVio
 				SocketConnection.tokenStorage.MaybeUpdate(device, result.token);
 				Debug.Log("logged in as user " + result.userID);
 				UTNotificationHelper.Init();
+				ChangeEventSource<Town>.Changed += WaitForNextJob;
 				Controllers.town.Init();
 				Controllers.map.Init();
 				GameController.instance.StartWith(new TownController.DefaultState());
@@ -89,6 +91,18 @@ namespace drataVio
 				else
 					acceptTermsDialog.gameObject.SetActive(Models.user.mustAcceptTerms);
 			});
+		}
+
+		private TimerController.Timer _jobTimer;
+
+		/// <summary>
+		/// When the town's earliest job ends, the server is asked once; its answer brings what changed.
+		/// </summary>
+		private void WaitForNextJob()
+		{
+			TimerController.DeregisterTimer(_jobTimer);
+			if (Models.town.next.Length > 0)
+				_jobTimer = TimerController.RegisterTimer(Models.town.next.Min(n => n.dtEnd), _ => { }, 1, () => new GetTransports().Run());
 		}
 
 		/// <summary>

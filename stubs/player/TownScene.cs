@@ -38,6 +38,7 @@ namespace player
             var signs = SceneLoader.Create<BuildingSignsHandler>("BuildingSigns");
             signs.transform.SetParent(prefabs.transform, false);
             signs.meshRenderer.materials = new[] { Blank(), Blank() };
+            signs.progressText.transform.SetParent(signs.progressSign.transform, false);
             town.buildingControllers = Buildings.Select(type => Building(town.transform, type, signs)).ToArray();
             Citizens(town.environment.citizens, prefabs.transform);
 
@@ -112,7 +113,9 @@ namespace player
             var building = go.AddComponent<BuildingController>();
             building.buildingSignsPrefab = signs;
             go.AddComponent<BuildingStageHandler>().stages = new Renderer[] { stage.AddComponent<MeshRenderer>() };
-            SceneLoader.Wire(go.AddComponent<BuildingConstructionHandler>());
+            var construction = go.AddComponent<BuildingConstructionHandler>();
+            SceneLoader.Wire(construction);
+            construction.stages = new Renderer[] { Child(construction.transform, "scaffolding1").AddComponent<MeshRenderer>(), Child(construction.transform, "scaffolding2").AddComponent<MeshRenderer>() };
             if (Producers.Contains(type)) SceneLoader.Wire(go.AddComponent<BuildingWaresHandler>());
             if (Shops.Contains(type)) SceneLoader.Wire(go.AddComponent<BuildingTransportHandler>());
             return building;

@@ -125,7 +125,7 @@ namespace drataVio.models {
             => wares[resource] >= maxWares[resource];
 
         public static void ShowStorageFull( string resource )
-            => Dialog.Ok( Models.i18n.Get( "storageFull.title" ), Models.i18n.Get( "storageFull.text", "resource", Models.i18n.Get( "resource." + resource ) ) );
+            => Dialog.Ok( Models.i18n.Get( "storageFull.title" ), Models.i18n.Get( "storageFull.text", "resource", Models.i18n.Get( "ware." + resource ) ) );
 
         public NextEntry GetNext( types.NextEntry.Clazz clazz )
             => next.FirstOrDefault( n => n.clazz == clazz );
