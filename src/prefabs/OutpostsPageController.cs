@@ -13,6 +13,7 @@ namespace prefabs
 		public OutpostSectionBuildings buildings;
 		public OutpostSectionHint hint;
 		public OutpostSectionList list;
+		public OutpostSectionTransport transport;
 
 		private string _type;
 
@@ -34,10 +35,12 @@ namespace prefabs
 			{
 				hint.Disable();
 				buildings.Prepare(wareType);
+				transport.Prepare(wareType);
 			}
 			else
 			{
 				buildings.Disable();
+				transport.Disable();
 				hint.Prepare(wareType);
 			}
 		}
@@ -46,6 +49,7 @@ namespace prefabs
 		{
 			buildings.Disable();
 			hint.Disable();
+			transport.Disable();
 			list.Prepare(_type);
 		}
 	}

@@ -72,6 +72,7 @@ namespace player
             var money = window.pages.OfType<MoneyPage>().First();
             On(money, "fetchAllButton", "OnFetchAllClick");
             money.moneyInfoPrefab.gameObject.SetActive(false);
+            On(Program.Find("Fullscreen").GetComponent<Fullscreen>().pages.OfType<OutpostsPageController>().First().transport, "startButton", "OnStartClick");
         }
 
         /// <summary>

@@ -314,6 +314,7 @@ namespace drataVio.models {
             public int duration;
             public int speed;
             public string ware;
+            public int load;
 
             /// <summary>
             /// Outpost ids for the four wares; the StringDictionary maps below give the matching
