@@ -22,8 +22,8 @@ namespace UnityEngine
         public void Stop() => isPlaying = false;
         public void Pause() => isPlaying = false;
         public void UnPause() => isPlaying = true;
-        public void PlayOneShot(AudioClip clip) => oneShots.Add(clip);
-        public void PlayOneShot(AudioClip clip, float volumeScale) => oneShots.Add(clip);
+        public void PlayOneShot(AudioClip clip) { oneShots.Add(clip); isPlaying = true; }
+        public void PlayOneShot(AudioClip clip, float volumeScale) => PlayOneShot(clip);
 
         internal override void Tick()
         {

@@ -37,10 +37,23 @@ namespace player
             prefabs.SetActive(false);
             var signs = SceneLoader.Create<BuildingSignsHandler>("BuildingSigns");
             signs.transform.SetParent(prefabs.transform, false);
-            signs.meshRenderer.materials = new[] { Blank(), Blank() };
+            signs.meshRenderer.materials = new[] { Blank<Material>(), Blank<Material>() };
             signs.progressText.transform.SetParent(signs.progressSign.transform, false);
             town.buildingControllers = Buildings.Select(type => Building(town.transform, type, signs)).ToArray();
             Citizens(town.environment.citizens, prefabs.transform);
+            var fighter = Fighter(prefabs.transform);
+            TrainingGround(town.environment.citizens.tgfc, fighter);
+            var fill = town.battleController.fillFighters.transform;
+            var spots = new[] { FillFighterGenerator.CharacterType.Viking, FillFighterGenerator.CharacterType.Saxon }.Select((type, i) => {
+                var spot = Point<battle.visualization.FillFighterSpot>(fill, "spot" + i, i * 4);
+                spot.characterType = type;
+                spot.fillFighterPrefabs = new[] { fighter.GetComponent<FillFighterGenerator>() };
+                return spot;
+            }).ToArray();
+            spots[0].targetSpot = spots[1];
+            spots[1].targetSpot = spots[0];
+            town.cameraController.camera.gameObject.AddComponent<CameraShaker>();
+            Portship(town.environment.transform);
 
             var ui = SceneLoader.Create<UiController>("UiController");
             var hud = ui._headUpDisplay;
@@ -95,13 +108,95 @@ namespace player
             citizens.maxSpawnTime = 4;
         }
 
-        private static T Point<T>(Transform parent, string name, float x) where T : town.citizens.ACitizenWayPoint
+        private static T Point<T>(Transform parent, string name, float x) where T : Component
         {
             var point = new GameObject(name).AddComponent<T>();
             point.transform.SetParent(parent, false);
             point.transform.position = new Vector3(x, 0, 0);
-            point.nextWayPoints = new town.citizens.ACitizenWayPoint[0];
+            if (point is town.citizens.ACitizenWayPoint way) way.nextWayPoints = new town.citizens.ACitizenWayPoint[0];
             return point;
+        }
+
+        /// <summary>
+        /// A fighter prefab for the training ground and the fill spots: one placeholder part per
+        /// body slot for each character, its animator and agent.
+        /// </summary>
+        private static GameObject Fighter(Transform prefabs)
+        {
+            var go = new GameObject("fighter");
+            go.transform.SetParent(prefabs, false);
+            var generator = go.AddComponent<FillFighterGenerator>();
+            generator.animator = go.AddComponent<Animator>();
+            go.AddComponent<UnityEngine.AI.NavMeshAgent>();
+            go.AddComponent<battle.visualization.TrainingGroundFighter>();
+            SceneLoader.Wire(generator);
+            foreach (var character in new[] { generator.viking, generator.saxon })
+                foreach (var slot in new[] { "heads", "torsos", "legs", "shoes", "varItems" })
+                {
+                    var part = Child(go.transform, slot + character.GetHashCode());
+                    part.SetActive(false);
+                    typeof(FillFighterGenerator.Character).GetField(slot).SetValue(character, new[] { part });
+                }
+            return go;
+        }
+
+        /// <summary>Two walks of two way points toward the middle of the training ground.</summary>
+        private static void TrainingGround(battle.visualization.TrainingGroundFighterController tgfc, GameObject fighter)
+        {
+            Set(tgfc, "_fighterPrefabs", new[] { fighter.GetComponent<battle.visualization.TrainingGroundFighter>() });
+            Set(tgfc, "_fighterContainer", Child(tgfc.transform, "fighters").transform);
+            Set(tgfc, "_spawnPoint", Child(tgfc.transform, "spawn").transform);
+            Set(tgfc, "_waypointsLeft", new[] { Point<Transform>(tgfc.transform, "left0", -6), Point<Transform>(tgfc.transform, "left1", -1) });
+            Set(tgfc, "_waypointsRight", new[] { Point<Transform>(tgfc.transform, "right0", 6), Point<Transform>(tgfc.transform, "right1", 1) });
+        }
+
+        private static void Set(object o, string field, object value) =>
+            o.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(o, value);
+
+        /// <summary>
+        /// The port ship: a model per type and action, an animator whose states Enter, Wait, Leave
+        /// and Despawn follow each other and call the ship's listeners; on arriving it sounds its
+        /// horn and shakes the camera (animation events).
+        /// </summary>
+        private static void Portship(Transform environment)
+        {
+            var go = new GameObject("portship");
+            go.SetActive(false);
+            go.transform.SetParent(environment, false);
+            var ship = go.AddComponent<Portship>();
+            ship.modelContainer = Child(go.transform, "models");
+            ship.models = (from PortshipType type in System.Enum.GetValues(typeof(PortshipType))
+                           from PortshipAction action in System.Enum.GetValues(typeof(PortshipAction))
+                           select Model(ship.modelContainer.transform, type, action)).ToArray();
+            var animator = go.AddComponent<Animator>();
+            animator.defaultState = "Enter";
+            string[] states = { "Enter", "Wait", "Leave", "Despawn" };
+            for (int i = 0; i < states.Length; i++)
+            {
+                var state = animator.State(states[i]);
+                state.length = 20;
+                state.next = i + 1 < states.Length ? states[i + 1] : null;
+                state.behaviours.Add(ScriptableObject.CreateInstance<drataVio.animations.AnimationEnterStateMachine>());
+                state.behaviours.Add(ScriptableObject.CreateInstance<drataVio.animations.AnimationExitStateMachine>());
+            }
+            animator.State("Enter").events.Add(new AnimationEvent { time = 1, functionName = "PlaySfxSound", stringParameter = "horn" });
+            animator.State("Enter").events.Add(new AnimationEvent { time = 1, functionName = "ShakeCam", stringParameter = "horn" });
+            var sound = go.AddComponent<animationExtensions.AnimationSoundExtension>();
+            sound.sfxAudio = Child(go.transform, "sfx").AddComponent<AudioSource>();
+            sound.vocalAudio = sound.sfxAudio;
+            sound.sounds = new[] { new animationExtensions.AnimationSound { name = "horn", clips = new[] { Blank<AudioClip>() }, minVolume = 1000 } };
+            go.AddComponent<animationExtensions.AnimationCamShakeExtension>().shakeEffects = new[] {
+                new animationExtensions.AnimationCamShake { name = "horn", magnitude = 0.05f, duration = 0.5f, speed = 10 } };
+            go.SetActive(true);
+        }
+
+        private static PortshipModel Model(Transform container, PortshipType type, PortshipAction action)
+        {
+            var model = Child(container, type + "" + action).AddComponent<PortshipModel>();
+            model.type = type;
+            model.action = action;
+            model.gameObject.SetActive(false);
+            return model;
         }
 
         private static BuildingController Building(Transform town, string type, BuildingSignsHandler signs)
@@ -122,6 +217,6 @@ namespace player
             return building;
         }
 
-        private static Material Blank() => (Material)System.Activator.CreateInstance(typeof(Material), true);
+        private static T Blank<T>() => (T)System.Activator.CreateInstance(typeof(T), true);
     }
 }
