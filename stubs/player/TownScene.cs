@@ -54,6 +54,14 @@ namespace player
             spots[1].targetSpot = spots[0];
             town.cameraController.camera.gameObject.AddComponent<CameraShaker>();
             Portship(town.environment.transform);
+            var events = Controllers.specialEvents;
+            foreach (var (handler, name) in new (Component, string)[] { (events.easter, "easter"), (events.xmas, "xmas"), (events.halloween, "halloween") })
+                foreach (var kind in new[] { "Event", "Boss" })
+                {
+                    var go = (GameObject)handler.GetType().GetField(kind.ToLower() + "Object").GetValue(handler);
+                    go.name = go.tag = name + kind;
+                    go.AddComponent<BoxCollider>();
+                }
 
             var ui = SceneLoader.Create<UiController>("UiController");
             var hud = ui._headUpDisplay;
@@ -85,6 +93,12 @@ namespace player
             var money = window.pages.OfType<MoneyPage>().First();
             On(money, "fetchAllButton", "OnFetchAllClick");
             money.moneyInfoPrefab.gameObject.SetActive(false);
+            On(window.pages.OfType<prefabs.specialEvents.EasterEventPage>().First(), "claimReward", "OnClaimRewardClick");
+            On(window.pages.OfType<prefabs.specialEvents.XmasEventPage>().First(), "claimReward", "OnClaimRewardClick");
+            var halloween = window.pages.OfType<prefabs.specialEvents.HalloweenEventPage>().First();
+            On(halloween, "batClaimReward", "OnClaimBatRewardClick");
+            On(halloween, "pumpkinClaimReward", "OnClaimPumpkinRewardClick");
+            On(halloween, "spiderClaimReward", "OnClaimSpiderRewardClick");
             On(Program.Find("Fullscreen").GetComponent<Fullscreen>().pages.OfType<OutpostsPageController>().First().transport, "startButton", "OnStartClick");
         }
 

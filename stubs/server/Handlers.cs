@@ -14,6 +14,7 @@ namespace server
         public static Dictionary<string, Action<Call>> All(ServerWorld world)
         {
             var h = new Handlers(world);
+            world.Ticks += h.Seasons;
             return new Dictionary<string, Action<Call>>
             {
                 ["login"] = h.Login,
@@ -62,6 +63,9 @@ namespace server
                 ["getRankingHof"] = h.GetRankingHof,
                 ["getNews"] = h.GetNews,
                 ["markNewsRead"] = h.MarkNewsRead,
+                ["claimEasterReward"] = c => h.ClaimEventReward(c, "easterEvent"),
+                ["claimXmasReward"] = c => h.ClaimEventReward(c, "xmasEvent"),
+                ["claimHalloweenReward"] = c => h.ClaimEventReward(c, "halloweenEvent"),
             };
         }
 

@@ -162,5 +162,32 @@ namespace server
             c.player.town["training"] = c.Params();
             c.Changed("town");
         }
+
+        /// <summary>A seasonal event's data is the user's while it runs (world.json's seasons, on the game's clock).</summary>
+        private void Seasons(Call c)
+        {
+            foreach (var season in w.seasons.Properties())
+            {
+                bool runs = w.At(season.Value["start"]) <= Clock.Now && Clock.Now < w.At(season.Value["end"]);
+                if (runs == c.player.user[season.Name] is JObject) continue;
+                c.player.user[season.Name] = runs ? season.Value["tokens"].DeepClone() : null;
+                c.Changed("user");
+            }
+        }
+
+        /// <summary>Pays a reward once its tokens are collected; each reward is paid once.</summary>
+        private void ClaimEventReward(Call c, string season)
+        {
+            var data = c.player.user[season] as JObject;
+            var reward = w.seasons[season]?["rewards"]?[c.F("reward")];
+            Check(data != null && reward != null, "errNoEvent");
+            string tokens = (string)reward["tokens"];
+            Check((int)data[tokens] >= (int)data[tokens + "Needed"], "errNotEnoughTokens");
+            var claimed = (JArray)(data["claimed"] ??= new JArray());
+            Check(!claimed.Any(r => (string)r == c.F("reward")), "errRewardClaimed");
+            claimed.Add(c.F("reward"));
+            c.player.user["coin"] = (int)c.player.user["coin"] + (int)reward["coin"];
+            c.Changed("user");
+        }
     }
 }

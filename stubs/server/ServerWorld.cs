@@ -29,6 +29,8 @@ namespace server
         public static readonly string[] SharedModels = { "con", "i18n", "all", "payment" };
 
         public readonly JObject con, i18n, all, payment, newPlayer, news;
+        /// <summary>The seasonal events: when each runs (seconds after start), its tokens and rewards.</summary>
+        public readonly JObject seasons;
         public readonly Dictionary<int, JObject> groups = new Dictionary<int, JObject>();
         public readonly List<Player> players = new List<Player>();
         public readonly Dictionary<int, JObject> battles = new Dictionary<int, JObject>();
@@ -55,6 +57,7 @@ namespace server
             // The news comes out when the server starts.
             news = (JObject)w["news"] ?? new JObject();
             news["dt"] = all["latestNews"] = Clock.Now;
+            seasons = (JObject)w["seasons"] ?? new JObject();
             foreach (JObject g in w["groups"]) groups[(int)g["groupID"]] = g;
             foreach (JObject p in w["players"]) players.Add(Fill(p));
         }

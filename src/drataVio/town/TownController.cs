@@ -250,6 +250,14 @@ namespace drataVio.town {
         }
 
         /// <summary>
+        /// Hands a touch on the town to ProcessTouch, unless a window or fullscreen page covers it.
+        /// </summary>
+        void Update() {
+            if (Input.GetMouseButtonDown(0) && !Window.IsVisible() && !Fullscreen.IsVisible())
+                ProcessTouch(Input.mousePosition);
+        }
+
+        /// <summary>
         /// Raycasts up to 100 units from the main camera and opens the event or boss page matching
         /// the tag of the first hit.
         /// </summary>
