@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using drataVio.models;
-using drataVio.models.Town;
+using static drataVio.models.Town;
 using UnityEngine;
 
 namespace prefabs

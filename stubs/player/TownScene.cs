@@ -99,7 +99,16 @@ namespace player
             On(halloween, "batClaimReward", "OnClaimBatRewardClick");
             On(halloween, "pumpkinClaimReward", "OnClaimPumpkinRewardClick");
             On(halloween, "spiderClaimReward", "OnClaimSpiderRewardClick");
-            On(Program.Find("Fullscreen").GetComponent<Fullscreen>().pages.OfType<OutpostsPageController>().First().transport, "startButton", "OnStartClick");
+            var fullscreen = Program.Find("Fullscreen").GetComponent<Fullscreen>();
+            On(fullscreen.pages.OfType<OutpostsPageController>().First().transport, "startButton", "OnStartClick");
+            var training = fullscreen.pages.OfType<Training>().First();
+            On(training, "saveButton", "OnSaveClick");
+            training.unitPrefab.gameObject.SetActive(false);
+            training.unitPrefab.unitRenderTextures = new[] { "trooper", "engineer", "support", "assault", "recon", "specops" }.Select(type => {
+                var texture = Blank<RenderTexture>();
+                texture.name = type;
+                return texture;
+            }).ToArray();
         }
 
         /// <summary>

@@ -149,7 +149,8 @@ namespace server
             c.Changed("town", "map");
         }
 
-        /// <summary>Sets the skill training per unit type within the constants' maximums.</summary>
+        /// <summary>Sets the skill training per unit type within the constants' maximums; a unit's skills
+        /// together stay within the training grounds' effect.</summary>
         private void SetTraining(Call c)
         {
             var game = w.con["game"];
@@ -157,7 +158,8 @@ namespace server
             {
                 Check(w.Con("units", p.Name) != null, "errUnknownUnit");
                 Check((int?)p.Value["power"] <= (int)game["maxSkillPower"] && (int?)p.Value["health"] <= (int)game["maxSkillHealth"]
-                    && (int?)p.Value["medEvac"] <= (int)game["maxSkillMedEvac"], "errInvalidTraining");
+                    && (int?)p.Value["medEvac"] <= (int)game["maxSkillMedEvac"]
+                    && (int)p.Value["power"] + (int)p.Value["health"] + (int)p.Value["medEvac"] <= (int)Building(c, "trainingGrounds")["primaryEffect"], "errInvalidTraining");
             }
             c.player.town["training"] = c.Params();
             c.Changed("town");
