@@ -16,16 +16,22 @@ namespace Game.Tests
     /// </summary>
     public class TownTests
     {
-        private static GameServer StartTown(Action<ServerWorld> setUp = null)
+        /// <summary>A new player's town, or with a token the town of the world's player on a device that was theirs.</summary>
+        private static GameServer StartTown(Action<ServerWorld> setUp = null, string token = null)
         {
             var server = new GameServer(Path.Combine(AppContext.BaseDirectory, "world.json"), 0);
             setUp?.Invoke(server.World);
             server.Start();
             drataVio.App.serverUrl = server.Url.TrimEnd('/');
-            player.Boot.Scene(StartTests.NewDataFolder());
+            var data = StartTests.NewDataFolder();
+            if (token != null)
+                File.WriteAllText(Path.Combine(data, "playerprefs.json"), "{\"deviceID\":\"d\",\"token\":\"" + token + "\",\"tokenDevice\":\"d\"}");
+            player.Boot.Scene(data);
             EngineHost.Frames(3);
             return server;
         }
+
+        private static string Run(string command) => player.Program.Run(command);
 
         [Fact]
         public void TappedBuildingOpensItsPageAndTheUpgradeTakesTheMoney()
@@ -152,6 +158,107 @@ namespace Game.Tests
             Assert.Equal(Town.FailureReason.Upgrading, town.MayUpgrade(Models.town.buildings["farmer"]));
             // A second building job costs the game's job coins, so it is no coinless upgrade.
             Assert.False(Models.town.IsCoinlessUpgrade(Models.town.buildings["baker"]));
+        }
+
+        [Fact]
+        public void ANewBarracksIsBuiltWithItsTimerAndStandsWhenItsTimeIsUp()
+        {
+            using var server = StartTown();
+            Run("tap barracks");
+            Run("tap Window/content/BuildingUpgradePage/upgradeButton/button");
+            Run("tap Window/closeButton");
+            EngineHost.Wait(10);
+            Assert.Contains("Controllers/_town/barracks/BuildingSigns(Clone)/progressSign/progressText: \"33%\"", Run("screen"));
+            Assert.Contains(Controllers.town.buildingControllers.First(b => b.name == "barracks").GetComponent<town.building.BuildingConstructionHandler>().stages, s => s.gameObject.activeSelf);
+
+            // Nothing is tapped: the game asks the server when the job ends.
+            EngineHost.Wait(21);
+            Assert.Equal(1, Models.town.buildings["barracks"].level);
+            Assert.DoesNotContain("barracks/BuildingSigns(Clone)/progressSign", Run("screen"));
+        }
+
+        [Fact]
+        public void ATransportStartedOnTheOutpostsPageArrivesAndIsUnloadedAtItsStore()
+        {
+            using var server = StartTown(token: "test-token-alice");
+            Run("tap toggleMapButton");
+            EngineHost.Wait(2);
+            Run("tap Controllers/_map/mapTransports/amber");
+            Assert.Contains("OutpostsPageController/transport/load: \"50 amber\"", Run("screen"));
+            Run("tap Fullscreen/OutpostsPageController/transport/startButton");
+            Assert.True(Models.map.transports["amber"].IsMoving());
+            Assert.Contains("transport/startButton: button (disabled)", Run("screen"));
+            Run("tap listButton");
+            Assert.Contains("on its way", Run("screen"));
+            EngineHost.Wait(2);
+            Assert.True(player.Program.Find("Controllers/_map/mapTransports/amber").activeSelf);
+
+            Run("key Escape");
+            EngineHost.Wait(60);
+            Run("tap toggleMapButton");
+            EngineHost.Wait(2);
+            Run("tap Controllers/_town/amber/BuildingSigns(Clone)/resourceSign");
+            Assert.Equal(60, Models.town.wares.amber);
+            Assert.Equal(0, Models.map.transports["amber"].amount);
+        }
+
+        [Fact]
+        public void TheTrainingGroundFightersAndThePortShipLiveInTown()
+        {
+            using var server = StartTown(token: "test-token-alice");
+            var camera = Controllers.town.cameraController.camera.transform;
+            var horn = player.Program.Find("Controllers/_town/environment/portship/sfx").GetComponent<AudioSource>();
+            // The ship's arrival sounds its horn and shakes the camera.
+            for (int i = 0; i < 90 && !horn.isPlaying; i++) EngineHost.Frame();
+            EngineHost.Frames(3);
+            Assert.Contains("Controllers/_town/environment/portship/sfx: sound playing", Run("screen"));
+            Assert.NotEqual(Vector3.zero, camera.localPosition);
+            EngineHost.Wait(13);
+            Assert.NotNull(player.Program.Find("Controllers/_town/environment/citizens/tgfc/fighters/fighter(Clone)"));
+        }
+
+        [Fact]
+        public void EachEventObjectOpensItsPageWhoseRewardIsPaidOnce()
+        {
+            using var server = StartTown();
+            // The touch reaches the town once the name page is gone.
+            Run("type _input Bjorn");
+            Run("tap _usernameSubmit");
+            Run("tap acceptButton");
+            Run("tap xmasEvent");
+            EngineHost.Frames(2);
+            Assert.Equal("Christmas", player.Program.Find("Window/titleText").GetComponent<UnityEngine.UI.Text>().text);
+            Run("tap Window/closeButton");
+            Run("tap halloweenEvent");
+            EngineHost.Frames(2);
+            Assert.Equal("Halloween", player.Program.Find("Window/titleText").GetComponent<UnityEngine.UI.Text>().text);
+            Run("tap Window/closeButton");
+            Run("tap easterEvent");
+            EngineHost.Frames(2);
+            Assert.Contains("EasterEventPage/progressText: \"20 / 20\"", Run("screen"));
+            Run("tap claimReward");
+            Assert.Equal(25, Models.user.coin);
+            Run("tap claimReward");
+            Assert.Contains("Dialog/messageText: \"You already claimed this reward.\"", Run("screen"));
+            Assert.Equal(25, Models.user.coin);
+        }
+
+        [Fact]
+        public void TheTrainingPageSavesATrainingAndShowsTheServersError()
+        {
+            using var server = StartTown(token: "test-token-bob");
+            Run("tap Controllers/_questTutorial/_button");
+            Run("select Fullscreen/Training/content/trooper/unit/power 3");
+            Run("select Fullscreen/Training/content/trooper/unit/health 2");
+            Run("tap Fullscreen/Training/saveButton");
+            Assert.Equal(3, Models.town.training["trooper"].power);
+            Assert.Equal(2, Models.town.training["trooper"].health);
+
+            // The training grounds at level 1 allow 5 points a unit.
+            Run("select Fullscreen/Training/content/engineer/unit/power 6");
+            Run("tap Fullscreen/Training/saveButton");
+            Assert.Contains("Dialog/messageText: \"Training too high.\"", Run("screen"));
+            Assert.Equal(0, Models.town.training["engineer"].power);
         }
     }
 }
