@@ -3,6 +3,7 @@ using System.Linq;
 using drataVio.core;
 using drataVio.core.actions;
 using drataVio.models;
+using drataVio.tutorial;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -10,7 +11,7 @@ namespace prefabs
 {
 	/// <summary>
 	/// The full-screen training of units: each unlocked battle unit with its training, changed on
-	/// a copy and saved with the button.
+	/// a copy and saved with the button; the training hints show on opening.
 	/// </summary>
 	public class Training : FullscreenWindow
 	{
@@ -35,6 +36,10 @@ namespace prefabs
 				}
 				display.Enable(unit.type, _training[unit.type]);
 			}
+			Feedback
+				.AddTutorialStep(Tutorial.NoTrainingGroundsStep())
+				.AddTutorialStep(Tutorial.TrainingStep())
+				.MaybeShowTutorial();
 		}
 
 		public void OnSaveClick()
