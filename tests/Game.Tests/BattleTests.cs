@@ -350,6 +350,8 @@ namespace Game.Tests
         [Fact]
         public void TheDuelAttacksAnotherPlayersTownWhoSeesTheUnderAttackPopup()
         {
+            // The port ship's horn shakes the town camera, which a battle in the town switches off: it sounds first.
+            EngineHost.Wait(3);
             player.Program.Run("tap Controllers/_questTutorial/_button");
             EngineHost.Frames(2);
             Assert.Contains("Window/content/PvPDetailsPage/units: \"5 Guard\"", player.Program.Run("screen"));
@@ -363,7 +365,7 @@ namespace Game.Tests
             Assert.True(Controllers.town.battleController.battlePlay.gameObject.activeSelf);
 
             Boot("test-token-bob");
-            EngineHost.Frames(2);
+            EngineHost.Wait(3);
             Assert.Contains("UnderAttackFeedback(Clone)/text: \"Bob, your town is under attack!\"", player.Program.Run("screen"));
             player.Program.Run("tap App/feedback/UnderAttackFeedback(Clone)/showButton");
             EngineHost.Wait(2);
