@@ -110,7 +110,11 @@ namespace scene
 			if (Controllers.map.IsActive())
 				Transitions.FadeReplace(new drataVio.town.TownController.DefaultState());
 			else
+			{
+				// The map is enabled at once, so its regions follow the user before any state is built on them.
+				Controllers.map.SetActive(true);
 				Transitions.FadeReplace(new drataVio.map.MapState.Default());
+			}
 		}
 
 		public void ViewBack(ITransition transition)
