@@ -59,6 +59,7 @@ namespace player
             On(registration, "registerButton", "OnRegisterClick");
             On(registration, "unregisterButton", "OnUnregisterClick");
             On(Program.Find("Fullscreen").GetComponent<prefabs.Fullscreen>().pages.OfType<prefabs.OutpostsPageController>().First(), "listButton", "OnListClick");
+            On(Program.Find("Fullscreen").GetComponent<prefabs.Fullscreen>().pages.OfType<prefabs.SectorLiberation>().First(), "closeButton", "OnCloseClick");
 
             var transports = map.mapTransports;
             transports.transportIcons = outposts.Keys.Select(ware => {

@@ -14,6 +14,7 @@ namespace server
         public static Dictionary<string, Action<Call>> All(ServerWorld world)
         {
             var h = new Handlers(world);
+            world.Ticks += h.FreeSectors;
             return new Dictionary<string, Action<Call>>
             {
                 ["login"] = h.Login,

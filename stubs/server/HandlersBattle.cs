@@ -84,7 +84,6 @@ namespace server
             // The battle lasts a second per hit, about as long as the client's replay of it.
             var dtEnd = now.AddSeconds(turns.Sum(t => t["a"].Count() + t["d"].Count()));
             foreach (var u in units) c.player.town["units"][u.Key] = (int)c.player.town["units"][u.Key] - u.Value + left[u.Key];
-            if (won && sector != null) sector["isLiberated"] = true;
             if (won) AddRankPoints(c, 1);
             if (won) Achieve(c, "battlesWon");
             map["activeBattles"][sectorID.ToString()] = new JObject { ["battleID"] = battleID, ["sectorID"] = sectorID, ["dtEnd"] = dtEnd };
@@ -101,8 +100,9 @@ namespace server
                     ["turns"] = turns,
                 },
             });
+            // A won sector is freed when the battle ends (FreeSectors).
+            if (won && sector != null) c.result["liberates"] = true;
             w.battles[battleID] = c.result;
-            if (won && sector != null) MaybeClearMap(c);
             c.Changed("town", "map", "user");
         }
 

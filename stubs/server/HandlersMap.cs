@@ -20,6 +20,33 @@ namespace server
             c.Changed("group");
         }
 
+        /// <summary>A won battle frees its sector when it ends; the last one freed clears the map.</summary>
+        private void FreeSectors(Call c)
+        {
+            foreach (var b in w.battles.Values.Where(b => b["liberates"] != null && (int)b["attacker"]["userID"] == (int)c.player.user["userID"] && (DateTime)b["dtEnd"] <= Clock.Now).ToList())
+            {
+                b.Remove("liberates");
+                var sector = c.player.map["sectors"].FirstOrDefault(s => (int)s["sectorID"] == (int)b["sectorID"]);
+                if (sector == null) continue;
+                sector["isLiberated"] = true;
+                c.Changed("map");
+                MaybeClearMap(c);
+            }
+        }
+
+        /// <summary>The iteration rises to the next region, whose three sectors grow stronger with it.</summary>
+        private void NextRegion(Call c)
+        {
+            int next = (int)c.player.user["iteration"] + 1;
+            c.player.user["iteration"] = next;
+            c.player.map["sectors"] = new JArray(Enumerable.Range(0, 3).Select(i => new JObject
+            {
+                ["sectorID"] = i, ["name"] = w.i18n["texts"]?["map.region." + next] + " " + (i + 1), ["faction"] = "regional", ["isLiberated"] = false,
+                ["units"] = new JObject { ["trooper2"] = 3 * next * (i + 1) }, ["positions"] = new JObject { ["trooper2"] = 0 },
+            }));
+            c.Changed("user", "map");
+        }
+
         /// <summary>The player's transports, latest first; one still under way is "transporting".</summary>
         private void GetTransports(Call c)
         {

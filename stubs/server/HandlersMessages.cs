@@ -38,6 +38,7 @@ namespace server
                     ["rewards"] = new JArray(new JObject { ["clazz"] = "resource", ["type"] = "coin", ["amount"] = 100 }),
                 },
             });
+            NextRegion(c);
         }
     }
 }
