@@ -34,12 +34,12 @@ namespace prefabs
 			owner.text = _sector.owner != null ? _sector.owner.name : "-";
 			points.text = _sector.points.ToString("N0");
 			units.text = string.Join("\n", (_sector.units ?? new System.Collections.Generic.Dictionary<string, int>()).Select(u => u.Value + " " + Models.con.units[u.Key].GetTitle()));
-			attackButton.SetActive(profile == null || !profile.IsMyUser());
+			attackButton.SetActive(profile == null || !profile.IsMyUser() && profile.group?.groupID != Models.group.groupID);
 		}
 
 		public void OnAttackClick()
 		{
-			var profile = _sector.owner ?? new NpcProfile { name = Models.i18n.Get("groupSectorTitle") };
+			var profile = _sector.owner ?? new NpcProfile { name = Models.i18n.Get("groupSectorTitle"), faction = "regional" };
 			Window.Hide();
 			Transitions.FadeTo(Controllers.battle.GetBattleStart(new BattleTargetModel(_sector.sectorID, profile, _sector.units, _sector.positions, _sector.skin)));
 		}

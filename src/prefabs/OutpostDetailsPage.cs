@@ -46,7 +46,7 @@ namespace prefabs
 
 		public void OnAttackClick()
 		{
-			var profile = new NpcProfile { name = Models.i18n.Get("outpost.title." + _sector.wareType), faction = "robbers", region = _sector.outpostID };
+			var profile = new NpcProfile { name = Models.i18n.Get("outpost.title." + _sector.wareType), faction = "regional", region = _sector.outpostID };
 			Window.Hide();
 			Transitions.FadeTo(Controllers.battle.GetBattleStart(new BattleTargetModel(_sector.sectorID, profile, _sector.units, _sector.positions, "")));
 		}

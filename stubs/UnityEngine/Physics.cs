@@ -34,12 +34,12 @@ namespace UnityEngine
 
     public static class Physics
     {
-        /// <summary>While a tap from EngineHost.TapWorld is delivered, every ray hits the tapped object.</summary>
+        /// <summary>While a tap from EngineHost.TapWorld is delivered, every ray hits the tapped object, if it is active.</summary>
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity)
         {
             hitInfo = default;
             GameObject target = Input.tapTarget;
-            if (target == null) return false;
+            if (target == null || !target.activeInHierarchy) return false;
             hitInfo = new RaycastHit
             {
                 collider = target.GetComponentInChildren<Collider>(),

@@ -58,7 +58,13 @@ namespace player
             var registration = window.OfType<prefabs.GroupWarRegistrationPage>().First();
             On(registration, "registerButton", "OnRegisterClick");
             On(registration, "unregisterButton", "OnUnregisterClick");
-            On(Program.Find("Fullscreen").GetComponent<prefabs.Fullscreen>().pages.OfType<prefabs.OutpostsPageController>().First(), "listButton", "OnListClick");
+            var outpostsPage = Program.Find("Fullscreen").GetComponent<prefabs.Fullscreen>().pages.OfType<prefabs.OutpostsPageController>().First();
+            On(outpostsPage, "listButton", "OnListClick");
+            foreach (var b in new[] { outpostsPage.buildings.production, outpostsPage.buildings.storage, outpostsPage.buildings.transport, outpostsPage.buildings.shop })
+            {
+                b.upgradeButton.onClick.AddPersistentListener(b, "OnUpgradeBuildingClick");
+                b.completeButton.onClick.AddPersistentListener(b, "OnCompleteClick");
+            }
             On(Program.Find("Fullscreen").GetComponent<prefabs.Fullscreen>().pages.OfType<prefabs.SectorLiberation>().First(), "closeButton", "OnCloseClick");
 
             var transports = map.mapTransports;

@@ -15,6 +15,10 @@ namespace server
         {
             var h = new Handlers(world);
             world.Ticks += h.FreeSectors;
+            world.Ticks += h.Robberies;
+            world.Ticks += h.GroupWars;
+            var schedule = world.all["groupWarSchedule"];
+            if (schedule?["start"] != null) schedule["dt"] = world.At(schedule["start"]);
             return new Dictionary<string, Action<Call>>
             {
                 ["login"] = h.Login,
@@ -63,6 +67,8 @@ namespace server
                 ["getRankingHof"] = h.GetRankingHof,
                 ["getNews"] = h.GetNews,
                 ["markNewsRead"] = h.MarkNewsRead,
+                ["getGroupWars"] = h.GetGroupWars,
+                ["getGroupWarInfo"] = h.GetGroupWarInfo,
             };
         }
 

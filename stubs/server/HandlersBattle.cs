@@ -71,7 +71,7 @@ namespace server
             var map = c.player.map;
             Check(map["activeBattles"][sectorID.ToString()] == null, "errBattleActive");
             var foe = w.players.FirstOrDefault(x => x != c.player && (int)x.user["userID"] == ((int?)p["defenderUserID"] ?? 0));
-            var sector = ((JArray)map["sectors"]).FirstOrDefault(s => (int)s["sectorID"] == sectorID);
+            var sector = Targets(c.player).FirstOrDefault(s => (int)s["sectorID"] == sectorID);
             Check(foe != null || sector != null, "errUnknownSector");
             var defense = Units(foe != null ? foe.town["defense"]?["units"] : sector["units"]);
             int att = Strength(units), def = Strength(defense);
@@ -91,7 +91,7 @@ namespace server
             {
                 ["battleID"] = battleID, ["sectorID"] = sectorID, ["dtStart"] = now, ["dtEnd"] = dtEnd,
                 ["winner"] = won ? "attacker" : "defender", ["revengeID"] = 0, ["attacker"] = Profile(c.player),
-                ["defender"] = foe != null ? Profile(foe) : new JObject { ["$type"] = "NpcProfile", ["name"] = sector["name"], ["faction"] = sector["faction"], ["region"] = c.player.user["iteration"] },
+                ["defender"] = foe != null ? Profile(foe) : sector["owner"] as JObject ?? new JObject { ["$type"] = "NpcProfile", ["name"] = sector["name"], ["faction"] = sector["faction"], ["region"] = c.player.user["iteration"] },
                 ["battle"] = new JObject
                 {
                     ["attacker"] = Team(JObject.FromObject(units), JObject.FromObject(left), p["positions"], p["boosters"]),

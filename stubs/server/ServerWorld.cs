@@ -32,6 +32,8 @@ namespace server
         public readonly Dictionary<int, JObject> groups = new Dictionary<int, JObject>();
         public readonly List<Player> players = new List<Player>();
         public readonly Dictionary<int, JObject> battles = new Dictionary<int, JObject>();
+        /// <summary>The clan wars run: the groups, points per group, sectors and member stats.</summary>
+        public readonly JArray wars = new JArray();
         /// <summary>The mails the server would send (PINs, verification links, support tickets), also printed.</summary>
         public readonly List<JObject> mails = new List<JObject>();
         private int _nextID = 1000;

@@ -13,6 +13,7 @@ namespace prefabs.group
     {
         public NavItemGroup navigation;
         public Text title;
+        private NavItem _current;
 
         private void Awake()
         {
@@ -32,6 +33,18 @@ namespace prefabs.group
             {
                 Show(navigation.navItems.First(i => Page(i) is GroupSearchPage));
             }
+            Group.Changed += RefreshTitle;
+        }
+
+        private void OnDisable()
+        {
+            Group.Changed -= RefreshTitle;
+        }
+
+        /// <summary>The open page's title follows the clan, e.g. after a rename.</summary>
+        private void RefreshTitle()
+        {
+            title.text = Page(_current).GetTitle();
         }
 
         public void ShowMyGroup()
@@ -59,6 +72,7 @@ namespace prefabs.group
                 Page(other).SetState(false);
             }
 
+            _current = item;
             navigation.SetCurrent(item);
             Page(item).SetState(true);
             title.text = Page(item).GetTitle();
