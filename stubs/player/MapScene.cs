@@ -58,6 +58,8 @@ namespace player
             var registration = window.OfType<prefabs.GroupWarRegistrationPage>().First();
             On(registration, "registerButton", "OnRegisterClick");
             On(registration, "unregisterButton", "OnUnregisterClick");
+            // The registration text sits in its own frame, which the page hides when no one registered.
+            registration.transform.Find("regText").SetParent(Child(registration.transform, "registration").transform, false);
             var outpostsPage = Program.Find("Fullscreen").GetComponent<prefabs.Fullscreen>().pages.OfType<prefabs.OutpostsPageController>().First();
             On(outpostsPage, "listButton", "OnListClick");
             foreach (var b in new[] { outpostsPage.buildings.production, outpostsPage.buildings.storage, outpostsPage.buildings.transport, outpostsPage.buildings.shop })
