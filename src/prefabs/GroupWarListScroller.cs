@@ -1,4 +1,3 @@
-using models.v2;
 using drataVio.core;
 using drataVio.core.actions;
 using drataVio.models.profiles;
@@ -8,7 +7,6 @@ using UnityEngine.UI;
 using static drataVio.core.actions.GetGroupWars;
 using static drataVio.core.TimerController;
 using static drataVio.models.profiles.GroupHelpers;
-using V2Models = models.v2.Models;
 
 namespace prefabs
 {

@@ -38,6 +38,11 @@ namespace player
             On(search.groupListScroller.prefab, "", "OnClick");
             Label(search, "loadingHint", "Searching...");
             Label(search, "noDataHint", "No clan found.");
+            var wars = Page<GroupWarsPage>(clan, "wars", "Wars");
+            On(wars.listScroller.prefab, "result", "OnResultClick");
+            var fullscreen = Program.Find("Fullscreen").GetComponent<Fullscreen>().pages;
+            On(fullscreen.OfType<GroupWarOverviewPageController>().First(), "detailsButton", "OnShowDetailsClick");
+            fullscreen.OfType<GroupWarDetailsPageController>().First().entryPrefab.gameObject.SetActive(false);
             var create = Page<GroupCreatePage>(clan, "create", "Create");
             On(create, "createButton", "OnSubmitClick");
             On(create, "randomLogoButton", "OnRandomLogoClick");

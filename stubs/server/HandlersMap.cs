@@ -175,6 +175,10 @@ namespace server
             Check(war != null && group != null && war["groups"].Any(g => (int)g == (int)group["groupID"]), "errUnknownGroupWar");
             var info = WarEntry(war, group);
             info["group"] = GroupProfile(group);
+            info["opponentGroup"] = info["opponent"];
+            // A clan's hall of fame gains a tenth of its war points.
+            info["hofPoints"] = (int)info["points"] / 10;
+            info["opponentHofPoints"] = (int)info["opponentPoints"] / 10;
             info["members"] = new JArray(((JObject)war["stats"]).PropertyValues());
             c.result["warInfo"] = info;
         }

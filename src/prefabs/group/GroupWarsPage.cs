@@ -29,7 +29,7 @@ namespace prefabs.group
         
         public override string GetTitle()
         {
-            return GroupHelpers.GroupText(Models.group);
+            return drataVio.models.profiles.GroupHelpers.GroupText(Models.group);
         }
 
         /// <summary>
