@@ -5,8 +5,10 @@ using System.Linq;
 using drataVio;
 using drataVio.core;
 using drataVio.core.actions;
+using drataVio.map;
 using drataVio.models;
 using prefabs;
+using scene;
 using server;
 using UnityEngine;
 using Xunit;
@@ -74,6 +76,7 @@ namespace Game.Tests
             Run("type " + Page + "myGroupPage/tagInputField SHK");
             Run("tap tagSubmitButton");
             Assert.Equal("SHK", Models.group.tag);
+            Assert.Contains("title: \"Sea Hawks [SHK]\"", Screen());
             Assert.Equal("SHK", (string)_serverGroup("Sea Hawks")["tag"]);
 
             var image = Models.group.image;
@@ -89,6 +92,56 @@ namespace Game.Tests
             Assert.False(Models.user.hasGroup);
             Assert.False(Fullscreen.IsVisible());
             Assert.Null(_serverGroup("Sea Hawks"));
+        }
+
+        /// <summary>
+        /// Cara's clan of three registers on the clan war region's page; at the world's schedule the
+        /// war against the registered Iron Wolves starts and its sectors show; a won sector counts for
+        /// the clan; the wars tab lists the war, its overview shows the figures, its details the members.
+        /// </summary>
+        [Fact]
+        public void J27_J30_AClanRegistersTheWarStartsAWonSectorCountsAndTheWarsTabShowsIt()
+        {
+            player.Boot.Scene(StartTests.NewDataFolder());
+            EngineHost.Frames(3);
+            LogIn("test-token-cara");
+            Fullscreen.Hide();
+            Run("tap toggleMapButton");
+            Run("tap Controllers/_map/groupWarRegion/region");
+            Run("tap App/feedback/closeButton");
+            Run("tap registerButton");
+            Assert.Contains("regText: \"Registered by <color=#2F8FD8FF><b>Cara</b>", Screen());
+            Run("tap Window/closeButton");
+
+            EngineHost.Wait(600);
+            Run("tap toggleMapButton");
+            Run("tap Controllers/_town/farmer/BuildingSigns(Clone)/resourceSign");
+            Run("tap toggleMapButton");
+            Run("tap Controllers/_map/groupWarRegion/region");
+            Assert.IsType<MapState.GroupWar>(GameController.instance.current);
+            Run("tap groupWarSector1");
+            Assert.Contains("GroupWarSectorDetailsPage/units: \"4 Guard\"", Screen());
+            Run("tap Window/content/GroupWarSectorDetailsPage/attackButton");
+            Run("tap UiController/_battleStart/_attackers/trooper/button");
+            Run("select UiController/_battleStart/_unitAmountSelector/slider 20");
+            Run("tap UiController/_battleStart/_unitAmountSelector/confirmButton");
+            Run("tap UiController/_battleStart/_startButton");
+            EngineHost.Wait(20);
+            Assert.Contains("defenderName: \"Clan sector 2\"", Screen());
+            Run("tap App/feedback/closeButton");
+            Run("key Escape");
+
+            Run("tap groupButton");
+            Run("tap warsTab");
+            Assert.Contains("prefab(Clone)/opponentName: \"Iron Wolves\"", Screen());
+            Assert.Contains("prefab(Clone)/score: \"20 : 0\"", Screen());
+            Assert.Contains("prefab(Clone)/resultText: \"Active\"", Screen());
+            Run("tap " + Page + "warsPage/listScroller/content/prefab(Clone)/result");
+            Assert.Contains("GroupWarOverviewPageController/myScore: \"20\"", Screen());
+            Assert.Contains("GroupWarOverviewPageController/opponentName: \"Iron Wolves\"", Screen());
+            Assert.Contains("mostPoints/playerName: \"Cara\"", Screen());
+            Run("tap detailsButton");
+            Assert.Contains("GroupWarDetailsPageController/myMembers/entryPrefab(Clone)/memberName: \"Cara\"", Screen());
         }
 
         private Newtonsoft.Json.Linq.JObject _serverGroup(string name) => _server.World.groups.Values.FirstOrDefault(g => (string)g["name"] == name);
