@@ -19,6 +19,7 @@ namespace server
             world.Ticks += h.GroupWars;
             var schedule = world.all["groupWarSchedule"];
             if (schedule?["start"] != null) schedule["dt"] = world.At(schedule["start"]);
+            world.Ticks += h.Seasons;
             return new Dictionary<string, Action<Call>>
             {
                 ["login"] = h.Login,
@@ -69,6 +70,9 @@ namespace server
                 ["markNewsRead"] = h.MarkNewsRead,
                 ["getGroupWars"] = h.GetGroupWars,
                 ["getGroupWarInfo"] = h.GetGroupWarInfo,
+                ["claimEasterReward"] = c => h.ClaimEventReward(c, "easterEvent"),
+                ["claimXmasReward"] = c => h.ClaimEventReward(c, "xmasEvent"),
+                ["claimHalloweenReward"] = c => h.ClaimEventReward(c, "halloweenEvent"),
             };
         }
 

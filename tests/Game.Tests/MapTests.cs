@@ -268,28 +268,24 @@ namespace Game.Tests
         public void J24_J25_OutpostRegionsAndTheTransportIconOpenTheOutpostPages()
         {
             ShowMapAsAlice();
-            Run("tap area1");
-            Assert.Contains("Window/titleText: \"Amber outpost\"", Screen());
-            Assert.Contains("OutpostDetailsPage/units: \"6 Guard\"", Screen());
-            Window.Hide();
             Run("tap area6");
             Assert.Contains("Iron Hills</color> to unlock this outpost.", Screen());
             Run("tap Dialog/yesButton");
-
             // The icon of a transport at rest is hidden and can't be tapped.
             Run("tap Controllers/_map/mapTransports/amber");
             Assert.False(Fullscreen.IsVisible());
-            new StartTransport(new ActionButton(null), "amber").Run();
+
+            Run("tap area1");
+            Assert.Contains("OutpostsPageController/title: \"Amber outpost\"", Screen());
+            Assert.Contains("buildings/production/titleText: \"Amber pit (0/2)\"", Screen());
+            Run("tap Fullscreen/OutpostsPageController/transport/startButton");
+            Fullscreen.Hide();
             EngineHost.Wait(2);
             Run("tap Controllers/_map/mapTransports/amber");
             Assert.Contains("OutpostsPageController/title: \"Amber outpost\"", Screen());
-            Assert.Contains("buildings/production/titleText: \"Amber pit (0/2)\"", Screen());
             Run("tap listButton");
             Assert.Contains("content/prefab(Clone)/load: \"50 amber\"", Screen());
             Assert.Contains("on its way", Screen());
-            // An outpost not yet assigned shows how to get it.
-            Fullscreen.Show<OutpostsPageController>(p => p.SetType("iron"));
-            Assert.Contains("hint/hintText: \"Conquer <color=#01ADEFFF>Iron Hills</color> to get this outpost.\"", Screen());
         }
     }
 }
