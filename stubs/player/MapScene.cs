@@ -58,7 +58,16 @@ namespace player
             var registration = window.OfType<prefabs.GroupWarRegistrationPage>().First();
             On(registration, "registerButton", "OnRegisterClick");
             On(registration, "unregisterButton", "OnUnregisterClick");
-            On(Program.Find("Fullscreen").GetComponent<prefabs.Fullscreen>().pages.OfType<prefabs.OutpostsPageController>().First(), "listButton", "OnListClick");
+            // The registration text sits in its own frame, which the page hides when no one registered.
+            registration.transform.Find("regText").SetParent(Child(registration.transform, "registration").transform, false);
+            var outpostsPage = Program.Find("Fullscreen").GetComponent<prefabs.Fullscreen>().pages.OfType<prefabs.OutpostsPageController>().First();
+            On(outpostsPage, "listButton", "OnListClick");
+            foreach (var b in new[] { outpostsPage.buildings.production, outpostsPage.buildings.storage, outpostsPage.buildings.transport, outpostsPage.buildings.shop })
+            {
+                b.upgradeButton.onClick.AddPersistentListener(b, "OnUpgradeBuildingClick");
+                b.completeButton.onClick.AddPersistentListener(b, "OnCompleteClick");
+            }
+            On(Program.Find("Fullscreen").GetComponent<prefabs.Fullscreen>().pages.OfType<prefabs.SectorLiberation>().First(), "closeButton", "OnCloseClick");
 
             var transports = map.mapTransports;
             transports.transportIcons = outposts.Keys.Select(ware => {

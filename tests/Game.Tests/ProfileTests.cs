@@ -115,7 +115,7 @@ namespace Game.Tests
             Assert.Contains("countdown: \"<color=#8CC63FFF>" + DateTime.UtcNow.AddMonths(-1).ToString("MMMM yyyy").ToUpper(), screen);
 
             Run("tap Fullscreen/RankingPageController/nav/groupHof");
-            Assert.Contains("preview/leaders: \"1. Iron Wolves 21\"", Screen());
+            Assert.Contains("preview/leaders: \"1. Iron Wolves 21\n", Screen());
             Run("tap Fullscreen/RankingPageController/nav/battle");
             screen = Screen();
             Assert.Contains("RankingPageController/title: \"Battle ranking\"", screen);

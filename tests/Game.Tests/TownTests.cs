@@ -183,7 +183,7 @@ namespace Game.Tests
             using var server = StartTown(token: "test-token-alice");
             Run("tap toggleMapButton");
             EngineHost.Wait(2);
-            Run("tap Controllers/_map/mapTransports/amber");
+            Run("tap area1");
             Assert.Contains("OutpostsPageController/transport/load: \"50 amber\"", Run("screen"));
             Run("tap Fullscreen/OutpostsPageController/transport/startButton");
             Assert.True(Models.map.transports["amber"].IsMoving());
