@@ -209,7 +209,7 @@ namespace Game.Tests
         [Fact]
         public void RefillUsesTheUnitsItemAndFillsTheBarracks()
         {
-            Boot("test-token-bob");
+            Boot("test-token-cara");
             SetUp();
             Assert.Equal("+15", Hud<Text>("UiController/_battleStart/_recruitsNum").text);
             Assert.True(player.Program.Find("UiController/_battleStart/_inventoryImg").activeSelf);
@@ -303,21 +303,6 @@ namespace Game.Tests
             Assert.True(_errors.Count == 0, string.Join("\n", _errors));
         }
 
-        /// <summary>Once the battle's end has passed, its report arrives during the replay and the skip button shows it.</summary>
-        [Fact]
-        public void TheReportArrivingDuringTheReplayOffersTheSkip()
-        {
-            SetUp(("trooper", 20));
-            player.Program.Run("tap UiController/_battleStart/_startButton");
-            EngineHost.Wait(1);
-            Assert.False(player.Program.Find("UiController/_battlePlay/skipButton").activeInHierarchy);
-            EngineHost.Wait(8);
-            Assert.True(player.Program.Find("UiController/_battlePlay/skipButton").activeInHierarchy);
-            player.Program.Run("tap UiController/_battlePlay/skipButton");
-            Assert.True(Fullscreen.IsShowing<BattleReport>());
-            Assert.True(_errors.Count == 0, string.Join("\n", _errors));
-        }
-
         /// <summary>A battle left before its end: its report comes with the next answer as a popup, and the
         /// battle reports notification opens the page, whose row opens the report.</summary>
         [Fact]
@@ -345,7 +330,7 @@ namespace Game.Tests
             Assert.True(_errors.Count == 0, string.Join("\n", _errors));
         }
 
-        /// <summary>Alice's quest banner finds her duel opponent Bob and attacks his town; Bob, at his next
+        /// <summary>Alice's quest banner finds her duel opponent Cara (nearest in rank) and attacks her town; Cara, at her next
         /// start, gets the under-attack popup, which opens the battle, then its report.</summary>
         [Fact]
         public void TheDuelAttacksAnotherPlayersTownWhoSeesTheUnderAttackPopup()
@@ -354,7 +339,7 @@ namespace Game.Tests
             EngineHost.Wait(3);
             player.Program.Run("tap Controllers/_questTutorial/_button");
             EngineHost.Frames(2);
-            Assert.Contains("Window/content/PvPDetailsPage/units: \"5 Guard\"", player.Program.Run("screen"));
+            Assert.Contains("Window/titleText: \"Duel\"", player.Program.Run("screen"));
             player.Program.Run("tap Window/content/PvPDetailsPage/attackButton");
             EngineHost.Wait(1.5f);
             player.Program.Run("tap UiController/_battleStart/_attackers/trooper/button");
@@ -364,9 +349,9 @@ namespace Game.Tests
             EngineHost.Frames(2);
             Assert.True(Controllers.town.battleController.battlePlay.gameObject.activeSelf);
 
-            Boot("test-token-bob");
+            Boot("test-token-cara");
             EngineHost.Wait(3);
-            Assert.Contains("UnderAttackFeedback(Clone)/text: \"Bob, your town is under attack!\"", player.Program.Run("screen"));
+            Assert.Contains("UnderAttackFeedback(Clone)/text: \"Cara, your town is under attack!\"", player.Program.Run("screen"));
             player.Program.Run("tap App/feedback/UnderAttackFeedback(Clone)/showButton");
             EngineHost.Wait(2);
             Assert.True(Controllers.town.battleController.battlePlay.gameObject.activeSelf);

@@ -54,27 +54,6 @@ namespace drataVio.core
 			}
 		}
 
-		private readonly System.Collections.Generic.HashSet<int> _endedBattles = new System.Collections.Generic.HashSet<int>();
-
-		/// <summary>
-		/// The socket's push at a battle's end, over HTTP: once a running battle's end has passed, the
-		/// server is asked for it, and the answer brings what the server sends then (the report).
-		/// </summary>
-		private void Update()
-		{
-			if (Models.map == null)
-			{
-				return;
-			}
-			foreach (var battle in Models.map.activeBattles.Values)
-			{
-				if (battle.dtEnd <= App.ServerNow && _endedBattles.Add(battle.battleID))
-				{
-					new actions.GetBattleInfo(battle.battleID).Run();
-				}
-			}
-		}
-
 		public static void Send<T>(RequestAction<T> action, bool cacheable) where T : AResult
 		{
 			Instance.StartCoroutine(Instance.Exchange(action, cacheable));
