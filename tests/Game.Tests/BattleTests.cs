@@ -209,7 +209,7 @@ namespace Game.Tests
         [Fact]
         public void RefillUsesTheUnitsItemAndFillsTheBarracks()
         {
-            Boot("test-token-cara");
+            Boot("test-token-bob");
             SetUp();
             Assert.Equal("+15", Hud<Text>("UiController/_battleStart/_recruitsNum").text);
             Assert.True(player.Program.Find("UiController/_battleStart/_inventoryImg").activeSelf);
