@@ -84,6 +84,8 @@ namespace drataVio
 				Controllers.town.Init();
 				Controllers.map.Init();
 				GameController.instance.StartWith(new TownController.DefaultState());
+				if (Models.user.NewsUnread())
+					Feedback.AddNewsFlash();
 				if (string.IsNullOrEmpty(Models.user.name))
 					Fullscreen.Show<NameOrLogin>();
 				else

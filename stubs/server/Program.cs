@@ -18,6 +18,7 @@ namespace server
             }
             using (var server = new GameServer(world, port))
             {
+                server.World.PublishNews();
                 server.Start();
                 Console.WriteLine("server listening on " + server.Url);
                 Thread.Sleep(Timeout.Infinite);

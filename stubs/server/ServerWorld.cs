@@ -52,12 +52,13 @@ namespace server
             all = (JObject)w["all"];
             payment = (JObject)w["payment"];
             newPlayer = (JObject)w["newPlayer"];
-            // The news comes out when the server starts.
             news = (JObject)w["news"] ?? new JObject();
-            news["dt"] = all["latestNews"] = Clock.Now;
             foreach (JObject g in w["groups"]) groups[(int)g["groupID"]] = g;
             foreach (JObject p in w["players"]) players.Add(Fill(p));
         }
+
+        /// <summary>The news comes out now (the server's start does this; world.json's latestNews is old).</summary>
+        public void PublishNews() => news["dt"] = all["latestNews"] = Clock.Now;
 
         public int NextID() => ++_nextID;
         public DateTime At(JToken secondsAfterStart) => started.AddSeconds((double)secondsAfterStart);

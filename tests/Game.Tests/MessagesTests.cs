@@ -70,14 +70,22 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheNewsFlashShowsTheNewsAsRichTextWithItsLinkedImageAndMarksItRead()
+        public void TheNewsFlashOfTheStartShowsTheNewsAsRichTextWithItsLinkedImageAndMarksItRead()
         {
             StartTests.Boot();
-            Fullscreen.Hide();
+            var all = StartTests._server.World.all;
+            var latest = all["latestNews"];
+            StartTests._server.World.PublishNews();
+            try { NewsFlashOfTheStart(); } finally { all["latestNews"] = latest; }
+        }
+
+        private static void NewsFlashOfTheStart()
+        {
+            StartTests.Boot();
             Assert.True(Models.user.NewsUnread());
-            Feedback.AddNewsFlash();
             Feedback.AddFeedbackMessage("after the news", scene.audio.Sound.FEEDBACK);
-            Feedback.Show();
+            // The start queued the news flash behind the name page.
+            Fullscreen.Hide();
             EngineHost.Frames(2);
 
             var page = Object.FindObjectOfType<NewsPageController>();
