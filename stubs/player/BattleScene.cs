@@ -124,6 +124,7 @@ namespace player
 
             var guide = Program.Find("Fullscreen").GetComponent<Fullscreen>().pages.OfType<prefabs.battleGuide.BattleGuide>().First();
             typeof(prefabs.battleGuide.BattleGuideContent2D).GetField("unitRenderTextures", flags).SetValue(guide.content2D, textures);
+            Program.Find("App").GetComponent<drataVio.App>().feedback.popups.OfType<UnlockUnitFeedback>().First().unitRenderTextures = textures;
             typeof(prefabs.battleGuide.BattleGuideContent3D).GetField("unitPrefabs", flags).SetValue(guide.content3D, BattleUnits.Select(type =>
             {
                 var go = Unit(prefabs, type + "Guide");

@@ -71,6 +71,7 @@ namespace server
             _listener.Prefixes.Add(Url);
             _handlers = Handlers.All(_world);
             Handlers.AddShop(_handlers, _world);
+            Handlers.AddEvents(_world);
         }
 
         public void Start()

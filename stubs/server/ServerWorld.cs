@@ -79,6 +79,9 @@ namespace server
             var p = Fill((JObject)newPlayer.DeepClone());
             p.token = token != "" ? token : Guid.NewGuid().ToString("N");
             p.user["userID"] = NextID();
+            // A duration item given as seconds runs that long from now.
+            foreach (var item in ((JObject)p.user["durationItems"] ?? new JObject()).Properties().Where(i => i.Value.Type == JTokenType.Integer))
+                item.Value = Clock.Now.AddSeconds((int)item.Value);
             players.Add(p);
             return p;
         }

@@ -1,0 +1,169 @@
+// Game server stand-in: the rules that tell a player of their own progress (quests, unlocks, the
+// challenge rank, expired items) and of the world's schedule (happenings, halls of fame), at each request.
+using System;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+
+namespace server
+{
+    public sealed partial class Handlers
+    {
+        public static void AddEvents(ServerWorld world)
+        {
+            var h = new Handlers(world);
+            world.Ticks += h.Quests;
+            world.Ticks += h.Unlocks;
+            world.Ticks += h.Schedule;
+        }
+
+        /// <summary>An objective is done when the town or the user reaches what its constants ask (a
+        /// building's level or a user figure); a quest with every objective done pays its reward and
+        /// gives way to the next quest of the constants (by trackSort), which keeps its tracking, and
+        /// to a daily quest when none is open.</summary>
+        private void Quests(Call c)
+        {
+            var user = c.player.user;
+            var quests = (JArray)user["quests"];
+            foreach (var quest in quests.Where(q => !(bool)q["completed"]).ToList())
+            {
+                var con = w.Con("quests", (string)quest["questID"]);
+                foreach (var o in quest["objectives"].Where(o => !(bool)o["completed"]))
+                {
+                    var goal = con?["objectives"]?.FirstOrDefault(g => (int)g["objectiveID"] == (int)o["objectiveID"]);
+                    int have = goal?["building"] != null ? (int)c.player.town["buildings"][(string)goal["building"]]["level"] : (int?)user[(string)goal?["user"] ?? ""] ?? 0;
+                    if (goal?["atLeast"] != null && have >= (int)goal["atLeast"]) { o["completed"] = true; c.Changed("user"); }
+                }
+                if (quest["objectives"].Any(o => !(bool)o["completed"])) continue;
+                Pay(c, con["reward"]);
+                quest.Remove();
+                if ((bool)con["isDaily"]) continue;
+                var order = ((JObject)w.con["quests"]).Properties().Select(p => p.Value).OrderBy(q => (int)q["trackSort"]).ThenBy(q => (int)q["questID"]).ToList();
+                Give(c, order.Skip(order.IndexOf(con) + 1).FirstOrDefault(q => !(bool)q["isDaily"] && quests.All(u => (int)u["questID"] != (int)q["questID"])), (bool)quest["tracked"]);
+                if (quests.All(q => !(bool)w.Con("quests", (string)q["questID"])["isDaily"]))
+                    Give(c, order.FirstOrDefault(q => (bool)q["isDaily"]), false);
+            }
+        }
+
+        /// <summary>A new quest with its objectives; a daily one ends in a day.</summary>
+        private void Give(Call c, JToken con, bool tracked)
+        {
+            if (con == null) return;
+            var quest = new JObject
+            {
+                ["questID"] = con["questID"], ["completed"] = false, ["tracked"] = tracked,
+                ["dtEnd"] = (bool)con["isDaily"] ? Clock.Now.AddDays(1) : null,
+                ["objectives"] = new JArray(con["objectives"].Select(g => new JObject { ["objectiveID"] = g["objectiveID"], ["completed"] = false })),
+            };
+            ((JArray)c.player.user["quests"]).Add(quest);
+            c.Event((bool)con["isDaily"] ? "QuestDailyEvent" : "QuestEvent", new JObject { ["quest"] = quest.DeepClone() });
+        }
+
+        /// <summary>A reward of money or coins (other rewards' stores are not kept here).</summary>
+        private static void Pay(Call c, JToken reward)
+        {
+            string type = (string)reward?["type"];
+            if (type == "coin") c.player.user["coin"] = (int)c.player.user["coin"] + (int)reward["amount"];
+            else if (c.player.town["wares"][type ?? ""] != null) c.player.town["wares"][type] = (int)c.player.town["wares"][type] + (int)reward["amount"];
+            c.Changed("user", "town");
+        }
+
+        /// <summary>Units open with the town hall's level (those open at the first request need no
+        /// word), the challenge above iteration 20, challenge ranks with the challenge points, and a
+        /// duration item ends when its time is up.</summary>
+        private void Unlocks(Call c)
+        {
+            var user = c.player.user;
+            int main = (int)c.player.town["buildings"]["main"]["level"];
+            var units = ((JObject)w.con["units"]).Properties().Select(p => p.Value).Where(u => (string)u["clazz"] == "battle" && (int)u["mainLevel"] <= main).ToList();
+            var open = (JArray)(user["unlockedUnits"] ??= new JArray(units.Select(u => u["type"])));
+            foreach (var unit in units.Where(u => open.All(t => (string)t != (string)u["type"])))
+            {
+                open.Add(unit["type"]);
+                c.Event("UnlockUnitEvent", new JObject { ["unitType"] = unit["type"] });
+            }
+            if ((int)user["iteration"] > 20 && user["challengeUnlocked"] == null)
+            {
+                user["challengeUnlocked"] = true;
+                c.Event("UnlockChallengeEvent", new JObject());
+            }
+            var points = (JArray)w.con["challengeRankPoints"];
+            for (int rank = (int?)user["challengeRank"] ?? 0; rank < points.Count && ((int?)user["challengePoints"] ?? 0) >= (int)points[rank];)
+            {
+                user["challengeRank"] = ++rank;
+                c.Event("ChallengeRankUpEvent", new JObject { ["newRank"] = rank });
+            }
+            foreach (var item in ((JObject)user["durationItems"] ?? new JObject()).Properties().Where(p => (DateTime)p.Value <= Clock.Now).ToList())
+            {
+                item.Remove();
+                c.Event("DurationItemExpiredEvent", new JObject { ["type"] = item.Name, ["dtEnd"] = item.Value });
+                c.Changed("user");
+            }
+        }
+
+        /// <summary>world.json's schedule (seconds after the start, on the game's clock): the happening
+        /// starts, then it and the clan happening end, each player's best get coins; then the halls of
+        /// fame close. Each step happens once; every named player is told at their next request.</summary>
+        private void Schedule(Call c)
+        {
+            var named = w.players.Where(p => p.user["name"]?.Type == JTokenType.String).ToList();
+            var happening = (JObject)w.all["happening"];
+            if ((string)happening["status"] == "warmup" && Due(happening["startAt"]))
+            {
+                happening["status"] = "active";
+                happening["dtEnd"] = w.At(happening["endAt"]);
+                foreach (var p in named) w.Send(p, "HappeningStartEvent", new JObject { ["type"] = happening["type"], ["dtEnd"] = happening["dtEnd"] });
+                c.Changed("all", "user");
+            }
+            if ((string)happening["status"] == "active" && Due(happening["endAt"]))
+            {
+                happening["status"] = "cooldown";
+                happening["dtEnd"] = w.At(happening["closeAt"]);
+                var ranked = named.OrderByDescending(p => (int?)p.user["happeningScore"] ?? 0).ToList();
+                foreach (var p in named)
+                    w.Send(p, "HappeningEndEvent", new JObject { ["type"] = happening["type"], ["winner"] = Profile(ranked[0]), ["winnerScore"] = (int?)ranked[0].user["happeningScore"] ?? 0 });
+                foreach (var (p, pos) in ranked.Take(3).Select((p, i) => (p, i + 1)))
+                    w.Send(p, "HappeningWinEvent", Prize(p.user, (string)happening["type"], pos, (int?)p.user["happeningScore"] ?? 0));
+                c.Changed("all", "user");
+            }
+            var groupHappening = (JObject)w.all["groupHappening"];
+            if ((string)groupHappening["status"] == "active" && Due(groupHappening["endAt"]))
+            {
+                groupHappening["status"] = "cooldown";
+                groupHappening["dtEnd"] = w.At(groupHappening["closeAt"]);
+                foreach (var (g, pos) in w.groups.Values.OrderByDescending(g => (int?)g["happeningScore"] ?? 0).Take(3).Select((g, i) => (g, i + 1)))
+                    foreach (var p in named.Where(p => (int?)p.user["groupID"] == (int)g["groupID"]))
+                        w.Send(p, "GroupHappeningWinEvent", Prize(p.user, (string)groupHappening["type"], pos, (int?)g["happeningScore"] ?? 0));
+                c.Changed("all", "user");
+            }
+            if (Due(w.all["hofAt"]))
+            {
+                w.all.Remove("hofAt");
+                foreach (var (name, pos) in Ranked("hof").Take(10).Select((x, i) => (x.name, i + 1)))
+                    foreach (var p in named.Where(p => (string)p.user["name"] == name))
+                        w.Send(p, "UserHofEvent", HofPrize(p.user, pos, "hof.user.message"));
+                foreach (var (name, pos) in Ranked("groupHof").Take(10).Select((x, i) => (x.name, i + 1)))
+                    foreach (var p in named.Where(p => (string)w.Group(p)?["name"] == name))
+                        w.Send(p, "GroupHofEvent", HofPrize(p.user, pos, "hof.group.message"));
+                c.Changed("all", "user");
+            }
+        }
+
+        private bool Due(JToken at) => at != null && at.Type != JTokenType.Null && w.At(at) <= Clock.Now;
+
+        /// <summary>Places 1 to 3 win 100, 50 and 25 coins.</summary>
+        private static JObject Prize(JObject user, string type, int pos, int score)
+        {
+            int coins = 100 >> (pos - 1);
+            user["coin"] = (int)user["coin"] + coins;
+            return new JObject { ["type"] = type, ["pos"] = pos, ["coins"] = coins, ["score"] = score };
+        }
+
+        /// <summary>The top ten of a hall of fame: 100, 50, 25 coins for the first three, 10 for the rest.</summary>
+        private static JObject HofPrize(JObject user, int place, string messageID)
+        {
+            int coins = place <= 3 ? 100 >> (place - 1) : 10;
+            user["coin"] = (int)user["coin"] + coins;
+            return new JObject { ["place"] = place, ["coins"] = coins, ["messageID"] = messageID };
+        }
+    }
+}
