@@ -47,10 +47,16 @@ public class Dialog : MonoBehaviour
     }
 
     /// <summary>
-    /// Asks to spend the coins and runs the action on yes; the server checks the coins.
+    /// Asks to spend the coins and runs the action on yes; the server checks the coins. A player
+    /// with fewer coins gets the coin shop instead, with its hint.
     /// </summary>
     public static void ConfirmBuy<T>(int coins, AbstractAction<T> action, string title = null, string message = null) where T : AResult
     {
+        if (Models.user.coin < coins)
+        {
+            scene.ui.UiController.overlay.ShowCoinShop(true);
+            return;
+        }
         YesNo(title ?? Models.i18n.Get("buy.confirm.title"),
             message ?? Models.i18n.Get("buy.confirm.text", "price", coins.ToString("N0")),
             () => action.Run());

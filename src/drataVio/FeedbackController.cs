@@ -135,9 +135,12 @@ namespace drataVio
 			Show();
 		}
 
+		/// <summary>
+		/// Queues the coin shop, where the offer is, as feedback.
+		/// </summary>
 		public void AddPaymentOffer()
 		{
-			Debug.LogWarning("no payment offer popup yet");
+			Add(() => Open<prefabs.shop.Shop>(p => p.ShowPage("coins")));
 		}
 
 		public void AddDailyReward()

@@ -23,6 +23,7 @@ namespace prefabs
 		{
 			if (_type == null)
 				SetType(Models.map.GetFirstAssignedOutpostType() ?? "amber");
+			Feedback.AddTutorialStep(drataVio.tutorial.Tutorial.OutpostStep()).MaybeShowTutorial();
 		}
 
 		public void SetType(string wareType)

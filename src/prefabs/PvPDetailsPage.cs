@@ -19,6 +19,7 @@ namespace prefabs
 		public void UpdateData(Duel duel)
 		{
 			units.text = string.Join("\n", duel.units.Select(u => u.Value + " " + Models.con.units[u.Key].GetTitle()));
+			Feedback.AddTutorialStep(drataVio.tutorial.Tutorial.PVPStep()).MaybeShowTutorial();
 		}
 	}
 }

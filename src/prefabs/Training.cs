@@ -5,5 +5,9 @@ namespace prefabs
 	/// </summary>
 	public class Training : FullscreenWindow
 	{
+		private void OnEnable()
+		{
+			Feedback.AddTutorialStep(drataVio.tutorial.Tutorial.NoTrainingGroundsStep()).AddTutorialStep(drataVio.tutorial.Tutorial.TrainingStep()).MaybeShowTutorial();
+		}
 	}
 }

@@ -1,4 +1,4 @@
-// Host program (Unity's part): the shop's coins page under the shop's pages, the version label, and
+// Host program (Unity's part): the shop's coins page under the shop's pages, the HUD coins' button, the version label, and
 // a fresh store and push service for each start.
 using System.Linq;
 using prefabs;
@@ -23,6 +23,8 @@ namespace player
             var page = coins.AddComponent<CoinsPage>();
             SceneLoader.Wire(page);
             page.prefab.gameObject.SetActive(false);
+            // The HUD's coins open the coin shop.
+            SceneWiring.On(scene.ui.UiController.headUpDisplay.main.resources, "coinsButton", "OnCoinsClick");
 
             var version = new GameObject("VersionText");
             version.SetActive(false);

@@ -101,8 +101,8 @@ namespace server
         }
 
         /// <summary>world.json's schedule (seconds after the start, on the game's clock): the happening
-        /// starts, then it and the clan happening end, each player's best get coins; then the halls of
-        /// fame close. Each step happens once; every named player is told at their next request.</summary>
+        /// starts, then it and the clan happening end, each player's best get coins; the first product
+        /// goes on offer; then the halls of fame close. Each step happens once; every named player is told at their next request.</summary>
         private void Schedule(Call c)
         {
             var named = w.players.Where(p => p.user["name"]?.Type == JTokenType.String).ToList();
@@ -134,6 +134,12 @@ namespace server
                     foreach (var p in named.Where(p => (int?)p.user["groupID"] == (int)g["groupID"]))
                         w.Send(p, "GroupHappeningWinEvent", Prize(p.user, (string)groupHappening["type"], pos, (int?)g["happeningScore"] ?? 0));
                 c.Changed("all", "user");
+            }
+            if (Due(w.payment["offerAt"]))
+            {
+                w.payment.Remove("offerAt");
+                w.payment["products"][0]["offerID"] = 1;
+                c.Changed("payment");
             }
             if (Due(w.all["hofAt"]))
             {

@@ -68,6 +68,7 @@ namespace drataVio.town {
             protected override void DoEnter(IViewState origin) {
                 UiController.headUpDisplay.Show(HUDView.MAIN);
                 UiController.headUpDisplay.SetToggleMapButton(prefabs.ui.hud.ToggleMapButtonTarget.MAP);
+                prefabs.Feedback.AddTutorialStep(tutorial.Tutorial.EnergyStep()).MaybeShowTutorial();
             }
 
             protected override void DoLeave(IViewState target) { }

@@ -32,6 +32,7 @@ namespace prefabs.group
             {
                 Show(navigation.navItems.First(i => Page(i) is GroupSearchPage));
             }
+            Feedback.AddTutorialStep(drataVio.tutorial.Tutorial.ClanTentReadyStep()).AddTutorialStep(drataVio.tutorial.Tutorial.GroupNoClanTentStep()).MaybeShowTutorial();
         }
 
         public void ShowMyGroup()

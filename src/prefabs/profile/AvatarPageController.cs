@@ -29,6 +29,7 @@ namespace prefabs.profile
         private void OnEnable()
         {
             User.Changed += Init;
+            Feedback.AddTutorialStep(drataVio.tutorial.Tutorial.AvatarStep()).MaybeShowTutorial();
         }
 
         private void OnDisable()

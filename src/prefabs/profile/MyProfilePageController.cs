@@ -19,6 +19,7 @@ namespace prefabs.profile
         private void OnEnable()
         {
             User.Changed += Refresh;
+            Feedback.AddTutorialStep(drataVio.tutorial.Tutorial.ProfileStep()).MaybeShowTutorial();
         }
 
         private void OnDisable()

@@ -6,7 +6,8 @@ using UnityEngine.UI;
 namespace prefabs.ui.hud
 {
 	/// <summary>
-	/// The player's money, coins and energy at the top of the HUD; the money opens its overview.
+	/// The player's money, coins and energy at the top of the HUD; the money opens its overview,
+	/// the coins the coin shop.
 	/// </summary>
 	public class HudResources : MonoBehaviour
 	{
@@ -30,6 +31,12 @@ namespace prefabs.ui.hud
 		{
 			Sound.BUTTON.Play();
 			Window.Show<MoneyPage>();
+		}
+
+		public void OnCoinsClick()
+		{
+			Sound.BUTTON.Play();
+			scene.ui.UiController.overlay.ShowCoinShop();
 		}
 
 		/// <summary>
