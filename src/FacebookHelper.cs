@@ -1,45 +1,51 @@
-// Stands in for the game's wrapper over the Facebook SDK's analytics calls.
+// The game's wrapper over the Facebook SDK: analytics events and profile pictures.
 using System;
 using System.Collections.Generic;
+using Facebook.Unity;
 using RSG;
 using UnityEngine;
 
 /// <summary>
-/// Analytics events are logged instead of sent.
+/// Hands the game's analytics events and picture requests on to the Facebook SDK.
 /// </summary>
 public static class FacebookHelper
 {
     public static void FireSpendVirtualCurrencyMoney(int value, string itemType, string itemName, Dictionary<string, object> parameters)
     {
-        Debug.Log("analytics facebook spend money " + value + " " + itemType + " " + itemName);
+        var p = new Dictionary<string, object>(parameters ?? new Dictionary<string, object>()) { ["currency"] = "money", ["itemType"] = itemType, ["itemName"] = itemName };
+        FB.LogAppEvent(AppEventName.SpentCredits, value, p);
     }
 
     public static void FirePurchase(float price, string currency, string productID)
     {
-        Debug.Log("analytics facebook purchase " + productID + " " + price + " " + currency);
+        FB.LogPurchase(price, currency, new Dictionary<string, object> { ["productID"] = productID });
     }
 
     public static void FireRewardedAdView(core.ads.VideoReward.Type type)
     {
-        Debug.Log("analytics facebook rewarded ad view " + type);
+        FB.LogAppEvent("rewarded_ad_view", null, new Dictionary<string, object> { ["type"] = type.ToString() });
     }
 
     public static void FireTutorialBegin()
     {
-        Debug.Log("analytics facebook tutorial begin");
+        FB.LogAppEvent("tutorial_begin");
     }
 
     public static void FireTutorialComplete()
     {
-        Debug.Log("analytics facebook tutorial complete");
+        FB.LogAppEvent(AppEventName.CompletedTutorial);
     }
 
     /// <summary>
-    /// The Facebook picture of a user; with no Facebook here the image keeps what it shows.
+    /// Shows the Facebook picture of a user, of the given size, in the image.
     /// </summary>
     public static void LoadProfileImage(string portalUserID, UnityEngine.UI.Image image, Vector2Int size)
     {
-        Debug.Log("facebook picture of " + portalUserID + " not loaded: no facebook here");
+        FB.API("/" + portalUserID + "/picture?type=square&width=" + size.x + "&height=" + size.y, HttpMethod.GET, result =>
+        {
+            if (image != null && result.Texture != null)
+                image.sprite = Sprite.Create(result.Texture, new Rect(0, 0, result.Texture.width, result.Texture.height), new Vector2(0.5f, 0.5f));
+        });
     }
 
     /// <summary>

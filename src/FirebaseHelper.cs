@@ -1,29 +1,35 @@
-// Stands in for the game's wrapper over the Firebase analytics SDK calls.
+// The game's wrapper over the Firebase analytics SDK.
 using System.Collections.Generic;
-using UnityEngine;
+using System.Linq;
+using Firebase.Analytics;
 
 /// <summary>
-/// Analytics events are logged instead of sent.
+/// Hands the game's analytics events on to Firebase.
 /// </summary>
 public static class FirebaseHelper
 {
     public static void FireSpendVirtualCurrency(string currency, int value, string itemType, string itemName, Dictionary<string, string> parameters)
     {
-        Debug.Log("analytics firebase spend " + currency + " " + value + " " + itemType + " " + itemName);
+        FirebaseAnalytics.LogEvent(FirebaseAnalytics.EventSpendVirtualCurrency, new[]
+        {
+            new Parameter(FirebaseAnalytics.ParameterVirtualCurrencyName, currency),
+            new Parameter(FirebaseAnalytics.ParameterValue, value),
+            new Parameter(FirebaseAnalytics.ParameterItemName, itemType + " " + itemName),
+        }.Concat((parameters ?? new Dictionary<string, string>()).Select(p => new Parameter(p.Key, p.Value))).ToArray());
     }
 
     public static void FireRewardedAdView(core.ads.VideoReward.Type type)
     {
-        Debug.Log("analytics firebase rewarded ad view " + type);
+        FirebaseAnalytics.LogEvent("rewarded_ad_view", new Parameter("type", type.ToString()));
     }
 
     public static void FireTutorialBegin()
     {
-        Debug.Log("analytics firebase tutorial begin");
+        FirebaseAnalytics.LogEvent(FirebaseAnalytics.EventTutorialBegin);
     }
 
     public static void FireTutorialComplete()
     {
-        Debug.Log("analytics firebase tutorial complete");
+        FirebaseAnalytics.LogEvent(FirebaseAnalytics.EventTutorialComplete);
     }
 }

@@ -136,11 +136,12 @@ namespace drataVio
 		}
 
 		/// <summary>
-		/// Queues the coin shop, where the offer is, as feedback.
+		/// Queues the coin shop, where the offer is, as feedback, and shows the queue.
 		/// </summary>
 		public void AddPaymentOffer()
 		{
 			Add(() => Open<prefabs.shop.Shop>(p => p.ShowPage("coins")));
+			Show();
 		}
 
 		public void AddDailyReward()

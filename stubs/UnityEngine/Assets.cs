@@ -33,6 +33,8 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Texture2D texture;
+
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, name = texture.name };
     }
 
     public class Material : Object

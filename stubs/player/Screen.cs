@@ -1,5 +1,5 @@
-// Host program (Unity's part): prints what the screen shows, each active UI object a line, and
-// the sounds that play.
+// Host program (Unity's part): prints what the screen shows, each active UI object a line (an image
+// by its sprite's name), and the sounds that play.
 using System.Linq;
 using System.Text;
 using UnityEngine;
@@ -40,6 +40,8 @@ namespace player
             if (audio != null && audio.isPlaying && !AudioListener.pause) return "sound playing";
             var text = go.GetComponent<Text>();
             if (text != null && text.enabled && !string.IsNullOrEmpty(text.text)) return "\"" + text.text + "\"";
+            var image = go.GetComponent<Image>();
+            if (image != null && image.enabled && image.sprite != null) return "image " + image.sprite.name;
             return null;
         }
     }

@@ -17,9 +17,9 @@ namespace server
         }
 
         /// <summary>An objective is done when the town or the user reaches what its constants ask (a
-        /// building's level or a user figure); a quest with every objective done pays its reward and
-        /// gives way to the next quest of the constants (by trackSort), which keeps its tracking, and
-        /// to a daily quest when none is open.</summary>
+        /// building's level or a user figure); a quest with every objective done is completed (it stays
+        /// tracked until the player tracks another in the quest book), pays its reward and brings the
+        /// next quest of the constants (by trackSort), and a daily quest when none is open.</summary>
         private void Quests(Call c)
         {
             var user = c.player.user;
@@ -35,10 +35,11 @@ namespace server
                 }
                 if (quest["objectives"].Any(o => !(bool)o["completed"])) continue;
                 Pay(c, con["reward"]);
-                quest.Remove();
-                if ((bool)con["isDaily"]) continue;
+                quest["completed"] = true;
+                // A daily quest is done with; another comes with the next quest completed.
+                if ((bool)con["isDaily"]) { quest.Remove(); continue; }
                 var order = ((JObject)w.con["quests"]).Properties().Select(p => p.Value).OrderBy(q => (int)q["trackSort"]).ThenBy(q => (int)q["questID"]).ToList();
-                Give(c, order.Skip(order.IndexOf(con) + 1).FirstOrDefault(q => !(bool)q["isDaily"] && quests.All(u => (int)u["questID"] != (int)q["questID"])), (bool)quest["tracked"]);
+                Give(c, order.Skip(order.IndexOf(con) + 1).FirstOrDefault(q => !(bool)q["isDaily"] && quests.All(u => (int)u["questID"] != (int)q["questID"])), false);
                 if (quests.All(q => !(bool)w.Con("quests", (string)q["questID"])["isDaily"]))
                     Give(c, order.FirstOrDefault(q => (bool)q["isDaily"]), false);
             }

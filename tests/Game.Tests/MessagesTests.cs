@@ -119,16 +119,18 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AHintThatCompletesOnShowingIsRecordedByTheServerAndNotQueuedAgain()
+        public void TheProfileHintShowsWhenTheProfileOpensIsRecordedByTheServerAndNotShownAgain()
         {
             StartTests.Boot();
             Fullscreen.Hide();
-            Feedback.AddTutorialStep(new OutpostHint()).MaybeShowTutorial();
+            player.Program.Run("tap hudAvatar");
             EngineHost.Frames(1);
-            Assert.IsType<TutorialFeedback>(Shown());
-            Assert.Contains("outpostMenu", ServerPlayer().user["tutorial"].Values<string>());
-            Feedback.Next();
-            Feedback.AddTutorialStep(new OutpostHint()).MaybeShowTutorial();
+            Assert.Equal(Models.i18n.Get("tutorial.step.profile"), Assert.IsType<TutorialFeedback>(Shown()).text.text);
+            Assert.Contains("profile", ServerPlayer().user["tutorial"].Values<string>());
+            player.Program.Tap(App.instance.feedback.closeButton.gameObject);
+            Fullscreen.Hide();
+            player.Program.Run("tap hudAvatar");
+            EngineHost.Frames(1);
             Assert.Null(Shown());
         }
 
@@ -145,6 +147,21 @@ namespace Game.Tests
             EngineHost.Frames(1);
             Assert.True(Window.IsVisible());
             Assert.Equal(Models.i18n.Get("building.main.name"), Object.FindObjectOfType<BuildingUpgradePage>().GetTitle());
+
+            // The upgrade done completes the quest: the next one's popup, and the book to track it.
+            player.Program.Run("tap Window/content/BuildingUpgradePage/upgradeButton/button");
+            Window.Hide();
+            EngineHost.Wait(61);
+            player.Program.Run("tap Controllers/_town/farmer/BuildingSigns(Clone)/resourceSign");
+            EngineHost.Frames(2);
+            Assert.Equal("Grow your town", Assert.IsType<QuestFeedback>(Shown()).header.text);
+            Assert.Equal(new[] { "First steps", Models.i18n.Get("get_your_quest_reward") }, banner.GetComponentsInChildren<Text>().Select(t => t.text).ToArray());
+            player.Program.Tap(banner.GetComponentInChildren<Button>().gameObject);
+            Assert.True(Fullscreen.IsShowing<Quests>());
+            Assert.Equal("[x] Upgrade your town hall", player.Program.Find("Fullscreen/Quests/quest20/objectives").GetComponent<Text>().text);
+            player.Program.Run("tap Fullscreen/Quests/quest21/trackButton");
+            EngineHost.Frames(2);
+            Assert.Equal(new[] { "Grow your town", "Build a fishery" }, banner.GetComponentsInChildren<Text>().Select(t => t.text).ToArray());
         }
     }
 }

@@ -65,6 +65,8 @@ namespace Game.Tests
             var screen = Screen();
             Assert.Contains("left/_textTitle: \"Builder (1)\"", screen);
             Assert.Contains("left/_textProgress: \"5 / 25\"", screen);
+            // An achievement with no progress reads its first stage's goal ("Win 1 battles").
+            Assert.Contains("_textProgress: \"0 / 1\"", screen);
             Assert.Contains("progressStagesText: \"Stages: 1 / 5\"", screen);
             Run("tap backButton");
             Assert.True(Fullscreen.IsShowing<prefabs.profile.MyProfilePageController>());

@@ -21,9 +21,11 @@ namespace Game.Tests
     {
         private static string DialogText() => player.Program.Find("Dialog/messageText").GetComponent<UnityEngine.UI.Text>().text;
 
+        /// <summary>The new player's name page closed, the HUD's coins open the coin shop.</summary>
         private static CoinShopItem OpenCoinShop()
         {
-            UiController.overlay.ShowCoinShop();
+            prefabs.Fullscreen.Hide();
+            player.Program.Run("tap coinsButton");
             EngineHost.Frame();
             return player.Program.Find("coins_small").GetComponent<CoinShopItem>();
         }
@@ -55,6 +57,30 @@ namespace Game.Tests
             Assert.Equal(coins + 100, Models.user.coin);
             Assert.Equal("coins_small", UnityPurchasing.confirmed.Single().definition.id);
             Assert.Null(UnityPurchasing.pending);
+        }
+
+        [Fact]
+        public void AnOfferOnTheWorldsScheduleQueuesTheCoinShopAsFeedback()
+        {
+            StartTests.Boot();
+            prefabs.Fullscreen.Hide();
+            var payment = StartTests._server.World.payment;
+            payment["offerAt"] = 0;
+            try
+            {
+                // The next request after the offer's time brings it.
+                player.Program.Run("tap Controllers/_town/farmer/BuildingSigns(Clone)/resourceSign");
+                EngineHost.Frames(2);
+                Assert.True(prefabs.Fullscreen.IsShowing<prefabs.shop.Shop>());
+                Assert.True(player.Program.Find("Fullscreen/Shop/pages/coins").activeSelf);
+            }
+            finally
+            {
+                // The offer ends, on the server and in the models that the next tests' clients keep.
+                payment.Remove("offerAt");
+                ((Newtonsoft.Json.Linq.JObject)payment["products"][0]).Remove("offerID");
+                Models.payment.products[0].offerID = 0;
+            }
         }
 
         [Fact]

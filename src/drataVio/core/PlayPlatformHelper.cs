@@ -3,7 +3,7 @@ using UnityEngine;
 namespace drataVio.core
 {
 	/// <summary>
-	/// The device's play platform (achievements UI); a device without one logs the call.
+	/// The device's play platform (achievements UI), through Unity's Social API.
 	/// </summary>
 	public static class PlayPlatformHelper
 	{
@@ -16,7 +16,7 @@ namespace drataVio.core
 		{
 			public void ShowAchievements()
 			{
-				Debug.Log("no play platform on this device");
+				Social.ShowAchievementsUI();
 			}
 		}
 

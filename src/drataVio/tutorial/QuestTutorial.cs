@@ -72,7 +72,7 @@ namespace drataVio.tutorial
             foreach (int qid in QUEST_IDS)
             {
                 //find the first of the QUEST_IDS among the user's quests
-                User.UserQuest quest = Array.Find(Models.user.quests, q => q.questID == qid);
+                User.UserQuest quest = Array.Find(Models.user.quests, q => q.questID == qid && q.tracked);
 
                 //show the next quest
                 if (quest != null)

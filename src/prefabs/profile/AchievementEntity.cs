@@ -67,7 +67,7 @@ namespace prefabs.profile
 
                 _progress.maxValue = 1;
                 _progress.value = 0;
-                _textProgress.text = "0 / " + conAcv.GetRequired(1).ToString("N0");
+                _textProgress.text = "0 / " + conAcv.GetRequired(0).ToString("N0");
             }
 
             if (reward > 0)
