@@ -144,7 +144,12 @@ namespace server
             }
             if (Due(w.all["hofAt"]))
             {
+                // The closed hall of fame is last month's: each player and clan records its points.
                 w.all.Remove("hofAt");
+                var month = Clock.Now.AddMonths(-1).ToString("yyyy-MM");
+                foreach (var p in named) ((JObject)(p.user["hofMonths"] ??= new JObject()))[month] = (int?)p.user["rankPoints"] ?? 0;
+                foreach (var g in w.groups.Values)
+                    ((JObject)(g["hofMonths"] ??= new JObject()))[month] = named.Where(p => (int?)p.user["groupID"] == (int)g["groupID"]).Sum(p => (int?)p.user["rankPoints"] ?? 0);
                 foreach (var (name, pos) in Ranked("hof").Take(10).Select((x, i) => (x.name, i + 1)))
                     foreach (var p in named.Where(p => (string)p.user["name"] == name))
                         w.Send(p, "UserHofEvent", HofPrize(p.user, pos, "hof.user.message"));

@@ -8,7 +8,7 @@ namespace server
 {
     public sealed partial class Handlers
     {
-        private const int EditGroup = 0x04, DeleteGroupRight = 0x10, SearchChunk = 20;
+        private const int EditGroup = 0x04, DeleteGroupRight = 0x10;
 
         /// <summary>A player without a clan founds one with a free name and tag and becomes its boss.</summary>
         private void CreateGroup(Call c)
@@ -64,8 +64,8 @@ namespace server
             Check(term.Length <= 31, "errInvalidValue");
             c.result["groups"] = new JArray(w.groups.Values
                 .Where(g => ((string)g["name"]).Contains(term, StringComparison.OrdinalIgnoreCase) || ((string)g["tag"]).Contains(term, StringComparison.OrdinalIgnoreCase))
-                .OrderBy(g => (string)g["name"]).Skip(c.I("offset")).Take(SearchChunk).Select(GroupProfile));
-            c.result["chunkSize"] = SearchChunk;
+                .OrderBy(g => (string)g["name"]).Skip(c.I("offset")).Take(Chunk("searchChunkSize")).Select(GroupProfile));
+            c.result["chunkSize"] = Chunk("searchChunkSize");
         }
 
         /// <summary>A field's checked value: name 3–31 and tag 2–4 characters and free, texts capped, the

@@ -35,8 +35,8 @@ namespace server
         {
             Check(c.F("type") == "happening" || c.F("type") == "groupHappening" || c.F("type") == "battle", "errUnknownRanking");
             var ranked = Ranked(c.F("type"));
-            c.result["ranking"] = Rows(ranked, c.I("offset"), 20);
-            c.result["chunkSize"] = 20;
+            c.result["ranking"] = Rows(ranked, c.I("offset"), Chunk("rankingChunkSize"));
+            c.result["chunkSize"] = Chunk("rankingChunkSize");
             c.result["range"] = ranked.Count;
         }
     }

@@ -90,20 +90,26 @@ namespace server
             return ranked.OrderByDescending(x => x.Item2).ThenBy(x => x.Item1).ToList();
         }
 
+        /// <summary>A list's chunk size from the game's constants (20 where they name none).</summary>
+        private int Chunk(string name) => (int?)w.con["game"][name] ?? 20;
+
         private static JArray Rows(System.Collections.Generic.List<(string name, int score)> ranked, int offset, int count) =>
             new JArray(ranked.Select((x, i) => new JObject { ["pos"] = i + 1, ["name"] = x.name, ["score"] = x.score }).Skip(offset).Take(count));
 
-        /// <summary>A hall of fame of one of the last months: this month's runs until the month ends;
-        /// the stand-in keeps no records of past months, so theirs are empty.</summary>
+        /// <summary>A hall of fame of one of the last months: this month's runs until the month ends; a
+        /// past month's is what the players and clans recorded when its hall of fame closed.</summary>
         private void GetRankingHof(Call c)
         {
             Check(c.F("type") == "hof" || c.F("type") == "groupHof", "errUnknownRanking");
             var now = Clock.Now;
             int index = Math.Max(0, Math.Min(HofMonths - 1, c.I("yearMonthIndex")));
-            var ranked = index == 0 ? Ranked(c.F("type")) : new System.Collections.Generic.List<(string, int)>();
+            var month = now.AddMonths(-index).ToString("yyyy-MM");
+            var ranked = index == 0 ? Ranked(c.F("type")) : (c.F("type") == "hof" ? w.players.Select(p => p.user) : w.groups.Values)
+                .Where(x => x["hofMonths"]?[month] != null).Select(x => ((string)x["name"], (int)x["hofMonths"][month]))
+                .OrderByDescending(x => x.Item2).ThenBy(x => x.Item1).ToList();
             c.result["leaders"] = Rows(ranked, 0, Leaders);
-            c.result["ranking"] = Rows(ranked, c.I("offset"), 20);
-            c.result["chunkSize"] = 20;
+            c.result["ranking"] = Rows(ranked, c.I("offset"), Chunk("rankingChunkSize"));
+            c.result["chunkSize"] = Chunk("rankingChunkSize");
             c.result["range"] = ranked.Count;
             c.result["yearMonth"] = new JArray(Enumerable.Range(0, HofMonths).Select(i => now.AddMonths(-i).ToString("yyyy-MM")));
             c.result["yearMonthIndex"] = index;

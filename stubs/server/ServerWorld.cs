@@ -58,7 +58,11 @@ namespace server
         }
 
         /// <summary>The news comes out now (the server's start does this; world.json's latestNews is old).</summary>
-        public void PublishNews() => news["dt"] = all["latestNews"] = Clock.Now;
+        public void PublishNews()
+        {
+            news["dt"] = all["latestNews"] = Clock.Now;
+            all["version"] = (int)all["version"] + 1;
+        }
 
         public int NextID() => ++_nextID;
         public DateTime At(JToken secondsAfterStart) => started.AddSeconds((double)secondsAfterStart);

@@ -76,7 +76,7 @@ namespace Game.Tests
             var all = StartTests._server.World.all;
             var latest = all["latestNews"];
             StartTests._server.World.PublishNews();
-            try { NewsFlashOfTheStart(); } finally { all["latestNews"] = latest; }
+            try { NewsFlashOfTheStart(); } finally { all["latestNews"] = latest; all["version"] = (int)all["version"] + 1; }
         }
 
         private static void NewsFlashOfTheStart()

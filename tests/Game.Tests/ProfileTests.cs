@@ -100,6 +100,8 @@ namespace Game.Tests
         [Fact]
         public void J33_TheHallOfFameShowsItsLeadersThenTheMonthsAndTheTabsSwitchRankings()
         {
+            // The world's schedule has closed a hall of fame: last month's records.
+            _server.World.all["hofAt"] = 0;
             Run("tap hudAvatar");
             Run("tap rankingsButton");
             var screen = Screen();
@@ -109,11 +111,16 @@ namespace Game.Tests
             Assert.DoesNotContain("details/list", screen);
 
             Run("tap Fullscreen/RankingPageController/preview/button");
-            Assert.Contains("details/list: \"1. Alice 12", Screen());
-            // A past month: no records, and its name instead of the countdown.
+            Assert.Contains("details/list: \"1. Alice 12\n2. Bob 9\"", Screen());
+            // Scrolled to its end, the list loads its next chunk (world.json's chunks are 2 rows).
+            Run("select Fullscreen/RankingPageController/details/scrollRect 0");
+            Assert.Contains("details/list: \"1. Alice 12\n2. Bob 9\n3. Bjorn 0\"", Screen());
+            // A past month: its records, and its name instead of the countdown.
+            _server.World.players[0].user["rankPoints"] = 99;
             Run("select Fullscreen/RankingPageController/details/yearMonthSelector/dropdown 1");
             screen = Screen();
-            Assert.Contains("details/list: \"No one is ranked yet.\"", screen);
+            Assert.Contains("details/list: \"1. Alice 12\n2. Bob 9\"", screen);
+            _server.World.players[0].user["rankPoints"] = 12;
             Assert.Contains("countdown: \"<color=#8CC63FFF>" + DateTime.UtcNow.AddMonths(-1).ToString("MMMM yyyy").ToUpper(), screen);
 
             Run("tap Fullscreen/RankingPageController/nav/groupHof");
