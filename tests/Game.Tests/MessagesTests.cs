@@ -81,7 +81,9 @@ namespace Game.Tests
 
         private static void NewsFlashOfTheStart()
         {
-            StartTests.Boot();
+            var device = StartTests.NewDataFolder();
+            player.Boot.Scene(device);
+            EngineHost.Frames(2);
             Assert.True(Models.user.NewsUnread());
             Feedback.AddFeedbackMessage("after the news", scene.audio.Sound.FEEDBACK);
             // The start queued the news flash behind the name page.
@@ -104,6 +106,13 @@ namespace Game.Tests
             page.OnCloseClick();
             EngineHost.Frames(1);
             Assert.IsType<MessageFeedback>(Shown());
+
+            // The next start of the same device: the news is read, so it doesn't show again.
+            player.Boot.Scene(device);
+            EngineHost.Frames(2);
+            Fullscreen.Hide();
+            EngineHost.Frames(2);
+            Assert.False(Fullscreen.IsShowing<NewsPageController>());
         }
 
         [Fact]
