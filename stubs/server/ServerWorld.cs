@@ -29,6 +29,8 @@ namespace server
         public static readonly string[] SharedModels = { "con", "i18n", "all", "payment" };
 
         public readonly JObject con, i18n, all, payment, newPlayer, news;
+        /// <summary>The seasonal events: when each runs (seconds after start), its tokens and rewards.</summary>
+        public readonly JObject seasons;
         public readonly Dictionary<int, JObject> groups = new Dictionary<int, JObject>();
         public readonly List<Player> players = new List<Player>();
         public readonly Dictionary<int, JObject> battles = new Dictionary<int, JObject>();
@@ -53,6 +55,7 @@ namespace server
             payment = (JObject)w["payment"];
             newPlayer = (JObject)w["newPlayer"];
             news = (JObject)w["news"] ?? new JObject();
+            seasons = (JObject)w["seasons"] ?? new JObject();
             foreach (JObject g in w["groups"]) groups[(int)g["groupID"]] = g;
             foreach (JObject p in w["players"]) players.Add(Fill(p));
         }
