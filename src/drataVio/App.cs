@@ -86,12 +86,16 @@ namespace drataVio
 				Controllers.town.Init();
 				Controllers.map.Init();
 				GameController.instance.StartWith(new TownController.DefaultState());
+				// The news shows behind the name page of a new player, else at once.
 				if (Models.user.NewsUnread())
 					Feedback.AddNewsFlash();
 				if (string.IsNullOrEmpty(Models.user.name))
 					Fullscreen.Show<NameOrLogin>();
 				else
+				{
 					acceptTermsDialog.gameObject.SetActive(Models.user.mustAcceptTerms);
+					Feedback.Show();
+				}
 			});
 		}
 
