@@ -1,5 +1,6 @@
 // Game server stand-in: the rules that tell a player of their own progress (quests, unlocks, the
-// challenge rank, expired items) and of the world's schedule (happenings, halls of fame), at each request.
+// challenge rank, expired items, seasonal rewards) and of the world's schedule (happenings, halls of
+// fame), at each request.
 using System;
 using System.Linq;
 using Newtonsoft.Json.Linq;
@@ -14,6 +15,27 @@ namespace server
             world.Ticks += h.Quests;
             world.Ticks += h.Unlocks;
             world.Ticks += h.Schedule;
+            world.Ticks += h.SeasonRewards;
+        }
+
+        /// <summary>Each seasonal reward that the player claimed (world.json's seasons) is told once, at
+        /// the next request, with its popup (easterEvent: EasterRewardEvent).</summary>
+        private void SeasonRewards(Call c)
+        {
+            foreach (var season in w.seasons.Properties())
+            {
+                if (!(c.player.user[season.Name] is JObject data)) continue;
+                var told = (JArray)(data["told"] ??= new JArray());
+                foreach (var reward in (data["claimed"] ?? new JArray()).Select(r => (string)r).Where(r => told.All(t => (string)t != r)).ToList())
+                {
+                    told.Add(reward);
+                    c.Event(char.ToUpper(season.Name[0]) + season.Name.Substring(1, season.Name.Length - 6) + "RewardEvent", new JObject
+                    {
+                        ["reward"] = new JObject { ["clazz"] = "coins", ["type"] = "coin", ["num"] = season.Value["rewards"][reward]["coin"] },
+                    });
+                    c.Changed("user");
+                }
+            }
         }
 
         /// <summary>An objective is done when the town or the user reaches what its constants ask (a
