@@ -18,18 +18,39 @@ namespace server
             world.Ticks += h.SeasonRewards;
         }
 
-        /// <summary>Each seasonal reward that the player claimed (world.json's seasons) is told once, at
-        /// the next request, with its popup (easterEvent: EasterRewardEvent).</summary>
+        /// <summary>The event's field for each seasonal token.</summary>
+        private static readonly System.Collections.Generic.Dictionary<string, string> TokenFields = new System.Collections.Generic.Dictionary<string, string>
+        {
+            ["eggs"] = "easterEggs", ["stars"] = "xmasStars", ["spiders"] = "halloweenSpider", ["bats"] = "halloweenBat", ["pumpkins"] = "halloweenPumpkin",
+        };
+
+        /// <summary>World.json's seasons: at a season's drop time each player in it finds its tokens
+        /// (easterEvent: EasterTokenEvent); each reward that the player claimed is told once, at the
+        /// next request (EasterRewardEvent).</summary>
         private void SeasonRewards(Call c)
         {
             foreach (var season in w.seasons.Properties())
             {
                 if (!(c.player.user[season.Name] is JObject data)) continue;
+                string name = char.ToUpper(season.Name[0]) + season.Name.Substring(1, season.Name.Length - 6);
+                var drop = season.Value["drop"];
+                if (Due(drop?["at"]) && data["dropped"] == null)
+                {
+                    data["dropped"] = true;
+                    var found = new JObject();
+                    foreach (var t in ((JObject)drop["tokens"]).Properties())
+                    {
+                        data[t.Name] = (int)data[t.Name] + (int)t.Value;
+                        found[TokenFields[t.Name]] = t.Value;
+                    }
+                    c.Event(name + "TokenEvent", found);
+                    c.Changed("user");
+                }
                 var told = (JArray)(data["told"] ??= new JArray());
                 foreach (var reward in (data["claimed"] ?? new JArray()).Select(r => (string)r).Where(r => told.All(t => (string)t != r)).ToList())
                 {
                     told.Add(reward);
-                    c.Event(char.ToUpper(season.Name[0]) + season.Name.Substring(1, season.Name.Length - 6) + "RewardEvent", new JObject
+                    c.Event(name + "RewardEvent", new JObject
                     {
                         ["reward"] = new JObject { ["clazz"] = "coins", ["type"] = "coin", ["num"] = season.Value["rewards"][reward]["coin"] },
                     });
