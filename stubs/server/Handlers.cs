@@ -14,6 +14,11 @@ namespace server
         public static Dictionary<string, Action<Call>> All(ServerWorld world)
         {
             var h = new Handlers(world);
+            world.Ticks += h.FreeSectors;
+            world.Ticks += h.Robberies;
+            world.Ticks += h.GroupWars;
+            var schedule = world.all["groupWarSchedule"];
+            if (schedule?["start"] != null) schedule["dt"] = world.At(schedule["start"]);
             world.Ticks += h.Seasons;
             return new Dictionary<string, Action<Call>>
             {
@@ -63,6 +68,8 @@ namespace server
                 ["getRankingHof"] = h.GetRankingHof,
                 ["getNews"] = h.GetNews,
                 ["markNewsRead"] = h.MarkNewsRead,
+                ["getGroupWars"] = h.GetGroupWars,
+                ["getGroupWarInfo"] = h.GetGroupWarInfo,
                 ["claimEasterReward"] = c => h.ClaimEventReward(c, "easterEvent"),
                 ["claimXmasReward"] = c => h.ClaimEventReward(c, "xmasEvent"),
                 ["claimHalloweenReward"] = c => h.ClaimEventReward(c, "halloweenEvent"),

@@ -114,17 +114,17 @@ namespace Game.Tests
             Assert.Contains("details/list: \"1. Alice 12\n2. Bob 9\"", Screen());
             // Scrolled to its end, the list loads its next chunk (world.json's chunks are 2 rows).
             Run("select Fullscreen/RankingPageController/details/scrollRect 0");
-            Assert.Contains("details/list: \"1. Alice 12\n2. Bob 9\n3. Bjorn 0\"", Screen());
+            Assert.Contains("details/list: \"1. Alice 12\n2. Bob 9\n3. Bjorn 0\n4. Cara 0\"", Screen());
             // A past month: its records, and its name instead of the countdown.
-            _server.World.players[0].user["rankPoints"] = 99;
+            _server.World.players.Single(p => (string)p.user["name"] == "Alice").user["rankPoints"] = 99;
             Run("select Fullscreen/RankingPageController/details/yearMonthSelector/dropdown 1");
             screen = Screen();
             Assert.Contains("details/list: \"1. Alice 12\n2. Bob 9\"", screen);
-            _server.World.players[0].user["rankPoints"] = 12;
+            _server.World.players.Single(p => (string)p.user["name"] == "Alice").user["rankPoints"] = 12;
             Assert.Contains("countdown: \"<color=#8CC63FFF>" + DateTime.UtcNow.AddMonths(-1).ToString("MMMM yyyy").ToUpper(), screen);
 
             Run("tap Fullscreen/RankingPageController/nav/groupHof");
-            Assert.Contains("preview/leaders: \"1. Iron Wolves 21\"", Screen());
+            Assert.Contains("preview/leaders: \"1. Iron Wolves 21\n", Screen());
             Run("tap Fullscreen/RankingPageController/nav/battle");
             screen = Screen();
             Assert.Contains("RankingPageController/title: \"Battle ranking\"", screen);

@@ -13,6 +13,7 @@ namespace prefabs.group
     {
         public NavItemGroup navigation;
         public Text title;
+        private NavItem _current;
 
         private void Awake()
         {
@@ -33,6 +34,18 @@ namespace prefabs.group
                 Show(navigation.navItems.First(i => Page(i) is GroupSearchPage));
             }
             Feedback.AddTutorialStep(drataVio.tutorial.Tutorial.ClanTentReadyStep()).AddTutorialStep(drataVio.tutorial.Tutorial.GroupNoClanTentStep()).MaybeShowTutorial();
+            Group.Changed += RefreshTitle;
+        }
+
+        private void OnDisable()
+        {
+            Group.Changed -= RefreshTitle;
+        }
+
+        /// <summary>The open page's title follows the clan, e.g. after a rename.</summary>
+        private void RefreshTitle()
+        {
+            title.text = Page(_current).GetTitle();
         }
 
         public void ShowMyGroup()
@@ -60,6 +73,7 @@ namespace prefabs.group
                 Page(other).SetState(false);
             }
 
+            _current = item;
             navigation.SetCurrent(item);
             Page(item).SetState(true);
             title.text = Page(item).GetTitle();
