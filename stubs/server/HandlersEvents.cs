@@ -145,7 +145,7 @@ namespace server
         }
 
         /// <summary>world.json's schedule (seconds after the start, on the game's clock): the happening
-        /// starts, then it and the clan happening end, each player's best get coins; the first product
+        /// starts, then it and the clan happening end, the top ten players and clans get coins; the first product
         /// goes on offer; then the halls of fame close. Each step happens once; every named player is told at their next request.</summary>
         private void Schedule(Call c)
         {
@@ -165,7 +165,7 @@ namespace server
                 var ranked = named.OrderByDescending(p => (int?)p.user["happeningScore"] ?? 0).ToList();
                 foreach (var p in named)
                     w.Send(p, "HappeningEndEvent", new JObject { ["type"] = happening["type"], ["winner"] = Profile(ranked[0]), ["winnerScore"] = (int?)ranked[0].user["happeningScore"] ?? 0 });
-                foreach (var (p, pos) in ranked.Take(3).Select((p, i) => (p, i + 1)))
+                foreach (var (p, pos) in ranked.Take(10).Select((p, i) => (p, i + 1)))
                     w.Send(p, "HappeningWinEvent", Prize(p.user, (string)happening["type"], pos, (int?)p.user["happeningScore"] ?? 0));
                 c.Changed("all", "user");
             }
@@ -174,7 +174,7 @@ namespace server
             {
                 groupHappening["status"] = "cooldown";
                 groupHappening["dtEnd"] = w.At(groupHappening["closeAt"]);
-                foreach (var (g, pos) in w.groups.Values.OrderByDescending(g => (int?)g["happeningScore"] ?? 0).Take(3).Select((g, i) => (g, i + 1)))
+                foreach (var (g, pos) in w.groups.Values.OrderByDescending(g => (int?)g["happeningScore"] ?? 0).Take(10).Select((g, i) => (g, i + 1)))
                     foreach (var p in named.Where(p => (int?)p.user["groupID"] == (int)g["groupID"]))
                         w.Send(p, "GroupHappeningWinEvent", Prize(p.user, (string)groupHappening["type"], pos, (int?)g["happeningScore"] ?? 0));
                 c.Changed("all", "user");
@@ -205,10 +205,10 @@ namespace server
 
         private bool Due(JToken at) => at != null && at.Type != JTokenType.Null && w.At(at) <= Clock.Now;
 
-        /// <summary>Places 1 to 3 win 100, 50 and 25 coins.</summary>
+        /// <summary>The top ten of a happening: 100, 50, 25 coins for the first three, 10 for the rest.</summary>
         private static JObject Prize(JObject user, string type, int pos, int score)
         {
-            int coins = 100 >> (pos - 1);
+            int coins = pos <= 3 ? 100 >> (pos - 1) : 10;
             user["coin"] = (int)user["coin"] + coins;
             return new JObject { ["type"] = type, ["pos"] = pos, ["coins"] = coins, ["score"] = score };
         }
