@@ -135,9 +135,13 @@ namespace drataVio
 			Show();
 		}
 
+		/// <summary>
+		/// Queues the coin shop, where the offer is, as feedback, and shows the queue.
+		/// </summary>
 		public void AddPaymentOffer()
 		{
-			Debug.LogWarning("no payment offer popup yet");
+			Add(() => Open<prefabs.shop.Shop>(p => p.ShowPage("coins")));
+			Show();
 		}
 
 		public void AddDailyReward()

@@ -25,6 +25,7 @@ namespace prefabs
 		{
 			_duel = duel;
 			units.text = string.Join("\n", duel.units.Select(u => u.Value + " " + Models.con.units[u.Key].GetTitle()));
+			Feedback.AddTutorialStep(drataVio.tutorial.Tutorial.PVPStep()).MaybeShowTutorial();
 		}
 	
 		public void OnAttackClick()

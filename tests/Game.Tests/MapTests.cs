@@ -203,6 +203,10 @@ namespace Game.Tests
             Assert.Equal(1, Models.town.next.Length);
             EngineHost.Wait(120);
             Run("tap listButton");
+            // The freed region also completed the banner's quest, and the outposts page has its hint:
+            // the next quests' popups and the hint come first.
+            while (Screen().Contains("App/feedback/Quest") || Screen().Contains("App/feedback/TutorialFeedback"))
+                Run("tap App/feedback/closeButton");
             Assert.Contains("OutpostRobberyFeedback(Clone)/message: \"Robbers attack", Screen());
             Assert.Equal(1, Models.town.buildings["amberProduction"].level);
             Run("tap App/feedback/closeButton");
