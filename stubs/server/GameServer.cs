@@ -53,13 +53,19 @@ namespace server
         private readonly ServerWorld _world;
         private readonly Dictionary<string, Action<Call>> _handlers;
         private Thread _thread;
+        private readonly string _statePath;
+        private string _saved;
 
         public string Url { get; }
         public ServerWorld World => _world;
 
-        public GameServer(string worldJsonPath, int port)
+        /// <summary>With a state path, the world is read from that file when it exists and written
+        /// back to it after each request that changed it.</summary>
+        public GameServer(string worldJsonPath, int port, string statePath = null)
         {
             _world = new ServerWorld(worldJsonPath);
+            _statePath = statePath;
+            if (File.Exists(statePath ?? "")) _world.Load(JObject.Parse(_saved = File.ReadAllText(statePath)));
             if (port == 0)
             {
                 var probe = new TcpListener(IPAddress.Loopback, 0);
@@ -107,12 +113,21 @@ namespace server
                     ctx.Response.StatusCode = 500;
                     text = e.Message;
                 }
+                Keep();
                 var bytes = Encoding.UTF8.GetBytes(text);
                 ctx.Response.ContentType = "application/json";
                 ctx.Response.ContentLength64 = bytes.Length;
                 ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
                 ctx.Response.Close();
             }
+        }
+
+        private void Keep()
+        {
+            var state = _statePath == null ? null : _world.Save().ToString();
+            if (state == null || state == _saved) return;
+            File.WriteAllText(_statePath, state);
+            _saved = state;
         }
 
         /// <summary>Runs one action; the world is only touched from the listener's thread.</summary>

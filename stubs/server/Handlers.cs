@@ -67,8 +67,8 @@ namespace server
 
         private static void Check(bool ok, string error) { if (!ok) throw new ServerError(error); }
 
-        /// <summary>A known token logs its player in; otherwise a new player with no name is made. The
-        /// world isn't kept between runs, so a returning device's token gets its player made anew.</summary>
+        /// <summary>A known token logs its player in; otherwise a new player with no name is made. With no
+        /// state file the world isn't kept between runs, so a returning device's token gets its player made anew.</summary>
         private void Login(Call c)
         {
             Check(c.F("deviceID") != "", "errInvalidDevice");

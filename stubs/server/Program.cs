@@ -1,4 +1,4 @@
-// Game server stand-in: command line entry (--port N [--world path]); runs until killed.
+// Game server stand-in: command line entry (--port N [--world path] [--state path]); runs until killed.
 using System;
 using System.IO;
 using System.Threading;
@@ -10,13 +10,15 @@ namespace server
         public static void Main(string[] args)
         {
             int port = 0;
+            string state = null;
             string world = Path.Combine(AppContext.BaseDirectory, "world.json");
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 if (args[i] == "--port") port = int.Parse(args[i + 1]);
                 else if (args[i] == "--world") world = args[i + 1];
+                else if (args[i] == "--state") state = args[i + 1];
             }
-            using (var server = new GameServer(world, port))
+            using (var server = new GameServer(world, port, state))
             {
                 server.Start();
                 Console.WriteLine("server listening on " + server.Url);

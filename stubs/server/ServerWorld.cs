@@ -1,8 +1,10 @@
-// Game server stand-in: the world in memory (read from world.json, never written back).
+// Game server stand-in: the world in memory, read from world.json or from a state file that keeps it
+// between starts.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Newtonsoft.Json.Linq;
 
 namespace server
@@ -19,6 +21,8 @@ namespace server
         public readonly HashSet<string> devices = new HashSet<string>();
         /// <summary>Server events kept for this player until its next answer.</summary>
         public readonly JArray pending = new JArray();
+        /// <summary>Models changed outside its requests (e.g. by a mailed link), sent with its next answer.</summary>
+        public readonly JArray changed = new JArray();
 
         public JObject Model(string name) => name == "user" ? user : name == "town" ? town : name == "map" ? map : name == "wares" ? wares : null;
     }
@@ -57,6 +61,36 @@ namespace server
             news["dt"] = all["latestNews"] = Clock.Now;
             foreach (JObject g in w["groups"]) groups[(int)g["groupID"]] = g;
             foreach (JObject p in w["players"]) players.Add(Fill(p));
+        }
+
+        /// <summary>The whole world, its fields and its players' (all but the rules), as the state file keeps it.</summary>
+        public JObject Save()
+        {
+            var state = Write(this);
+            state["players"] = new JArray(players.Select(Write));
+            return state;
+        }
+
+        /// <summary>Replaces the world with a saved one.</summary>
+        public void Load(JObject state)
+        {
+            Read(this, state);
+            players.Clear();
+            foreach (JObject p in state["players"])
+            {
+                var player = new Player();
+                Read(player, p);
+                players.Add(player);
+            }
+        }
+
+        private static IEnumerable<FieldInfo> Kept(object o) => o.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+            .Where(f => !typeof(Delegate).IsAssignableFrom(f.FieldType) && f.Name != "players");
+        private static JObject Write(object o) =>
+            new JObject(Kept(o).Select(f => new JProperty(f.Name, f.GetValue(o) == null ? JValue.CreateNull() : JToken.FromObject(f.GetValue(o)))));
+        private static void Read(object o, JObject state)
+        {
+            foreach (var f in Kept(o).Where(f => state[f.Name] != null)) f.SetValue(o, state[f.Name].ToObject(f.FieldType));
         }
 
         public int NextID() => ++_nextID;
