@@ -2,6 +2,7 @@
 // each button and input calls, the buttons no field names, and their fixed labels.
 using System.Linq;
 using prefabs;
+using prefabs.settings;
 using UnityEngine;
 using UnityEngine.UI;
 using static player.SceneWiring;
@@ -62,6 +63,32 @@ namespace player
             On(dialog, "acceptButton", "OnAcceptTermsClick");
             On(dialog, "termsButton", "OnViewTermsClick");
             Label(dialog, "text", "Please accept our terms of use.");
+        }
+
+        /// <summary>The settings page and its button on the HUD's side bar, once the HUD is there.</summary>
+        public static void Settings()
+        {
+            var sidebar = scene.ui.UiController.headUpDisplay.main.sidebar;
+            On(sidebar, "settingsButton", "OnSettingsClick");
+            Label(sidebar, "settingsButton/label", "Settings");
+            var settings = Page<SettingsPage>(Program.Find("Window").GetComponent<Window>().pages);
+            foreach (var (field, label) in new[] { ("sound", "Sound"), ("ambience", "Ambience"), ("music", "Music"), ("buildingLevel", "Building levels") })
+            {
+                On(settings, field + "Toggle", "On" + char.ToUpper(field[0]) + field.Substring(1) + "Changed");
+                Label(settings, field + "Toggle/label", label);
+            }
+            foreach (var slider in new[] { settings.soundVolume, settings.ambienceVolume, settings.musicVolume })
+            {
+                slider.maxValue = 10;
+                On(settings, slider.name, "On" + char.ToUpper(slider.name[0]) + slider.name.Substring(1) + "Changed");
+                Label(settings, slider.name + "/label", "Volume");
+            }
+            foreach (var (button, method, label) in new[] { ("accountButton", "OnLoginOrRegisterClick", "Log in or register"),
+                ("emailButton", "OnAddCredentialsClick", "Login e-mail"), ("supportButton", "OnSupportClick", "Support") })
+            {
+                On(settings, button, method);
+                Label(settings, button + "/label", label);
+            }
         }
 
         private static T Page<T>(Component[] pages) where T : Component => pages.OfType<T>().First();

@@ -40,6 +40,7 @@ namespace player
             ClanScene.Build();
             ProfileScene.Build();
             ShopScene.Build();
+            AccountScene.Settings();
             SceneLoader.Create<Dialog>("Dialog");
             SceneLoader.Create<scene.ui.ScreenBlocker>("ScreenBlocker").Hide();
             EngineHost.Frame();

@@ -24,12 +24,14 @@ namespace player
         }
 
         /// <summary>The object at path (made as a button if missing) calls owner's method: a button on
-        /// click, an input on each change.</summary>
+        /// click, an input, toggle or slider on each change.</summary>
         public static void On(Component owner, string path, string method)
         {
             var go = Child(owner.transform, path);
             var input = go.GetComponent<InputField>();
             if (input != null) input.onValueChanged.AddPersistentListener(owner, method);
+            else if (go.GetComponent<Toggle>() is Toggle toggle) toggle.onValueChanged.AddPersistentListener(owner, method);
+            else if (go.GetComponent<Slider>() is Slider slider) slider.onValueChanged.AddPersistentListener(owner, method);
             else (go.GetComponent<Button>() ?? go.AddComponent<Button>()).onClick.AddPersistentListener(owner, method);
         }
 

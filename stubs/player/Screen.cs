@@ -32,6 +32,8 @@ namespace player
             if (input != null) return "input \"" + input.text + "\"" + (input.interactable ? "" : " (disabled)");
             var slider = go.GetComponent<Slider>();
             if (slider != null) return "slider " + slider.value + (slider.interactable ? "" : " (disabled)");
+            var toggle = go.GetComponent<Toggle>();
+            if (toggle != null) return "toggle " + (toggle.isOn ? "on" : "off") + (toggle.interactable ? "" : " (disabled)");
             var dropdown = go.GetComponent<Dropdown>();
             if (dropdown != null) return "dropdown " + dropdown.value + (dropdown.interactable ? "" : " (disabled)");
             var button = go.GetComponent<Button>();

@@ -63,7 +63,8 @@ namespace server
             foreach (JObject p in w["players"]) players.Add(Fill(p));
         }
 
-        /// <summary>The whole world, its fields and its players' (all but the rules), as the state file keeps it.</summary>
+        /// <summary>The whole world, its fields and its players' (all but the rules, and the constants and
+        /// texts, which are read anew from their files), as the state file keeps it.</summary>
         public JObject Save()
         {
             var state = Write(this);
@@ -85,7 +86,7 @@ namespace server
         }
 
         private static IEnumerable<FieldInfo> Kept(object o) => o.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-            .Where(f => !typeof(Delegate).IsAssignableFrom(f.FieldType) && f.Name != "players");
+            .Where(f => !typeof(Delegate).IsAssignableFrom(f.FieldType) && !new[] { "players", "con", "i18n" }.Contains(f.Name));
         private static JObject Write(object o) =>
             new JObject(Kept(o).Select(f => new JProperty(f.Name, f.GetValue(o) == null ? JValue.CreateNull() : JToken.FromObject(f.GetValue(o)))));
         private static void Read(object o, JObject state)

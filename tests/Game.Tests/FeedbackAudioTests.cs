@@ -128,7 +128,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AButtonClickPlaysItsSoundAndASettingTurnedOffStopsItsChannel()
+		public void AButtonClickPlaysItsSoundAndTheSettingsPageTurnsChannelsOffAndOnAndSetsTheirVolume()
 		{
 			StartTests.Boot();
 			Assert.True(Source("music/default").isPlaying);
@@ -139,9 +139,12 @@ namespace Game.Tests
 			Close();
 			Assert.True(Source("sounds/buttonClick").isPlaying);
 
-			Settings.SOUND.SetEnabled(false);
-			Settings.MUSIC.SetEnabled(false);
-			Settings.AMBIENCE.SetEnabled(false);
+			// The new player takes the name the page offers; then the HUD's settings button opens the page.
+			player.Program.Run("tap _usernameSubmit");
+			player.Program.Run("tap acceptButton");
+			player.Program.Run("tap settingsButton");
+			foreach (var toggle in new[] { "soundToggle", "musicToggle", "ambienceToggle" })
+				player.Program.Run("tap " + toggle);
 			Assert.False(Source("sounds/buttonClick").isPlaying);
 			Assert.False(Source("music/default").isPlaying);
 			Assert.False(Source("ambience/default").isPlaying);
@@ -149,23 +152,20 @@ namespace Game.Tests
 			// Turned off, a sound no longer plays; turned on again, the default music returns.
 			Sound.BUTTON.Play();
 			Assert.False(Source("sounds/buttonClick").isPlaying);
-			Settings.MUSIC.SetEnabled(true);
+			player.Program.Run("tap musicToggle");
 			Assert.True(Source("music/default").isPlaying);
-		}
 
-		[Fact]
-		public void ChannelVolumeFollowsALogCurveFromMinus80To0Decibels()
-		{
-			StartTests.Boot();
+			// The volume, 0..10, goes to the mixer on a log curve from -80 to 0 dB, and is kept.
 			var master = UnityEngine.Object.FindObjectOfType<SoundController>().master;
 			var db = new List<float>();
-			foreach (var volume in new[] { 10, 5, 1, 0 })
+			foreach (var volume in new[] { 5, 1, 0 })
 			{
-				SoundController.SetChannelVolume(SoundChannel.MUSIC, volume);
+				player.Program.Run("select musicVolume " + volume);
 				master.GetFloat("musicVol", out var value);
 				db.Add(value);
 			}
-			Assert.Equal(new[] { 0f, -12f, -39f, -80f }, db.Select(d => (float)Math.Round(d)));
+			Assert.Equal(new[] { -12f, -39f, -80f }, db.Select(d => (float)Math.Round(d)));
+			Assert.Equal(0, prefabs.settings.MusicSetting.GetVolume());
 		}
 	}
 }

@@ -11,5 +11,10 @@ namespace prefabs.settings
 		{
 			return DataStore.GetInt("settings.ambienceVolume", 10);
 		}
+
+		public static void SetVolume(int volume)
+		{
+			DataStore.SetInt("settings.ambienceVolume", volume);
+		}
 	}
 }

@@ -11,5 +11,10 @@ namespace prefabs.settings
 		{
 			return DataStore.GetInt("settings.soundVolume", 10);
 		}
+
+		public static void SetVolume(int volume)
+		{
+			DataStore.SetInt("settings.soundVolume", volume);
+		}
 	}
 }

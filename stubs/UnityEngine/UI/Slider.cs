@@ -20,12 +20,14 @@ namespace UnityEngine.UI
         public float minValue { get => m_MinValue; set { m_MinValue = value; Set(m_Value); } }
         public float maxValue { get => m_MaxValue; set { m_MaxValue = value; Set(m_Value); } }
 
-        void Set(float v)
+        public void SetValueWithoutNotify(float v) => Set(v, false);
+
+        void Set(float v, bool notify = true)
         {
             v = Mathf.Clamp(v, m_MinValue, m_MaxValue);
             if (v == m_Value) return;
             m_Value = v;
-            m_OnValueChanged.Invoke(v);
+            if (notify) m_OnValueChanged.Invoke(v);
         }
     }
 }

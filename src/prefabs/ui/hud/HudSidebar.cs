@@ -1,4 +1,5 @@
 using prefabs.group;
+using prefabs.settings;
 using scene.audio;
 using UnityEngine;
 
@@ -16,6 +17,15 @@ namespace prefabs.ui.hud
 		{
 			Sound.BUTTON.Play();
 			Fullscreen.Show<GroupPageController>();
+		}
+
+		/// <summary>
+		/// The settings button opens the settings page.
+		/// </summary>
+		public void OnSettingsClick()
+		{
+			Sound.BUTTON.Play();
+			Window.Show<SettingsPage>();
 		}
 	}
 }
