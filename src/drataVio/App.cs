@@ -86,9 +86,25 @@ namespace drataVio
 				GameController.instance.StartWith(new TownController.DefaultState());
 				if (string.IsNullOrEmpty(Models.user.name))
 					Fullscreen.Show<NameOrLogin>();
-				else
-					acceptTermsDialog.gameObject.SetActive(Models.user.mustAcceptTerms);
+				User.Changed += OnUserChanged;
+			}, response => {
+				if (response.error == "errAccountDeleted")
+					Fullscreen.Show<AccountDeleted>();
 			});
+		}
+
+		void OnDestroy()
+		{
+			User.Changed -= OnUserChanged;
+		}
+
+		/// <summary>
+		/// A named player asked to accept changed terms gets the dialog, at the start or when the
+		/// device moves to that player.
+		/// </summary>
+		void OnUserChanged()
+		{
+			acceptTermsDialog.gameObject.SetActive(!string.IsNullOrEmpty(Models.user.name) && Models.user.mustAcceptTerms);
 		}
 
 		/// <summary>

@@ -52,6 +52,7 @@ namespace prefabs
 
 		private void OnEnable()
 		{
+			User.Changed += OnUserChanged;
 			var me = Models.user;
 			if (me.hasFacebook)
 			{
@@ -63,6 +64,23 @@ namespace prefabs
 				GenerateName(AvatarItem.Sex.male);
 			}
 			else
+			{
+				Hide();
+			}
+		}
+
+		private void OnDisable()
+		{
+			User.Changed -= OnUserChanged;
+		}
+
+		/// <summary>
+		/// The device may move to a named account meanwhile (Facebook migration); this screen then
+		/// closes as well.
+		/// </summary>
+		private void OnUserChanged()
+		{
+			if (!string.IsNullOrEmpty(Models.user.name))
 			{
 				Hide();
 			}

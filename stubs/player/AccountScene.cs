@@ -44,6 +44,9 @@ namespace player
             On(credentials, "enterPinButton", "OnEnterPinClick");
             On(credentials, "socialLogin/facebookButton", "OnFacebookLoginClick");
 
+            // The name page's Facebook button runs the Facebook login whose button LoginWithCredentials hides.
+            Child(name.transform, "_loginWithFacebookButton").GetComponent<Button>().onClick.AddPersistentListener(credentials, "OnFacebookLoginClick");
+
             var pin = Page<EnterPin>(fullscreen.pages);
             On(pin, "submitButton", "OnSubmitPinClick");
 
@@ -54,6 +57,8 @@ namespace player
             var verify = Page<VerifyEmail>(fullscreen.pages);
             On(verify, "emailInput", "OnEmailValueChanged");
             On(verify, "changeAndResendButton", "OnResendClick");
+
+            Label(Page<AccountDeleted>(fullscreen.pages), "text", "This account has been deleted.");
 
             var support = Page<SupportPage>(window.pages);
             On(support, "inputMail", "OnEmailInputChanged");

@@ -73,7 +73,7 @@ namespace server
                 port = ((IPEndPoint)probe.LocalEndpoint).Port;
                 probe.Stop();
             }
-            Url = "http://127.0.0.1:" + port + "/";
+            Url = _world.url = "http://127.0.0.1:" + port + "/";
             _listener.Prefixes.Add(Url);
             _handlers = Handlers.All(_world);
             Handlers.AddShop(_handlers, _world);
@@ -104,7 +104,9 @@ namespace server
                 Clock.Set(ctx.Request.Headers["X-Client-Time"]);
                 try
                 {
-                    text = Answer(ctx.Request.Url.AbsolutePath.Trim('/'), HttpUtility.ParseQueryString(body), ctx.Request.Headers["X-Token"]).ToString(Formatting.None);
+                    // A mailed link is opened with its fields in the query.
+                    var fields = HttpUtility.ParseQueryString(ctx.Request.HttpMethod == "GET" ? ctx.Request.Url.Query : body);
+                    text = Answer(ctx.Request.Url.AbsolutePath.Trim('/'), fields, ctx.Request.Headers["X-Token"]).ToString(Formatting.None);
                 }
                 catch (Exception e)
                 {
@@ -130,6 +132,12 @@ namespace server
             _saved = state;
         }
 
+        /// <summary>A deleted account gets no answer but that.</summary>
+        private static void Check(Player p)
+        {
+            if ((bool?)p?.user["deleted"] == true) throw new ServerError("errAccountDeleted");
+        }
+
         /// <summary>Runs one action; the world is only touched from the listener's thread.</summary>
         public JObject Answer(string action, NameValueCollection fields, string token)
         {
@@ -138,20 +146,26 @@ namespace server
             try
             {
                 if (!_handlers.TryGetValue(action, out var handler)) throw new ServerError("errUnknownAction");
-                if (call.player == null && action != "login") throw new ServerError("errSessionInvalid");
+                if (call.player == null && action != "login" && action != "verifyEmail") throw new ServerError("errSessionInvalid");
+                Check(call.player);
                 if (call.player != null) _world.Tick(call);
                 handler(call);
+                // A device that has just moved to a deleted account learns it at once.
+                Check(call.player);
                 answer["result"] = call.result;
             }
             catch (ServerError e)
             {
                 answer["status"] = "error";
                 answer["error"] = e.Message;
+                if (e.Message == "errAccountDeleted") call.player = null;
             }
             if (call.player != null)
             {
                 foreach (var e in call.player.pending) call.events.Add(e);
                 call.player.pending.Clear();
+                foreach (var model in call.player.changed) call.Changed((string)model);
+                call.player.changed.Clear();
             }
             answer["models"] = _world.Models(call);
             answer["events"] = call.events;

@@ -53,6 +53,7 @@ namespace server
                 ["addCredentialsFacebook"] = h.AddCredentialsFacebook,
                 ["addDeviceWithFacebook"] = h.AddDeviceWithFacebook,
                 ["requestSupport"] = h.RequestSupport,
+                ["verifyEmail"] = h.VerifyEmail,
                 ["createGroup"] = h.CreateGroup,
                 ["modifyGroup"] = h.ModifyGroup,
                 ["deleteGroup"] = h.DeleteGroup,

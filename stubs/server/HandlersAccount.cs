@@ -95,7 +95,25 @@ namespace server
             c.player.user["hasEmail"] = true;
             c.player.user["needsVerification"] = true;
             c.Changed("user");
-            Mail(email, "verify your e-mail", "verification link for user " + c.player.user["userID"]);
+            MailLink(c.player);
+        }
+
+        /// <summary>Mails a new verification link, on the server's own address, to the player's e-mail.</summary>
+        private void MailLink(Player p)
+        {
+            p.emailCode = Guid.NewGuid().ToString("N");
+            Mail(S(p.user, "email"), "verify your e-mail", w.url + "verifyEmail?code=" + p.emailCode);
+        }
+
+        /// <summary>The mailed link: the e-mail is verified, and the player's next answer brings the changed user.</summary>
+        private void VerifyEmail(Call c)
+        {
+            var player = w.players.FirstOrDefault(p => p.emailCode != null && p.emailCode == c.F("code"));
+            Check(player != null, "errInvalidValue");
+            player.emailCode = null;
+            player.user["needsVerification"] = false;
+            player.changed.Add("user");
+            c.result["email"] = player.user["email"];
         }
 
         private void AddCredentials(Call c) => SetEmail(c, c.F("email").Trim());
@@ -106,7 +124,7 @@ namespace server
             Check((bool?)c.player.user["needsVerification"] == true, "errAlreadyVerified");
             var email = c.F("email").Trim();
             if (email != S(c.player.user, "email")) SetEmail(c, email);
-            else Mail(email, "verify your e-mail", "verification link for user " + c.player.user["userID"]);
+            else MailLink(c.player);
         }
 
         /// <summary>Mails a PIN to the account of that name or e-mail.</summary>

@@ -23,6 +23,8 @@ namespace server
         public readonly JArray pending = new JArray();
         /// <summary>Models changed outside its requests (e.g. by a mailed link), sent with its next answer.</summary>
         public readonly JArray changed = new JArray();
+        /// <summary>The code of the e-mail verification link last mailed.</summary>
+        public string emailCode;
 
         public JObject Model(string name) => name == "user" ? user : name == "town" ? town : name == "map" ? map : name == "wares" ? wares : null;
     }
@@ -32,7 +34,11 @@ namespace server
         public static readonly string[] PlayerModels = { "user", "town", "map", "wares" };
         public static readonly string[] SharedModels = { "con", "i18n", "all", "payment" };
 
-        public readonly JObject con, i18n, all, payment, newPlayer, news;
+        /// <summary>The constants and texts are read anew from their files at each start, not kept.</summary>
+        [NonSerialized] public readonly JObject con, i18n;
+        public readonly JObject all, payment, newPlayer, news;
+        /// <summary>The server's own address, for links in its mails.</summary>
+        [NonSerialized] public string url;
         public readonly Dictionary<int, JObject> groups = new Dictionary<int, JObject>();
         public readonly List<Player> players = new List<Player>();
         public readonly Dictionary<int, JObject> battles = new Dictionary<int, JObject>();
@@ -63,8 +69,7 @@ namespace server
             foreach (JObject p in w["players"]) players.Add(Fill(p));
         }
 
-        /// <summary>The whole world, its fields and its players' (all but the rules, and the constants and
-        /// texts, which are read anew from their files), as the state file keeps it.</summary>
+        /// <summary>The whole world, its fields and its players' (all but the rules and what isn't serialized), as the state file keeps it.</summary>
         public JObject Save()
         {
             var state = Write(this);
@@ -86,7 +91,7 @@ namespace server
         }
 
         private static IEnumerable<FieldInfo> Kept(object o) => o.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-            .Where(f => !typeof(Delegate).IsAssignableFrom(f.FieldType) && !new[] { "players", "con", "i18n" }.Contains(f.Name));
+            .Where(f => !typeof(Delegate).IsAssignableFrom(f.FieldType) && !f.IsDefined(typeof(NonSerializedAttribute)) && f.Name != "players");
         private static JObject Write(object o) =>
             new JObject(Kept(o).Select(f => new JProperty(f.Name, f.GetValue(o) == null ? JValue.CreateNull() : JToken.FromObject(f.GetValue(o)))));
         private static void Read(object o, JObject state)
@@ -117,10 +122,12 @@ namespace server
             return p;
         }
 
-        /// <summary>Builds a player from world.json; every building of the constants gets its level's fields.</summary>
+        /// <summary>Builds a player from world.json (a new player's town and map unless it has its own); every
+        /// building of the constants gets its level's fields.</summary>
         private Player Fill(JObject p)
         {
-            var player = new Player { token = (string)p["token"], user = (JObject)p["user"], town = (JObject)p["town"], map = (JObject)p["map"] };
+            var player = new Player { token = (string)p["token"], user = (JObject)p["user"],
+                town = (JObject)(p["town"] ?? newPlayer["town"].DeepClone()), map = (JObject)(p["map"] ?? newPlayer["map"].DeepClone()) };
             var levels = (JObject)player.town["buildings"] ?? new JObject();
             player.town["buildings"] = new JObject();
             foreach (var b in ((JObject)con["buildings"]).Properties())

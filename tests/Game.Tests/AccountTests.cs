@@ -60,6 +60,41 @@ namespace Game.Tests
             EngineHost.Frames(2);
         }
 
+        /// <summary>The HUD's settings button, then a button of the settings page.</summary>
+        private static void Settings(string button)
+        {
+            Run("tap settingsButton");
+            Run("tap " + button);
+        }
+
+        private string Pin(string login)
+        {
+            Run("tap loginButton");
+            Run("type usernameOrEmailInput " + login);
+            Run("tap sendDevicePinButton");
+            return (string)_server.World.mails.Last()["text"];
+        }
+
+        [Fact]
+        public void J1_ASecondStartOnTheSameDeviceFindsTheServerWorldKept()
+        {
+            var world = Path.Combine(AppContext.BaseDirectory, "world.json");
+            var state = Path.Combine(_data, "server-world.json");
+            foreach (var name in new[] { "Bjorn", null })
+                using (var server = new GameServer(world, 0, state))
+                {
+                    server.Start();
+                    App.serverUrl = server.Url.TrimEnd('/');
+                    Boot();
+                    if (name == null) break;
+                    Run("type _input " + name);
+                    Run("tap _usernameSubmit");
+                    Run("tap acceptButton");
+                }
+            Assert.Equal("Bjorn", Models.user.name);
+            Assert.False(Fullscreen.IsShowing<NameOrLogin>());
+        }
+
         [Fact]
         public void J6_NewPlayerPicksAFreeNameAcceptsTheTermsAndTheIntroRuns()
         {
@@ -120,11 +155,8 @@ namespace Game.Tests
         [Fact]
         public void J7_NewDeviceLogsInToItsAccountWithTheMailedPin()
         {
-            Run("tap loginButton");
-            Run("type usernameOrEmailInput alice@example.org");
-            Run("tap sendDevicePinButton");
+            var pin = Pin("alice@example.org");
             Assert.True(Fullscreen.IsShowing<EnterPin>());
-            var pin = (string)_server.World.mails.Last()["text"];
 
             Run("type pinInput 0000");
             Run("tap submitButton");
@@ -145,7 +177,8 @@ namespace Game.Tests
         [Fact]
         public void LoginOrRegisterLogsAKnownEmailInAndRegistersANewOneThenAsksForVerification()
         {
-            Fullscreen.Show<LoginOrRegister>();
+            Named("Hakon");
+            Settings("accountButton");
             Assert.Contains("loginOrRegisterButton: button (disabled)", Screen());
             Run("type emailInput alice@example.org");
             Assert.Contains("loginOrRegisterText: \"Log in\"", Screen());
@@ -154,7 +187,9 @@ namespace Game.Tests
             Assert.True(Fullscreen.IsShowing<EnterPin>());
             Assert.Equal("alice@example.org", (string)_server.World.mails.Last()["to"]);
 
-            Fullscreen.Back();
+            // The back key closes the settings window first, then goes back to the login page.
+            Run("key Escape");
+            Run("key Escape");
             Run("type emailInput carol@example");
             Assert.Contains("loginOrRegisterButton: button (disabled)", Screen());
             Run("type emailInput carol@example.org");
@@ -169,7 +204,7 @@ namespace Game.Tests
         public void J8_AddTheLoginEmailThenResendOrChangeItsVerification()
         {
             Named("Dagmar");
-            Fullscreen.Show<prefabs.AddCredentials>();
+            Settings("emailButton");
             Assert.Contains("buttonText: \"Create\"", Screen());
             Run("type emailInput dagmar@");
             Assert.True(Shown("emailErrorFrame"));
@@ -188,8 +223,9 @@ namespace Game.Tests
             Assert.True(Models.user.needsVerification);
             Run("tap Dialog/yesButton");
 
-            Fullscreen.Show<VerifyEmail>();
-            Assert.Contains("emailInput: input \"dagmar@example.org\"", Screen());
+            // Once the e-mail is set, the login page goes on to its verification.
+            Settings("accountButton");
+            Assert.Contains("VerifyEmail/emailInput: input \"dagmar@example.org\"", Screen());
             var mails = _server.World.mails.Count;
             Run("tap changeAndResendButton");
             Assert.Equal(mails + 1, _server.World.mails.Count);
@@ -202,36 +238,55 @@ namespace Game.Tests
             Run("tap changeAndResendButton");
             Assert.Equal("dagmar@example.net", Models.user.email);
             Assert.Equal("dagmar@example.net", (string)_server.World.mails.Last()["to"]);
+            Run("tap Dialog/yesButton");
+
+            // The mailed link, opened on the server's address, verifies it; the page sees it at its next request.
+            var link = (string)_server.World.mails.Last()["text"];
+            Assert.StartsWith(_server.Url + "verifyEmail?code=", link);
+            new System.Net.Http.HttpClient().GetStringAsync(link).Wait();
+            Assert.True(Fullscreen.IsShowing<VerifyEmail>());
+            Run("tap changeAndResendButton");
+            Assert.False(Models.user.needsVerification);
+            Assert.False(Fullscreen.IsVisible());
         }
 
         [Fact]
-        public void J9_NamedPlayerWhoseTermsChangedAcceptsThemAndCanReadThem()
+        public void J9_APlayerAskedToAcceptChangedTermsSeesTheDialogAtLoginUntilAccepted()
         {
-            Run("type _input Eirik");
-            Run("tap _usernameSubmit");
-            Run("tap privacyButton");
-            Assert.Equal("https://example.org/privacy", Application.openedUrls.Last());
-            Run("tap acceptButton");
-            Assert.Equal("Eirik", Models.user.name);
-
-            ServerUser()["mustAcceptTerms"] = true;
-            Boot();
+            Run("type pinInput " + Pin("carla@example.org"));
+            Run("tap submitButton");
+            Assert.Equal("Carla", Models.user.name);
             Assert.Contains("App/acceptTermsDialog/text", Screen());
-
             Run("tap App/acceptTermsDialog/termsButton");
             Assert.Equal("https://example.org/terms", Application.openedUrls.Last());
+
+            Boot();
+            Assert.Contains("App/acceptTermsDialog/text", Screen());
             Run("tap App/acceptTermsDialog/acceptButton");
-            Assert.DoesNotContain("acceptTermsDialog", Screen());
             Assert.False((bool)ServerUser()["mustAcceptTerms"]);
+            Boot();
+            Assert.DoesNotContain("acceptTermsDialog", Screen());
+        }
+
+        [Fact]
+        public void ADeletedAccountIsRefusedAndTheStartShowsItsScreenWhichEscapeKeeps()
+        {
+            Run("type pinInput " + Pin("erna@example.org"));
+            Run("tap submitButton");
+            Assert.Contains("Dialog/messageText: \"" + Models.i18n.Get("errAccountDeleted") + "\"", Screen());
+
+            Boot();
+            Run("tap Dialog/yesButton");
+            Run("key Escape");
+            Assert.True(Fullscreen.IsShowing<AccountDeleted>());
         }
 
         [Fact]
         public void J10_FacebookConnectsShowsFriendsWhoPlayMovesANewDeviceOrIsRefused()
         {
             // Alice has this login among her Facebook friends.
-            Fullscreen.Show<LoginOrRegister>();
-            Facebook.Unity.FB.nextAccessToken = "fb-dora";
-            Run("tap facebookButton");
+            Run("facebook dora");
+            Run("tap _loginWithFacebookButton");
             Assert.True(Models.user.hasFacebook);
             Assert.True(Fullscreen.IsShowing<NameOrLogin>());
             Assert.Matches("friendText: \"Your friend .*Alice Smith.* plays as .*Alice.*\"", Screen());
@@ -239,18 +294,17 @@ namespace Game.Tests
             // A named player can't take Alice's login; a new device moves to her.
             NewDevice();
             Named("Gorm");
-            Fullscreen.Show<LoginOrRegister>();
-            Facebook.Unity.FB.nextAccessToken = "fb-alice";
+            Settings("accountButton");
+            Run("facebook alice");
             Run("tap facebookButton");
             Assert.Contains("Dialog/titleText: \"" + Models.i18n.Get("facebookOtherAccountTitle") + "\"", Screen());
             Run("tap Dialog/yesButton");
 
             NewDevice();
-            Fullscreen.Show<LoginOrRegister>();
-            Run("tap facebookButton");
+            Run("tap _loginWithFacebookButton");
             Assert.Null(Models.user.name);
-            Facebook.Unity.FB.nextAccessToken = "fb-alice";
-            Run("tap facebookButton");
+            Run("facebook alice");
+            Run("tap _loginWithFacebookButton");
             Assert.Contains("Dialog/titleText: \"" + Models.i18n.Get("facebookMigrationTitle") + "\"", Screen());
             Run("tap Dialog/yesButton");
             Assert.Equal("Alice", Models.user.name);
@@ -261,7 +315,7 @@ namespace Game.Tests
         public void J11_SupportTicketNeedsMailMessageAndSubjectThenGoesOut()
         {
             Named("Frida");
-            Window.Show<SupportPage>();
+            Settings("supportButton");
             Assert.Contains("textUsername: \"Frida\"", Screen());
 
             Run("type inputMail frida@");
