@@ -5,7 +5,6 @@ using drataVio;
 using drataVio.core;
 using drataVio.core.serverEvent;
 using drataVio.models;
-using drataVio.models.types;
 using prefabs;
 using scene.audio;
 using scene.ui;
