@@ -86,9 +86,14 @@ namespace drataVio
 				Controllers.town.Init();
 				Controllers.map.Init();
 				GameController.instance.StartWith(new TownController.DefaultState());
+				// The news shows behind the name page of a new player, else at once.
+				if (Models.user.NewsUnread())
+					Feedback.AddNewsFlash();
+				User.Changed += OnUserChanged;
 				if (string.IsNullOrEmpty(Models.user.name))
 					Fullscreen.Show<NameOrLogin>();
-				User.Changed += OnUserChanged;
+				else
+					Feedback.Show();
 			}, response => {
 				if (response.error == "errAccountDeleted")
 					Fullscreen.Show<AccountDeleted>();

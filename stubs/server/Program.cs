@@ -20,6 +20,7 @@ namespace server
             }
             using (var server = new GameServer(world, port, state))
             {
+                server.World.PublishNews();
                 server.Start();
                 Console.WriteLine("server listening on " + server.Url);
                 Thread.Sleep(Timeout.Infinite);

@@ -66,9 +66,7 @@ namespace server
             all = (JObject)w["all"];
             payment = (JObject)w["payment"];
             newPlayer = (JObject)w["newPlayer"];
-            // The news comes out when the server starts.
             news = (JObject)w["news"] ?? new JObject();
-            news["dt"] = all["latestNews"] = Clock.Now;
             seasons = (JObject)w["seasons"] ?? new JObject();
             foreach (JObject g in w["groups"]) groups[(int)g["groupID"]] = g;
             foreach (JObject p in w["players"]) players.Add(Fill(p));
@@ -104,6 +102,13 @@ namespace server
             foreach (var f in Kept(o).Where(f => state[f.Name] != null)) f.SetValue(o, state[f.Name].ToObject(f.FieldType));
         }
 
+        /// <summary>The news comes out now (the server's start does this; world.json's latestNews is old).</summary>
+        public void PublishNews()
+        {
+            news["dt"] = all["latestNews"] = Clock.Now;
+            all["version"] = (int)all["version"] + 1;
+        }
+
         public int NextID() => ++_nextID;
         public DateTime At(JToken secondsAfterStart) => started.AddSeconds((double)secondsAfterStart);
 
@@ -123,6 +128,9 @@ namespace server
             var p = Fill((JObject)newPlayer.DeepClone());
             p.token = token != "" ? token : Guid.NewGuid().ToString("N");
             p.user["userID"] = NextID();
+            // A duration item given as seconds runs that long from now.
+            foreach (var item in ((JObject)p.user["durationItems"] ?? new JObject()).Properties().Where(i => i.Value.Type == JTokenType.Integer))
+                item.Value = Clock.Now.AddSeconds((int)item.Value);
             players.Add(p);
             return p;
         }
