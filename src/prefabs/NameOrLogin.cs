@@ -81,7 +81,7 @@ namespace prefabs
 		/// </summary>
 		private void OnUserChanged()
 		{
-			if (!string.IsNullOrEmpty(Models.user.name))
+			if (isActiveAndEnabled && !string.IsNullOrEmpty(Models.user.name))
 			{
 				Hide();
 			}
