@@ -89,14 +89,29 @@ namespace drataVio
 				// The news shows behind the name page of a new player, else at once.
 				if (Models.user.NewsUnread())
 					Feedback.AddNewsFlash();
+				User.Changed += OnUserChanged;
 				if (string.IsNullOrEmpty(Models.user.name))
 					Fullscreen.Show<NameOrLogin>();
 				else
-				{
-					acceptTermsDialog.gameObject.SetActive(Models.user.mustAcceptTerms);
 					Feedback.Show();
-				}
+			}, response => {
+				if (response.error == "errAccountDeleted")
+					Fullscreen.Show<AccountDeleted>();
 			});
+		}
+
+		void OnDestroy()
+		{
+			User.Changed -= OnUserChanged;
+		}
+
+		/// <summary>
+		/// A named player asked to accept changed terms gets the dialog, at the start or when the
+		/// device moves to that player.
+		/// </summary>
+		void OnUserChanged()
+		{
+			acceptTermsDialog.gameObject.SetActive(!string.IsNullOrEmpty(Models.user.name) && Models.user.mustAcceptTerms);
 		}
 
 		private TimerController.Timer _jobTimer;

@@ -1,4 +1,5 @@
-// Stand-in for the Facebook SDK: no Facebook account signs in here unless a test sets one; app events
+// Stand-in for the Facebook SDK: no Facebook account signs in here unless the player's command
+// `facebook NAME` (the user signing in to the service on the device) or a test sets one; app events
 // are logged, not sent; a Graph API picture is a blank texture.
 using System;
 using System.Collections.Generic;
@@ -8,7 +9,7 @@ namespace Facebook.Unity
 {
     public static class FB
     {
-        /// <summary>The access token the next sign-in gives (used once); null means the player cancels.</summary>
+        /// <summary>The access token the next sign-in gives (used once), here the account's name; null means the player cancels.</summary>
         public static string nextAccessToken;
 
         public static void LogIn(Action<string> onLoggedIn, Action<string> onCancelled)

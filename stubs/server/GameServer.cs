@@ -53,13 +53,19 @@ namespace server
         private readonly ServerWorld _world;
         private readonly Dictionary<string, Action<Call>> _handlers;
         private Thread _thread;
+        private readonly string _statePath;
+        private string _saved;
 
         public string Url { get; }
         public ServerWorld World => _world;
 
-        public GameServer(string worldJsonPath, int port)
+        /// <summary>With a state path, the world is read from that file when it exists and written
+        /// back to it after each request that changed it.</summary>
+        public GameServer(string worldJsonPath, int port, string statePath = null)
         {
             _world = new ServerWorld(worldJsonPath);
+            _statePath = statePath;
+            if (File.Exists(statePath ?? "")) _world.Load(JObject.Parse(_saved = File.ReadAllText(statePath)));
             if (port == 0)
             {
                 var probe = new TcpListener(IPAddress.Loopback, 0);
@@ -67,7 +73,7 @@ namespace server
                 port = ((IPEndPoint)probe.LocalEndpoint).Port;
                 probe.Stop();
             }
-            Url = "http://127.0.0.1:" + port + "/";
+            Url = _world.url = "http://127.0.0.1:" + port + "/";
             _listener.Prefixes.Add(Url);
             _handlers = Handlers.All(_world);
             Handlers.AddShop(_handlers, _world);
@@ -99,7 +105,9 @@ namespace server
                 Clock.Set(ctx.Request.Headers["X-Client-Time"]);
                 try
                 {
-                    text = Answer(ctx.Request.Url.AbsolutePath.Trim('/'), HttpUtility.ParseQueryString(body), ctx.Request.Headers["X-Token"]).ToString(Formatting.None);
+                    // A mailed link is opened with its fields in the query.
+                    var fields = HttpUtility.ParseQueryString(ctx.Request.HttpMethod == "GET" ? ctx.Request.Url.Query : body);
+                    text = Answer(ctx.Request.Url.AbsolutePath.Trim('/'), fields, ctx.Request.Headers["X-Token"]).ToString(Formatting.None);
                 }
                 catch (Exception e)
                 {
@@ -108,12 +116,27 @@ namespace server
                     ctx.Response.StatusCode = 500;
                     text = e.Message;
                 }
+                Keep();
                 var bytes = Encoding.UTF8.GetBytes(text);
                 ctx.Response.ContentType = "application/json";
                 ctx.Response.ContentLength64 = bytes.Length;
                 ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
                 ctx.Response.Close();
             }
+        }
+
+        private void Keep()
+        {
+            var state = _statePath == null ? null : _world.Save().ToString();
+            if (state == null || state == _saved) return;
+            File.WriteAllText(_statePath, state);
+            _saved = state;
+        }
+
+        /// <summary>A deleted account gets no answer but that.</summary>
+        private static void Check(Player p)
+        {
+            if ((bool?)p?.user["deleted"] == true) throw new ServerError("errAccountDeleted");
         }
 
         /// <summary>Runs one action; the world is only touched from the listener's thread.</summary>
@@ -124,20 +147,26 @@ namespace server
             try
             {
                 if (!_handlers.TryGetValue(action, out var handler)) throw new ServerError("errUnknownAction");
-                if (call.player == null && action != "login") throw new ServerError("errSessionInvalid");
+                if (call.player == null && action != "login" && action != "verifyEmail") throw new ServerError("errSessionInvalid");
+                Check(call.player);
                 if (call.player != null) _world.Tick(call);
                 handler(call);
+                // A device that has just moved to a deleted account learns it at once.
+                Check(call.player);
                 answer["result"] = call.result;
             }
             catch (ServerError e)
             {
                 answer["status"] = "error";
                 answer["error"] = e.Message;
+                if (e.Message == "errAccountDeleted") call.player = null;
             }
             if (call.player != null)
             {
                 foreach (var e in call.player.pending) call.events.Add(e);
                 call.player.pending.Clear();
+                foreach (var model in call.player.changed) call.Changed((string)model);
+                call.player.changed.Clear();
             }
             answer["models"] = _world.Models(call);
             answer["events"] = call.events;

@@ -1,8 +1,10 @@
-// Game server stand-in: the world in memory (read from world.json, never written back).
+// Game server stand-in: the world in memory, read from world.json or from a state file that keeps it
+// between starts.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Newtonsoft.Json.Linq;
 
 namespace server
@@ -19,6 +21,10 @@ namespace server
         public readonly HashSet<string> devices = new HashSet<string>();
         /// <summary>Server events kept for this player until its next answer.</summary>
         public readonly JArray pending = new JArray();
+        /// <summary>Models changed outside its requests (e.g. by a mailed link), sent with its next answer.</summary>
+        public readonly JArray changed = new JArray();
+        /// <summary>The code of the e-mail verification link last mailed.</summary>
+        public string emailCode;
 
         public JObject Model(string name) => name == "user" ? user : name == "town" ? town : name == "map" ? map : name == "wares" ? wares : null;
     }
@@ -28,7 +34,11 @@ namespace server
         public static readonly string[] PlayerModels = { "user", "town", "map", "wares" };
         public static readonly string[] SharedModels = { "con", "i18n", "all", "payment" };
 
-        public readonly JObject con, i18n, all, payment, newPlayer, news;
+        /// <summary>The constants and texts are read anew from their files at each start, not kept.</summary>
+        [NonSerialized] public readonly JObject con, i18n;
+        public readonly JObject all, payment, newPlayer, news;
+        /// <summary>The server's own address, for links in its mails.</summary>
+        [NonSerialized] public string url;
         /// <summary>The seasonal events: when each runs (seconds after start), its tokens and rewards.</summary>
         public readonly JObject seasons;
         public readonly Dictionary<int, JObject> groups = new Dictionary<int, JObject>();
@@ -60,6 +70,36 @@ namespace server
             seasons = (JObject)w["seasons"] ?? new JObject();
             foreach (JObject g in w["groups"]) groups[(int)g["groupID"]] = g;
             foreach (JObject p in w["players"]) players.Add(Fill(p));
+        }
+
+        /// <summary>The whole world, its fields and its players' (all but the rules and what isn't serialized), as the state file keeps it.</summary>
+        public JObject Save()
+        {
+            var state = Write(this);
+            state["players"] = new JArray(players.Select(Write));
+            return state;
+        }
+
+        /// <summary>Replaces the world with a saved one.</summary>
+        public void Load(JObject state)
+        {
+            Read(this, state);
+            players.Clear();
+            foreach (JObject p in state["players"])
+            {
+                var player = new Player();
+                Read(player, p);
+                players.Add(player);
+            }
+        }
+
+        private static IEnumerable<FieldInfo> Kept(object o) => o.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+            .Where(f => !typeof(Delegate).IsAssignableFrom(f.FieldType) && !f.IsDefined(typeof(NonSerializedAttribute)) && f.Name != "players");
+        private static JObject Write(object o) =>
+            new JObject(Kept(o).Select(f => new JProperty(f.Name, f.GetValue(o) == null ? JValue.CreateNull() : JToken.FromObject(f.GetValue(o)))));
+        private static void Read(object o, JObject state)
+        {
+            foreach (var f in Kept(o).Where(f => state[f.Name] != null)) f.SetValue(o, state[f.Name].ToObject(f.FieldType));
         }
 
         /// <summary>The news comes out now (the server's start does this; world.json's latestNews is old).</summary>
@@ -95,10 +135,12 @@ namespace server
             return p;
         }
 
-        /// <summary>Builds a player from world.json; every building of the constants gets its level's fields.</summary>
+        /// <summary>Builds a player from world.json (a new player's town and map unless it has its own); every
+        /// building of the constants gets its level's fields.</summary>
         private Player Fill(JObject p)
         {
-            var player = new Player { token = (string)p["token"], user = (JObject)p["user"], town = (JObject)p["town"], map = (JObject)p["map"] };
+            var player = new Player { token = (string)p["token"], user = (JObject)p["user"],
+                town = (JObject)(p["town"] ?? newPlayer["town"].DeepClone()), map = (JObject)(p["map"] ?? newPlayer["map"].DeepClone()) };
             var levels = (JObject)player.town["buildings"] ?? new JObject();
             player.town["buildings"] = new JObject();
             foreach (var b in ((JObject)con["buildings"]).Properties())
