@@ -18,7 +18,7 @@ namespace prefabs
 		protected override void Refresh()
 		{
 			var transport = Models.map.transports[_type];
-			ware.text = Models.i18n.Get("outpost.tradeWare." + _type);
+			ware.text = Models.i18n.Get("ware." + _type);
 			load.text = Models.con.outposts[transport.outpostID].load.ToString("N0") + " " + Models.i18n.Get("ware." + _type);
 			startButton.interactable = transport.amount == 0 && !transport.IsMoving();
 		}
