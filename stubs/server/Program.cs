@@ -18,9 +18,11 @@ namespace server
                 else if (args[i] == "--world") world = args[i + 1];
                 else if (args[i] == "--state") state = args[i + 1];
             }
+            // The news comes out with a new world, not again with a kept one.
+            bool fresh = state == null || !File.Exists(state);
             using (var server = new GameServer(world, port, state))
             {
-                server.World.PublishNews();
+                if (fresh) server.World.PublishNews();
                 server.Start();
                 Console.WriteLine("server listening on " + server.Url);
                 Thread.Sleep(Timeout.Infinite);
