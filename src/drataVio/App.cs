@@ -103,6 +103,7 @@ namespace drataVio
 		void OnDestroy()
 		{
 			User.Changed -= OnUserChanged;
+			ChangeEventSource<Town>.Changed -= WaitForNextJob;
 		}
 
 		/// <summary>
