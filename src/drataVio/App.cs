@@ -83,6 +83,7 @@ namespace drataVio
 				Debug.Log("logged in as user " + result.userID);
 				UTNotificationHelper.Init();
 				ChangeEventSource<Town>.Changed += WaitForNextJob;
+				ChangeEventSource<Map>.Changed += WaitForNextJob;
 				Controllers.town.Init();
 				Controllers.map.Init();
 				GameController.instance.StartWith(new TownController.DefaultState());
@@ -104,6 +105,7 @@ namespace drataVio
 		{
 			User.Changed -= OnUserChanged;
 			ChangeEventSource<Town>.Changed -= WaitForNextJob;
+			ChangeEventSource<Map>.Changed -= WaitForNextJob;
 		}
 
 		/// <summary>
@@ -118,13 +120,15 @@ namespace drataVio
 		private TimerController.Timer _jobTimer;
 
 		/// <summary>
-		/// When the town's earliest job ends, the server is asked once; its answer brings what changed.
+		/// When the town's earliest job or a running battle ends, the server is asked once; its answer
+		/// brings what changed (a battle's report among it).
 		/// </summary>
 		private void WaitForNextJob()
 		{
 			TimerController.DeregisterTimer(_jobTimer);
-			if (Models.town.next.Length > 0)
-				_jobTimer = TimerController.RegisterTimer(Models.town.next.Min(n => n.dtEnd), _ => { }, 1, () => new GetTransports().Run());
+			var ends = Models.town.next.Select(n => n.dtEnd).Concat(Models.map.activeBattles.Values.Select(b => b.dtEnd)).ToList();
+			if (ends.Count > 0)
+				_jobTimer = TimerController.RegisterTimer(ends.Min(), _ => { }, 1, () => new GetTransports().Run());
 		}
 
 		/// <summary>

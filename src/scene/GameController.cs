@@ -122,6 +122,11 @@ namespace scene
 			if (_history.Count == 0)
 				return;
 
+			// The kept view is enabled first, so its models catch up (a map follows the user) and may
+			// update the kept state before it is returned to.
+			var view = _history.Peek().GetView();
+			if (!view.IsActive())
+				view.SetActive(true);
 			var target = _history.Pop();
 			while (target.Updated != null)
 				target = target.Updated;

@@ -139,8 +139,12 @@ namespace Game.Tests
             var defenders = npc.defenseUnits.ToList();
             var plate = Hud<BattlePartyOverlayController>("UiController/_battlePlay/opponentNameplate");
             Assert.Equal("10", plate.start.text);
+            // At the battle's end the game asks the server, whose report offers the skip during the replay.
+            Assert.False(player.Program.Find("UiController/_battlePlay/skipButton").activeInHierarchy);
+            EngineHost.Wait(6);
+            Assert.True(player.Program.Find("UiController/_battlePlay/skipButton").activeInHierarchy);
 
-            EngineHost.Wait(30);
+            EngineHost.Wait(24);
             Assert.All(defenders, d => Assert.Equal(0, d.model.amount));
             Assert.Equal("10", plate.losses.text);
             Assert.True(Fullscreen.IsShowing<BattleReport>());

@@ -184,17 +184,17 @@ namespace Game.Tests
             Assert.IsType<drataVio.town.GenericTownController.BattlePlayState>(GameController.instance.current);
             Assert.DoesNotContain("SectorLiberation", Screen());
 
-            // The next request after the battle's end brings the liberation.
+            // The battle's end asks the server: the report, then the liberation behind the achievement.
             EngineHost.Wait(20);
             Run("tap App/feedback/closeButton");
-            Run("key Escape");
-            Run("tap toggleMapButton");
-            Run("tap Controllers/_town/farmer/BuildingSigns(Clone)/resourceSign");
             Assert.Contains("SectorLiberation/txtRegionName: \"Amber Coast\"", Screen());
-            Assert.Contains("OutpostAssignedFeedback(Clone)/text", Screen());
             Run("tap Fullscreen/SectorLiberation/closeButton");
+            Assert.Contains("OutpostAssignedFeedback(Clone)/text", Screen());
             Run("tap App/feedback/closeButton");
-            Run("tap toggleMapButton");
+            Run("tap Fullscreen/BattleReport/closeButton");
+            // The freed region also completed the banner's quest: the next quests' popups come first.
+            while (Screen().Contains("App/feedback/Quest"))
+                Run("tap App/feedback/closeButton");
             EngineHost.Wait(1);
             Assert.Equal(MapColors.currentRegion, ColorOf(Find("area2").GetComponent<Region>().mesh));
 
