@@ -40,6 +40,7 @@ namespace drataVio
 		private readonly Dictionary<Type, AbstractFeedback> _instances = new Dictionary<Type, AbstractFeedback>();
 		private readonly HashSet<int> _discardedBattles = new HashSet<int>();
 		private AbstractFeedback _current;
+		private FullscreenWindow _window;
 
 		private void Awake()
 		{
@@ -52,13 +53,13 @@ namespace drataVio
 		}
 
 		/// <summary>
-		/// Shows the first queued entry, unless a popup is showing already or the window on screen
-		/// is tagged "noFeedback". A queued window shows through Fullscreen, which calls Next or Show
-		/// again when it closes.
+		/// Shows the first queued entry, unless a popup or a queued window is showing already or the
+		/// window on screen is tagged "noFeedback". A queued window shows through Fullscreen, which
+		/// calls Next or Show again when it closes.
 		/// </summary>
 		public void Show()
 		{
-			if (_current != null || Fullscreen.IsNoFeedback())
+			if (_current != null || (_window != null && _window.gameObject.activeInHierarchy) || Fullscreen.IsNoFeedback())
 			{
 				return;
 			}
@@ -177,9 +178,13 @@ namespace drataVio
 			return popup != null;
 		}
 
-		private static bool Open<T>(Action<T> init) where T : FullscreenWindow
+		private bool Open<T>(Action<T> init) where T : FullscreenWindow
 		{
-			Fullscreen.Show(init);
+			Fullscreen.Show<T>(w =>
+			{
+				_window = w;
+				init?.Invoke(w);
+			});
 			return true;
 		}
 
