@@ -1,5 +1,5 @@
 // Host program (Unity's part): prints what the screen shows, each active UI object a line (an image
-// by its sprite's name), and the sounds that play.
+// by its sprite's name, a popup by its own), and the sounds that play.
 using System.Linq;
 using System.Text;
 using UnityEngine;
@@ -44,7 +44,8 @@ namespace player
             if (text != null && text.enabled && !string.IsNullOrEmpty(text.text)) return "\"" + text.text + "\"";
             var image = go.GetComponent<Image>();
             if (image != null && image.enabled && image.sprite != null) return "image " + image.sprite.name;
-            return null;
+            // A popup by its name, even one whose prefab shows nothing the code fills in.
+            return go.GetComponent<prefabs.AbstractFeedback>() != null ? "popup" : null;
         }
     }
 }

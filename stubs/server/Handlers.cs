@@ -16,6 +16,7 @@ namespace server
             var h = new Handlers(world);
             world.Ticks += h.FreeSectors;
             world.Ticks += h.Robberies;
+            world.Ticks += h.Police;
             world.Ticks += h.GroupWars;
             var schedule = world.all["groupWarSchedule"];
             if (schedule?["start"] != null) schedule["dt"] = world.At(schedule["start"]);

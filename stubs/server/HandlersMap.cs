@@ -41,6 +41,7 @@ namespace server
                 {
                     var outpost = w.Con("outposts", (string)sector["outpostID"]);
                     c.player.map["transports"][(string)sector["wareType"]]["dtRobbery"] = Clock.Now.AddSeconds((double)outpost["robbery"]["after"]);
+                    Unblock(c.player.map["transports"][(string)sector["wareType"]]);
                     sector.Parent.Remove();
                 }
                 else if (id >= 200)
@@ -82,18 +83,63 @@ namespace server
                     ["name"] = w.i18n["texts"]?["outpost.title." + t["wareType"]], ["faction"] = "regional",
                 };
                 ((JObject)t).Remove("dtRobbery");
-                c.Event("OutpostRobberyEvent", new JObject { ["wareType"] = t["wareType"] });
+                // A transport under way is blocked where it is while the robbers hold its outpost.
+                bool moving = t["dtEnd"].Type != JTokenType.Null && t["dtBlocked"].Type == JTokenType.Null && (DateTime)t["dtEnd"] > Clock.Now;
+                if (moving) t["dtBlocked"] = Clock.Now;
+                c.Event(moving ? "TransportBlockEvent" : "OutpostRobberyEvent", new JObject { ["wareType"] = t["wareType"] });
                 c.Changed("map");
             }
             foreach (var o in ((JObject)map["outposts"]).PropertyValues().Where(o => (DateTime)o["dtEnd"] <= Clock.Now && map["transports"][(string)o["wareType"]] != null).ToList())
             {
                 string ware = (string)o["wareType"];
                 int amount = (int)c.player.town["wares"][ware] / 2;
+                // A blocked transport is robbed of its load, then goes on empty.
+                var t = map["transports"][ware];
+                if (t["dtBlocked"].Type != JTokenType.Null)
+                {
+                    amount += (int)t["amount"];
+                    t["amount"] = 0;
+                    Log(c.player, ware)["incident"] = "robbed";
+                    Unblock(t);
+                }
                 c.player.town["wares"][ware] = (int)c.player.town["wares"][ware] - amount;
                 map["transports"][ware]["dtRobbery"] = Clock.Now.AddSeconds((double)w.Con("outposts", (string)o["outpostID"])["robbery"]["after"]);
                 o.Parent.Remove();
                 c.Event("OutpostRobbedEvent", new JObject { ["wareType"] = ware, ["amount"] = amount });
                 c.Changed("map", "town", "wares");
+            }
+        }
+
+        /// <summary>A blocked transport goes on from where it stood: its trip is put off by the time it stood.</summary>
+        private static void Unblock(JToken t)
+        {
+            if (t["dtBlocked"].Type == JTokenType.Null) return;
+            var stood = Clock.Now - (DateTime)t["dtBlocked"];
+            t["dtStart"] = ((DateTime)t["dtStart"]).Add(stood);
+            t["dtEnd"] = ((DateTime)t["dtEnd"]).Add(stood);
+            t["dtBlocked"] = null;
+        }
+
+        /// <summary>The log entry of the player's last transport of that ware.</summary>
+        private static JToken Log(Player p, string ware) => p.transportLog.LastOrDefault(x => (string)x["wareType"] == ware);
+
+        /// <summary>On the game's clock: halfway along (by its log), the police check a transport. Of every three transports of a
+        /// ware, the second meets a patrol and the third a raid; they take the ware's risk (con.tradeWares) in tenths
+        /// of the load, a raid twice that.</summary>
+        private void Police(Call c)
+        {
+            foreach (var t in ((JObject)c.player.map["transports"]).PropertyValues().Where(t => t["dtBlocked"].Type == JTokenType.Null))
+            {
+                string ware = (string)t["wareType"];
+                var log = Log(c.player, ware);
+                if (log == null || log["incident"] != null || Clock.Now < (DateTime)log["dtStart"] + ((DateTime)log["dtEnd"] - (DateTime)log["dtStart"]) / 2) continue;
+                int n = c.player.transportLog.Count(x => (string)x["wareType"] == ware) % 3;
+                log["incident"] = n == 2 ? "patrol" : n == 0 ? "razzia" : "";
+                if (n == 1) continue;
+                int loss = Math.Min((int)t["amount"], (int)log["amount"] * (int)w.con["tradeWares"][ware]["risk"] * (n == 2 ? 1 : 2) / 10);
+                t["amount"] = (int)t["amount"] - loss;
+                c.Event(n == 2 ? "TransportPatrolEvent" : "TransportRazziaEvent", new JObject { ["wareType"] = ware, ["amount"] = loss });
+                c.Changed("map");
             }
         }
 
@@ -223,7 +269,7 @@ namespace server
             c.result["transports"] = new JArray(c.player.transportLog.Reverse().Select(t => new JObject
             {
                 ["wareType"] = t["wareType"], ["amount"] = t["amount"], ["dtStart"] = t["dtStart"],
-                ["state"] = (DateTime)t["dtEnd"] > Clock.Now ? "transporting" : "arrived",
+                ["state"] = (string)t["incident"] is string p && p != "" ? p : (DateTime)t["dtEnd"] > Clock.Now ? "transporting" : "arrived",
             }));
         }
 

@@ -190,6 +190,8 @@ namespace server
             claimed.Add(c.F("reward"));
             c.player.user["coin"] = (int)c.player.user["coin"] + (int)reward["coin"];
             c.Changed("user");
+            // The reward's popup comes with this answer.
+            SeasonRewards(c);
         }
     }
 }
