@@ -334,10 +334,8 @@ namespace Game.Tests
             Assert.True(_errors.Count == 0, string.Join("\n", _errors));
         }
 
-        /// <summary>Alice's quest banner finds her duel opponent Cara (nearest in rank) and attacks her town; Cara, at her next
-        /// start, gets the under-attack popup, which opens the battle, then its report.</summary>
-        [Fact]
-        public void TheDuelAttacksAnotherPlayersTownWhoSeesTheUnderAttackPopup()
+        /// <summary>Alice's quest banner opens her duel, and she attacks with 20 troopers and wins.</summary>
+        private static void Duel()
         {
             // The port ship's horn shakes the town camera, which a battle in the town switches off: it sounds first.
             EngineHost.Wait(3);
@@ -352,6 +350,32 @@ namespace Game.Tests
             player.Program.Run("tap UiController/_battleStart/_startButton");
             EngineHost.Frames(2);
             Assert.True(Controllers.town.battleController.battlePlay.gameObject.activeSelf);
+        }
+
+        /// <summary>The won duel completes the banner's objective "Win a duel" when it ends: the quest's next one comes
+        /// with its popup, and the banner asks to collect the reward.</summary>
+        [Fact]
+        public void AWonDuelCompletesTheBannersQuestAndTheNextQuestComes()
+        {
+            Duel();
+            EngineHost.Wait(35);
+            var popups = new List<string>();
+            for (var f = drataVio.App.instance.feedback; f.gameObject.activeInHierarchy && popups.Count < 10; EngineHost.Frames(1))
+            {
+                popups.Add(string.Join(" ", f.GetComponentsInChildren<Text>().Select(t => t.text)));
+                player.Program.Tap(f.closeButton.gameObject);
+            }
+            Assert.Contains(popups, p => p.Contains("Explore the map"));
+            Assert.Equal(Models.i18n.Get("get_your_quest_reward"), Hud<Text>("Controllers/_questTutorial/_objective").text);
+            Assert.True(_errors.Count == 0, string.Join("\n", _errors));
+        }
+
+        /// <summary>Alice's quest banner finds her duel opponent Cara (nearest in rank) and attacks her town; Cara, at her next
+        /// start, gets the under-attack popup, which opens the battle, then its report.</summary>
+        [Fact]
+        public void TheDuelAttacksAnotherPlayersTownWhoSeesTheUnderAttackPopup()
+        {
+            Duel();
 
             Boot("test-token-cara");
             EngineHost.Wait(3);

@@ -69,6 +69,27 @@ namespace Game.Tests
             Assert.Equal(3, Models.user.rank);
         }
 
+        /// <summary>Past iteration 20 the challenge opens; then each defender a won battle beats is a challenge point,
+        /// and con.challengeRankPoints' first 10 raise the challenge rank.</summary>
+        [Fact]
+        public void TheChallengeOpensPastIteration20AndBeatenDefendersRaiseItsRank()
+        {
+            StartTests.Boot();
+            Fullscreen.Hide();
+            ServerPlayer().user["iteration"] = 21;
+            ServerPlayer().user["challengePoints"] = 7;
+            WinAtBanditCamp();
+            EngineHost.Wait(20);
+            var popups = new List<AbstractFeedback>();
+            for (var f = Shown(); f != null && popups.Count < 10; f = Shown())
+            {
+                popups.Add(f);
+                player.Program.Tap(App.instance.feedback.closeButton.gameObject);
+            }
+            Assert.Contains(popups, f => f is UnlockChallengeFeedback);
+            Assert.Equal("1", popups.OfType<ChallengeRankUpFeedback>().Single().rankText.text);
+        }
+
         [Fact]
         public void TheNewsFlashOfTheStartShowsTheNewsAsRichTextWithItsLinkedImageAndMarksItRead()
         {

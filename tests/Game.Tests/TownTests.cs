@@ -202,6 +202,59 @@ namespace Game.Tests
             Assert.Equal(0, Models.map.transports["amber"].amount);
         }
 
+        /// <summary>Halfway along, a patrol stops Alice's second amber transport and a raid her third, each taking their
+        /// share; robbers coming to the outpost block her fourth where it is.</summary>
+        [Fact]
+        public void ThePoliceStopTheSecondAndThirdTransportAndRobbersBlockOneUnderWay()
+        {
+            using var server = StartTown(w => w.SetLevel(w.players[0].town, "amber", 2), "test-token-alice");
+            // Each popup's texts, closing it.
+            string Popups()
+            {
+                EngineHost.Frames(2);
+                var texts = "";
+                for (var f = drataVio.App.instance.feedback; f.gameObject.activeInHierarchy && texts.Length < 1000; EngineHost.Frames(1))
+                {
+                    texts += string.Join(" ", f.GetComponentsInChildren<UnityEngine.UI.Text>().Select(t => t.text)) + "\n";
+                    Run("tap App/feedback/closeButton");
+                }
+                return texts;
+            }
+            void Send(float trip)
+            {
+                Run("tap toggleMapButton");
+                EngineHost.Wait(2);
+                Run("tap area1");
+                Run("tap Fullscreen/OutpostsPageController/transport/startButton");
+                Popups();
+                EngineHost.Wait(trip);
+                Run("tap listButton");
+            }
+            void Unload()
+            {
+                EngineHost.Wait(30);
+                Run("key Escape");
+                Run("tap toggleMapButton");
+                EngineHost.Wait(2);
+                Run("tap Controllers/_town/amber/BuildingSigns(Clone)/resourceSign");
+            }
+            Send(61);
+            Assert.Equal("", Popups());
+            Unload();
+            Send(31);
+            Assert.Contains("A patrol stopped your transport: <color=#E83A2EFF>5 amber</color> lost.", Popups());
+            Assert.Contains("stopped by a patrol", Run("screen"));
+            Unload();
+            Send(31);
+            Assert.Contains("A raid hit your transport: <color=#E83A2EFF>10 amber</color> lost.", Popups());
+            Unload();
+            Assert.Equal(10 + 50 + 45 + 40, Models.town.wares.amber);
+            server.World.players[0].map["transports"]["amber"]["dtRobbery"] = drataVio.App.ServerNow.AddSeconds(5);
+            Send(5);
+            Assert.Contains("Robbers attack your", Popups());
+            Assert.True(Models.map.transports["amber"].IsBlocked());
+        }
+
         [Fact]
         public void TheTrainingGroundFightersAndThePortShipLiveInTown()
         {
@@ -238,6 +291,8 @@ namespace Game.Tests
             Assert.Contains("EasterEventPage/progressText: \"20 / 20\"", Run("screen"));
             Run("tap claimReward");
             Assert.Equal(25, Models.user.coin);
+            Assert.Contains("EasterRewardFeedback(Clone)/text: \"Your Easter reward: 5 coins!\"", Run("screen"));
+            Run("tap App/feedback/closeButton");
             Run("tap claimReward");
             Assert.Contains("Dialog/messageText: \"You already claimed this reward.\"", Run("screen"));
             Assert.Equal(25, Models.user.coin);
