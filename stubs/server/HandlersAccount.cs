@@ -68,6 +68,7 @@ namespace server
         private void ReportTutorialFinished(Call c)
         {
             c.player.user["tutorialFinished"] = true;
+            c.Changed("user");
         }
 
         private void AcceptTerms(Call c)
