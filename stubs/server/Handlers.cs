@@ -107,12 +107,15 @@ namespace server
 
         private void CompleteObjective(Call c, int objectiveID)
         {
-            var objective = c.player.user["quests"].Where(q => !(bool)q["completed"])
-                .Select(q => q["objectives"].FirstOrDefault(o => !(bool)o["completed"])).FirstOrDefault(o => (int?)o?["objectiveID"] == objectiveID);
+            var objective = OpenObjective(c.player, objectiveID);
             Check(objective != null, "errQuestNotFound");
             objective["completed"] = true;
             c.Changed("user");
         }
+
+        /// <summary>The objective of that id where an open quest of the player is at it (its first not done), or null.</summary>
+        private static JToken OpenObjective(Player p, int objectiveID) => p.user["quests"].Where(q => !(bool)q["completed"])
+            .Select(q => q["objectives"].FirstOrDefault(o => !(bool)o["completed"])).FirstOrDefault(o => (int?)o?["objectiveID"] == objectiveID);
 
         private void SetTutorialStepRead(Call c) => SetTutorialStep(c, c.F("name"));
 

@@ -87,9 +87,14 @@ namespace server
             foreach (var u in units) c.player.town["units"][u.Key] = (int)c.player.town["units"][u.Key] - u.Value + left[u.Key];
             if (won) AddRankPoints(c, 1);
             if (won) Achieve(c, "battlesWon");
-            // A won duel counts for the quests; once the challenge is open, each defender beaten is a challenge point.
+            // A won duel completes the objective "Win a duel" (24) where a quest is at it, and so maybe the quest; once the
+            // challenge is open, each defender beaten is a challenge point.
             var user = c.player.user;
-            if (won && sectorID == 500) user["duelsWon"] = ((int?)user["duelsWon"] ?? 0) + 1;
+            if (won && sectorID == 500 && OpenObjective(c.player, 24) is JToken duel)
+            {
+                duel["completed"] = true;
+                Quests(c);
+            }
             if (won && (int)user["iteration"] > 20) user["challengePoints"] = ((int?)user["challengePoints"] ?? 0) + defense.Values.Sum();
             map["activeBattles"][sectorID.ToString()] = new JObject { ["battleID"] = battleID, ["sectorID"] = sectorID, ["dtEnd"] = dtEnd };
             c.result.Merge(new JObject

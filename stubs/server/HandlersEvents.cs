@@ -72,8 +72,7 @@ namespace server
                 var con = w.Con("quests", (string)quest["questID"]);
                 foreach (var o in quest["objectives"].Where(o => !(bool)o["completed"]))
                 {
-                    // An objective's goal is the constants' for its id, whichever quest lists it.
-                    var goal = ((JObject)w.con["quests"]).PropertyValues().SelectMany(q => q["objectives"]).FirstOrDefault(g => (int)g["objectiveID"] == (int)o["objectiveID"]);
+                    var goal = con?["objectives"]?.FirstOrDefault(g => (int)g["objectiveID"] == (int)o["objectiveID"]);
                     int have = goal?["building"] != null ? (int)c.player.town["buildings"][(string)goal["building"]]["level"] : (int?)user[(string)goal?["user"] ?? ""] ?? 0;
                     if (goal?["atLeast"] != null && have >= (int)goal["atLeast"]) { o["completed"] = true; c.Changed("user"); }
                 }
