@@ -91,13 +91,17 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheNewsFlashOfTheStartShowsTheNewsAsRichTextWithItsLinkedImageAndMarksItRead()
+        public void TheNewsFlashOfTheStartShowsTheNewsAsRichTextWithItsLinkedImageAndMarksItRead() => WithNews(NewsFlashOfTheStart);
+
+        /// <summary>Runs a start with the news out, as the server's own start publishes it; a last start takes
+        /// the news back, so the models that the next tests start with have none.</summary>
+        private static void WithNews(System.Action start)
         {
             StartTests.Boot();
             var all = StartTests._server.World.all;
             var latest = all["latestNews"];
             StartTests._server.World.PublishNews();
-            try { NewsFlashOfTheStart(); } finally { all["latestNews"] = latest; all["version"] = (int)all["version"] + 1; }
+            try { start(); } finally { all["latestNews"] = latest; all["version"] = (int)all["version"] + 1; StartTests.Boot(); }
         }
 
         private static void NewsFlashOfTheStart()
@@ -165,10 +169,17 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheQuestBannerShowsTheFirstTrackedQuestAndItsButtonOpensTheObjectivesPage()
+        public void TheQuestBannerShowsTheFirstTrackedQuestAndItsButtonOpensTheObjectivesPage() => WithNews(QuestBannerOfANewPlayer);
+
+        private static void QuestBannerOfANewPlayer()
         {
-            StartTests.Boot();
-            Fullscreen.Hide();
+            // The banner hides at the news read during the new player's intro and shows again when its end is told.
+            player.Boot.Scene(StartTests.NewDataFolder());
+            EngineHost.Frames(2);
+            player.Program.Run("tap _usernameSubmit");
+            player.Program.Run("tap acceptButton");
+            player.Program.Run("key Escape");
+            EngineHost.Wait(4);
             var banner = Controllers.questTutorial;
             Assert.True(banner.gameObject.activeInHierarchy);
             var texts = banner.GetComponentsInChildren<Text>().Select(t => t.text).ToArray();
@@ -192,6 +203,18 @@ namespace Game.Tests
             player.Program.Run("tap Fullscreen/Quests/quest21/trackButton");
             EngineHost.Frames(2);
             Assert.Equal(new[] { "Grow your town", "Build a fishery" }, banner.GetComponentsInChildren<Text>().Select(t => t.text).ToArray());
+
+            // The fishery built, the banner opens the training page, whose hint asks for training grounds.
+            Fullscreen.Hide();
+            player.Program.Tap(banner.GetComponentInChildren<Button>().gameObject);
+            player.Program.Run("tap Window/content/BuildingUpgradePage/upgradeButton/button");
+            Window.Hide();
+            EngineHost.Wait(25);
+            while (Shown() != null)
+                player.Program.Run("tap App/feedback/closeButton");
+            player.Program.Tap(banner.GetComponentInChildren<Button>().gameObject);
+            Assert.True(Fullscreen.IsShowing<Training>());
+            Assert.Equal(Models.i18n.Get("tutorial.step.noTrainingGrounds"), Assert.IsType<TutorialFeedback>(Shown()).text.text);
         }
     }
 }
