@@ -263,9 +263,11 @@ namespace Game.Tests
             var horn = player.Program.Find("Controllers/_town/environment/portship/sfx").GetComponent<AudioSource>();
             // The ship's arrival sounds its horn and shakes the camera.
             for (int i = 0; i < 90 && !horn.isPlaying; i++) EngineHost.Frame();
-            EngineHost.Frames(3);
+            // The noise is centred, so a single frame may sit at the camera's rest: a few are looked at.
+            var shaken = false;
+            for (int i = 0; i < 3; i++) { EngineHost.Frame(); shaken |= camera.localPosition != Vector3.zero; }
             Assert.Contains("Controllers/_town/environment/portship/sfx: sound playing", Run("screen"));
-            Assert.NotEqual(Vector3.zero, camera.localPosition);
+            Assert.True(shaken);
             EngineHost.Wait(13);
             Assert.NotNull(player.Program.Find("Controllers/_town/environment/citizens/tgfc/fighters/fighter(Clone)"));
         }
