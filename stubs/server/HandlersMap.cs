@@ -40,8 +40,9 @@ namespace server
                 if (id >= 700)
                 {
                     var outpost = w.Con("outposts", (string)sector["outpostID"]);
-                    c.player.map["transports"][(string)sector["wareType"]]["dtRobbery"] = Clock.Now.AddSeconds((double)outpost["robbery"]["after"]);
-                    Unblock(c.player.map["transports"][(string)sector["wareType"]]);
+                    var transport = c.player.map["transports"][(string)sector["wareType"]];
+                    transport["dtRobbery"] = Clock.Now.AddSeconds((double)outpost["robbery"]["after"]);
+                    Unblock(transport);
                     sector.Parent.Remove();
                 }
                 else if (id >= 200)
@@ -103,7 +104,7 @@ namespace server
                     Unblock(t);
                 }
                 c.player.town["wares"][ware] = (int)c.player.town["wares"][ware] - amount;
-                map["transports"][ware]["dtRobbery"] = Clock.Now.AddSeconds((double)w.Con("outposts", (string)o["outpostID"])["robbery"]["after"]);
+                t["dtRobbery"] = Clock.Now.AddSeconds((double)w.Con("outposts", (string)o["outpostID"])["robbery"]["after"]);
                 o.Parent.Remove();
                 c.Event("OutpostRobbedEvent", new JObject { ["wareType"] = ware, ["amount"] = amount });
                 c.Changed("map", "town", "wares");
