@@ -82,8 +82,7 @@ namespace drataVio
 				SocketConnection.tokenStorage.MaybeUpdate(device, result.token);
 				Debug.Log("logged in as user " + result.userID);
 				UTNotificationHelper.Init();
-				ChangeEventSource<Town>.Changed += WaitForNextJob;
-				ChangeEventSource<Map>.Changed += WaitForNextJob;
+				Models.AddListener(Models.Types.town | Models.Types.map | Models.Types.all | Models.Types.group, WaitForNextJob);
 				Controllers.town.Init();
 				Controllers.map.Init();
 				GameController.instance.StartWith(new TownController.DefaultState());
@@ -104,8 +103,7 @@ namespace drataVio
 		void OnDestroy()
 		{
 			User.Changed -= OnUserChanged;
-			ChangeEventSource<Town>.Changed -= WaitForNextJob;
-			ChangeEventSource<Map>.Changed -= WaitForNextJob;
+			Models.RemoveListener(WaitForNextJob);
 		}
 
 		/// <summary>
@@ -120,13 +118,22 @@ namespace drataVio
 		private TimerController.Timer _jobTimer;
 
 		/// <summary>
-		/// When the town's earliest job or a running battle ends, the server is asked once; its answer
-		/// brings what changed (a battle's report among it).
+		/// When the earliest of the models' times comes (a town job, a running battle, a transport's
+		/// arrival, the robbers' end, the next ware of a production building, the next phase of a
+		/// happening or the clan war's start), the server is asked once; its answer brings what
+		/// changed (a battle's report among it).
 		/// </summary>
 		private void WaitForNextJob()
 		{
 			TimerController.DeregisterTimer(_jobTimer);
-			var ends = Models.town.next.Select(n => n.dtEnd).Concat(Models.map.activeBattles.Values.Select(b => b.dtEnd)).ToList();
+			var energy = Models.town.GetEnergyLevel();
+			var ends = Models.town.next.Select(n => n.dtEnd).Concat(Models.map.activeBattles.Values.Select(b => b.dtEnd))
+				.Concat(Models.map.transports.Values.Where(t => t.IsMoving()).Select(t => t.dtEnd.Value))
+				.Concat(Models.map.outposts.Values.Select(o => o.dtEnd))
+				.Concat(Models.town.buildings.Values.Where(b => b.GetCon().clazz == "production" && b.primaryEffect * energy > 0 && b.wares < b.maxWares)
+					.Select(b => ServerNow.AddHours(1 / (b.primaryEffect * energy))))
+				.Concat(new[] { Models.all?.happening?.dtEnd, Models.all?.groupHappening?.dtEnd, Models.all?.groupWarSchedule?.dt }.Where(d => d.HasValue).Select(d => d.Value))
+				.Where(d => d > ServerNow).ToList();
 			if (ends.Count > 0)
 				_jobTimer = TimerController.RegisterTimer(ends.Min(), _ => { }, 1, () => new GetTransports().Run());
 		}

@@ -5,6 +5,7 @@ using drataVio.core.serverEvent;
 using drataVio.tutorial;
 using prefabs;
 using prefabs.dailyReward;
+using scene;
 using scene.audio;
 using UnityEngine;
 using UnityEngine.UI;
@@ -41,6 +42,7 @@ namespace drataVio
 		private readonly HashSet<int> _discardedBattles = new HashSet<int>();
 		private AbstractFeedback _current;
 		private FullscreenWindow _window;
+		private bool _heldByBattle;
 
 		private void Awake()
 		{
@@ -55,12 +57,30 @@ namespace drataVio
 		/// <summary>
 		/// Shows the first queued entry, unless a popup or a queued window is showing already or the
 		/// window on screen is tagged "noFeedback". A queued window shows through Fullscreen, which
-		/// calls Next or Show again when it closes.
+		/// calls Next or Show again when it closes. While a battle is on screen the queue holds; it
+		/// goes on once the player has left the battle, or, where a window (the battle's report)
+		/// came with leaving, when that window closes.
 		/// </summary>
 		public void Show()
 		{
 			if (_current != null || (_window != null && _window.gameObject.activeInHierarchy) || Fullscreen.IsNoFeedback())
 			{
+				return;
+			}
+			if (Controllers.battle.IsActive())
+			{
+				if (!_heldByBattle)
+				{
+					_heldByBattle = true;
+					App.promiseTimer.WaitUntil(_ => !Controllers.battle.IsActive()).Then(() =>
+					{
+						_heldByBattle = false;
+						if (!Fullscreen.IsVisible())
+						{
+							Show();
+						}
+					});
+				}
 				return;
 			}
 

@@ -25,6 +25,21 @@ namespace prefabs
 			if (_type == null)
 				SetType(Models.map.GetFirstAssignedOutpostType() ?? "amber");
 			Feedback.AddTutorialStep(drataVio.tutorial.Tutorial.OutpostStep()).MaybeShowTutorial();
+			Models.AddListener(Models.Types.town, OnTownChanged);
+		}
+
+		private void OnDisable()
+		{
+			Models.RemoveListener(OnTownChanged);
+		}
+
+		/// <summary>
+		/// The buildings shown follow the town while the page is open (an upgrade started or done).
+		/// </summary>
+		private void OnTownChanged()
+		{
+			if (buildings.gameObject.activeSelf)
+				buildings.Prepare(_type);
 		}
 
 		public void SetType(string wareType)

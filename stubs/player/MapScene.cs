@@ -66,6 +66,10 @@ namespace player
             {
                 b.upgradeButton.onClick.AddPersistentListener(b, "OnUpgradeBuildingClick");
                 b.completeButton.onClick.AddPersistentListener(b, "OnCompleteClick");
+                // The costs, the running upgrade's countdown and its progress sit in the containers that the building shows and hides.
+                foreach (var part in new Component[] { b.money, b.time, b.upgradeButton }) part.transform.SetParent(b.costsContainer.transform, false);
+                foreach (var part in new Component[] { b.countdown, b.completeButton }) part.transform.SetParent(b.completeContainer.transform, false);
+                b.upgradeText.transform.SetParent(b.upgradeContainer.transform, false);
             }
             On(Program.Find("Fullscreen").GetComponent<prefabs.Fullscreen>().pages.OfType<prefabs.SectorLiberation>().First(), "closeButton", "OnCloseClick");
 

@@ -16,6 +16,12 @@ namespace server
             world.Ticks += h.Unlocks;
             world.Ticks += h.Schedule;
             world.Ticks += h.SeasonRewards;
+            // A happening's date is its schedule's next step: its start in the warm-up, then its end, then its close.
+            foreach (var happening in new[] { world.all["happening"], world.all["groupHappening"] })
+            {
+                var at = happening[(string)happening["status"] == "warmup" ? "startAt" : (string)happening["status"] == "active" ? "endAt" : "closeAt"];
+                if (at != null) happening["dtEnd"] = world.At(at);
+            }
         }
 
         /// <summary>The event's field for each seasonal token.</summary>

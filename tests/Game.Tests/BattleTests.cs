@@ -316,8 +316,8 @@ namespace Game.Tests
             player.Program.Run("tap UiController/_battleStart/_startButton");
             EngineHost.Wait(3);
             var battleID = Models.map.activeBattles[1].battleID;
-            player.Program.Run("tap App/feedback/closeButton");
             player.Program.Run("tap UiController/_battlePlay/closeButton");
+            player.Program.Run("tap App/feedback/closeButton");
             EngineHost.Wait(30);
 
             player.Program.Run("push battleReports");

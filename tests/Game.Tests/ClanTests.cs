@@ -28,6 +28,8 @@ namespace Game.Tests
         {
             _server.Start();
             App.serverUrl = _server.Url.TrimEnd('/');
+            // The client's models outlive a test: this world's schedule replaces the last one's.
+            _server.World.all["version"] = (Models.all?.version ?? 0) + 1;
         }
 
         public void Dispose() { _server.Dispose(); }
@@ -114,9 +116,6 @@ namespace Game.Tests
             Run("tap Window/closeButton");
 
             EngineHost.Wait(600);
-            Run("tap toggleMapButton");
-            Run("tap Controllers/_town/farmer/BuildingSigns(Clone)/resourceSign");
-            Run("tap toggleMapButton");
             Run("tap Controllers/_map/groupWarRegion/region");
             Assert.IsType<MapState.GroupWar>(GameController.instance.current);
             Run("tap groupWarSector1");

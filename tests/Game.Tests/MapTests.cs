@@ -28,6 +28,8 @@ namespace Game.Tests
         {
             _server.Start();
             App.serverUrl = _server.Url.TrimEnd('/');
+            // The client's models outlive a test: this world's schedule replaces the last one's.
+            _server.World.all["version"] = (Models.all?.version ?? 0) + 1;
         }
 
         public void Dispose() { _server.Dispose(); }
@@ -179,19 +181,21 @@ namespace Game.Tests
             Run("tap UiController/_battleStart/_unitAmountSelector/confirmButton");
             Run("tap UiController/_battleStart/_startButton");
             Run("tap UiController/_battlePlay/closeButton");
+            Assert.Contains("AchievementFeedback(Clone)/header: \"Victor (1)\"", Screen());
+            Run("tap App/feedback/closeButton");
             Assert.Equal(MapColors.battledSector, ColorOf(Find("sector1.2").GetComponent<Sector>().mesh));
             Run("tap sector1.2");
             Assert.IsType<drataVio.town.GenericTownController.BattlePlayState>(GameController.instance.current);
             Assert.DoesNotContain("SectorLiberation", Screen());
 
-            // The battle's end asks the server: the report, then the liberation behind the achievement.
+            // The battle's end asks the server; the liberation waits through the replay and its report.
             EngineHost.Wait(20);
-            Run("tap App/feedback/closeButton");
+            Assert.DoesNotContain("App/feedback/", Screen());
+            Run("tap Fullscreen/BattleReport/closeButton");
             Assert.Contains("SectorLiberation/txtRegionName: \"Amber Coast\"", Screen());
             Run("tap Fullscreen/SectorLiberation/closeButton");
             Assert.Contains("OutpostAssignedFeedback(Clone)/text", Screen());
             Run("tap App/feedback/closeButton");
-            Run("tap Fullscreen/BattleReport/closeButton");
             // The freed region also completed the banner's quest: the next quests' popups come first.
             while (Screen().Contains("App/feedback/Quest"))
                 Run("tap App/feedback/closeButton");
@@ -199,10 +203,9 @@ namespace Game.Tests
             Assert.Equal(MapColors.currentRegion, ColorOf(Find("area2").GetComponent<Region>().mesh));
 
             Run("tap area1");
-            Run("tap Fullscreen/OutpostsPageController/buildings/production/upgradeButton");
-            Assert.Equal(1, Models.town.next.Length);
+            Run("tap Fullscreen/OutpostsPageController/buildings/production/costsContainer/upgradeButton");
+            Assert.Contains("production/completeContainer/countdown: \"", Screen());
             EngineHost.Wait(120);
-            Run("tap listButton");
             // The freed region also completed the banner's quest, and the outposts page has its hint:
             // the next quests' popups and the hint come first.
             while (Screen().Contains("App/feedback/Quest") || Screen().Contains("App/feedback/TutorialFeedback"))
@@ -211,7 +214,6 @@ namespace Game.Tests
             Assert.Equal(1, Models.town.buildings["amberProduction"].level);
             Run("tap App/feedback/closeButton");
             EngineHost.Wait(60);
-            Run("tap listButton");
             Assert.Contains("robbed: <color=#E83A2EFF>10 amber</color> lost.", Screen());
             Run("tap App/feedback/closeButton");
             EngineHost.Wait(120);
@@ -249,7 +251,7 @@ namespace Game.Tests
             Assert.Equal(MapColors.happeningWarmup, ColorOf(map.happeningRegion.region.mesh));
             Assert.Equal(MapColors.happeningActive, ColorOf(map.groupHappeningRegion.region.mesh));
             var left = Models.all.happening.dtEnd - App.ServerNow;
-            Assert.Contains("happeningRegion/countdown: \"" + left.Days + "d ", Screen());
+            Assert.Contains("happeningRegion/countdown: \"" + left.Minutes + ":", Screen());
 
             // The challenge opens above iteration 20 only; the server's player has reached 21 when
             // the happening's tap completes the user's client objective and brings the user anew.
@@ -266,6 +268,9 @@ namespace Game.Tests
             Assert.Equal(MapColors.challengeRegion, ColorOf(map.challengeRegion.region.mesh));
             Run("tap Controllers/_map/challengeRegion/region");
             Assert.Contains("Challenge/ranks: \"Rank 1: 10 points, award 5 coins", Screen());
+            // Left alone past its start, the happening runs: the game asked the server at its date.
+            EngineHost.Wait((float)left.TotalSeconds);
+            Assert.Equal(MapColors.happeningActive, ColorOf(map.happeningRegion.region.mesh));
         }
     
         [Fact]

@@ -33,7 +33,7 @@ namespace Game.Tests
             return feedback.gameObject.activeInHierarchy ? feedback.GetComponentsInChildren<AbstractFeedback>().SingleOrDefault() : null;
         }
 
-        /// <summary>Attacks Bandit Camp (3 trooper2) with 10 troopers through the battle set-up, and wins.</summary>
+        /// <summary>Attacks Bandit Camp (3 trooper2) with 10 troopers through the battle set-up, wins and leaves the battle.</summary>
         private static void WinAtBanditCamp()
         {
             var camp = new BattleTargetModel(0, new NpcProfile { name = "Bandit Camp", faction = "regional", region = 1 },
@@ -44,6 +44,8 @@ namespace Game.Tests
             player.Program.Find("UiController/_battleStart/_unitAmountSelector/slider").GetComponent<Slider>().value = 10;
             player.Program.Run("tap UiController/_battleStart/_unitAmountSelector/confirmButton");
             player.Program.Run("tap UiController/_battleStart/_startButton");
+            EngineHost.Frames(2);
+            player.Program.Run("tap UiController/_battlePlay/closeButton");
             EngineHost.Frames(2);
         }
 
