@@ -52,6 +52,8 @@ namespace player
             }).ToArray();
             spots[0].targetSpot = spots[1];
             spots[1].targetSpot = spots[0];
+            // Shown only while a battle in town sets them up (EnableFillFighters).
+            fill.gameObject.SetActive(false);
             town.cameraController.camera.gameObject.AddComponent<CameraShaker>();
             Portship(town.environment.transform);
             var events = Controllers.specialEvents;
@@ -179,7 +181,7 @@ namespace player
         /// <summary>
         /// The port ship: a model per type and action, an animator whose states Enter, Wait, Leave
         /// and Despawn follow each other and call the ship's listeners; on arriving it sounds its
-        /// horn and shakes the camera (animation events).
+        /// horn and shakes the camera (animation events). The port brings it back after a while.
         /// </summary>
         private static void Portship(Transform environment)
         {
@@ -211,6 +213,27 @@ namespace player
             go.AddComponent<animationExtensions.AnimationCamShakeExtension>().shakeEffects = new[] {
                 new animationExtensions.AnimationCamShake { name = "horn", magnitude = 0.05f, duration = 0.5f, speed = 10 } };
             go.SetActive(true);
+            environment.gameObject.AddComponent<Port>().ship = go;
+        }
+
+        /// <summary>
+        /// The port's animation: a ship that has despawned comes again after 30 seconds, its animator
+        /// back at its first state as Unity's is on enable.
+        /// </summary>
+        public sealed class Port : MonoBehaviour
+        {
+            public GameObject ship;
+            private float _away;
+
+            private void Update()
+            {
+                if (ship.activeSelf) _away = 0;
+                else if ((_away += Time.deltaTime) >= 30)
+                {
+                    ship.SetActive(true);
+                    ship.GetComponent<Animator>().Play("Enter");
+                }
+            }
         }
 
         private static PortshipModel Model(Transform container, PortshipType type, PortshipAction action)
