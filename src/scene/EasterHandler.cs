@@ -4,5 +4,6 @@ namespace scene
 {
 	public class EasterHandler : ASpecialEventHandler<User.EasterEvent>
 	{
+		protected override Map.BossSector GetBossSector() => Models.map.GetEasterBossSector();
 	}
 }

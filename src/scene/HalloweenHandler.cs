@@ -4,5 +4,6 @@ namespace scene
 {
 	public class HalloweenHandler : ASpecialEventHandler<User.HalloweenEvent>
 	{
+		protected override Map.BossSector GetBossSector() => Models.map.GetHalloweenBossSector();
 	}
 }

@@ -4,5 +4,6 @@ namespace scene
 {
 	public class XmasHandler : ASpecialEventHandler<User.XmasEvent>
 	{
+		protected override Map.BossSector GetBossSector() => Models.map.GetXmasBossSector();
 	}
 }

@@ -101,6 +101,10 @@ namespace player
             On(halloween, "batClaimReward", "OnClaimBatRewardClick");
             On(halloween, "pumpkinClaimReward", "OnClaimPumpkinRewardClick");
             On(halloween, "spiderClaimReward", "OnClaimSpiderRewardClick");
+            // A boss page's progress is the percentage freed.
+            window.pages.OfType<prefabs.specialEvents.EasterBossDetailsPage>().First().progress.maxValue = 100;
+            window.pages.OfType<prefabs.specialEvents.XmasBossDetailsPage>().First().progress.maxValue = 100;
+            window.pages.OfType<prefabs.specialEvents.HalloweenBossDetailsPage>().First().progress.maxValue = 100;
             var fullscreen = Program.Find("Fullscreen").GetComponent<Fullscreen>();
             On(fullscreen.pages.OfType<OutpostsPageController>().First().transport, "startButton", "OnStartClick");
             var training = fullscreen.pages.OfType<Training>().First();

@@ -165,15 +165,20 @@ namespace server
             c.Changed("town");
         }
 
-        /// <summary>A seasonal event's data is the user's while it runs (world.json's seasons, on the game's clock).</summary>
+        /// <summary>A seasonal event's data is the user's while it runs (world.json's seasons, on the game's clock), and its
+        /// boss sector is in the map (keyed easter, xmas, halloween) from the event's start until it ends.</summary>
         private void Seasons(Call c)
         {
+            var bosses = (JObject)(c.player.map["bossSectors"] ??= new JObject());
             foreach (var season in w.seasons.Properties())
             {
                 bool runs = w.At(season.Value["start"]) <= Clock.Now && Clock.Now < w.At(season.Value["end"]);
                 if (runs == c.player.user[season.Name] is JObject) continue;
                 c.player.user[season.Name] = runs ? season.Value["tokens"].DeepClone() : null;
-                c.Changed("user");
+                string boss = season.Name.Replace("Event", "");
+                bosses.Remove(boss);
+                if (runs && season.Value["boss"] is JObject sector) bosses[boss] = sector.DeepClone();
+                c.Changed("user", "map");
             }
         }
 

@@ -275,11 +275,19 @@ namespace Game.Tests
         [Fact]
         public void EachEventObjectOpensItsPageWhoseRewardIsPaidOnce()
         {
-            using var server = StartTown();
+            // Halloween's boss is gone, so its object is too.
+            using var server = StartTown(w => ((Newtonsoft.Json.Linq.JObject)w.seasons["halloweenEvent"]).Remove("boss"));
             // The touch reaches the town once the name page is gone.
             Run("type _input Bjorn");
             Run("tap _usernameSubmit");
             Run("tap acceptButton");
+            Assert.False(player.Program.Find("halloweenBoss").activeSelf);
+            Run("tap easterBoss");
+            EngineHost.Frames(2);
+            Assert.Contains("EasterBossDetailsPage/txtUnitNum: \"150\"", Run("screen"));
+            Assert.Contains("EasterBossDetailsPage/progressText: \"40%\"", Run("screen"));
+            Assert.Contains("EasterBossDetailsPage/money/textNum: \"400\"", Run("screen"));
+            Run("tap Window/closeButton");
             Run("tap xmasEvent");
             EngineHost.Frames(2);
             Assert.Equal("Christmas", player.Program.Find("Window/titleText").GetComponent<UnityEngine.UI.Text>().text);
