@@ -11,14 +11,30 @@ namespace server
         private static Dictionary<string, int> Units(JToken units) =>
             units is JObject o ? o.Properties().ToDictionary(p => p.Name, p => (int)p.Value) : new Dictionary<string, int>();
 
-        /// <summary>Checks the units sent against the town's own units of that class.</summary>
+        /// <summary>Checks the units sent against the town's own units of that class, all its types together.</summary>
         private Dictionary<string, int> OwnUnits(Call c, JToken sent, string clazz)
         {
             var units = Units(sent);
             Check(units.Values.Sum() > 0, "errNoUnits");
-            Check(units.All(u => (string)w.Con("units", u.Key)?["clazz"] == clazz && u.Value >= 0
-                && u.Value <= ((int?)c.player.town["units"][u.Key] ?? 0)), "errUnitsExceedingMax");
+            Check(units.All(u => (string)w.Con("units", u.Key)?["clazz"] == clazz && u.Value >= 0)
+                && units.Values.Sum() <= ClassTypes(clazz).Sum(t => (int?)c.player.town["units"][t] ?? 0), "errUnitsExceedingMax");
             return units;
+        }
+
+        private IEnumerable<string> ClassTypes(string clazz) =>
+            ((JObject)w.con["units"]).Properties().Where(u => (string)u.Value["clazz"] == clazz).Select(u => u.Name);
+
+        /// <summary>Takes the units lost of a type sent from the town's units of its class, of that type first.</summary>
+        private void TakeUnits(Player p, string type, int lost)
+        {
+            var own = (JObject)p.town["units"];
+            foreach (var t in ClassTypes((string)w.Con("units", type)["clazz"]).Prepend(type))
+            {
+                int n = Math.Min(lost, (int?)own[t] ?? 0);
+                if (n == 0) continue;
+                own[t] = (int)own[t] - n;
+                lost -= n;
+            }
         }
 
         /// <summary>Strength = units × (health + power).</summary>
@@ -84,7 +100,7 @@ namespace server
             var turns = Turns(units, left, defense, defLeft);
             // The battle lasts a second per hit, about as long as the client's replay of it.
             var dtEnd = now.AddSeconds(turns.Sum(t => t["a"].Count() + t["d"].Count()));
-            foreach (var u in units) c.player.town["units"][u.Key] = (int)c.player.town["units"][u.Key] - u.Value + left[u.Key];
+            foreach (var u in units) TakeUnits(c.player, u.Key, u.Value - left[u.Key]);
             if (won) AddRankPoints(c, 1);
             if (won) Achieve(c, "battlesWon");
             // A won duel completes the objective "Win a duel" (24) where a quest is at it, and so maybe the quest; once the

@@ -82,20 +82,22 @@ namespace Game.Tests
         [Fact]
         public void SetUpPlacesTheDefendersAndStartsTheBattleWithTheAssignedUnits()
         {
-            SetUp(("trooper", 20));
+            // The picker allows every battle unit of the town (40) of one type, more than its 30 troopers.
+            SetUp(("trooper", 40));
             var npc = Controllers.battle.npcBattle;
             Assert.True(_errors.Count == 0, string.Join("\n", _errors));
             Assert.True(npc.battleStart.gameObject.activeSelf);
             Assert.Equal(new[] { "gunner", "trooper2" }, npc.defenseUnits.Select(u => u.model.type).OrderBy(t => t));
-            Assert.Equal(20, npc.battleStart.GetAssignedUnitsCount());
+            Assert.Equal(40, npc.battleStart.GetAssignedUnitsCount());
             Assert.True(StartButtonShown());
 
             player.Program.Run("tap UiController/_battleStart/_startButton");
             EngineHost.Frames(2);
             Assert.True(npc.battlePlay.gameObject.activeSelf);
             Assert.False(npc.battleStart.gameObject.activeSelf);
-            // 20 troopers (strength 20 x (10 + 6 x 4) = 680) beat 8 trooper2 and 2 gunners (330) and lose 10.
+            // 40 troopers (strength 40 x (10 + 6 x 4) = 1360) beat 8 trooper2 and 2 gunners (330) and lose 10.
             Assert.Equal(20, Models.town.units["trooper"]);
+            Assert.Equal(10, Models.town.units["engineer"]);
             Assert.Empty(_errors);
         }
 
@@ -111,8 +113,9 @@ namespace Game.Tests
             player.Program.Run("tap UiController/_battleStart/_closeButton");
             Assert.True(Controllers.town.IsActive());
 
-            // The picker allows every battle unit of the town (40), the server only the 30 troopers it has.
-            SetUp(("trooper", 40));
+            // The server checks the class's total too: a town shown with more troopers than it has is refused.
+            Models.town.units["trooper"] = 40;
+            SetUp(("trooper", 50));
             player.Program.Run("tap UiController/_battleStart/_startButton");
             EngineHost.Frames(2);
             Assert.True(Dialog.IsVisible());
