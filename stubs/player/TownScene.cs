@@ -52,6 +52,8 @@ namespace player
             }).ToArray();
             spots[0].targetSpot = spots[1];
             spots[1].targetSpot = spots[0];
+            // Shown only while a battle in town sets them up (EnableFillFighters).
+            fill.gameObject.SetActive(false);
             town.cameraController.camera.gameObject.AddComponent<CameraShaker>();
             Portship(town.environment.transform);
             var events = Controllers.specialEvents;
@@ -99,6 +101,10 @@ namespace player
             On(halloween, "batClaimReward", "OnClaimBatRewardClick");
             On(halloween, "pumpkinClaimReward", "OnClaimPumpkinRewardClick");
             On(halloween, "spiderClaimReward", "OnClaimSpiderRewardClick");
+            // A boss page's progress is the percentage freed.
+            window.pages.OfType<prefabs.specialEvents.EasterBossDetailsPage>().First().progress.maxValue = 100;
+            window.pages.OfType<prefabs.specialEvents.XmasBossDetailsPage>().First().progress.maxValue = 100;
+            window.pages.OfType<prefabs.specialEvents.HalloweenBossDetailsPage>().First().progress.maxValue = 100;
             var fullscreen = Program.Find("Fullscreen").GetComponent<Fullscreen>();
             On(fullscreen.pages.OfType<OutpostsPageController>().First().transport, "startButton", "OnStartClick");
             var training = fullscreen.pages.OfType<Training>().First();
@@ -179,7 +185,7 @@ namespace player
         /// <summary>
         /// The port ship: a model per type and action, an animator whose states Enter, Wait, Leave
         /// and Despawn follow each other and call the ship's listeners; on arriving it sounds its
-        /// horn and shakes the camera (animation events).
+        /// horn and shakes the camera (animation events). The port brings it back after a while.
         /// </summary>
         private static void Portship(Transform environment)
         {
@@ -211,6 +217,27 @@ namespace player
             go.AddComponent<animationExtensions.AnimationCamShakeExtension>().shakeEffects = new[] {
                 new animationExtensions.AnimationCamShake { name = "horn", magnitude = 0.05f, duration = 0.5f, speed = 10 } };
             go.SetActive(true);
+            environment.gameObject.AddComponent<Port>().ship = go;
+        }
+
+        /// <summary>
+        /// The port's animation: a ship that has despawned comes again after 30 seconds, its animator
+        /// back at its first state as Unity's is on enable.
+        /// </summary>
+        public sealed class Port : MonoBehaviour
+        {
+            public GameObject ship;
+            private float _away;
+
+            private void Update()
+            {
+                if (ship.activeSelf) _away = 0;
+                else if ((_away += Time.deltaTime) >= 30)
+                {
+                    ship.SetActive(true);
+                    ship.GetComponent<Animator>().Play("Enter");
+                }
+            }
         }
 
         private static PortshipModel Model(Transform container, PortshipType type, PortshipAction action)
