@@ -191,7 +191,6 @@ namespace Game.Tests
             Run("tap Fullscreen/SectorLiberation/closeButton");
             Assert.Contains("OutpostAssignedFeedback(Clone)/text", Screen());
             Run("tap App/feedback/closeButton");
-            Run("tap Fullscreen/BattleReport/closeButton");
             // The freed region also completed the banner's quest: the next quests' popups come first.
             while (Screen().Contains("App/feedback/Quest"))
                 Run("tap App/feedback/closeButton");
@@ -276,7 +275,7 @@ namespace Game.Tests
             Assert.Contains("Iron Hills</color> to unlock this outpost.", Screen());
             Run("tap Dialog/yesButton");
             // The icon of a transport at rest is hidden and can't be tapped.
-            Run("tap Controllers/_map/mapTransports/amber");
+            Assert.Contains("is hidden", Assert.Throws<System.ArgumentException>(() => player.Program.Run("tap Controllers/_map/mapTransports/amber")).Message);
             Assert.False(Fullscreen.IsVisible());
 
             Run("tap area1");

@@ -58,25 +58,26 @@ namespace Game.Tests
         public void TheBuildMenuBuysASecondJobAndFinishesAJobForCoins()
         {
             using var server = StartTown();
-            var rows = player.Program.Find("UiController/_headUpDisplay/main/buildMenu/content").GetComponentsInChildren<prefabs.ui.hud.HudBuildMenuItem>();
-            var farm = rows.First(r => r.buildingName.text == "Farm");
-            farm.upgradeButton.onClick.Invoke();
+            // With the name page closed, the rows, all named alike, are tapped by their place: the
+            // town hall first, the farm tenth.
+            Fullscreen.Hide();
+            const string row = "tap UiController/_headUpDisplay/main/buildMenu/content/prefab(Clone)#";
+            player.Program.Run(row + "10/upgradeButton");
             EngineHost.Frames(2);
             Assert.Equal(350, Models.town.wares.money);
 
             // A second job while the farm's runs costs the job coins, asked for first.
-            var hall = rows.First(r => r.buildingName.text == "Town hall");
-            hall.upgradeButton.onClick.Invoke();
+            player.Program.Run(row + "1/upgradeButton");
             Assert.Equal("Start another job\nBuy for 10 coins?", player.Program.Find("Dialog/messageText").GetComponent<UnityEngine.UI.Text>().text);
             player.Program.Run("tap Dialog/yesButton");
             Assert.Equal(10, Models.user.coin);
             Assert.Equal(50, Models.town.wares.money);
 
-            hall.completeButton.onClick.Invoke();
+            player.Program.Run(row + "1/completeButton");
             player.Program.Run("tap Dialog/yesButton");
             Assert.Equal(9, Models.user.coin);
             Assert.Equal(2, Models.town.buildings["main"].level);
-            Assert.Equal("2 | 4", hall.levelText.text);
+            Assert.Contains("prefab(Clone)/levelText: \"2 | 4\"", player.Program.Run("screen"));
         }
 
         [Fact]
