@@ -50,7 +50,7 @@ namespace player
             var pin = Page<EnterPin>(fullscreen.pages);
             On(pin, "submitButton", "OnSubmitPinClick");
             // The pages that move the device to another player keep popups back until it has moved.
-            credentials.tag = pin.tag = "noFeedback";
+            name.tag = credentials.tag = pin.tag = "noFeedback";
 
             var add = Page<AddCredentials>(fullscreen.pages);
             On(add, "emailInput", "OnEmailInputChanged");

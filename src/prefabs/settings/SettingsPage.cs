@@ -86,12 +86,15 @@ namespace prefabs.settings
 		public void OnLoginOrRegisterClick()
 		{
 			Sound.BUTTON.Play();
+			// The account pages come over the town, not over this page's window.
+			Window.Hide();
 			Fullscreen.Show<LoginOrRegister>();
 		}
 
 		public void OnAddCredentialsClick()
 		{
 			Sound.BUTTON.Play();
+			Window.Hide();
 			Fullscreen.Show<AddCredentials>();
 		}
 
