@@ -1,4 +1,5 @@
-// Game server stand-in: the HTTP side; POST /<action> with form fields, JSON answer per CONTRACTS.md.
+// Game server stand-in: the HTTP side; POST /<action> with form fields, JSON answer per CONTRACTS.md; GET
+// /news.png the news picture, a blank placeholder PNG.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -101,6 +102,16 @@ namespace server
                 try { ctx = _listener.GetContext(); } catch (Exception) { return; }
                 string body;
                 using (var reader = new StreamReader(ctx.Request.InputStream, Encoding.UTF8)) body = reader.ReadToEnd();
+                if (ctx.Request.Url.AbsolutePath == "/news.png")
+                {
+                    // The news picture: a blank placeholder.
+                    var png = File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "news.png"));
+                    ctx.Response.ContentType = "image/png";
+                    ctx.Response.ContentLength64 = png.Length;
+                    ctx.Response.OutputStream.Write(png, 0, png.Length);
+                    ctx.Response.Close();
+                    continue;
+                }
                 string text;
                 Clock.Set(ctx.Request.Headers["X-Client-Time"]);
                 try

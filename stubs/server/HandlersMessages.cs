@@ -7,10 +7,11 @@ namespace server
 {
     public sealed partial class Handlers
     {
-        /// <summary>The latest news: title, date and HTML message.</summary>
+        /// <summary>The latest news: title, date and HTML message (its pictures' "{server}" is this server).</summary>
         private void GetNews(Call c)
         {
             c.result.Merge(w.news);
+            if (w.news["message"] != null) c.result["message"] = ((string)w.news["message"]).Replace("{server}", w.url);
         }
 
         /// <summary>The player has read the news up to now.</summary>

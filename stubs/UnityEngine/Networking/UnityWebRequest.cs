@@ -1,5 +1,6 @@
-// Stand-in for UnityEngine.Networking's UnityWebRequest: a real HTTP POST of a form through
-// HttpClient. Reading isDone waits for the answer, so a request takes one frame of simulated time.
+// Stand-in for UnityEngine.Networking's UnityWebRequest: a real HTTP POST of a form, or a GET of a
+// texture, through HttpClient. Reading isDone waits for the answer, so a request takes one frame of
+// simulated time.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -20,12 +21,13 @@ namespace UnityEngine.Networking
         public int timeout;
         public long responseCode { get; private set; }
         public string error { get; private set; }
-        public DownloadHandler downloadHandler { get; } = new DownloadHandler();
+        public DownloadHandler downloadHandler { get; }
 
-        private UnityWebRequest(string url, Dictionary<string, string> form)
+        internal UnityWebRequest(string url, Dictionary<string, string> form, DownloadHandler handler = null)
         {
             _url = url;
             _form = form;
+            downloadHandler = handler ?? new DownloadHandler();
         }
 
         public static UnityWebRequest Post(string url, Dictionary<string, string> formFields)
@@ -48,7 +50,8 @@ namespace UnityEngine.Networking
         {
             try
             {
-                var message = new HttpRequestMessage(HttpMethod.Post, _url) { Content = new FormUrlEncodedContent(_form) };
+                var message = _form == null ? new HttpRequestMessage(HttpMethod.Get, _url)
+                    : new HttpRequestMessage(HttpMethod.Post, _url) { Content = new FormUrlEncodedContent(_form) };
                 // The server stand-in runs on the game's simulated clock, which it reads from here.
                 message.Headers.TryAddWithoutValidation("X-Client-Time", EngineHost.utcNow.ToString("o"));
                 foreach (var header in _headers)
@@ -56,7 +59,8 @@ namespace UnityEngine.Networking
                 var cancel = new System.Threading.CancellationTokenSource(TimeSpan.FromSeconds(timeout > 0 ? timeout : 30));
                 var response = await client.SendAsync(message, cancel.Token).ConfigureAwait(false);
                 responseCode = (long) response.StatusCode;
-                downloadHandler.text = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
+                downloadHandler.data = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
+                downloadHandler.text = System.Text.Encoding.UTF8.GetString(downloadHandler.data);
                 if (!response.IsSuccessStatusCode)
                     error = "HTTP/1.1 " + responseCode + " " + response.ReasonPhrase;
             }
@@ -83,6 +87,7 @@ namespace UnityEngine.Networking
 
     public class DownloadHandler
     {
+        public byte[] data { get; internal set; }
         public string text { get; internal set; }
     }
 
