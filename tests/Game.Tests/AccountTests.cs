@@ -289,6 +289,10 @@ namespace Game.Tests
             Run("tap _loginWithFacebookButton");
             Assert.True(Models.user.hasFacebook);
             Assert.True(Fullscreen.IsShowing<NameOrLogin>());
+            // The name page stays in front and holds the friend's popup back until the name is set.
+            Assert.DoesNotContain("friendText", Screen());
+            Run("tap _usernameSubmit");
+            Run("tap acceptButton");
             Assert.Matches("friendText: \"Your friend .*Alice Smith.* plays as .*Alice.*\"", Screen());
 
             // A named player can't take Alice's login; a new device moves to her.

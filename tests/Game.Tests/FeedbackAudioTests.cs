@@ -56,6 +56,8 @@ namespace Game.Tests
 		public void QueuedMessagesShowOneAfterTheOtherAsEachCloses()
 		{
 			StartTests.Boot();
+			// The new player's name page holds popups back.
+			Fullscreen.Hide();
 			Feedback.AddFeedbackMessage("first", Sound.FEEDBACK);
 			Feedback.AddFeedbackMessage("second", Sound.NEW_MESSAGE);
 			Assert.Null(Shown());
@@ -78,6 +80,7 @@ namespace Game.Tests
 		public void QueueKeepsItsOrderAndDropsDiscardedBattleReports()
 		{
 			StartTests.Boot();
+			Fullscreen.Hide();
 			var feedback = App.instance.feedback;
 			var prefab = new GameObject("TestFeedback");
 			prefab.SetActive(false);
@@ -133,14 +136,14 @@ namespace Game.Tests
 			Assert.True(Source("music/default").isPlaying);
 			Assert.True(Source("ambience/default").isPlaying);
 
+			// The new player takes the name the page offers (which holds popups back till then); then
+			// the HUD's settings button opens the page.
+			player.Program.Run("tap _usernameSubmit");
+			player.Program.Run("tap acceptButton");
 			Feedback.AddFeedbackMessage("hello", Sound.FEEDBACK);
 			Feedback.Show();
 			Close();
 			Assert.True(Source("sounds/buttonClick").isPlaying);
-
-			// The new player takes the name the page offers; then the HUD's settings button opens the page.
-			player.Program.Run("tap _usernameSubmit");
-			player.Program.Run("tap acceptButton");
 			player.Program.Run("tap settingsButton");
 			foreach (var toggle in new[] { "soundToggle", "musicToggle", "ambienceToggle" })
 				player.Program.Run("tap " + toggle);

@@ -121,8 +121,10 @@ namespace Game.Tests
             var texts = page.newsContent.GetComponentsInChildren<Text>().Select(t => t.text).ToArray();
             Assert.Equal(new[] { "\nThe <b>markets</b> are open & busy.\n<color=#ff0000>Hurry</color>, <i>traders</i>!\n  - Amber\n  - Iron\n" }, texts);
             var image = page.newsContent.GetComponentInChildren<NewsImage>();
-            Assert.Equal("https://example.org/market.png", image.imageUrl);
+            Assert.Equal(StartTests._server.Url + "news.png", image.imageUrl);
             Assert.Equal(new Vector2(200, 100), ((RectTransform)image.image.transform).sizeDelta);
+            // The picture is loaded: the server's placeholder, 200 by 100.
+            Assert.Equal((200, 100), (image.image.texture.width, image.image.texture.height));
             Assert.Equal("https://example.org/market", image.linkUrl);
             Assert.False(Models.user.NewsUnread());
 
