@@ -206,6 +206,8 @@ namespace Game.Tests
             Named("Dagmar");
             Settings("emailButton");
             Assert.Contains("buttonText: \"Create\"", Screen());
+            // The settings window closed as the page opened, so an Escape leaves the page.
+            Assert.False(Window.IsVisible());
             Run("type emailInput dagmar@");
             Assert.True(Shown("emailErrorFrame"));
             Assert.Contains("sendButton: button (disabled)", Screen());

@@ -58,9 +58,10 @@ namespace Game.Tests
         public void TheBuildMenuBuysASecondJobAndFinishesAJobForCoins()
         {
             using var server = StartTown();
-            // With the name page closed, the rows, all named alike, are tapped by their place: the
-            // town hall first, the farm tenth.
-            Fullscreen.Hide();
+            // Once the new player has taken the name the page offers, the rows, all named alike, are
+            // tapped by their place: the town hall first, the farm tenth.
+            player.Program.Run("tap _usernameSubmit");
+            player.Program.Run("tap acceptButton");
             const string row = "tap UiController/_headUpDisplay/main/buildMenu/content/prefab(Clone)#";
             player.Program.Run(row + "10/upgradeButton");
             EngineHost.Frames(2);
