@@ -281,7 +281,7 @@ namespace Game.Tests
             Assert.Contains("Iron Hills</color> to unlock this outpost.", Screen());
             Run("tap Dialog/yesButton");
             // The icon of a transport at rest is hidden and can't be tapped.
-            Run("tap Controllers/_map/mapTransports/amber");
+            Assert.Contains("is hidden", Assert.Throws<System.ArgumentException>(() => player.Program.Run("tap Controllers/_map/mapTransports/amber")).Message);
             Assert.False(Fullscreen.IsVisible());
 
             Run("tap area1");
