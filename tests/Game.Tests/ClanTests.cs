@@ -29,7 +29,7 @@ namespace Game.Tests
             _server.Start();
             App.serverUrl = _server.Url.TrimEnd('/');
             // The client's models outlive a test: this world's schedule replaces the last one's.
-            _server.World.all["version"] = (Models.all?.version ?? 0) + 1;
+            if (Models.all != null) Models.all.version = 0;
         }
 
         public void Dispose() { _server.Dispose(); }
@@ -127,8 +127,8 @@ namespace Game.Tests
             Run("tap UiController/_battleStart/_startButton");
             EngineHost.Wait(20);
             Assert.Contains("defenderName: \"Clan sector 2\"", Screen());
-            Run("tap App/feedback/closeButton");
             Run("key Escape");
+            Run("tap App/feedback/closeButton");
 
             Run("tap groupButton");
             Run("tap warsTab");

@@ -29,7 +29,7 @@ namespace Game.Tests
             _server.Start();
             App.serverUrl = _server.Url.TrimEnd('/');
             // The client's models outlive a test: this world's schedule replaces the last one's.
-            _server.World.all["version"] = (Models.all?.version ?? 0) + 1;
+            if (Models.all != null) Models.all.version = 0;
         }
 
         public void Dispose() { _server.Dispose(); }
