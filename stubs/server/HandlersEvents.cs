@@ -16,12 +16,15 @@ namespace server
             world.Ticks += h.Unlocks;
             world.Ticks += h.Schedule;
             world.Ticks += h.SeasonRewards;
-            // A happening's date is its schedule's next step: its start in the warm-up, then its end, then its close.
-            foreach (var happening in new[] { world.all["happening"], world.all["groupHappening"] })
-            {
-                var at = happening[(string)happening["status"] == "warmup" ? "startAt" : (string)happening["status"] == "active" ? "endAt" : "closeAt"];
-                if (at != null) happening["dtEnd"] = world.At(at);
-            }
+            h.NextStep(world.all["happening"]);
+            h.NextStep(world.all["groupHappening"]);
+        }
+
+        /// <summary>A happening's date is its schedule's next step: its start in the warm-up, then its end, then its close.</summary>
+        private void NextStep(JToken happening)
+        {
+            var at = happening[(string)happening["status"] == "warmup" ? "startAt" : (string)happening["status"] == "active" ? "endAt" : "closeAt"];
+            if (at != null) happening["dtEnd"] = w.At(at);
         }
 
         /// <summary>The event's field for each seasonal token.</summary>
@@ -160,14 +163,14 @@ namespace server
             if ((string)happening["status"] == "warmup" && Due(happening["startAt"]))
             {
                 happening["status"] = "active";
-                happening["dtEnd"] = w.At(happening["endAt"]);
+                NextStep(happening);
                 foreach (var p in named) w.Send(p, "HappeningStartEvent", new JObject { ["type"] = happening["type"], ["dtEnd"] = happening["dtEnd"] });
                 c.Changed("all", "user");
             }
             if ((string)happening["status"] == "active" && Due(happening["endAt"]))
             {
                 happening["status"] = "cooldown";
-                happening["dtEnd"] = w.At(happening["closeAt"]);
+                NextStep(happening);
                 var ranked = named.OrderByDescending(p => (int?)p.user["happeningScore"] ?? 0).ToList();
                 foreach (var p in named)
                     w.Send(p, "HappeningEndEvent", new JObject { ["type"] = happening["type"], ["winner"] = Profile(ranked[0]), ["winnerScore"] = (int?)ranked[0].user["happeningScore"] ?? 0 });
@@ -179,7 +182,7 @@ namespace server
             if ((string)groupHappening["status"] == "active" && Due(groupHappening["endAt"]))
             {
                 groupHappening["status"] = "cooldown";
-                groupHappening["dtEnd"] = w.At(groupHappening["closeAt"]);
+                NextStep(groupHappening);
                 foreach (var (g, pos) in w.groups.Values.OrderByDescending(g => (int?)g["happeningScore"] ?? 0).Take(10).Select((g, i) => (g, i + 1)))
                     foreach (var p in named.Where(p => (int?)p.user["groupID"] == (int)g["groupID"]))
                         w.Send(p, "GroupHappeningWinEvent", Prize(p.user, (string)groupHappening["type"], pos, (int?)g["happeningScore"] ?? 0));
