@@ -132,7 +132,7 @@ namespace drataVio
 				.Concat(Models.map.outposts.Values.Select(o => o.dtEnd))
 				.Concat(Models.town.buildings.Values.Where(b => b.GetCon().clazz == "production" && b.primaryEffect * energy > 0 && b.wares < b.maxWares)
 					.Select(b => ServerNow.AddHours(1 / (b.primaryEffect * energy))))
-				.Concat(new[] { Models.all?.happening?.dtEnd, Models.all?.groupHappening?.dtEnd, Models.all?.groupWarSchedule?.dt }.Where(d => d.HasValue).Select(d => d.Value))
+				.Concat(new[] { Models.all?.happening?.dtEnd, Models.all?.groupHappening?.dtEnd, Models.all?.groupWarSchedule?.dt, Models.group?.groupWar?.dtEnd }.Where(d => d.HasValue).Select(d => d.Value))
 				.Where(d => d > ServerNow).ToList();
 			if (ends.Count > 0)
 				_jobTimer = TimerController.RegisterTimer(ends.Min(), _ => { }, 1, () => new GetTransports().Run());

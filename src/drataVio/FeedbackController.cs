@@ -41,6 +41,7 @@ namespace drataVio
 		private readonly Dictionary<Type, AbstractFeedback> _instances = new Dictionary<Type, AbstractFeedback>();
 		private readonly HashSet<int> _discardedBattles = new HashSet<int>();
 		private AbstractFeedback _current;
+		private Entry _shown;
 		private FullscreenWindow _window;
 		private bool _heldByBattle;
 
@@ -92,6 +93,7 @@ namespace drataVio
 				var entry = _queue[0];
 				_queue.RemoveAt(0);
 				shown = (entry.battleID == 0 || !_discardedBattles.Contains(entry.battleID)) && entry.show();
+				_shown = entry;
 			}
 
 			gameObject.SetActive(_current != null);
@@ -99,6 +101,23 @@ namespace drataVio
 			{
 				_current.gameObject.SetActive(true);
 			}
+		}
+
+		/// <summary>
+		/// A popup on screen when a battle view opens (a popup's button may open one and go on with
+		/// the queue) goes back to the front of the queue, to show once the battle is left.
+		/// </summary>
+		private void Update()
+		{
+			if (_current == null || !Controllers.battle.IsActive())
+			{
+				return;
+			}
+			_current.gameObject.SetActive(false);
+			_current = null;
+			_queue.Insert(0, _shown);
+			gameObject.SetActive(false);
+			Show();
 		}
 
 		/// <summary>

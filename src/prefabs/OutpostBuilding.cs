@@ -133,6 +133,7 @@ namespace prefabs
 				additionalContainer.SetActive(false);
 				return;
 			}
+			additionalContainer.SetActive(true);
 			switch (_con.clazz)
 			{
 				case "production":

@@ -43,10 +43,16 @@ namespace scene
 			if (!Input.GetKeyDown(KeyCode.Escape))
 				return;
 
-			if (Window.IsVisible())
+			// A dialog is answered by its buttons; a full-screen page over a window goes back first.
+			if (Dialog.IsVisible())
+				return;
+			if (Fullscreen.IsVisible())
+			{
+				if (Fullscreen.IsEscapable())
+					Fullscreen.Back();
+			}
+			else if (Window.IsVisible())
 				Window.Hide();
-			else if (Fullscreen.IsVisible() && Fullscreen.IsEscapable())
-				Fullscreen.Back();
 		}
 
 		/// <summary>

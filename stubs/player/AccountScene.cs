@@ -33,6 +33,7 @@ namespace player
             On(register, "emailInput", "OnEmailValueChanged");
             On(register, "loginOrRegisterButton", "OnStartGameClick");
             On(register, "facebookButton", "OnFacebookLoginClick");
+            On(register, "closeButton", "OnCloseClick");
             Label(register, "alreadyRegisteredHint/hint", "This e-mail is registered: log in with it.");
             register.alreadyRegisteredHint.SetActive(false);
             register.facebookPopupHint.SetActive(false);
@@ -59,6 +60,7 @@ namespace player
             var verify = Page<VerifyEmail>(fullscreen.pages);
             On(verify, "emailInput", "OnEmailValueChanged");
             On(verify, "changeAndResendButton", "OnResendClick");
+            On(verify, "closeButton", "OnCloseClick");
 
             Label(Page<AccountDeleted>(fullscreen.pages), "text", "This account has been deleted.");
 

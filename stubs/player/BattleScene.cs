@@ -86,6 +86,8 @@ namespace player
             var selectors = Selectors(start.transform, "_attackers", BattleUnits);
             typeof(BattleStartHud).GetField("_unitSelectors", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(start, selectors);
             foreach (var s in selectors) s.button.onClick.AddListener(() => start.OnUnitSelectorClick(s));
+            // The refill's amount and the icon of what it spends sit on its button.
+            foreach (var part in new[] { "_recruitsNum", "_inventoryImg", "_coinsImg" }) start.transform.Find(part).SetParent(start.transform.Find("_refillButton"), false);
             var amount = start.GetComponentInChildren<UnitAmountSelector>(true);
             AmountSelector(amount, start, BattleUnits);
             Booster(start.GetComponentInChildren<BoosterController>(true));
@@ -101,7 +103,10 @@ namespace player
             AmountSelector(hud.unitAmountSelector, hud, DefenseUnits);
             hud.saveButton.onClick.AddPersistentListener(hud, "OnSaveDefenseClick");
             hud.closeButton.onClick.AddPersistentListener(GameController.instance, "OnLastViewInstantClick");
-            SceneWiring.On(Program.Find("Fullscreen").GetComponent<Fullscreen>().pages.OfType<BattleReport>().First(), "closeButton", "OnCloseClick");
+            var report = Program.Find("Fullscreen").GetComponent<Fullscreen>().pages.OfType<BattleReport>().First();
+            SceneWiring.On(report, "closeButton", "OnCloseClick");
+            // Popups wait until the report is closed.
+            report.tag = "noFeedback";
             Booster(hud.booster);
             Guide(ui, prefabs.transform);
 

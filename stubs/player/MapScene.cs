@@ -44,6 +44,9 @@ namespace player
             map.mapOutposts.outposts = map.mapRegions.regions.OfType<OutpostRegionController>().ToArray();
             foreach (var o in map.mapOutposts.outposts) SceneLoader.Wire(o);
 
+            // The regions' countdown text sits on the image that their cooldown hides.
+            foreach (var region in new Component[] { map.happeningRegion, map.groupHappeningRegion })
+                region.transform.Find("countdown").SetParent(region.transform.Find("countdownImage"), false);
             Tag(map.happeningRegion.region, "happeningRegion");
             Tag(map.groupHappeningRegion.region, "groupHappeningRegion");
             Tag(map.challengeRegion.region, "challengeRegion");
@@ -60,8 +63,15 @@ namespace player
             On(registration, "unregisterButton", "OnUnregisterClick");
             // The registration text sits in its own frame, which the page hides when no one registered.
             registration.transform.Find("regText").SetParent(Child(registration.transform, "registration").transform, false);
+            Label(registration, "noWarHint", "Your clan is not registered for a war.");
+            Label(registration, "notAvailableDisplay", "A clan needs at least 3 members to register.");
+            Label(registration, "noRightsDisplay", "Only the clan's leaders may register it.");
             var outpostsPage = Program.Find("Fullscreen").GetComponent<prefabs.Fullscreen>().pages.OfType<prefabs.OutpostsPageController>().First();
             On(outpostsPage, "listButton", "OnListClick");
+            Label(outpostsPage.list, "noDataHint", "No transports.");
+            var buildings = outpostsPage.buildings;
+            On(buildings, "robberyOverlay", "OnRobberyIconClick");
+            buildings.countdown.transform.SetParent(buildings.robberyOverlay.transform, false);
             foreach (var b in new[] { outpostsPage.buildings.production, outpostsPage.buildings.storage, outpostsPage.buildings.transport, outpostsPage.buildings.shop })
             {
                 b.upgradeButton.onClick.AddPersistentListener(b, "OnUpgradeBuildingClick");
@@ -70,6 +80,7 @@ namespace player
                 foreach (var part in new Component[] { b.money, b.time, b.upgradeButton }) part.transform.SetParent(b.costsContainer.transform, false);
                 foreach (var part in new Component[] { b.countdown, b.completeButton }) part.transform.SetParent(b.completeContainer.transform, false);
                 b.upgradeText.transform.SetParent(b.upgradeContainer.transform, false);
+                foreach (var part in new Component[] { b.additional, b.additionalInfo }) part.transform.SetParent(b.additionalContainer.transform, false);
             }
             On(Program.Find("Fullscreen").GetComponent<prefabs.Fullscreen>().pages.OfType<prefabs.SectorLiberation>().First(), "closeButton", "OnCloseClick");
 

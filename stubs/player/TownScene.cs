@@ -222,7 +222,8 @@ namespace player
 
         /// <summary>
         /// The port's animation: a ship that has despawned comes again after 30 seconds, its animator
-        /// back at its first state as Unity's is on enable.
+        /// back at its first state as Unity's is on enable, once the town's own camera, which its
+        /// horn shakes, is on (a battle in the town turns it off).
         /// </summary>
         public sealed class Port : MonoBehaviour
         {
@@ -232,7 +233,7 @@ namespace player
             private void Update()
             {
                 if (ship.activeSelf) _away = 0;
-                else if ((_away += Time.deltaTime) >= 30)
+                else if ((_away += Time.deltaTime) >= 30 && Camera.main.GetComponent<CameraShaker>())
                 {
                     ship.SetActive(true);
                     ship.GetComponent<Animator>().Play("Enter");

@@ -49,6 +49,7 @@ namespace server
         {
             ["$type"] = "UserProfile", ["userID"] = p.user["userID"], ["name"] = p.user["name"], ["image"] = p.user["image"],
             ["rank"] = p.user["rank"], ["groupRank"] = p.user["groupRank"], ["iteration"] = p.user["iteration"],
+            ["group"] = p.user["group"],
         };
 
         private static JObject Team(JToken start, JToken end, JToken positions, JToken boosters) => new JObject

@@ -188,6 +188,12 @@ namespace server
                         w.Send(p, "GroupHappeningWinEvent", Prize(p.user, (string)groupHappening["type"], pos, (int?)g["happeningScore"] ?? 0));
                 c.Changed("all", "user");
             }
+            // At its close a happening's ranking ends: it is done.
+            foreach (var done in new[] { happening, groupHappening }.Where(h => (string)h["status"] == "cooldown" && Due(h["closeAt"])))
+            {
+                done["status"] = "done";
+                c.Changed("all");
+            }
             if (Due(w.payment["offerAt"]))
             {
                 w.payment.Remove("offerAt");

@@ -218,14 +218,15 @@ namespace Game.Tests
         {
             Boot("test-token-bob");
             SetUp();
-            Assert.Equal("+15", Hud<Text>("UiController/_battleStart/_recruitsNum").text);
-            Assert.True(player.Program.Find("UiController/_battleStart/_inventoryImg").activeSelf);
+            Assert.Equal("+15", Hud<Text>("UiController/_battleStart/_refillButton/_recruitsNum").text);
+            Assert.True(player.Program.Find("UiController/_battleStart/_refillButton/_inventoryImg").activeSelf);
 
             player.Program.Run("tap UiController/_battleStart/_refillButton");
             EngineHost.Frames(2);
             Assert.Equal(20, Models.town.units["trooper"]);
             Assert.Equal(0, Models.user.inventory.items[0].charges);
             Assert.False(player.Program.Find("UiController/_battleStart/_refillButton").activeSelf);
+            Assert.False(player.Program.Find("UiController/_battleStart/_refillButton/_recruitsNum").activeInHierarchy);
             Assert.True(_errors.Count == 0, string.Join("\n", _errors));
         }
             [Fact]
@@ -362,6 +363,9 @@ namespace Game.Tests
         {
             Duel();
             EngineHost.Wait(35);
+            // The popups wait until the report is closed.
+            Assert.False(drataVio.App.instance.feedback.gameObject.activeInHierarchy);
+            player.Program.Run("tap Fullscreen/BattleReport/closeButton");
             var popups = new List<string>();
             for (var f = drataVio.App.instance.feedback; f.gameObject.activeInHierarchy && popups.Count < 10; EngineHost.Frames(1))
             {
@@ -374,11 +378,13 @@ namespace Game.Tests
         }
 
         /// <summary>Alice's quest banner finds her duel opponent Cara (nearest in rank) and attacks her town; Cara, at her next
-        /// start, gets the under-attack popup, which opens the battle, then its report.</summary>
+        /// start, gets the under-attack popup, which opens the battle; the next popup waits.</summary>
         [Fact]
         public void TheDuelAttacksAnotherPlayersTownWhoSeesTheUnderAttackPopup()
         {
             Duel();
+            // Cara comes once the battle is over, so its report's popup is queued behind.
+            EngineHost.Wait(60);
 
             Boot("test-token-cara");
             EngineHost.Wait(3);
@@ -387,6 +393,8 @@ namespace Game.Tests
             EngineHost.Wait(2);
             Assert.True(Controllers.town.battleController.battlePlay.gameObject.activeSelf);
             Assert.Equal("Alice", Hud<Text>("UiController/_battlePlay/myNamePlate/username").text);
+            // The popup next in the queue waits until the battle is left.
+            Assert.DoesNotContain("App/feedback/", player.Program.Run("screen"));
             Assert.True(_errors.Count == 0, string.Join("\n", _errors));
         }
 }

@@ -251,7 +251,7 @@ namespace Game.Tests
             Assert.Equal(MapColors.happeningWarmup, ColorOf(map.happeningRegion.region.mesh));
             Assert.Equal(MapColors.happeningActive, ColorOf(map.groupHappeningRegion.region.mesh));
             var left = Models.all.happening.dtEnd - App.ServerNow;
-            Assert.Contains("happeningRegion/countdown: \"" + left.Minutes + ":", Screen());
+            Assert.Contains("happeningRegion/countdownImage/countdown: \"" + left.Minutes + ":", Screen());
 
             // The challenge opens above iteration 20 only; the server's player has reached 21 when
             // the happening's tap completes the user's client objective and brings the user anew.

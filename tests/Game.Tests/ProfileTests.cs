@@ -136,6 +136,14 @@ namespace Game.Tests
             Assert.Contains("details/list: \"1. Alice 12", Screen());
         }
 
+        /// <summary>J39: a push about another player shows his profile, with his clan.</summary>
+        [Fact]
+        public void J39_APlayersProfileShowsHisRankAndClan()
+        {
+            Run("push profile 2");
+            Assert.Contains("Dialog/messageText: \"Rank 1, clan Iron Wolves\"", Screen());
+        }
+
         [Fact]
         public void AvatarItemsAreSoldOnlyWhenForSaleAndPaidFor()
         {

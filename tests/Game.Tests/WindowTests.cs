@@ -53,6 +53,17 @@ namespace Game.Tests
             Assert.False(Fullscreen.IsVisible());
             Assert.True(Fullscreen.IsHistoryEmpty());
             Assert.False(frozen.activeSelf);
+
+            // A dialog is answered by its buttons; a full-screen page over a window goes back first.
+            Window.Show<prefabs.settings.SettingsPage>();
+            Fullscreen.Show<ChatPageController>();
+            Dialog.Ok("Bob", "Rank 1");
+            player.Program.Run("key Escape");
+            Assert.True(Dialog.IsVisible() && Fullscreen.IsVisible());
+            player.Program.Run("tap Dialog/yesButton");
+            player.Program.Run("key Escape");
+            Assert.False(Fullscreen.IsVisible());
+            Assert.True(Window.IsVisible());
         }
 
         [Fact]
