@@ -72,7 +72,7 @@ namespace player
             var buildings = outpostsPage.buildings;
             On(buildings, "robberyOverlay", "OnRobberyIconClick");
             buildings.countdown.transform.SetParent(buildings.robberyOverlay.transform, false);
-            foreach (var b in new[] { outpostsPage.buildings.production, outpostsPage.buildings.storage, outpostsPage.buildings.transport, outpostsPage.buildings.shop })
+            foreach (var b in new[] { buildings.production, buildings.storage, buildings.transport, buildings.shop })
             {
                 b.upgradeButton.onClick.AddPersistentListener(b, "OnUpgradeBuildingClick");
                 b.completeButton.onClick.AddPersistentListener(b, "OnCompleteClick");

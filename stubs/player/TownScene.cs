@@ -233,7 +233,7 @@ namespace player
             private void Update()
             {
                 if (ship.activeSelf) _away = 0;
-                else if ((_away += Time.deltaTime) >= 30 && Camera.main.GetComponent<CameraShaker>())
+                else if ((_away += Time.deltaTime) >= 30 && Controllers.town.cameraController.camera.gameObject.activeInHierarchy)
                 {
                     ship.SetActive(true);
                     ship.GetComponent<Animator>().Play("Enter");
