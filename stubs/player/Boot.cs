@@ -1,6 +1,7 @@
 // Host program (Unity's part): builds the boot scene that the game's scene file would hold.
 using System.Linq;
 using drataVio;
+using prefabs.ui.overlay.animated;
 using scene;
 using scene.audio;
 using UnityEngine;
@@ -21,6 +22,7 @@ namespace player
             SceneLoader.Create<EventSystem>("EventSystem");
             SceneLoader.Create<App>("App");
             SceneLoader.Create<GameController>("GameController");
+            Overlay();
             BattleScene.Controllers();
             // SoundController keys its sources by object name in Awake, so they are made first.
             var audio = new GameObject("SoundController");
@@ -44,6 +46,30 @@ namespace player
             SceneLoader.Create<Dialog>("Dialog");
             SceneLoader.Create<scene.ui.ScreenBlocker>("ScreenBlocker").Hide();
             EngineHost.Frame();
+        }
+
+        /// <summary>
+        /// The reward overlay starts hidden, its item a prefab outside it. It holds the spots its items fly
+        /// to, each hidden until an item flies there; their counters are drawn when it shows, once logged in.
+        /// </summary>
+        private static void Overlay()
+        {
+            var overlay = GameController.instance.animatedOverlay;
+            overlay.gameObject.SetActive(false);
+            var prefabs = new GameObject("OverlayPrefabs");
+            prefabs.SetActive(false);
+            overlay.itemPrefab.transform.SetParent(prefabs.transform, false);
+            var targets = new GameObject("targets");
+            targets.transform.SetParent(overlay.transform, false);
+            var target = targets.AddComponent<AnimatedOverlayTarget>();
+            SceneLoader.Wire(target);
+            foreach (var (spot, part) in new (Component, Component)[] { (target.rank, target.icon), (target.coin, target.coinText),
+                (target.money, target.moneyText), (target.amber, target.amberText), (target.iron, target.ironText),
+                (target.cloth, target.clothText), (target.silver, target.silverText), (target.avatar, target.avatarLogo) })
+                part.transform.SetParent(spot.transform, false);
+            foreach (var spot in new[] { target.shop, target.building, target.rank, target.offense, target.defense, target.coin,
+                target.money, target.amber, target.iron, target.cloth, target.silver, target.avatar })
+                spot.gameObject.SetActive(false);
         }
 
         /// <summary>

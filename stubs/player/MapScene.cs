@@ -61,8 +61,9 @@ namespace player
             var registration = window.OfType<prefabs.GroupWarRegistrationPage>().First();
             On(registration, "registerButton", "OnRegisterClick");
             On(registration, "unregisterButton", "OnUnregisterClick");
-            // The registration text sits in its own frame, which the page hides when no one registered.
-            registration.transform.Find("regText").SetParent(Child(registration.transform, "registration").transform, false);
+            // The registration's text and logo sit in their own frame, which the page hides when no one registered.
+            foreach (var part in new[] { "regText", "logo" })
+                registration.transform.Find(part).SetParent(Child(registration.transform, "registration").transform, false);
             Label(registration, "noWarHint", "Your clan is not registered for a war.");
             Label(registration, "notAvailableDisplay", "A clan needs at least 3 members to register.");
             Label(registration, "noRightsDisplay", "Only the clan's leaders may register it.");

@@ -174,7 +174,7 @@ namespace server
                 var ranked = named.OrderByDescending(p => (int?)p.user["happeningScore"] ?? 0).ToList();
                 foreach (var p in named)
                     w.Send(p, "HappeningEndEvent", new JObject { ["type"] = happening["type"], ["winner"] = Profile(ranked[0]), ["winnerScore"] = (int?)ranked[0].user["happeningScore"] ?? 0 });
-                foreach (var (p, pos) in ranked.Take(10).Select((p, i) => (p, i + 1)))
+                foreach (var (p, pos) in ranked.Where(p => ((int?)p.user["happeningScore"] ?? 0) > 0).Take(10).Select((p, i) => (p, i + 1)))
                     w.Send(p, "HappeningWinEvent", Prize(p.user, (string)happening["type"], pos, (int?)p.user["happeningScore"] ?? 0));
                 c.Changed("all", "user");
             }
@@ -183,7 +183,7 @@ namespace server
             {
                 groupHappening["status"] = "cooldown";
                 NextStep(groupHappening);
-                foreach (var (g, pos) in w.groups.Values.OrderByDescending(g => (int?)g["happeningScore"] ?? 0).Take(10).Select((g, i) => (g, i + 1)))
+                foreach (var (g, pos) in w.groups.Values.Where(g => ((int?)g["happeningScore"] ?? 0) > 0).OrderByDescending(g => (int?)g["happeningScore"] ?? 0).Take(10).Select((g, i) => (g, i + 1)))
                     foreach (var p in named.Where(p => (int?)p.user["groupID"] == (int)g["groupID"]))
                         w.Send(p, "GroupHappeningWinEvent", Prize(p.user, (string)groupHappening["type"], pos, (int?)g["happeningScore"] ?? 0));
                 c.Changed("all", "user");
@@ -220,7 +220,7 @@ namespace server
 
         private bool Due(JToken at) => at != null && at.Type != JTokenType.Null && w.At(at) <= Clock.Now;
 
-        /// <summary>The top ten of a happening: 100, 50, 25 coins for the first three, 10 for the rest.</summary>
+        /// <summary>The top ten with points of a happening: 100, 50, 25 coins for the first three, 10 for the rest.</summary>
         private static JObject Prize(JObject user, string type, int pos, int score)
         {
             int coins = pos <= 3 ? 100 >> (pos - 1) : 10;

@@ -220,6 +220,8 @@ namespace Game.Tests
             SetUp();
             Assert.Equal("+15", Hud<Text>("UiController/_battleStart/_refillButton/_recruitsNum").text);
             Assert.True(player.Program.Find("UiController/_battleStart/_refillButton/_inventoryImg").activeSelf);
+            var overlay = GameController.instance.animatedOverlay.gameObject;
+            Assert.False(overlay.activeSelf);
 
             player.Program.Run("tap UiController/_battleStart/_refillButton");
             EngineHost.Frames(2);
@@ -227,6 +229,10 @@ namespace Game.Tests
             Assert.Equal(0, Models.user.inventory.items[0].charges);
             Assert.False(player.Program.Find("UiController/_battleStart/_refillButton").activeSelf);
             Assert.False(player.Program.Find("UiController/_battleStart/_refillButton/_recruitsNum").activeInHierarchy);
+            // The item shows on the overlay, then flies to its target and the overlay closes.
+            Assert.True(overlay.activeSelf);
+            EngineHost.Wait(4);
+            Assert.False(overlay.activeSelf);
             Assert.True(_errors.Count == 0, string.Join("\n", _errors));
         }
             [Fact]

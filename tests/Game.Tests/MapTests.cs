@@ -239,9 +239,12 @@ namespace Game.Tests
             Run("tap Controllers/_map/groupWarRegion/region");
             Assert.Contains("Window/titleText: \"Clan sector\"", Screen());
             Assert.Contains("regText: \"Registered by", Screen());
+            var logo = Find("Window/content/GroupWarRegistrationPage/registration/logo");
+            Assert.True(logo.activeInHierarchy);
             Run("tap unregisterButton");
             Assert.Null(Models.group.groupWarRegistration);
             Assert.True(Find("Window/content/GroupWarRegistrationPage/noWarHint").activeSelf);
+            Assert.False(logo.activeInHierarchy);
         }
 
         [Fact]
@@ -271,6 +274,12 @@ namespace Game.Tests
             // Left alone past its start, the happening runs: the game asked the server at its date.
             EngineHost.Wait((float)left.TotalSeconds);
             Assert.Equal(MapColors.happeningActive, ColorOf(map.happeningRegion.region.mesh));
+            // At their end only players and clans with points win a place; Alice (120) is first.
+            Run("tap App/feedback/closeButton");
+            EngineHost.Wait(110);
+            Assert.DoesNotContain(_server.World.players.SelectMany(p => p.pending), e => ((string)e["$type"]).EndsWith("WinEvent") && (int)e["score"] == 0);
+            for (var screen = Screen(); !screen.Contains("feedback/HappeningWinFeedback(Clone)/"); screen = Screen()) Run("tap App/feedback/closeButton");
+            Assert.Contains("Your place: 1, points: <color=#01ADEFFF>120</color>.", Screen());
         }
     
         [Fact]

@@ -48,7 +48,7 @@ namespace Game.Tests
             player.Program.Run("tap Window/content/BuildingUpgradePage/upgradeButton/button");
             Assert.Equal(350, Models.town.wares.money);
             Assert.NotNull(Models.town.buildings["farmer"].GetNext());
-            Assert.Equal("Finish for 1 coins", page.upgradeButton.label.text);
+            Assert.Equal("Finish now, coins: 1", page.upgradeButton.label.text);
             // Closed, the page hands the building back to the town, which shows its construction.
             Window.Hide();
             Assert.True(Controllers.town.buildingControllers.First(b => b.name == "farmer").Signs.progressSign.gameObject.activeSelf);
