@@ -62,8 +62,9 @@ namespace player
             On(registration, "registerButton", "OnRegisterClick");
             On(registration, "unregisterButton", "OnUnregisterClick");
             // The registration's text and logo sit in their own frame, which the page hides when no one registered.
+            var frame = Child(registration.transform, "registration").transform;
             foreach (var part in new[] { "regText", "logo" })
-                registration.transform.Find(part).SetParent(Child(registration.transform, "registration").transform, false);
+                registration.transform.Find(part).SetParent(frame, false);
             Label(registration, "noWarHint", "Your clan is not registered for a war.");
             Label(registration, "notAvailableDisplay", "A clan needs at least 3 members to register.");
             Label(registration, "noRightsDisplay", "Only the clan's leaders may register it.");

@@ -171,11 +171,11 @@ namespace server
             {
                 happening["status"] = "cooldown";
                 NextStep(happening);
-                var ranked = named.OrderByDescending(p => (int?)p.user["happeningScore"] ?? 0).ToList();
+                var ranked = named.OrderByDescending(p => Score(p.user)).ToList();
                 foreach (var p in named)
-                    w.Send(p, "HappeningEndEvent", new JObject { ["type"] = happening["type"], ["winner"] = Profile(ranked[0]), ["winnerScore"] = (int?)ranked[0].user["happeningScore"] ?? 0 });
-                foreach (var (p, pos) in ranked.Where(p => ((int?)p.user["happeningScore"] ?? 0) > 0).Take(10).Select((p, i) => (p, i + 1)))
-                    w.Send(p, "HappeningWinEvent", Prize(p.user, (string)happening["type"], pos, (int?)p.user["happeningScore"] ?? 0));
+                    w.Send(p, "HappeningEndEvent", new JObject { ["type"] = happening["type"], ["winner"] = Profile(ranked[0]), ["winnerScore"] = Score(ranked[0].user) });
+                foreach (var (p, pos) in ranked.Where(p => Score(p.user) > 0).Take(10).Select((p, i) => (p, i + 1)))
+                    w.Send(p, "HappeningWinEvent", Prize(p.user, (string)happening["type"], pos, Score(p.user)));
                 c.Changed("all", "user");
             }
             var groupHappening = (JObject)w.all["groupHappening"];
@@ -183,9 +183,9 @@ namespace server
             {
                 groupHappening["status"] = "cooldown";
                 NextStep(groupHappening);
-                foreach (var (g, pos) in w.groups.Values.Where(g => ((int?)g["happeningScore"] ?? 0) > 0).OrderByDescending(g => (int?)g["happeningScore"] ?? 0).Take(10).Select((g, i) => (g, i + 1)))
+                foreach (var (g, pos) in w.groups.Values.Where(g => Score(g) > 0).OrderByDescending(g => Score(g)).Take(10).Select((g, i) => (g, i + 1)))
                     foreach (var p in named.Where(p => (int?)p.user["groupID"] == (int)g["groupID"]))
-                        w.Send(p, "GroupHappeningWinEvent", Prize(p.user, (string)groupHappening["type"], pos, (int?)g["happeningScore"] ?? 0));
+                        w.Send(p, "GroupHappeningWinEvent", Prize(p.user, (string)groupHappening["type"], pos, Score(g)));
                 c.Changed("all", "user");
             }
             // At its close a happening's ranking ends: it is done.
@@ -217,6 +217,9 @@ namespace server
                 c.Changed("all", "user");
             }
         }
+
+        /// <summary>A player's or clan's points in the running happening.</summary>
+        private static int Score(JToken o) => (int?)o["happeningScore"] ?? 0;
 
         private bool Due(JToken at) => at != null && at.Type != JTokenType.Null && w.At(at) <= Clock.Now;
 
