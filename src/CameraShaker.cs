@@ -93,9 +93,19 @@ public class CameraShaker : MonoBehaviour
             yield return null;
         }
 
-        // Position is put back to the rest pose when the loop ends normally.
+        // Position and roll are put back to the rest pose when the loop ends normally.
         transform.localPosition = _originalPosition;
+        transform.localRotation = Quaternion.Euler(_originalRotation);
         _coroutine = null;
+    }
+
+    /// <summary>
+    /// A disabled object's coroutines stop, so the running shake is dropped with them and later
+    /// shakes can start.
+    /// </summary>
+    private void OnDisable()
+    {
+        MayStopImmediately();
     }
 
     /// <summary>

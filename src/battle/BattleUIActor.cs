@@ -102,6 +102,9 @@ namespace battle
         {
             damageUi.SetActive(false);
             yield return new WaitForSeconds(waitForMillis * .001f);
+            // A later damage event may have destroyed this number while it waited.
+            if (!damageUi)
+                yield break;
             damageAnimator.SetTrigger("AmountWiggle");
             damageUi.SetActive(true);
             damageUi.FadeOut();

@@ -40,10 +40,9 @@ namespace battle
             }
 
             var sum = this.attackVariations.Sum();
-            // Weighted pick: weights 3,1 sum to 4, the roll is 1 to 3, and index 1 is chosen only
-            // on a roll of 3. The exclusive upper bound and the first weight count one short, so
-            // this split is 2 to 1.
-            var randomActionPoint = this._random.Next(1, sum);
+            // Weighted pick: weights 3,1 sum to 4, the roll is 0 to 3, and index 1 is chosen only
+            // on a roll of 3, so this split is 3 to 1.
+            var randomActionPoint = this._random.Next(0, sum);
 
             var index = 0;
             var alternativeSum = 0;

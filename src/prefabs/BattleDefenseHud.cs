@@ -66,9 +66,10 @@ namespace prefabs
                 {
                     var assigned = _controller.battleController.GetAssignedDefenderCount(selector.name);
                     selector.SetSlider(assigned, maxUnits);
-                    // Only types that already have defenders start selected and enabled.
+                    // Only types that already have defenders start selected; the others are enabled
+                    // while the defence is below the cap, as UpdateSelectors does.
                     selector.Select(assigned > 0);
-                    selector.Enable(assigned > 0);
+                    selector.Enable(assigned > 0 || _controller.GetAssignedUnitsCount() < maxUnits);
                 }
             }
         }

@@ -150,7 +150,7 @@ namespace prefabs
                     if (itemConsumedResult.deltaCharges <= 0)
                     {
                         Dialog.Ok(Models.i18n.Get("inventory_notConsumable_title"),
-                            Models.i18n.Get("inventory_notConsumable_title"));
+                            Models.i18n.Get("inventory_notConsumable_description"));
                     }
                     else
                     {

@@ -14,9 +14,9 @@ namespace prefabs
             // A ratio below 1 is written as "1 : x"; 0.5 reads "1 : 2.0".
             if (ratio < 1f)
             {
-                // Goes from red at min towards yellow; the weight is ratio - min and is not
-                // divided by the range.
-                unitIcon.color = Color.Lerp(Color.red, Color.yellow, ratio - min);
+                // Goes from red at min to yellow just below 1; min is at most the ratio here, so
+                // the divisor is never zero.
+                unitIcon.color = Color.Lerp(Color.red, Color.yellow, (ratio - min) / (1 - min));
 
                 ratioText.text = "1 : " + (1 / ratio).ToString("N1");
             }

@@ -57,7 +57,7 @@ namespace prefabs
                 // check; otherwise a hint stands in its place.
                 registerButton.SetActive(hasRights && Models.group.IsGroupReadyForGroupWar());
                 noRightsDisplay.SetActive(!hasRights);
-                notAvailableDisplay.SetActive(hasRights);
+                notAvailableDisplay.SetActive(hasRights && !Models.group.IsGroupReadyForGroupWar());
                 regText.transform.parent.gameObject.SetActive(false);
                 noWarHint.SetActive(true);
 

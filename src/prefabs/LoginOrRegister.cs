@@ -112,8 +112,8 @@ namespace prefabs
         {
             Sound.BUTTON.Play();
 
-            // This hint is shown while the Facebook prompt is open, and this method never hides it
-            // again.
+            // This hint is shown while the Facebook prompt is open, and hidden once it has
+            // answered, whatever the answer.
             facebookPopupHint.SetActive(true);
 
             FacebookHelper.GetAccessToken().Then(accessToken => new AddCredentialsFacebook(accessToken).Run(result =>
@@ -128,7 +128,7 @@ namespace prefabs
                         () => new AddDeviceWithFacebook(accessToken).Run()
                     );
                 }
-            })).Done();
+            })).Finally(() => facebookPopupHint.SetActive(false)).Done();
         }
     }
 }

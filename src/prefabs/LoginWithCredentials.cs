@@ -36,9 +36,12 @@ namespace prefabs
         {
             if (usernameOrEmailInput.text.Length < MIN_LENGTH)
             {
-                // The red tint is never reset in this class, so it stays after the input grows
-                // long enough.
+                // Too short is tinted red, and the tint is taken back once the input is long enough.
                 usernameOrEmailInput.GetComponent<Image>().color = Color.red;
+            }
+            else
+            {
+                usernameOrEmailInput.GetComponent<Image>().color = Color.white;
             }
         }
 

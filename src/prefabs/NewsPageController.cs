@@ -139,6 +139,10 @@ namespace prefabs
 			parser.bDecodeMiniEntities = true; // allow < &lg; to be decoded as <
 			parser.bCompressWhiteSpaceBeforeTag = true; // multiple whitespace inside text not allowed
 			
+			// Each message starts from a clean parsing context, whatever the last one left open.
+			_parsingColored = _parsingSized = _parsingListEntry = -1;
+			_spanCount = 0;
+			_linkUrl = string.Empty;
 			HTMLchunk chunk;
 			var accumulatedText = string.Empty;
 			while ((chunk = parser.ParseNext()) != null)

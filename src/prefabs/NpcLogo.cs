@@ -50,7 +50,7 @@ namespace prefabs {
 				case HARALD_FACTION:
 					this.targetImage.sprite = this.haraldImage;
 					this.regionShield.sprite = profile.shieldSprite;
-					this.regionShield.SetActive(true);
+					this.haraldShield.SetActive(true);
 					break;
 				case HALLOWEEN_FACTION:
 					this.targetImage.sprite = this.halloweenImage;

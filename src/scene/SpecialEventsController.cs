@@ -15,6 +15,11 @@ namespace scene
             ChangeEventSource<User>.Changed += Refresh;
         }
 
+        void OnDestroy()
+        {
+            ChangeEventSource<User>.Changed -= Refresh;
+        }
+
         public void Refresh()
         {
             easter.SetData(Models.user.easterEvent);

@@ -51,11 +51,13 @@ namespace player
         /// <summary>
         /// The reward overlay starts hidden, its item a prefab outside it. It holds the spots its items fly
         /// to, each hidden until an item flies there; their counters are drawn when it shows, once logged in.
+        /// A tap on it closes it at once.
         /// </summary>
         private static void Overlay()
         {
             var overlay = GameController.instance.animatedOverlay;
             overlay.gameObject.SetActive(false);
+            overlay.gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddPersistentListener(overlay, "OnClick");
             var prefabs = new GameObject("OverlayPrefabs");
             prefabs.SetActive(false);
             overlay.itemPrefab.transform.SetParent(prefabs.transform, false);

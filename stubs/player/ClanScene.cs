@@ -41,7 +41,12 @@ namespace player
             var wars = Page<GroupWarsPage>(clan, "wars", "Wars");
             On(wars.listScroller.prefab, "result", "OnResultClick");
             var fullscreen = Program.Find("Fullscreen").GetComponent<Fullscreen>().pages;
-            On(fullscreen.OfType<GroupWarOverviewPageController>().First(), "detailsButton", "OnShowDetailsClick");
+            var overview = fullscreen.OfType<GroupWarOverviewPageController>().First();
+            On(overview, "detailsButton", "OnShowDetailsClick");
+            // An ended war's result badges: their sprites for the game's language.
+            foreach (var badges in new[] { "localizedVictoryIcons", "localizedDefeatIcons" })
+                typeof(GroupWarOverviewPageController).GetField(badges, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .SetValue(overview, new[] { new Sprite { name = "en" } });
             fullscreen.OfType<GroupWarDetailsPageController>().First().entryPrefab.gameObject.SetActive(false);
             var create = Page<GroupCreatePage>(clan, "create", "Create");
             On(create, "createButton", "OnSubmitClick");

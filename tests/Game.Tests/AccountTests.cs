@@ -155,7 +155,15 @@ namespace Game.Tests
         [Fact]
         public void J7_NewDeviceLogsInToItsAccountWithTheMailedPin()
         {
-            var pin = Pin("alice@example.org");
+            // Too short a login is tinted red until it is long enough.
+            Run("tap loginButton");
+            Run("type usernameOrEmailInput ali");
+            var field = player.Program.Find("usernameOrEmailInput").GetComponent<UnityEngine.UI.Image>();
+            Assert.Equal(UnityEngine.Color.red, field.color);
+            Run("type usernameOrEmailInput alice@example.org");
+            Assert.Equal(UnityEngine.Color.white, field.color);
+            Run("tap sendDevicePinButton");
+            var pin = (string)_server.World.mails.Last()["text"];
             Assert.True(Fullscreen.IsShowing<EnterPin>());
 
             Run("type pinInput 0000");

@@ -89,6 +89,8 @@ namespace Game.Tests
             Assert.True(npc.battleStart.gameObject.activeSelf);
             Assert.Equal(new[] { "gunner", "trooper2" }, npc.defenseUnits.Select(u => u.model.type).OrderBy(t => t));
             Assert.Equal(40, npc.battleStart.GetAssignedUnitsCount());
+            // A unit's type value, which seeds its replay's animations, is its place in its class.
+            Assert.Equal(new[] { 1, 1 }, new[] { "engineer", "gunner" }.Select(t => Models.con.units[t].GetTypeValue()));
             Assert.True(StartButtonShown());
 
             player.Program.Run("tap UiController/_battleStart/_startButton");
@@ -235,6 +237,23 @@ namespace Game.Tests
             Assert.False(overlay.activeSelf);
             Assert.True(_errors.Count == 0, string.Join("\n", _errors));
         }
+
+        /// <summary>Bob's refill again: a tap on the overlay while the item flies closes it, and the item's target with it.</summary>
+        [Fact]
+        public void ATapOnTheOverlayDuringTheFlightHidesTheTarget()
+        {
+            Boot("test-token-bob");
+            SetUp();
+            player.Program.Run("tap UiController/_battleStart/_refillButton");
+            EngineHost.Frames(2);
+            EngineHost.Wait(2.45f);
+            var target = player.Program.Find("GameController/animatedOverlay/targets/offense");
+            Assert.True(target.activeSelf);
+            player.Program.Run("tap GameController/animatedOverlay");
+            EngineHost.Frame();
+            Assert.False(GameController.instance.animatedOverlay.gameObject.activeSelf);
+            Assert.False(target.activeSelf);
+        }
             [Fact]
         public void UnitHelpOpensTheGuideWhoseStepsPlayTheirFights()
         {
@@ -290,6 +309,7 @@ namespace Game.Tests
             player.Program.Run("tap acceptButton");
             player.Program.Run("tap UiController/_headUpDisplay/main/sidebar/defenseButton");
             EngineHost.Wait(2);
+            Assert.True(Hud<Slider>("UiController/_battleDefense/defenders/trooper2/slider").interactable);
             player.Program.Run("tap UiController/_battleDefense/defenders/trooper2/button");
             Hud<Slider>("UiController/_battleDefense/unitAmountSelector/slider").value = 4;
             player.Program.Run("tap UiController/_battleDefense/unitAmountSelector/confirmButton");

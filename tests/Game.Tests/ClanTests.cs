@@ -104,6 +104,8 @@ namespace Game.Tests
         [Fact]
         public void J27_J30_AClanRegistersTheWarStartsAWonSectorCountsAndTheWarsTabShowsIt()
         {
+            // The war's end comes past the world's coin offer, which the next tests' models would keep.
+            _server.World.payment.Remove("offerAt");
             player.Boot.Scene(StartTests.NewDataFolder());
             EngineHost.Frames(3);
             LogIn("test-token-cara");
@@ -111,6 +113,7 @@ namespace Game.Tests
             Run("tap toggleMapButton");
             Run("tap Controllers/_map/groupWarRegion/region");
             Run("tap App/feedback/closeButton");
+            Assert.DoesNotContain("notAvailableDisplay", Screen());
             Run("tap registerButton");
             Assert.Contains("regText: \"Registered by <color=#2F8FD8FF><b>Cara</b>", Screen());
             Run("tap Window/closeButton");
@@ -139,6 +142,12 @@ namespace Game.Tests
             Assert.Contains("GroupWarOverviewPageController/myScore: \"20\"", Screen());
             Assert.Contains("GroupWarOverviewPageController/opponentName: \"Iron Wolves\"", Screen());
             Assert.Contains("mostPoints/playerName: \"Cara\"", Screen());
+            // At the war's end the page reloads it, and its duration stays the war's length.
+            var step = EngineHost.frameStep;
+            try { EngineHost.frameStep = 1f; EngineHost.Wait(3600); }
+            finally { EngineHost.frameStep = step; }
+            Assert.Contains("GroupWarOverviewPageController/duration: \"(1:00:00)\"", Screen());
+            Assert.Contains("GroupWarOverviewPageController/myResult: image en", Screen());
             Run("tap detailsButton");
             Assert.Contains("GroupWarDetailsPageController/myMembers/entryPrefab(Clone)/memberName: \"Cara\"", Screen());
         }

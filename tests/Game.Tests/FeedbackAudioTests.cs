@@ -154,6 +154,8 @@ namespace Game.Tests
 			// Turned off, a sound no longer plays; turned on again, the default music returns.
 			Sound.BUTTON.Play();
 			Assert.False(Source("sounds/buttonClick").isPlaying);
+			AmbientSound.BATTLE.Play();
+			Assert.False(Source("ambience/battle").isPlaying);
 			player.Program.Run("tap musicToggle");
 			Assert.True(Source("music/default").isPlaying);
 

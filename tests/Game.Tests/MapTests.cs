@@ -145,6 +145,12 @@ namespace Game.Tests
             Assert.False(Window.IsVisible());
             Assert.IsType<drataVio.town.GenericTownController.BattleStartState>(GameController.instance.current);
             GameController.instance.ViewBackInstant();
+            // A harald sector's name plate shows the harald shield.
+            Run("tap sector2.2");
+            Run("tap attackButton");
+            Assert.True(Find("UiController/_battleStart/_opponentNamePlate/logo/npcLogoPrefab/haraldShield").activeSelf);
+            Assert.False(Find("UiController/_battleStart/_opponentNamePlate/logo/npcLogoPrefab/regionShield").activeSelf);
+            GameController.instance.ViewBackInstant();
 
             // A tap beside the sectors goes back to the whole map.
             Run("tap area5");

@@ -270,6 +270,17 @@ namespace Game.Tests
             for (int i = 0; i < 3; i++) { EngineHost.Frame(); shaken |= camera.localPosition != Vector3.zero; }
             Assert.Contains("Controllers/_town/environment/portship/sfx: sound playing", Run("screen"));
             Assert.True(shaken);
+            // Turned off during a shake and on again, the camera still shakes at the next call.
+            var shaker = camera.GetComponent<CameraShaker>();
+            shaker.Shake(0.5f, 1f);
+            camera.gameObject.SetActive(false);
+            camera.gameObject.SetActive(true);
+            EngineHost.Wait(2);
+            var rest = camera.localPosition;
+            shaker.Shake(0.5f, 1f);
+            shaken = false;
+            for (int i = 0; i < 3; i++) { EngineHost.Frame(); shaken |= camera.localPosition != rest; }
+            Assert.True(shaken);
             EngineHost.Wait(13);
             Assert.NotNull(player.Program.Find("Controllers/_town/environment/citizens/tgfc/fighters/fighter(Clone)"));
         }

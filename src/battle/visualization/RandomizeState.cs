@@ -53,7 +53,7 @@ namespace battle.visualization
 			}
 			else
 			{
-				animator.CrossFade(weightedState.stateName, 0.1f, layerIndex);
+				animator.CrossFade(weightedState.stateName, 0.1f, weightedState.layerIndex);
 			}
 		}
 

@@ -93,6 +93,7 @@ namespace battle.visualization
                     // Logged and swallowed so a failing round does not stop later rounds from
                     // starting.
                     Debug.Log(exception);
+                    _isRunning = false;
                 });
         }
         

@@ -26,6 +26,12 @@ namespace drataVio.map {
             ChangeEventSource<All>.Changed -= OnAllChanged;
         }
 
+        void OnDestroy() {
+            // A countdown still registered would go on updating the destroyed text.
+            if (_timer != null)
+                TimerController.DeregisterTimer(_timer);
+        }
+
         private void OnAllChanged() {
             Refresh(Models.all.groupHappening);
         }

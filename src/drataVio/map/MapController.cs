@@ -267,9 +267,10 @@ namespace drataVio.map {
         }
 
         public void HideIterationRegionDetails() {
-            // HideCurrentSectors returns true on success, so the flag is cleared only when hiding
-            // worked.
-            _iterationRegionShown = !mapRegions.HideCurrentSectors();
+            // The flag is cleared even with no current region (past the last one), whose sectors
+            // Refresh has hidden already.
+            mapRegions.HideCurrentSectors();
+            _iterationRegionShown = false;
             mapOutposts.SetIconsActive(!_iterationRegionShown);
         }
 

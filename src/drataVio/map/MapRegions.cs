@@ -49,9 +49,9 @@ namespace drataVio.map {
 
             CurrentRegion.ShowSectors();
 
-            // The loot table is indexed by the iteration, which equals CurrentRegion.regionID
-            // after Refresh.
-            var reward = Models.con.townMapLoot[Models.user.iteration];
+            // The loot table is indexed by the region's ID, the iteration it was current for, so a
+            // region not yet refreshed shows its own loot.
+            var reward = Models.con.townMapLoot[CurrentRegion.regionID];
             sectorDetails.SetRegion(CurrentRegion.regionID, reward);
             sectorDetails.SetActive(true);
             return true;

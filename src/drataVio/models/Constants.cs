@@ -167,7 +167,7 @@ namespace drataVio.models {
             /// list.
             /// </summary>
             public int GetTypeValue()
-                => Array.IndexOf( clazz == "battle" ? Models.con.battleUnits : Models.con.defenseUnits, type );
+                => Array.IndexOf( clazz == "battle" ? _battleUnits : _defenseUnits, type );
         }
 
         [Serializable]

@@ -117,7 +117,8 @@ namespace drataVio.town {
 
                 town.cameraController.UnignoreLayers(new[] { "ignoreDuringVisit", "ignoreDuringVisitAndIntro" });
                 // Handheld camera is switched off directly because it was enabled by a delayed
-                // Invoke in DoEnter.
+                // Invoke in DoEnter, which is cancelled if it has not run yet.
+                town.cameraController.CancelInvoke("EnableHandheldCam");
                 town.cameraController.camera.GetComponent<UnityStandardAssets.Cameras.HandHeldCam>().enabled = false;
 
                 Array.ForEach(town.buildingControllers, e => {

@@ -31,6 +31,11 @@ namespace drataVio.tutorial
             User.Changed += OnUserChanged;
         }
 
+        private void OnDestroy()
+        {
+            User.Changed -= OnUserChanged;
+        }
+
         public void ShowPvp()
         {
             new GetDuelOpponent(new ActionButton(_button)).Run(

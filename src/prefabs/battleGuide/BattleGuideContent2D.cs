@@ -107,7 +107,7 @@ namespace prefabs.battleGuide {
             });
 
             this.backButton.onClick.AddListener(() => {
-                backAction(this.enterButton);
+                backAction(this.backButton);
             });
         }
         #endregion

@@ -196,13 +196,14 @@ namespace prefabs.group
         private void SetTimes()
         {
             var localTimeStart = _groupWar.dtStart.ToLocalTime();
+            // Init runs again on every score change and at the end, so an earlier up-timer goes
+            // first.
+            ClearTimer();
             
             if (_groupWar.dtEnd == null)
             {
                 time.text = Models.i18n.Get("groupWar.since", "since",
                     Utilities.GetNaturalTime(localTimeStart, false));
-                // Any earlier timer is not cleared here. Init runs again on every score change, so
-                // each refresh of a running battle registers another up-timer.
                 _timer = TimerController.RegisterUpTimer(_groupWar.dtStart, SetDuration);
                 duration.text = "(" + Utilities.FormatTime(App.ServerNow - _groupWar.dtStart) + ")";
             }

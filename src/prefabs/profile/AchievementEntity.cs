@@ -49,10 +49,10 @@ namespace prefabs.profile
                 }
                 else
                 {
-                    _progress.maxValue = conAcv.GetRequired(userAcv.stage);
+                    _progress.maxValue = conAcv.GetRequired(userAcv.stage) - conAcv.GetRequired(userAcv.stage - 1);
                     // The bar counts only progress inside the current stage: with progress 150,
                     // previous goal 100 and current goal 300, the value is 50 against a maximum of
-                    // 300.
+                    // 200.
                     _progress.value = userAcv.progress - conAcv.GetRequired(userAcv.stage - 1);
                     _textProgress.text = userAcv.progress.ToString("N0") + " / " + conAcv.GetRequired(userAcv.stage).ToString("N0");
                 }

@@ -80,8 +80,13 @@ namespace prefabs.rankings
             parent.preview.SetActive(false);
             parent.details.SetActive(false);
 
+            var ranking = _ranking;
             new GetRankingHof(_ranking, 0, _yearMonthIndex).Run(result =>
             {
+                // A late answer for a ranking switched away from, or for a page left meanwhile, is
+                // dropped.
+                if (ranking != _ranking || !isActiveAndEnabled)
+                    return;
                 parent.loadingHint.SetActive(false);
 
                 if (showPreview)

@@ -59,17 +59,16 @@ public class HalloweenEventPage : Page {
 			"spiders", (Models.i18n.Get("HalloweenEvent.spiders.number.pl", "num", halloweenData.spidersNeeded)).Color(VikColor.GREEN));
 
 		var text = halloweenData.bats.ToString("N0") + " / " + halloweenData.batsNeeded.ToString("N0");
-		// Green only when strictly above the target, while the claim button below enables at
-		// equal. So 10 / 10 is claimable but still drawn white.
-		batsProgress.text = text.Bold().Color(halloweenData.bats > halloweenData.batsNeeded ? VikColor.GREEN : VikColor.WHITE);
+		// Green once the target is reached, as the claim button below enables: 10 / 10 is green.
+		batsProgress.text = text.Bold().Color(halloweenData.bats >= halloweenData.batsNeeded ? VikColor.GREEN : VikColor.WHITE);
 		batClaimReward.interactable = (halloweenData.bats >= halloweenData.batsNeeded);
 		
 		text = halloweenData.pumpkins.ToString("N0") + " / " + halloweenData.pumpkinsNeeded.ToString("N0");
-		pumpkinsProgress.text = text.Bold().Color(halloweenData.pumpkins > halloweenData.pumpkinsNeeded ? VikColor.GREEN : VikColor.WHITE);
+		pumpkinsProgress.text = text.Bold().Color(halloweenData.pumpkins >= halloweenData.pumpkinsNeeded ? VikColor.GREEN : VikColor.WHITE);
 		pumpkinClaimReward.interactable = (halloweenData.pumpkins >= halloweenData.pumpkinsNeeded);
 
 		text = halloweenData.spiders.ToString("N0") + " / " + halloweenData.spidersNeeded.ToString("N0");
-		spidersProgress.text = text.Bold().Color(halloweenData.spiders > halloweenData.spidersNeeded ? VikColor.GREEN : VikColor.WHITE);
+		spidersProgress.text = text.Bold().Color(halloweenData.spiders >= halloweenData.spidersNeeded ? VikColor.GREEN : VikColor.WHITE);
 		spiderClaimReward.interactable = (halloweenData.spiders >= halloweenData.spidersNeeded);
 
 		// An indicator's GameObject name is parsed as an avatar item id. Names that are not

@@ -75,11 +75,13 @@ namespace prefabs.ui
         }
 
         /// <summary>
-        /// The textures are released but not destroyed.
+        /// The textures are released and destroyed with the preview.
         /// </summary>
         private void OnDestroy() {
             _renderTex.Release();
             _depthRenderTex.Release();
+            Destroy(_renderTex);
+            Destroy(_depthRenderTex);
         }
         #endregion
         

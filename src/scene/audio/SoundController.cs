@@ -117,7 +117,7 @@ namespace scene.audio
 
         public static void PlayAmbient(AmbientSound ambient)
         {
-            if (_instance == null && !Settings.SOUND.IsEnabled())
+            if (_instance == null || !Settings.AMBIENCE.IsEnabled())
             {
                 return;
             }
@@ -206,7 +206,7 @@ namespace scene.audio
             {
                 // Stop any current ambient sounds
                 _currentAmbient.Stop();
-                soundSource.Stop();
+                ambientSource.Stop();
             }
 
             SoundController.SetChannelVolume(SoundChannel.AMBIENCE, AmbienceSetting.GetVolume());

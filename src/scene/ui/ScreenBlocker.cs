@@ -32,6 +32,9 @@ namespace scene.ui
         public void Show()
         {
             blockerImage.SetActive(true);
+            // A second Show replaces the pending indicator, so one Hide stops it.
+            if (this._showLoading != null)
+                StopCoroutine(this._showLoading);
             this._showLoading = StartCoroutine(ShowLoadingIndicator());
         }
 

@@ -31,7 +31,9 @@ namespace town.building {
 				fx.SetActive(true);
 			}
 
-			finish.SetActive(false);
+			if (finish) {
+				finish.SetActive(false);
+			}
 		}
 
 		public void Begin() {

@@ -38,6 +38,11 @@ namespace town.citizens
         private float _lastSpawnTime;
 
         private int _nextSpawnTime;
+
+        /// <summary>
+        /// The spawn chain's pending wait, cancelled when Init starts a new chain.
+        /// </summary>
+        private IPromise _spawnWait;
         
         private Dictionary<string, int> _builtBuildings = new Dictionary<string, int>();
 
@@ -75,6 +80,8 @@ namespace town.citizens
                 SpawnCitizen(spawnPoints[i]);
             }
             
+            if (_spawnWait != null)
+                _promiseTimer.Cancel(_spawnWait);
             SpawnNext(spawnPoints);
         }
 
@@ -112,7 +119,7 @@ namespace town.citizens
             _nextSpawnTime = Random.Range(minSpawnTime, maxSpawnTime + 1);
             // Checked on every Update. Returning true ends this wait, and SpawnNext has already
             // queued the next one.
-            _promiseTimer.WaitUntil(a =>
+            _spawnWait = _promiseTimer.WaitUntil(a =>
             {
                 if (_lastSpawnTime < _nextSpawnTime)
                     return false;

@@ -200,6 +200,8 @@ namespace prefabs.ui.overlay.animated
 
 			foreach (AnimatedOverlayItem item in _currentItems)
 			{
+				// A close during an item's flight stops it before it hides its target.
+				item.HideTarget();
 				Destroy(item.gameObject);
 			}
 
@@ -302,6 +304,11 @@ namespace prefabs.ui.overlay.animated
 			yield return Tools.MoveTo(transform, target.transform.position, duration);
 			
 			target.SetActive(false);
+		}
+
+		public void HideTarget()
+		{
+			AnimatedOverlayTarget.GetTargetComponents(_animatedItem.target).SetActive(false);
 		}
 
 		private IEnumerator UpAndDown(float duration)
