@@ -57,7 +57,7 @@ namespace player
         {
             var overlay = GameController.instance.animatedOverlay;
             overlay.gameObject.SetActive(false);
-            overlay.gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddPersistentListener(overlay, "OnClick");
+            SceneWiring.On(overlay, "", "OnClick");
             var prefabs = new GameObject("OverlayPrefabs");
             prefabs.SetActive(false);
             overlay.itemPrefab.transform.SetParent(prefabs.transform, false);

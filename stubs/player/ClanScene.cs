@@ -45,8 +45,7 @@ namespace player
             On(overview, "detailsButton", "OnShowDetailsClick");
             // An ended war's result badges: their sprites for the game's language.
             foreach (var badges in new[] { "localizedVictoryIcons", "localizedDefeatIcons" })
-                typeof(GroupWarOverviewPageController).GetField(badges, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                    .SetValue(overview, new[] { new Sprite { name = "en" } });
+                Set(overview, badges, new[] { new Sprite { name = "en" } });
             fullscreen.OfType<GroupWarDetailsPageController>().First().entryPrefab.gameObject.SetActive(false);
             var create = Page<GroupCreatePage>(clan, "create", "Create");
             On(create, "createButton", "OnSubmitClick");

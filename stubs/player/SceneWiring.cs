@@ -35,6 +35,10 @@ namespace player
             else (go.GetComponent<Button>() ?? go.AddComponent<Button>()).onClick.AddPersistentListener(owner, method);
         }
 
+        /// <summary>A private serialized field, as the scene file would fill it.</summary>
+        public static void Set(object o, string field, object value) =>
+            o.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(o, value);
+
         public static void Label(Component owner, string path, string text)
         {
             var go = Child(owner.transform, path);

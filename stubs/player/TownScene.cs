@@ -179,9 +179,6 @@ namespace player
             Set(tgfc, "_waypointsRight", new[] { Point<Transform>(tgfc.transform, "right0", 6), Point<Transform>(tgfc.transform, "right1", 1) });
         }
 
-        private static void Set(object o, string field, object value) =>
-            o.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(o, value);
-
         /// <summary>
         /// The port ship: a model per type and action, an animator whose states Enter, Wait, Leave
         /// and Despawn follow each other and call the ship's listeners; on arriving it sounds its
