@@ -216,7 +216,7 @@ namespace drataVio.map {
             // a notice instead of the details page.
             if (activeBattle != null) {
                 // remote battle
-                if (sector.owner is UserProfile us && us.IsMyUser())
+                if (sector.owner is UserProfile owner && owner.IsMyUser())
                     Controllers.battle.ShowBattlePlay(activeBattle.battleID);
                 else {
                     Dialog.Ok(Models.i18n.Get("groupWar.sectors.ongoingBattle.title"), Models.i18n.Get("groupWarSectorIsUnderAttack"));

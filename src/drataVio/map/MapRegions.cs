@@ -16,12 +16,12 @@ namespace drataVio.map {
 
         public bool Refresh() {
             // -1 stands for no current region, so the first call always recolours.
-            var cIteration = CurrentRegion ? CurrentRegion.regionID : -1;
-            var nIteration = Models.user.iteration;
-            if (cIteration == nIteration)
+            var currentIteration = CurrentRegion ? CurrentRegion.regionID : -1;
+            var newIteration = Models.user.iteration;
+            if (currentIteration == newIteration)
                 return false;
 
-            Debug.Log("UpdateRegions() - " + cIteration + " -> " + nIteration);
+            Debug.Log("UpdateRegions() - " + currentIteration + " -> " + newIteration);
 
             if (CurrentRegion)
                 CurrentRegion.HideSectors();
@@ -30,10 +30,10 @@ namespace drataVio.map {
             // for example past the last region.
             CurrentRegion = null;
             foreach (var region in regions) {
-                if (region.regionID == nIteration) {
+                if (region.regionID == newIteration) {
                     region.SetColor(MapColors.currentRegion);
                     CurrentRegion = region;
-                } else if (region.regionID < nIteration) {
+                } else if (region.regionID < newIteration) {
                     region.SetColor(MapColors.conqueredRegion);
                 } else {
                     region.SetColor(MapColors.defaultRegion);

@@ -21,18 +21,18 @@ namespace drataVio.models {
             var filename = string.Format( SERIALIZATION_FILE, App.Culture.TwoLetterISOLanguageName );
             
             var serializer = new FileSerializer<Localization>();
-            var cdm = serializer.Load( filename );
+            var cached = serializer.Load( filename );
 
             // Without a cached file the language file built into the app is used at version 0;
             // without that as well, the texts are empty and Get returns "#key".
-            if( cdm == null ) {
+            if( cached == null ) {
                 // use internal localization as default (per build)
                 var data = Resources.Load<TextAsset>( "Localization/i18n_" + App.Culture.TwoLetterISOLanguageName );
                 return data == null ? new Localization( new Dictionary<string, string>(), 0 ) : new Localization( JsonHelper.Deserialize<Dictionary<string,string>>( data.text ), 0 );
             }
             else {
-                Debug.Log( "loaded i18n at version " + cdm.version );
-                return cdm;
+                Debug.Log( "loaded i18n at version " + cached.version );
+                return cached;
             }
         }
 
