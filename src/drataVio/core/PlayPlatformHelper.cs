@@ -12,7 +12,7 @@ namespace drataVio.core
 			void ShowAchievements();
 		}
 
-		private sealed class NoPlatform : IPlayPlatform
+		private sealed class SocialPlatform : IPlayPlatform
 		{
 			public void ShowAchievements()
 			{
@@ -20,6 +20,6 @@ namespace drataVio.core
 			}
 		}
 
-		public static readonly IPlayPlatform PlayPlatform = new NoPlatform();
+		public static readonly IPlayPlatform PlayPlatform = new SocialPlatform();
 	}
 }
