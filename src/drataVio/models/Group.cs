@@ -149,12 +149,8 @@ namespace drataVio.models {
         public bool HasUserRight( Rights right )
             => ( userRights & right ) == right;
 
-        /// <summary>
-        /// Uses the literal 3, the same value as GroupWar.MIN_MEMBERS; both must be changed
-        /// together.
-        /// </summary>
         public bool IsGroupReadyForGroupWar()
-            => numMembers >= 3;
+            => numMembers >= GroupWar.MIN_MEMBERS;
         
         public bool CanMyUserRegisterForGroupWar() 
             => HasUserRight( Rights.QUEUE_WAR );
