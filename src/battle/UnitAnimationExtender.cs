@@ -80,8 +80,8 @@ namespace battle
                 return;
             }
 
-            var effectsToStop = this.effectsPlayer.effects.Where(e => e.isContinuous);
-            foreach (var animationEffect in effectsToStop)
+            var effectsToPlay = this.effectsPlayer.effects.Where(e => e.isContinuous);
+            foreach (var animationEffect in effectsToPlay)
             {
                 animationEffect.Play();
             }

@@ -205,10 +205,10 @@ namespace battle.start
 
             var boosters = StartUi.GetActiveBoosters();
             // -1 is sent when the target has no user profile.
-            var name = -1;
+            var defenderUserID = -1;
             if (_target.profile is IUserProfile userProfile)
             {
-                name = userProfile.userID;
+                defenderUserID = userProfile.userID;
             }
 
             // Defender start overlays are hidden before the request is sent.
@@ -221,7 +221,7 @@ namespace battle.start
                 battleController.battleUnits.ToDictionary(e => e.model.type, e => e.model.amount),
                 battleController.battleUnits.ToDictionary(e => e.model.type, e => e.position.con.position),
                 boosters,
-                name,
+                defenderUserID,
                 _target.originalBattleID
             )
             .SetOnSuccess(result => Transitions.InstantReplace(Controllers.battle.GetBattlePlay(result)))

@@ -9,37 +9,37 @@ namespace scene.transitions
         /// </summary>
         protected override IPromise DoRun(IViewState origin, IViewState target)
         {
-            var og = origin.GetViewCamera();
-            var tg = target.GetViewCamera();
+            var originCamera = origin.GetViewCamera();
+            var targetCamera = target.GetViewCamera();
 
             // An active target view pans while the origin fades out, then its camera snaps to the
             // final state and fades in.
             if (target.GetView().IsActive())
             {
                 return Promise.All(
-                    tg.PanTo(target.GetCameraState()),
-                    og
+                    targetCamera.PanTo(target.GetCameraState()),
+                    originCamera
                         .FadeOut()
                         .Then(() =>
                         {
                             origin.OnLeave(target);
                             target.OnEnter(origin);
-                            tg.SetState(target.GetCameraState());
-                            return tg.FadeIn();
+                            targetCamera.SetState(target.GetCameraState());
+                            return targetCamera.FadeIn();
                         }));
             }
 
             // An inactive target is entered behind the fade-out, then fades in and pans at the
             // same time.
-            return og
+            return originCamera
                 .FadeOut()
                 .Then(() =>
                 {
                     origin.OnLeave(target);
                     target.OnEnter(origin);
                     return Promise.All(
-                        tg.FadeIn(),
-                        tg.PanTo(target.GetCameraState()));
+                        targetCamera.FadeIn(),
+                        targetCamera.PanTo(target.GetCameraState()));
                 });
         }
     }

@@ -6,18 +6,18 @@ namespace scene.transitions
     {
         protected override IPromise DoRun(IViewState origin, IViewState target)
         {
-            var og = origin.GetViewCamera();
-            var tg = target.GetViewCamera();
+            var originCamera = origin.GetViewCamera();
+            var targetCamera = target.GetViewCamera();
 
-            return og
+            return originCamera
                 .FadeOut()
                 .Then(() =>
                 {
                     origin.OnLeave(target);
                     target.OnEnter(origin);
                     // The camera snaps to its end state while hidden, so no pan is seen.
-                    tg.SetState(target.GetCameraState());
-                    return tg.FadeIn();
+                    targetCamera.SetState(target.GetCameraState());
+                    return targetCamera.FadeIn();
                 });
         }
     }

@@ -89,24 +89,24 @@ namespace town.citizens
         {
             int numSideBuildings = EnvironmentController.GetNumSideBuildings(_builtBuildings);
 
-            foreach (CitizenSpawnPoint cit in buildingSpawnPoints)
-                cit.SetActive(_builtBuildings.ContainsKey(cit.name));
+            foreach (CitizenSpawnPoint spawnPoint in buildingSpawnPoints)
+                spawnPoint.SetActive(_builtBuildings.ContainsKey(spawnPoint.name));
             // Side buildings enable by index, so array order decides which points come first.
             for (int i = 0; i < sideBuildingSpawnPoints.Length; i++)
                 sideBuildingSpawnPoints[i].SetActive(i < numSideBuildings);
-            foreach (CitizenSpawnPoint cit in otherSpawnPoints)
-                cit.SetActive(true);
+            foreach (CitizenSpawnPoint spawnPoint in otherSpawnPoints)
+                spawnPoint.SetActive(true);
             
-            foreach (CitizenDespawner cid in buildingDespawners)
-                cid.SetActive(_builtBuildings.ContainsKey(cid.name));
+            foreach (CitizenDespawner despawner in buildingDespawners)
+                despawner.SetActive(_builtBuildings.ContainsKey(despawner.name));
             for (int i = 0; i < sideBuildingDespawners.Length; i++)
                 sideBuildingDespawners[i].SetActive(i < numSideBuildings);
-            foreach (CitizenDespawner cid in otherDespawners)
-                cid.SetActive(true);
+            foreach (CitizenDespawner despawner in otherDespawners)
+                despawner.SetActive(true);
 
-            // A missing key leaves tlev at 0, which keeps the fighter hidden.
-            _builtBuildings.TryGetValue("trainingGrounds", out int tlev);
-            tgfc.SetActive(tlev >= 3);
+            // A missing key leaves trainingGroundsLevel at 0, which keeps the fighter hidden.
+            _builtBuildings.TryGetValue("trainingGrounds", out int trainingGroundsLevel);
+            tgfc.SetActive(trainingGroundsLevel >= 3);
             
             return buildingSpawnPoints.Concat(sideBuildingSpawnPoints).Concat(otherSpawnPoints)
                 .Where(v => v.gameObject.activeSelf).ToArray();
