@@ -40,7 +40,7 @@ namespace battle
         {
             // A revenge always uses sector 501, which BattleController must classify as revenge
             // for this to open the town battle.
-            sectorID = 501;
+            sectorID = Constants.Sector.REVENGE_SECTOR_ID;
             originalBattleID = revenge.battleID;
 
             profile = revenge.opponent;

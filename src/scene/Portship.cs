@@ -28,7 +28,7 @@ namespace scene
         {
             // Integer Range(0, 2) returns 0 or 1, so each type has an even chance; it is rolled
             // again each time the object is re-enabled after Despawn.
-            _type = (PortshipType) (Random.Range(0, 2) == 1 ? 0 : 1);
+            _type = Random.Range(0, 2) == 1 ? PortshipType.Small : PortshipType.Huge;
             _action = PortshipAction.Waiting;
         }
 

@@ -291,7 +291,7 @@ namespace battle.play {
 			var animator = cmStateCam.GetComponent<Animator>();
 			animator.Play("Idle");
 			animator.SetBool(CAM_FOCUS, false);
-			animator.SetInteger(CAM_MODE, 0);
+			animator.SetInteger(CAM_MODE, (int) CameraMode.Idle);
 		}
 		#endregion // Camera Functions
 

@@ -59,7 +59,7 @@ namespace battle.start
             var animator = cmStateCam.GetComponent<Animator>();
             animator.Play(CM_STATE_START);
             // Sets the state-driven camera to the start view on each enable.
-            animator.SetInteger(CM_CAM_MODE, -3);
+            animator.SetInteger(CM_CAM_MODE, (int) CameraMode.Start);
 
             Models.AddListener(Models.Types.town, OnTownChanged);
         }
