@@ -51,7 +51,7 @@ namespace scene.transitions
 
         public static void PanTo(IViewState target, Action customRestoreAction = null)
         {
-            GameController.instance.NextView(scene.transitions.Transitions.PAN, target, customRestoreAction);
+            GameController.instance.NextView(PAN, target, customRestoreAction);
         }
 
         public static void PanReplace(IViewState target, Action customRestoreAction = null)
