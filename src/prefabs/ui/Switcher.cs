@@ -44,18 +44,18 @@ namespace prefabs.ui
             
             // Blur takes over when a window or a non-chat fullscreen is visible; the window canvas
             // is enabled only while no such fullscreen covers it.
-            var s = scene.GameController.instance.switcher;
-            var chatOpen = Fullscreen.IsVisible() && !Fullscreen.IsShowing<ChatPageController>();
+            var switcher = scene.GameController.instance.switcher;
+            var fullscreenOpen = Fullscreen.IsVisible() && !Fullscreen.IsShowing<ChatPageController>();
 
             
             var isWindow = Window.IsVisible();
-            s.content.enabled = isWindow && !chatOpen;
+            switcher.content.enabled = isWindow && !fullscreenOpen;
 
-            if (chatOpen == false && isWindow == false) {
-                s.CameraOn();
+            if (fullscreenOpen == false && isWindow == false) {
+                switcher.CameraOn();
             }
             else {
-                s.CameraOff();
+                switcher.CameraOff();
             }
         }
         
