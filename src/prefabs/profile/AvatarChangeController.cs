@@ -53,14 +53,13 @@ namespace prefabs.profile
             // index 0.
             _currentIndex = System.Array.FindIndex(_allAvatars, v => v.id == activeAvatar.id);
 
-            // Despite the name, these are the current non-face items, which belong to the active
-            // face's sex.
-            var oppositeFaces = actives.Where(e => e.Value.slot != Slot.face)
+            // The current non-face items, which belong to the active face's sex.
+            var wornItems = actives.Where(e => e.Value.slot != Slot.face)
                 .ToDictionary(e => e.Key, e => e.Value);
 
             var oppositeItems = new Dictionary<Slot, AvatarItem>();
 
-            foreach (var item in oppositeFaces.Values)
+            foreach (var item in wornItems.Values)
             {
                 var candidate = findAnyCandidate(item);
 
@@ -74,12 +73,12 @@ namespace prefabs.profile
 
             if (activeAvatar.sex == drataVio.models.types.AvatarItem.Sex.male)
             {
-                _maleItems = oppositeFaces;
+                _maleItems = wornItems;
                 _femaleItems = oppositeItems;
             }
             else
             {
-                _femaleItems = oppositeFaces;
+                _femaleItems = wornItems;
                 _maleItems = oppositeItems;
             }
         }
@@ -90,7 +89,7 @@ namespace prefabs.profile
         /// </summary>
         private AvatarItem findAnyCandidate(AvatarItem item)
         {
-            AvatarItem firstSameSex = null;
+            AvatarItem firstCandidate = null;
 
             foreach (var con in Models.con.avatarItems.Values)
             {
@@ -101,14 +100,14 @@ namespace prefabs.profile
                         return con;
                     }
 
-                    if (firstSameSex == null)
+                    if (firstCandidate == null)
                     {
-                        firstSameSex = con;
+                        firstCandidate = con;
                     }
                 }
             }
 
-            return firstSameSex;
+            return firstCandidate;
         }
 
         public void OnPreviousAvatarClick()
