@@ -87,35 +87,35 @@ namespace prefabs.battleGuide {
             var newObject = Instantiate(prefab, position);
             newObject.GetComponent<UnitController>().SetData(unit.ToModel(partyType));
 
-            var promise = App.promiseTimer.WaitFor(Random.Range(ATTACK_DELAY_MIN, ATTACK_DELAY_MAX));
-            promise.Then(() => { newObject.UpdateAnimationState(BattleGuideUnit.State.Attacks); }).Done();
-            this._promises.Add(promise);
+            var attackPromise = App.promiseTimer.WaitFor(Random.Range(ATTACK_DELAY_MIN, ATTACK_DELAY_MAX));
+            attackPromise.Then(() => { newObject.UpdateAnimationState(BattleGuideUnit.State.Attacks); }).Done();
+            this._promises.Add(attackPromise);
 
             // Compares deaths with the parameter's count as it was before the subtraction above;
             // e.g. trooper 1/1 dies, trooper 5/1 survives and later cheers.
             if (unit.die >= unit.num) {
-                var promise3 = App.promiseTimer.WaitFor(Random.Range(DIE_DELAY_MIN, DIE_DELAY_MAX));
-                promise3.Then(() => {
+                var diePromise = App.promiseTimer.WaitFor(Random.Range(DIE_DELAY_MIN, DIE_DELAY_MAX));
+                diePromise.Then(() => {
                     // The damage popup appears on the side opposite the dying party, where the
                     // shot came from.
                     TriggerDamage(partyType != BattlePartyType.OPPONENT);
                     newObject.UpdateAnimationState(BattleGuideUnit.State.Die);
                 }).Done();
-                this._promises.Add(promise3);
+                this._promises.Add(diePromise);
             }
             else {
-                var promise3 = App.promiseTimer.WaitFor(DIE_DELAY_MIN);
-                promise3.Then(() => { TriggerDamage(partyType != BattlePartyType.OPPONENT); }).Done();
-                this._promises.Add(promise3);
+                var damagePromise = App.promiseTimer.WaitFor(DIE_DELAY_MIN);
+                damagePromise.Then(() => { TriggerDamage(partyType != BattlePartyType.OPPONENT); }).Done();
+                this._promises.Add(damagePromise);
 
-                var promise2 = App.promiseTimer.WaitFor(IDLE_DELAY);
+                var idlePromise = App.promiseTimer.WaitFor(IDLE_DELAY);
                 // Unlike the other timers, these two have no Done call.
-                promise2.Then(() => { newObject.UpdateAnimationState(BattleGuideUnit.State.Idle); });
-                this._promises.Add(promise2);
+                idlePromise.Then(() => { newObject.UpdateAnimationState(BattleGuideUnit.State.Idle); });
+                this._promises.Add(idlePromise);
 
-                var promise4 = App.promiseTimer.WaitFor(Random.Range(CHEER_DELAY_MIN, CHEER_DELAY_MAX));
-                promise4.Then(() => { newObject.UpdateAnimationState(BattleGuideUnit.State.Cheer); });
-                this._promises.Add(promise4);
+                var cheerPromise = App.promiseTimer.WaitFor(Random.Range(CHEER_DELAY_MIN, CHEER_DELAY_MAX));
+                cheerPromise.Then(() => { newObject.UpdateAnimationState(BattleGuideUnit.State.Cheer); });
+                this._promises.Add(cheerPromise);
             }
         }
 
