@@ -74,10 +74,10 @@ public class HalloweenEventPage : Page {
 		// An indicator's GameObject name is parsed as an avatar item id. Names that are not
 		// integers are skipped and keep their current visibility.
 		foreach (var indicator in avatarItemEarnedIndicators) {
-			int expItemID;
-			if (int.TryParse(indicator.name, out expItemID)) {
+			int avatarItemID;
+			if (int.TryParse(indicator.name, out avatarItemID)) {
 				// Shown only when the player already owns that avatar item.
-				indicator.gameObject.SetActive(Models.user.avatarItems.ContainsKey(expItemID));
+				indicator.gameObject.SetActive(Models.user.avatarItems.ContainsKey(avatarItemID));
 			}
 		}
 		
