@@ -54,9 +54,9 @@ namespace prefabs.battleGuide {
         ///     Refresh whole 3D Grid and Gameplay with given data.
         ///     Remove all existing Units and existing Actions
         /// </summary>
-        public void Refresh(BattleGuideScenario.Chapter.Step state) {
-            _unit = state.GetUnit();
-            _enemy = state.GetEnemy();
+        public void Refresh(BattleGuideScenario.Chapter.Step step) {
+            _unit = step.GetUnit();
+            _enemy = step.GetEnemy();
             // Cancels the earlier step's timers and removes its units before new ones spawn, so
             // old callbacks cannot act on the new fight.
             CleanUp();
