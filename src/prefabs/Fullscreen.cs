@@ -124,11 +124,11 @@ namespace prefabs
         [Conditional("DEBUG")]
         public static void DumpHistory()
         {
-            var instance = GetInstance()._history.ToArray();
+            var entries = GetInstance()._history.ToArray();
 
-            for (var i = 0; i < instance.Length; i++)
+            for (var i = 0; i < entries.Length; i++)
             {
-                UnityEngine.Debug.Log(i + ") " + instance[i]);
+                UnityEngine.Debug.Log(i + ") " + entries[i]);
             }
         }
 
@@ -163,10 +163,10 @@ namespace prefabs
             return GetInstance().gameObject.activeSelf;
         }
 
-        public static bool IsShowing<T1>()
+        public static bool IsShowing<T>()
         {
-            var instance = GetInstance()._current;
-            return instance && instance is T1;
+            var current = GetInstance()._current;
+            return current && current is T;
         }
 
         // Use this for initialization

@@ -143,8 +143,8 @@ namespace prefabs
 				_usernameSubmit.interactable = true;
 				return;
 			}
-			var nameExists0 = new ActionButton(new Button[] { _usernameSubmit, _maleButton, _femaleButton });
-			var instance0 = new CheckNameExists(nameExists0, username);
+			var checkButtons = new ActionButton(new Button[] { _usernameSubmit, _maleButton, _femaleButton });
+			var instance0 = new CheckNameExists(checkButtons, username);
 			instance0.Run(result =>
 			{
 				if (result.nameExists)
@@ -198,12 +198,12 @@ namespace prefabs
 
 		private void SubmitUsername()
 		{
-			var newUser = _input.text.Trim();
-			if (!newUser.CheckLength(3, 31))
+			var username = _input.text.Trim();
+			if (!username.CheckLength(3, 31))
 			{
 				return;
 			}
-			var instance0 = new ModifyUser(new ActionButton(new[] { _usernameSubmit }), "name", newUser);
+			var instance0 = new ModifyUser(new ActionButton(new[] { _usernameSubmit }), "name", username);
 			instance0.Run(result =>
 			{
 				FirebaseHelper.FireTutorialBegin();

@@ -130,8 +130,8 @@ namespace prefabs
 		{
 			var parser = new HTMLparser();
 			// The parser reads bytes, so the HTML is encoded to UTF-8 first.
-			var utf8Length = Encoding.UTF8.GetBytes(html);
-			parser.Init(utf8Length);
+			var utf8Bytes = Encoding.UTF8.GetBytes(html);
+			parser.Init(utf8Bytes);
 			parser.SetEncoding(Encoding.UTF8);
 			parser.SetChunkHashMode(false);
 			parser.bKeepRawHTML = true; // don't touch html
@@ -258,14 +258,14 @@ namespace prefabs
 							{
 								// Needs "color: x;" with one space and a semicolon, or Result
 								// throws.
-								var result = Regex.Match(attributes["style"], "color: ([^;]*);").Result("$1");
-								text += "<color=" + result + ">";
+								var color = Regex.Match(attributes["style"], "color: ([^;]*);").Result("$1");
+								text += "<color=" + color + ">";
 								_parsingColored = _spanCount;
 							}
 							if (attributes["style"].Contains("font-size"))
 							{
-								var result0 = Regex.Match(attributes["style"], "font-size: ([^;]*);").Result("$1");
-								text += "<size=" + FONT_SIZES[result0] + ">";
+								var fontSize = Regex.Match(attributes["style"], "font-size: ([^;]*);").Result("$1");
+								text += "<size=" + FONT_SIZES[fontSize] + ">";
 								_parsingSized = _spanCount;
 							}
 						}
