@@ -26,17 +26,17 @@ namespace prefabs {
 		/// The coin reward and its icon are hidden when the reward is zero or less. Points are
 		/// hidden when the score for the stage is zero or less.
 		/// </summary>
-		private void SetData(Achievement acv) {
-			Constants.Achievement con = acv.GetCon();
-			int coinAmt = con.GetReward(acv.stage);
-			string scoreText = con.GetScoreText(acv.stage);
+		private void SetData(Achievement achievement) {
+			Constants.Achievement con = achievement.GetCon();
+			int coinAmt = con.GetReward(achievement.stage);
+			string scoreText = con.GetScoreText(achievement.stage);
 			this.icon.sprite = con.GetIcon();
-			this.header.text = con.GetTitle(acv.stage);
-			this.description.text = con.GetDescription(acv.stage);
+			this.header.text = con.GetTitle(achievement.stage);
+			this.description.text = con.GetDescription(achievement.stage);
 			this.coinsIcon.SetActive(coinAmt > 0);
 			this.coins.SetActive(coinAmt > 0);
 			this.coins.text = coinAmt.ToString("N0");
-			this.points.SetActive(con.GetScore(acv.stage) > 0);
+			this.points.SetActive(con.GetScore(achievement.stage) > 0);
 			this.points.text = scoreText;
 			Sound.FEEDBACK.Play();
 		}

@@ -40,9 +40,9 @@ namespace prefabs {
 		/// Exactly one egg uses the singular text, as an article or as a number. Every other count,
 		/// zero included, uses the plural with the number.
 		/// </summary>
-		private string GetEggsText(int num, EggsType starsType) {
+		private string GetEggsText(int num, EggsType eggsType) {
 			if (num == 1) {
-				return Models.i18n.Get(starsType == EggsType.ARTICLE ? "easterEvent.token.article" : "easterEvent.token.number.sg");
+				return Models.i18n.Get(eggsType == EggsType.ARTICLE ? "easterEvent.token.article" : "easterEvent.token.number.sg");
 			}
 			return Models.i18n.Get("easterEvent.token.number.pl", "num", num);
 		}

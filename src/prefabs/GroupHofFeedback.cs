@@ -35,9 +35,9 @@ namespace prefabs
             return this;
         }
 
-        private void SetData(int place, int coins, string msg)
+        private void SetData(int place, int coins, string messageID)
         {
-            message.text = Models.i18n.Get(msg, "coins", coins);
+            message.text = Models.i18n.Get(messageID, "coins", coins);
             amount.text = coins.ToString("N0");
             // Any place other than 1 to 3 shows the top-ten badge.
             if (place == 1)

@@ -25,9 +25,9 @@ namespace prefabs
             return this;
         }
 
-        public void SetData(int place, int coins, string msg)
+        public void SetData(int place, int coins, string messageID)
         {
-            message.text = Models.i18n.Get(msg, "coins", coins);
+            message.text = Models.i18n.Get(messageID, "coins", coins);
             amount.text = coins.ToString("N0");
             // Places other than 1 to 3 show the top-ten badge.
             if (place == 1)
