@@ -64,8 +64,7 @@ namespace prefabs
                 return;
             }
 
-            var s = Models.i18n.Get("groupWar.registration.memberText", "name", reg.member.name.Bold().Color(models.BraretiaColor.BLUE), "time", reg.dt.ToLocalTime().ToString("t").Bold().Color(models.BraretiaColor.GREEN));
-            regText.text = s;
+            regText.text = Models.i18n.Get("groupWar.registration.memberText", "name", reg.member.name.Bold().Color(models.BraretiaColor.BLUE), "time", reg.dt.ToLocalTime().ToString("t").Bold().Color(models.BraretiaColor.GREEN));
 
             var hasUnregisterRights = Models.group.CanMyUserUnregisterFromGroupWar();
             registerButton.SetActive(false);

@@ -95,8 +95,7 @@ namespace prefabs
 			// Remembering the field text lets the async result skip overwriting a name the player
 			// typed while the request ran.
 			var lastName = _input.text;
-			var instance = new GetRandomName(new ActionButton(new[] { _rerollUsername }), _sex);
-			instance.Run(result =>
+			new GetRandomName(new ActionButton(new[] { _rerollUsername }), _sex).Run(result =>
 			{
 				_lastGenerated = result.name;
 				if (_input.text == lastName)
@@ -144,8 +143,7 @@ namespace prefabs
 				return;
 			}
 			var checkButtons = new ActionButton(new Button[] { _usernameSubmit, _maleButton, _femaleButton });
-			var instance0 = new CheckNameExists(checkButtons, username);
-			instance0.Run(result =>
+			new CheckNameExists(checkButtons, username).Run(result =>
 			{
 				if (result.nameExists)
 				{
@@ -203,8 +201,7 @@ namespace prefabs
 			{
 				return;
 			}
-			var instance0 = new ModifyUser(new ActionButton(new[] { _usernameSubmit }), "name", username);
-			instance0.Run(result =>
+			new ModifyUser(new ActionButton(new[] { _usernameSubmit }), "name", username).Run(result =>
 			{
 				FirebaseHelper.FireTutorialBegin();
 				FacebookHelper.FireTutorialBegin();
@@ -215,8 +212,7 @@ namespace prefabs
 					FirebaseHelper.FireTutorialComplete();
 					FacebookHelper.FireTutorialComplete();
 					Feedback.Show();
-					var instance = new ReportTutorialFinished();
-					instance.Run();
+					new ReportTutorialFinished().Run();
 				});
 				Hide();
 			}, a => { _uniquePrefix = null; });

@@ -75,8 +75,7 @@ namespace prefabs
 		{
 			pageContent.SetActive(false);
 			loadingHint.SetActive(true);
-			var instance0 = new GetNews();
-			instance0.Run(result =>
+			new GetNews().Run(result =>
 			{
 				loadingHint.SetActive(false);
 				pageContent.SetActive(true);
@@ -84,8 +83,7 @@ namespace prefabs
 			});
 			if (Models.user.NewsUnread())
 			{
-				var instance = new MarkNewsRead();
-				instance.Run();
+				new MarkNewsRead().Run();
 			}
 		}
 

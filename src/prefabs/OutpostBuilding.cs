@@ -119,10 +119,8 @@ namespace prefabs
 			var total = (_nextBuilding.dtEnd - _nextBuilding.dtStart).TotalSeconds;
 			// Progress runs 0 to 1; for example 30 s left of 120 s gives 0.75, shown as "75 %".
 			var progress = 1 - remaining/total;
-			var progressText = progress.ToString("P0");
-			upgradeText.text = progressText;
-			var formatTime = Utilities.FormatTime(remaining);
-			countdown.text = formatTime;
+			upgradeText.text = progress.ToString("P0");
+			countdown.text = Utilities.FormatTime(remaining);
 		}
 
 		private void SetAdditionalInfo()

@@ -22,8 +22,7 @@ namespace prefabs
 			loadingHint.SetActive(true);
 			transportScroller.SetActive(false);
 			noDataHint.SetActive(false);
-			var instance = new GetTransports();
-			instance.Run(result =>
+			new GetTransports().Run(result =>
 			{
 				loadingHint.SetActive(false);
 				if (result.transports.Length == 0)
