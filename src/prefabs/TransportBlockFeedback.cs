@@ -23,7 +23,7 @@ namespace prefabs
 
         private void SetData(TransportBlockEvent e)
         {
-            message.text = Models.i18n.Get("outpostRobbery." + "feedback.text", "wareType", Models.i18n.Get("outpost.title." + e.wareType).Color(VikColor.BLUE));
+            message.text = Models.i18n.Get("outpostRobbery.feedback.text", "wareType", Models.i18n.Get("outpost.title." + e.wareType).Color(VikColor.BLUE));
             Sound.DEFEAT.Play();
         }
     }
