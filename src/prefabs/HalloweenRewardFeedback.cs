@@ -2,7 +2,6 @@ using drataVio.core.serverEvent;
 using scene.audio;
 using UnityEngine;
 using UnityEngine.UI;
-using prefabs;
 
 namespace prefabs
 {

@@ -5,7 +5,6 @@ using models;
 using scene.audio;
 using UnityEngine;
 using UnityEngine.UI;
-using prefabs;
 
 namespace prefabs
 {

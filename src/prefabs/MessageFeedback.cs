@@ -1,4 +1,3 @@
-using prefabs;
 using scene.audio;
 using UnityEngine.UI;
 

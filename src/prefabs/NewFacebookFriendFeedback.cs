@@ -7,7 +7,6 @@ using scene.audio;
 using UnityEngine;
 using UnityEngine.UI;
 using models;
-using prefabs;
 
 namespace prefabs
 {

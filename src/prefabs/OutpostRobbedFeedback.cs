@@ -3,7 +3,6 @@ using drataVio.core.serverEvent;
 using drataVio.models;
 using scene.audio;
 using UnityEngine.UI;
-using prefabs;
 
 namespace prefabs
 {

@@ -4,7 +4,6 @@ using drataVio.models;
 using models;
 using scene.audio;
 using UnityEngine.UI;
-using prefabs;
 
 namespace prefabs
 {

@@ -4,7 +4,6 @@ using drataVio.models.types;
 using SpecialEventReward = drataVio.models.types.SpecialEventReward;
 using models;
 using UnityEngine;
-using prefabs;
 
 namespace prefabs
 {

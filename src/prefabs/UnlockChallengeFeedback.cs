@@ -1,7 +1,6 @@
 using drataVio.core.serverEvent;
 using drataVio.models;
 using scene.audio;
-using prefabs;
 
 namespace prefabs
 {

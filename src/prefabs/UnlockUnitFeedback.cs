@@ -6,7 +6,6 @@ using scene.audio;
 using scene.ui;
 using UnityEngine;
 using UnityEngine.UI;
-using prefabs;
 using prefabs.battleGuide;
 
 namespace prefabs

@@ -3,7 +3,6 @@ using drataVio.models;
 using scene.audio;
 using UnityEngine;
 using UnityEngine.UI;
-using prefabs;
 
 namespace prefabs
 {
