@@ -13,7 +13,7 @@ namespace prefabs
     /// Single scene-wide host for full-screen windows; it shows at most one window at a time and
     /// keeps a back stack whose top entry is the window now on screen.
     /// </summary>
-    public class Fullscreen : MonoBehaviour // Fullscreen
+    public class Fullscreen : MonoBehaviour
     {
         public FullscreenWindow[] pages;
 
@@ -287,7 +287,7 @@ namespace prefabs
             return page as T;
         }
 
-        #region nested type: _HistoryEntry
+        #region nested type: HistoryEntry
 
         private sealed class HistoryEntry
         {

@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace prefabs
 {
-    public abstract class FullscreenWindow : MonoBehaviour // FullscreenWindow
+    public abstract class FullscreenWindow : MonoBehaviour
     {
         public bool IsInstantiated()
         {
