@@ -95,8 +95,7 @@ namespace prefabs
 			// Remembering the field text lets the async result skip overwriting a name the player
 			// typed while the request ran.
 			var lastName = _input.text;
-			var instance = new GetRandomName(new ActionButton(new[] { _rerollUsername }), _sex);
-			instance.Run(result =>
+			new GetRandomName(new ActionButton(new[] { _rerollUsername }), _sex).Run(result =>
 			{
 				_lastGenerated = result.name;
 				if (_input.text == lastName)
@@ -143,9 +142,8 @@ namespace prefabs
 				_usernameSubmit.interactable = true;
 				return;
 			}
-			var nameExists0 = new ActionButton(new Button[] { _usernameSubmit, _maleButton, _femaleButton });
-			var instance0 = new CheckNameExists(nameExists0, username);
-			instance0.Run(result =>
+			var checkButtons = new ActionButton(new Button[] { _usernameSubmit, _maleButton, _femaleButton });
+			new CheckNameExists(checkButtons, username).Run(result =>
 			{
 				if (result.nameExists)
 				{
@@ -198,13 +196,12 @@ namespace prefabs
 
 		private void SubmitUsername()
 		{
-			var newUser = _input.text.Trim();
-			if (!newUser.CheckLength(3, 31))
+			var username = _input.text.Trim();
+			if (!username.CheckLength(3, 31))
 			{
 				return;
 			}
-			var instance0 = new ModifyUser(new ActionButton(new[] { _usernameSubmit }), "name", newUser);
-			instance0.Run(result =>
+			new ModifyUser(new ActionButton(new[] { _usernameSubmit }), "name", username).Run(result =>
 			{
 				FirebaseHelper.FireTutorialBegin();
 				FacebookHelper.FireTutorialBegin();
@@ -215,8 +212,7 @@ namespace prefabs
 					FirebaseHelper.FireTutorialComplete();
 					FacebookHelper.FireTutorialComplete();
 					Feedback.Show();
-					var instance = new ReportTutorialFinished();
-					instance.Run();
+					new ReportTutorialFinished().Run();
 				});
 				Hide();
 			}, a => { _uniquePrefix = null; });

@@ -4,7 +4,6 @@ using drataVio.models;
 using models;
 using scene.audio;
 using UnityEngine.UI;
-using prefabs;
 
 namespace prefabs
 {
@@ -23,7 +22,7 @@ namespace prefabs
 
         private void SetData(TransportBlockEvent e)
         {
-            message.text = Models.i18n.Get("outpostRobbery." + "feedback.text", "wareType", Models.i18n.Get("outpost.title." + e.wareType).Color(VikColor.BLUE));
+            message.text = Models.i18n.Get("outpostRobbery.feedback.text", "wareType", Models.i18n.Get("outpost.title." + e.wareType).Color(VikColor.BLUE));
             Sound.DEFEAT.Play();
         }
     }
