@@ -178,10 +178,7 @@ namespace player
                 return go;
             }).ToArray());
             typeof(prefabs.battleGuide.BattleGuideScreens).GetField("boosterHints", flags).SetValue(screens, Boosters.Select(type =>
-            {
-                var text = Child(screens.transform, type).gameObject.AddComponent<Text>();
-                return text;
-            }).ToArray());
+                Child(screens.transform, type).gameObject.AddComponent<Text>()).ToArray());
         }
 
         /// <summary>
