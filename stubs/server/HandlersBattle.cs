@@ -288,7 +288,7 @@ namespace server
             double seconds = training == null ? (int)first["duration"] * recruit
                 : ((DateTime)training["dtEnd"] - Clock.Now).TotalSeconds
                   + ((DateTime)training["dtEnd"] - (DateTime)training["dtStart"]).TotalSeconds / (int)training["num"] * recruit;
-            int coins = (Math.Max(0, cost - money) + 99) / 100 + (seconds <= 0 ? 0 : (int)Math.Ceiling(seconds / 60));
+            int coins = (Math.Max(0, cost - money) + MoneyPerCoin - 1) / MoneyPerCoin + (seconds <= 0 ? 0 : (int)Math.Ceiling(seconds / SecondsPerCoin));
             Check(c.I("amount") > 0 && Math.Abs(c.I("coins") - coins) <= 1, "errPriceChanged");
             Check((int)c.player.user["coin"] >= coins, "errNotEnoughCoins");
             c.player.user["coin"] = (int)c.player.user["coin"] - coins;
