@@ -170,13 +170,13 @@ namespace player
         }
 
         /// <summary>Two walks of two way points toward the middle of the training ground.</summary>
-        private static void TrainingGround(battle.visualization.TrainingGroundFighterController tgfc, GameObject fighter)
+        private static void TrainingGround(battle.visualization.TrainingGroundFighterController controller, GameObject fighter)
         {
-            Set(tgfc, "_fighterPrefabs", new[] { fighter.GetComponent<battle.visualization.TrainingGroundFighter>() });
-            Set(tgfc, "_fighterContainer", Child(tgfc.transform, "fighters").transform);
-            Set(tgfc, "_spawnPoint", Child(tgfc.transform, "spawn").transform);
-            Set(tgfc, "_waypointsLeft", new[] { Point<Transform>(tgfc.transform, "left0", -6), Point<Transform>(tgfc.transform, "left1", -1) });
-            Set(tgfc, "_waypointsRight", new[] { Point<Transform>(tgfc.transform, "right0", 6), Point<Transform>(tgfc.transform, "right1", 1) });
+            Set(controller, "_fighterPrefabs", new[] { fighter.GetComponent<battle.visualization.TrainingGroundFighter>() });
+            Set(controller, "_fighterContainer", Child(controller.transform, "fighters").transform);
+            Set(controller, "_spawnPoint", Child(controller.transform, "spawn").transform);
+            Set(controller, "_waypointsLeft", new[] { Point<Transform>(controller.transform, "left0", -6), Point<Transform>(controller.transform, "left1", -1) });
+            Set(controller, "_waypointsRight", new[] { Point<Transform>(controller.transform, "right0", 6), Point<Transform>(controller.transform, "right1", 1) });
         }
 
         /// <summary>

@@ -8,7 +8,7 @@ namespace server
 {
     public sealed partial class Handlers
     {
-        private const int EditGroup = 0x04, DeleteGroupRight = 0x10;
+        private const int EditGroupRight = 0x04, DeleteGroupRight = 0x10;
 
         /// <summary>A player without a clan founds one with a free name and tag and becomes its boss.</summary>
         private void CreateGroup(Call c)
@@ -40,7 +40,7 @@ namespace server
         {
             var group = w.Group(c.player);
             Check(group != null, "errNoGroup");
-            Check((w.Rights(c.player) & EditGroup) != 0, "group.errNoRight");
+            Check((w.Rights(c.player) & EditGroupRight) != 0, "group.errNoRight");
             group[c.F("field")] = GroupValue(group, c.F("field"), c.F("value"));
             foreach (var p in Members(group)) SetMembership(p, group);
             c.Changed("user", "group");

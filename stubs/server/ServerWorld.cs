@@ -157,16 +157,16 @@ namespace server
         {
             var con = Con("buildings", type);
             var levels = (JArray)con["levels"];
-            var cur = level > 0 ? levels[level - 1] : null;
-            var nxt = level < (int)con["maxLevel"] ? levels[level] : null;
+            var current = level > 0 ? levels[level - 1] : null;
+            var next = level < (int)con["maxLevel"] ? levels[level] : null;
             var b = (JObject)town["buildings"][type] ?? new JObject { ["type"] = type, ["wares"] = 0 };
             b["level"] = level;
-            b["primaryEffect"] = (int?)cur?["effect"] ?? 0;
-            b["maxWares"] = (int?)cur?["maxWares"] ?? 0;
-            b["energy"] = (int?)cur?["energy"] ?? 0;
-            b["upgradeCosts"] = new JObject { ["money"] = (int?)nxt?["money"] ?? 0 };
-            b["upgradeDuration"] = (int?)nxt?["duration"] ?? 0;
-            b["buildingRequirements"] = nxt?["requires"]?.DeepClone() ?? new JObject();
+            b["primaryEffect"] = (int?)current?["effect"] ?? 0;
+            b["maxWares"] = (int?)current?["maxWares"] ?? 0;
+            b["energy"] = (int?)current?["energy"] ?? 0;
+            b["upgradeCosts"] = new JObject { ["money"] = (int?)next?["money"] ?? 0 };
+            b["upgradeDuration"] = (int?)next?["duration"] ?? 0;
+            b["buildingRequirements"] = next?["requires"]?.DeepClone() ?? new JObject();
             town["buildings"][type] = b;
             if ((string)con["clazz"] == "storage") town["maxWares"][(string)con["resource"]] = (int)b["primaryEffect"];
             var buildings = ((JObject)town["buildings"]).Properties().Select(x => (JObject)x.Value).ToList();
