@@ -1,4 +1,4 @@
-// Game server stand-in: the HTTP side; POST /<action> with form fields, JSON answer per CONTRACTS.md; GET
+// Game server stand-in: the HTTP side; POST /<action> with form fields, a JSON answer; GET
 // /news.png the news picture, a blank placeholder PNG.
 using System;
 using System.Collections.Generic;
