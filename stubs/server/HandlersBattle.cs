@@ -215,7 +215,8 @@ namespace server
             });
             c.Changed("town");
         }
-            /// <summary>Each booster sent takes one of the player's charges of it.</summary>
+
+        /// <summary>Each booster sent takes one of the player's charges of it.</summary>
         private void UseBoosters(Call c, JToken sent)
         {
             var boosters = (JObject)c.player.user["boosters"];
