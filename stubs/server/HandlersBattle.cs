@@ -215,7 +215,8 @@ namespace server
             });
             c.Changed("town");
         }
-            /// <summary>Each booster sent takes one of the player's charges of it.</summary>
+
+        /// <summary>Each booster sent takes one of the player's charges of it.</summary>
         private void UseBoosters(Call c, JToken sent)
         {
             var boosters = (JObject)c.player.user["boosters"];
@@ -288,7 +289,7 @@ namespace server
             double seconds = training == null ? (int)first["duration"] * recruit
                 : ((DateTime)training["dtEnd"] - Clock.Now).TotalSeconds
                   + ((DateTime)training["dtEnd"] - (DateTime)training["dtStart"]).TotalSeconds / (int)training["num"] * recruit;
-            int coins = (Math.Max(0, cost - money) + 99) / 100 + (seconds <= 0 ? 0 : (int)Math.Ceiling(seconds / 60));
+            int coins = (Math.Max(0, cost - money) + MoneyPerCoin - 1) / MoneyPerCoin + (seconds <= 0 ? 0 : (int)Math.Ceiling(seconds / SecondsPerCoin));
             Check(c.I("amount") > 0 && Math.Abs(c.I("coins") - coins) <= 1, "errPriceChanged");
             Check((int)c.player.user["coin"] >= coins, "errNotEnoughCoins");
             c.player.user["coin"] = (int)c.player.user["coin"] - coins;
