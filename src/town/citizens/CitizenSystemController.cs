@@ -135,11 +135,11 @@ namespace town.citizens
             });
         }
 
-        private void SpawnCitizen(CitizenSpawnPoint wp)
+        private void SpawnCitizen(CitizenSpawnPoint spawnPoint)
         {
             int rand = Random.Range(0, citizenPrefabs.Length);
-            CitizenController cit = Instantiate(citizenPrefabs[rand], citizenContainer);
-            cit.Init(wp);
+            CitizenController citizen = Instantiate(citizenPrefabs[rand], citizenContainer);
+            citizen.Init(spawnPoint);
         }
     }
 }
