@@ -31,7 +31,7 @@ namespace scene.ui
         public ScreenFader _fader;
 
         public Transform renderUnitsContainer;
-        private Dictionary<string, RenderUnit> _renderUnitAnimators;
+        private Dictionary<string, RenderUnit> _renderUnits;
 
         /// <summary>
         /// Each static getter throws a NullReferenceException if used before Awake.
@@ -76,9 +76,9 @@ namespace scene.ui
             instance = this;
             // Render units are keyed by child name. Duplicate names make Add throw, and a child
             // without a RenderUnit maps to null.
-            _renderUnitAnimators = new Dictionary<string, RenderUnit>(renderUnitsContainer.childCount);
+            _renderUnits = new Dictionary<string, RenderUnit>(renderUnitsContainer.childCount);
             foreach (Transform child in renderUnitsContainer)
-                _renderUnitAnimators.Add(child.name, child.GetComponent<RenderUnit>());
+                _renderUnits.Add(child.name, child.GetComponent<RenderUnit>());
         }
 
         public static void EnableRenderUnits(bool enable)
@@ -90,7 +90,7 @@ namespace scene.ui
         public static Dictionary<string, RenderUnit> GetRenderUnits()
         {
             // Returns the live dictionary, not a copy.
-            return instance._renderUnitAnimators;
+            return instance._renderUnits;
         }
     }
 
