@@ -74,8 +74,7 @@ namespace prefabs
 
             // Cleared on both success and failure so the page never stays locked.
             _requestRunning = true;
-            var addCredentials = new drataVio.core.actions.AddCredentials(new ActionButton(sendButton), emailInput.text);
-            addCredentials.Run((a) =>
+            new drataVio.core.actions.AddCredentials(new ActionButton(sendButton), emailInput.text).Run((a) =>
                 {
                     Dialog.Ok(Models.i18n.Get("addCredentialsSuccessfulTitle"), Models.i18n.Get("addCredentialsSuccessfulText"));
                     Hide();

@@ -81,12 +81,10 @@ namespace prefabs
                 return;
             }
 
-            var check = new CheckEmailExists(
+            new CheckEmailExists(
                 new ActionButton(changeAndResendButton),
                 email
-            );
-
-            check.Run(
+            ).Run(
                 result =>
                 {
                     // Remembers the checked address as a known-unique prefix, so the addresses
@@ -109,12 +107,10 @@ namespace prefabs
 
             Sound.BUTTON.Play();
 
-            var resend = new ResendEmailVerification(
+            new ResendEmailVerification(
                 new ActionButton(changeAndResendButton),
                 emailInput.text.Trim()
-            );
-
-            resend.Run(a =>
+            ).Run(a =>
             {
                 Dialog.Ok(
                     Models.i18n.Get("verify.email.resended.title"),
