@@ -145,8 +145,7 @@ namespace prefabs
                     string.Empty
                 ).Run(itemConsumedResult =>
                 {
-                    // Zero or fewer charges gained means the item did nothing; the dialog uses the
-                    // title key for both title and message.
+                    // Zero or fewer charges gained means the item did nothing.
                     if (itemConsumedResult.deltaCharges <= 0)
                     {
                         Dialog.Ok(Models.i18n.Get("inventory_notConsumable_title"),
