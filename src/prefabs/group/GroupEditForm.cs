@@ -37,13 +37,13 @@ namespace prefabs.group
                 profileText = profileTextInput.text.Trim()
             };
 
-            if (!result.name.CheckLength(3, 31))
+            if (!result.name.CheckLength(Group.MIN_NAME_LENGTH, Group.MAX_NAME_LENGTH))
             {
                 Dialog.Error(Models.i18n.Get("group.create.nameLengthError"));
                 return null;
             }
 
-            if (!result.tag.CheckLength(2, 4))
+            if (!result.tag.CheckLength(Group.MIN_TAG_LENGTH, Group.MAX_TAG_LENGTH))
             {
                 Dialog.Error(Models.i18n.Get("group.create.tagLengthError"));
                 return null;
@@ -55,7 +55,7 @@ namespace prefabs.group
         public string GetNameInput()
         {
             var name = nameInput.text.Trim();
-            if (name.CheckLength(3, 31))
+            if (name.CheckLength(Group.MIN_NAME_LENGTH, Group.MAX_NAME_LENGTH))
             {
                 return name;
             }
@@ -66,7 +66,7 @@ namespace prefabs.group
         public string GetTagInput()
         {
             var tag = tagInput.text.Trim();
-            if (tag.CheckLength(2, 4))
+            if (tag.CheckLength(Group.MIN_TAG_LENGTH, Group.MAX_TAG_LENGTH))
             {
                 return tag;
             }
