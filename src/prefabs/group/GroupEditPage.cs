@@ -157,8 +157,7 @@ namespace prefabs.group
                 button.SetActive(false);
                 return;
             }
-            var v = inputField.text.Trim();
-            button.SetActive(v != prevValue);
+            button.SetActive(inputField.text.Trim() != prevValue);
         }
 
         private void OnTagInputEnd(string a)
