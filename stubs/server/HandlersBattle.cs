@@ -289,7 +289,7 @@ namespace server
             double seconds = training == null ? (int)first["duration"] * recruit
                 : ((DateTime)training["dtEnd"] - Clock.Now).TotalSeconds
                   + ((DateTime)training["dtEnd"] - (DateTime)training["dtStart"]).TotalSeconds / (int)training["num"] * recruit;
-            int coins = (Math.Max(0, cost - money) + MoneyPerCoin - 1) / MoneyPerCoin + (seconds <= 0 ? 0 : (int)Math.Ceiling(seconds / SecondsPerCoin));
+            int coins = CoinsForMoney(cost - money) + CoinsForSeconds(seconds);
             Check(c.I("amount") > 0 && Math.Abs(c.I("coins") - coins) <= 1, "errPriceChanged");
             Check((int)c.player.user["coin"] >= coins, "errNotEnoughCoins");
             c.player.user["coin"] = (int)c.player.user["coin"] - coins;

@@ -16,6 +16,8 @@ namespace server
 
         // Coin prices, as the client's BuyAndStart: missing money per started 100, time per started minute.
         private const int MoneyPerCoin = 100, SecondsPerCoin = 60;
+        private static int CoinsForMoney(int missing) => (Math.Max(0, missing) + MoneyPerCoin - 1) / MoneyPerCoin;
+        private static int CoinsForSeconds(double seconds) => seconds <= 0 ? 0 : (int)Math.Ceiling(seconds / SecondsPerCoin);
 
         private static bool BuildingJobRuns(JObject town) => ((JArray)town["next"]).Any(n => (string)n["clazz"] == "building");
 
@@ -35,7 +37,7 @@ namespace server
             var town = c.player.town;
             var b = CheckUpgrade(c);
             int cost = (int)b["upgradeCosts"]["money"], money = (int)town["wares"]["money"];
-            int coins = (Math.Max(0, cost - money) + MoneyPerCoin - 1) / MoneyPerCoin
+            int coins = CoinsForMoney(cost - money)
                 + (BuildingJobRuns(town) ? (int)w.con["game"]["nextJobCoins"] : 0);
             Check(coins > 0 && c.F("coins") == coins.ToString(), "errPriceChanged");
             TakeCoins(c, coins);
@@ -49,7 +51,7 @@ namespace server
             var next = ((JArray)town["next"]).FirstOrDefault(n => (string)n["nextID"] == c.F("nextID"));
             Check(next != null, "errNoJob");
             double left = ((DateTime)next["dtEnd"] - Clock.Now).TotalSeconds;
-            TakeCoins(c, left <= 0 ? 0 : (int)Math.Ceiling(left / SecondsPerCoin));
+            TakeCoins(c, CoinsForSeconds(left));
             next["dtEnd"] = Clock.Now;
             w.Tick(c);
         }
